@@ -1,0 +1,4 @@
+public class PassFriendSelfData : IData
+{
+    public int score;
+}

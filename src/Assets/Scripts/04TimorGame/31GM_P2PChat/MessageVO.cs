@@ -1,0 +1,6 @@
+using proto;
+using EmojiChat;
+internal class MessageVO : IChatVO
+{
+    public HomeMessage msgData;
+}

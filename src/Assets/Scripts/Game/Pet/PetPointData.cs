@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace melbeVo
+{
+    public class PetPointData:IData
+    {
+        public int pointID;
+        public Vector3 pos;
+
+        public PetPointData(int point_id,Vector3 _pos)
+        {
+            pointID = point_id;
+            pos = _pos;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace melbeVo
+{
+    public class ShowRoomData : IData
+    {
+      
+        public ShowMapVO showMapVo;
+      
+        public ShowVO showVo;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using proto = global::proto;
+
+public class UI_TrainPetVO:IData
+{
+    public proto.Pet pet;
+    public string petName;
+    public PetVO tablevo;
+}

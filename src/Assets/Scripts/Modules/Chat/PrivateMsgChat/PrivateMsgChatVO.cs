@@ -1,0 +1,7 @@
+using EmojiChat;
+using proto;
+
+public class PrivateMsgChatVO : IChatVO
+{
+    public PChat_OneChat chat;
+}

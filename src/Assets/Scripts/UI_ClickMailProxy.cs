@@ -1,0 +1,20 @@
+using UnityEngine;
+using ChatPB;
+namespace melbeVo
+{
+	public class UI_ClickMailProxy : ProxyBasic
+	{
+		public UI_ClickMailProxy (string NAME) : base (NAME)
+		{
+		}
+		
+		public override void OnCreate ()
+		{
+		}
+
+		public override void OnDispose ()
+		{
+			
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using LitJson;
+
+namespace melbeVo
+{
+    public class OpenEggDataUI : IData
+    {
+        public Enum_EggType eggType;
+    }
+}

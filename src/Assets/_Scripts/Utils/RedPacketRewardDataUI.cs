@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace melbeVo
+{
+    public class RedPacketRewardDataUI: IData
+    {
+        public  List<RedRewardItemDataUI> redPacketData;
+
+        public RedPacketRewardDataUI ()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Assets.Script
+{
+    public enum Enum_CameraName
+    {
+        BattleCamera,
+        UI_Camera,
+        Camera,
+    }
+
+}

@@ -1,0 +1,8 @@
+namespace Assets.Script
+{
+    public enum Enum_EnterAtlasType
+    {
+        FromMake,
+        FromAtlas,
+    }
+}

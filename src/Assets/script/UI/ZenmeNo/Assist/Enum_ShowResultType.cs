@@ -1,0 +1,10 @@
+namespace Assets.Script
+{
+    public enum Enum_ShowResultType
+    {
+        compare,
+        firstRecord,
+        newRecord,
+        score,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.Script
+{
+    public enum Enum_SignInDayType
+    {
+        Before,
+        Today,
+        After,
+    }
+}

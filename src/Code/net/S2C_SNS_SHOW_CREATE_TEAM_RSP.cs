@@ -1,0 +1,25 @@
+using proto;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+namespace melbeVo.Net
+{
+    public class S2C_SNS_SHOW_CREATE_TEAM_RSP : S2C_Handler
+    {
+        public override void execute(int cmd, ushort ErrCode, byte[] payloads)
+        {
+            base.execute(cmd, ErrCode, payloads);
+            if (MsgPool.CheckError(ErrCode))
+            {
+                DebugTool.LogOrange("error");
+            }
+            else
+            {
+                SNS_SHOW_CREATE_TEAM_RSP sns_show_create_team_rsp = base.getData<SNS_SHOW_CREATE_TEAM_RSP>();
+                JerryDebug.LogMsg(sns_show_create_team_rsp);
+                this.facade.DispatchEvent(new GameEvent(Event_Enum.Team_CreateTeamOk_rsp.ToString(), new object[] { sns_show_create_team_rsp.team_id, sns_show_create_team_rsp.map_id }));
+                this.facade.DispatchEvent(new GameEvent(Event_Enum.TeamDance_ChangeInTeamState.ToString(), new object[] { true }));
+            }
+        }
+    }
+}

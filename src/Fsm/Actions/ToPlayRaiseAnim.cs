@@ -1,0 +1,22 @@
+using HutongGames.PlayMaker;
+using UnityEngine;
+using melbeVo;
+
+namespace HutongGames.PlayMaker.Actions
+{
+	[ActionCategory("Custom")]
+	public class ToPlayRaiseAnim : FsmStateAction
+	{
+		public override void Reset()
+		{
+		}
+
+		public override void OnEnter()
+		{
+			Facade.instance.DispatchEvent(new GameEvent(Event_Enum.DoRaise_ToPlayRaiseAnim.ToString(), null));
+
+			Finish();
+		}
+
+	}
+}

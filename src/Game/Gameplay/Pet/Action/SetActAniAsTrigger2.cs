@@ -1,0 +1,97 @@
+using UnityEngine;
+using melbeVo;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace HutongGames.PlayMaker.Actions
+{
+	[ActionCategory("Animator")]
+	[Tooltip("Random head animation")]
+	public class SetActAniAsTrigger2 : FsmStateAction
+	{
+		[Tooltip("The target")]
+		[RequiredField]
+		[CheckForComponent(typeof(Animator))]
+		public FsmOwnerDefault gameObject;
+
+		public FsmInt enterID;
+
+		public FsmInt finishID;
+
+		public FsmEvent finishEvent;
+
+		private Animator _animator;
+		private CoroutineTask task = null;
+
+		public override void Reset()
+		{
+			gameObject = null;
+			enterID = -1;
+			finishID = -1;
+
+			finishEvent = null;
+
+			//data		
+			_animator = null;
+
+			task = null;
+		}
+
+		public override void OnEnter()
+		{
+			if (!CheckAnimator())
+			{
+				CheckFinish();
+				return;
+			}
+			SetParameter();
+
+			if (task != null) { task.Stop(); task = null; }
+			task = new CoroutineTask(IE_WaitFrameChangeTrigger(finishID.Value), true);
+		}
+
+		bool CheckAnimator()
+		{
+			if (_animator != null) return true;
+
+			GameObject go = Fsm.GetOwnerDefaultTarget(gameObject);
+			if (go == null) return false;
+
+			_animator = go.GetComponent<Animator>();
+			if (_animator == null) return false;
+			return true;
+		}
+
+		IEnumerator IE_WaitFrameChangeTrigger(int actID)
+		{
+			yield return new WaitForEndOfFrame();
+			yield return new WaitForEndOfFrame();
+
+			if (_animator != null)
+				_animator.SetInteger(PetEnum.ActIDHash, actID);
+
+			CheckFinish();
+		}
+
+		private void SetParameter()
+		{
+			_animator.SetInteger(PetEnum.ActIDHash, enterID.Value);
+		}
+
+		void CheckFinish()
+		{
+			if (finishEvent != null)
+			{
+				Fsm.Event(finishEvent);
+			}
+
+			Finish();
+		}
+
+		public override void OnExit()
+		{
+			base.OnExit();
+			if (task != null) { task.Stop(); task = null; }
+		}
+	}
+}

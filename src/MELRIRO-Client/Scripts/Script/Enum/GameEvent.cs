@@ -1,0 +1,16 @@
+/// <summary>
+/// 自定义事件类。
+/// </summary>
+
+using System;
+using melbeVo;
+
+public class GameEvent : CEvent
+{
+
+    public GameEvent(string eventName, System.Object[] params_)
+        : base(eventName, params_)
+    {
+
+    }
+}

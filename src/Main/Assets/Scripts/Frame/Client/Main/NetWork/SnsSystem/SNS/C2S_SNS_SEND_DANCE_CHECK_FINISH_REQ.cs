@@ -1,0 +1,16 @@
+using proto;
+
+public class C2S_SNS_DANCE_CHECK_FINISH_REQ : BaseRqst
+{
+    public C2S_SNS_DANCE_CHECK_FINISH_REQ()
+	{
+
+	}
+
+	public override void execute()
+	{
+
+        SNS_DANCE_CHECK_FINISH_REQ rqst = new SNS_DANCE_CHECK_FINISH_REQ();
+        connection.Send(proto.CMD_PLAYER.SEND_SNS_DANCE_CHECK_FINISH_REQ, rqst);
+	}
+}

@@ -1,0 +1,11 @@
+using DG.Tweening;
+using JLayout;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace melbeVo
+{
+    public class UI_RoomMakeLayout : JLayoutGroup<UI_FurnItem, UI_FurnItem.FurnItemInitData>
+    {
+    }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class C2S_SNS_FRIENDS_QUERY_REQ : BaseRqst
+{
+    public C2S_SNS_FRIENDS_QUERY_REQ()
+    {
+    }
+
+    public override void execute(IData data)
+    {
+        SnsFriendsQueryReqData p_data = data as SnsFriendsQueryReqData;
+        if (p_data == null)
+            return;
+        proto.SNS_FRIENDS_QUERY_REQ rqst = new proto.SNS_FRIENDS_QUERY_REQ();
+        rqst.player_id = p_data.player_id;
+        connection.Send<proto.SNS_FRIENDS_QUERY_REQ>(proto.CMD_PLAYER.CMD_SNS_FRIENDS_QUERY_REQ, rqst);
+    }
+
+    public class SnsFriendsQueryReqData : IData
+    {
+        public uint player_id;
+    }
+
+}

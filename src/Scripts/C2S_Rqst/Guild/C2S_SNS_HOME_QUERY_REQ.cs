@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class C2S_SNS_HOME_QUERY_REQ : BaseRqst
+{
+    
+    
+    public C2S_SNS_HOME_QUERY_REQ()
+    {
+    }
+
+    public override void execute(IData data)
+    {
+        SnsHomeQueryReqData p_data = data as SnsHomeQueryReqData;
+        if (p_data == null)
+            return;
+        proto.SNS_HOME_QUERY_REQ rqst = new proto.SNS_HOME_QUERY_REQ();
+        rqst.player_id = p_data.player_id;
+        connection.Send<proto.SNS_HOME_QUERY_REQ>(proto.CMD_PLAYER.CMD_SNS_HOME_QUERY_REQ, rqst);
+    }
+
+    public class SnsHomeQueryReqData : IData
+    {
+        public uint player_id;
+    }
+}

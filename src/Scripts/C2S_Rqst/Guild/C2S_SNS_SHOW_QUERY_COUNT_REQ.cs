@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class C2S_SNS_SHOW_QUERY_COUNT_REQ : BaseRqst
+{
+    public C2S_SNS_SHOW_QUERY_COUNT_REQ()
+    {
+    }
+
+    public override void execute()
+    {
+        proto.SNS_SHOW_QUERY_COUNT_REQ rqst = new proto.SNS_SHOW_QUERY_COUNT_REQ();
+        connection.Send<proto.SNS_SHOW_QUERY_COUNT_REQ>(proto.CMD_PLAYER.CMD_SNS_SHOW_QUERY_COUNT_REQ, rqst);
+    }
+
+}

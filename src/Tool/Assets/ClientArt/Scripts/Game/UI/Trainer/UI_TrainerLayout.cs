@@ -1,0 +1,7 @@
+using UnityEngine;
+namespace melbeVo
+{
+	public class UI_TrainerLayout : JLayoutGroup<UI_TrainerRankItem, RankItemDataUI>
+	{
+	}
+}

@@ -1,0 +1,13 @@
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+using UnityEngine;
+using DG.Tweening;
+using melbeVo;
+
+public class EnterModelData : IData
+{
+    public int linkID;
+    public string value;
+    public UI_Combine.CombineInitData withData;
+    public EnterModelData() { }
+}
