@@ -6,8 +6,6 @@ using melbeVo.Utils;
 using UnityEngine.UI;
 using LitJson;
 using UnityEngine.Rendering;
-using GosuEngine;
-using Tool.Library.UI.BitmapTextImgUI;
 
 public class WeatherSystem : ProxyBasic
 {

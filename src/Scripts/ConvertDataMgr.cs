@@ -1,5 +1,4 @@
 using proto;
-using proto.Event;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

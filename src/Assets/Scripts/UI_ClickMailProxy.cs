@@ -1,5 +1,4 @@
 using UnityEngine;
-using ChatPB;
 namespace melbeVo
 {
 	public class UI_ClickMailProxy : ProxyBasic

@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using PureMVC.Patterns;
-using PureMVC.Interfaces;
 using UnityEngine.UI;
-using DataStruct;
 
 namespace melbeVo
 {

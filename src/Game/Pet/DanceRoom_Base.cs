@@ -4,23 +4,6 @@ using proto;
 
 namespace melbeVo
 {
-    /// <summary>
-    /// 基础舞池类型
-    /// </summary>
-    public enum Enum_PetOutType
-    {
-        None,
-
-        /// <summary>
-        /// 个人宠物培养
-        /// </summary>
-        TrainDance,
-
-        /// <summary>
-        /// 团队舞曲
-        /// </summary>
-        TeamDance,
-    }
     public class TrainPetData:IData
     {
         public ShowMate player;

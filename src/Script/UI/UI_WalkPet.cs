@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using melbeVo;
-using useit_ugui;
 using UnityEngine.UI;
 using proto;
 

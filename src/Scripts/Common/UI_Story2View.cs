@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using AssetBundles;
-using Protocol;
 using proto;
 using System.Collections.Generic;
 using UnityEngine.UI;

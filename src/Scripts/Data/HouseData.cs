@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using proto;
-using engine;
-using Effect.CameraAnimation;
 
 public class HouseAtlasDataUI:IData
 {

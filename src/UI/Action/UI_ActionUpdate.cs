@@ -1,10 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Spine;
-using Spine.Unity;
-using Ghost.Sequence;
-using Ghost.Touch;
 
 namespace melbeVo
 {

@@ -1,5 +1,3 @@
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

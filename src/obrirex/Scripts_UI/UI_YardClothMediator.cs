@@ -1,4 +1,3 @@
-using CoreGameLib.CSharp;
 
 namespace melbeVo
 {

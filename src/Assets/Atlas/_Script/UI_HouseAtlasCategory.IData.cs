@@ -1,5 +1,4 @@
 using melbeVo;
-using myprotocol;
 
 /// <summary>
 /// 图鉴二级界面的数据结构

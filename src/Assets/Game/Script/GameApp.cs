@@ -514,7 +514,7 @@ namespace melbeVo
         {
         }
 
-        public static string NAME { get { return global::CMD_Enum.Game.ToString(); } }
+        public static string NAME { get { return CMD_Enum.Game.ToString(); } }
 
         public override void OnCreate()
         {

@@ -9,7 +9,6 @@ using MsgHandle = System.Action<System.Collections.Generic.KeyValuePair<byte, ob
 using HutongGames.PlayMaker;
 using melbeVo;
 using melbeVo.UI;
-using melbeVo.Res;
 using melbeVo.Utils;
 
 public class YardPet : ClientPet

@@ -5,9 +5,6 @@ using System;
 using System.Collections.Generic;
 using melbeVo;
 using proto;
-using proto.Enum;
-using Protos;
-using PureMVC.Interfaces;
 using PlayerInfo = proto.PlayerInfo;
 using UnityEngine.SceneManagement;
 

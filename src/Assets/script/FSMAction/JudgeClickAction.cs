@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using HutongGames.PlayMaker;
 using UnityEngine;
-using Assets.HuToLuaFramework;
 using melbeVo;
 
 namespace HutongGames.PlayMaker.Actions

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using psmobile.client.header.data.def;
 using proto;
 using melbeVo;
 using AssetBundles;

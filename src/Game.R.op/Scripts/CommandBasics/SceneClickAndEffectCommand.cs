@@ -1,9 +1,6 @@
 using UnityEngine;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 using melbeVo;
 using proto;
-using proto.Enum;
 
 namespace melbeVo
 {

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using proto;
-using Common;
 
 namespace melbeVo
 {

@@ -1,11 +1,6 @@
-using Holoville.HOTween;
-using Utils;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Protocal;
-using CatLib;
-using MuGame;
 using UnityEngine;
 
 namespace melbeVo

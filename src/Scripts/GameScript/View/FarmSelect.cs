@@ -1,5 +1,3 @@
-using Utils;
-using Protocal;
 using UnityEngine;
 
 

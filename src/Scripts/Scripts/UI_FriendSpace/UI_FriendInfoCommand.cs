@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Event_Prop;
 using proto;
 
 namespace melbeVo

@@ -1,7 +1,5 @@
 using UnityEngine;
 using proto;
-using com.game.module.core;
-using com.dalratia.message;
 
 namespace melbeVo
 {

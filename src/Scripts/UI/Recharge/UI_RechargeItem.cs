@@ -1,5 +1,4 @@
 using UnityEngine;
-using Tool;
 using UnityEngine.UI;
 using proto;
 using System.Collections.Generic;

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using com.dalratia.message;
 using proto;
 using UnityEngine;
-using com.game.module.core;
-using com.game.utils;
 
 namespace melbeVo
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Event_Enum = global::Event_Enum;
 using GameEvent = global::GameEvent;
 using UnityEngine;
-using PureMVC.Interfaces;
 using proto;
 
 namespace melbeVo

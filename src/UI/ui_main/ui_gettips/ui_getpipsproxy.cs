@@ -1,5 +1,4 @@
 using UnityEngine;
-using PureMVC.Patterns;
 using System.Collections.Generic;
 using System;
 

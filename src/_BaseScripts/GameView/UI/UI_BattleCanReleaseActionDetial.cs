@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using AssetBundles;
-using Main;
 using UnityEngine;
 using UnityEngine.UI;
 namespace melbeVo

@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using AssetBundles;
 using UnityEngine;
 using UnityEngine.UI;
-using CoreGameLib.CSharp;
 
 namespace melbeVo
 {

@@ -173,6 +173,8 @@ namespace melbeVo{
         TeamDance,
         WalkPet,
         CommonDance,
+        SingleDance,
+        None,
     }
 
     public enum Enum_DropType

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using proto;
-using PetEnum;
+using static PetEnum;
 
 namespace melbeVo
 {

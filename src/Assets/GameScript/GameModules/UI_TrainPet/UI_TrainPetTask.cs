@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using AssetBundles;
 using UnityEngine.UI;
-using PetEnum;
+using static PetEnum;
 using proto;
 
 namespace melbeVo

@@ -5,8 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using melbeVo;
 using proto;
-using EmojiChat;
-using ChatBase;
 using melbeVo.Utils;
 public class MessageChat : ChattingLogic {
 

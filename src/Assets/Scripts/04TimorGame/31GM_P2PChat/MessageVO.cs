@@ -1,5 +1,4 @@
 using proto;
-using EmojiChat;
 internal class MessageVO : IChatVO
 {
     public HomeMessage msgData;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using proto;
-using UnityEngineInternal;
 using AssetBundles;
 
 namespace melbeVo

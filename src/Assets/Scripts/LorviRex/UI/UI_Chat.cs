@@ -4,7 +4,6 @@ using proto;
 using UnityEngine;
 using UnityEngine.UI;
 using melbeVo;
-using EmojiChat;
 
 public class UI_Chat : ViewBasic {
     public Dictionary<uint, UI_ChannelItem> dicRoom = new Dictionary<uint, UI_ChannelItem>();

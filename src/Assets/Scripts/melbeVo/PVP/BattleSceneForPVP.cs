@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using AssetBundles;
-using Data;
 using proto;
 using UnityEngine;
 using UnityEngine.UI;

@@ -5,9 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using com.joy.DataManager;
-using com.game.utils;
-using PureMVC.Interfaces;
 using melbeVo.Utils;
 
 namespace melbeVo

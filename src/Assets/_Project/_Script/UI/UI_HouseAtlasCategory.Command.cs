@@ -1,5 +1,4 @@
 using melbeVo;
-using myprotocol;
 using NetBuffer;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System;
 using melbeVo;
-using myprotocol;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using melbeVo;
-using myprotocol;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using proto;
-using Newbie;
 
 namespace melbeVo
 {

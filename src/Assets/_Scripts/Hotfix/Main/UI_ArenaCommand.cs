@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using Newbie;
 using AssetBundles;
 
 namespace melbeVo

@@ -1,8 +1,5 @@
 using UnityEngine;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 using proto;
-using Newbie;
 namespace melbeVo
 {
 	public class UI_ArenaProxy : ProxyBasic

@@ -5,7 +5,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using System.Collections;
 
-using ccU3DEngine;
 
 namespace melbeVo
 {

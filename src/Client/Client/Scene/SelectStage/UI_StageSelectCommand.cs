@@ -1,9 +1,4 @@
 using UnityEngine;
-using puremvc.interfaces;
-using PureMVC.Pattern;
-using PureMVC.Patterns;
-using cg;
-using PureMVC.Interfaces;
 
 namespace melbeVo
 {

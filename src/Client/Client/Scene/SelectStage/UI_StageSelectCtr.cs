@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
 using melbeVo;
-using cg;
-using PureMVC.Patterns;
-using PureMVC.Interfaces;
 
 namespace melbeVo
 {

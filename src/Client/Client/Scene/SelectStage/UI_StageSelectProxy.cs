@@ -1,9 +1,4 @@
 using UnityEngine;
-using puremvc.patterns.mediator;
-using puremvc.interfaces;
-using cg;
-using PureMVC.Patterns;
-using PureMVC.Interfaces;
 using System.Collections.Generic;
 
 namespace melbeVo

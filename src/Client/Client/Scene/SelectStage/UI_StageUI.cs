@@ -1,10 +1,5 @@
 using UnityEngine;
-using puremvc.patterns.mediator;
-using puremvc.interfaces;
 using System;
-using cg;
-using PureMVC.Pattern;
-using PureMVC.Patterns;
 using UnityEngine.UI;
 
 namespace melbeVo

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using System.Collections;
 using System;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 
 namespace melbeVo
 {

@@ -4,8 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using melbeVo;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 using System;
 using UnityEngine.EventSystems;
 

@@ -1,6 +1,4 @@
-using PureMVC.Patterns;
 using UnityEngine.EventSystems;
-using PureMVC.Interfaces;
 using UnityEngine;
 using melbeVo;
 

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using RockyTools.EaseMacro;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.Events;

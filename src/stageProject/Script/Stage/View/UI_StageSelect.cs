@@ -1,8 +1,5 @@
 using DG.Tweening;
 using melbeVo.Utils;
-using Newtonsoft.Json;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 using System;
 using System.Collections;
 using System.Collections.Generic;

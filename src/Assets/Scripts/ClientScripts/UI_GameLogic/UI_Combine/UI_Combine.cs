@@ -4,10 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
-using Data;
-using Cross;
-using Assets.Scripts.Cross;
-using Assets.Scripts.Com.Game.Module.CaSstatistic;
 
 namespace melbeVo
 {

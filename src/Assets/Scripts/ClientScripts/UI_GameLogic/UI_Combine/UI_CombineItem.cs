@@ -1,8 +1,5 @@
-using Assets.Scripts.MyCommon;
-using Assets.Scripts.Cross;
 using UnityEngine;
 using UnityEngine.UI;
-using Data;
 
 namespace melbeVo
 {

@@ -1,8 +1,6 @@
-using Assets.Scripts.MyCommon;
 using UnityEngine;
 using LitJson;
 using UnityEngine.UI;
-using Data;
 
 namespace melbeVo
 {

@@ -33,7 +33,7 @@ namespace melbeVo
 
         private IEnumerator LoadUI(object _obj)
         {
-            string ui_bundle = global::Enum_Bundle.ui_bundle.ToString();
+            string ui_bundle = Enum_Bundle.ui_bundle.ToString();
 
             yield return global::AssetBundles.AssetBundleManager.StartCoroutine(
                 ui_bundle.LoadPrefab("UI_DanceRank", (obj) =>
@@ -51,7 +51,7 @@ namespace melbeVo
                     m_uiDanceRank = _ui;
 
                     //结算播放音效
-                    global::GameConfig.PlayAudioEffect_UI(global::Enum_SoundEffect_UI.jiemian);
+                    global::GameConfig.PlayAudioEffect_UI(Enum_SoundEffect_UI.jiemian);
                 }));
         }
     }

@@ -2,17 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using proto;
-using User;
-using Trigger.Condition;
-using Task;
-using Message;
-using Carousel;
-using Carousel.Effect;
-using Guild.Log;
-using Guild;
-using Module;
-using Module.Log;
-using Guild.Log.Msg;
 namespace melbeVo
 {
     public class UI_CombineBuy : UI_AniView

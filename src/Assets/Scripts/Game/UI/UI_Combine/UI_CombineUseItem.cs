@@ -1,14 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Config;
-using Module.Log;
-using Guild;
 using proto;
-using User;
-using Task;
-using Equip;
-using Message;
 
 namespace melbeVo
 {

@@ -3,8 +3,6 @@ using proto;
 
 namespace melbeVo
 {
-	using Event_UIListener; 
-	using Vectrosity;
 
     /// <summary>
     /// 任务系统业务逻辑协调者

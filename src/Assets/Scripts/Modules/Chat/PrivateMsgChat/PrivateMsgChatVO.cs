@@ -1,4 +1,3 @@
-using EmojiChat;
 using proto;
 
 public class PrivateMsgChatVO : IChatVO

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using proto;
-using UIExtensionMethods;
 using UnityEngine;
 
 namespace melbeVo

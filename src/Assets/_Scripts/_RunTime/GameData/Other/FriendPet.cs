@@ -4,7 +4,6 @@ using melbeVo;
 using melbeVo.Utils;
 using HutongGames.PlayMaker;
 using CoreGameLib;
-using Protocol;
 
 /// <summary>
 /// 好友玩具

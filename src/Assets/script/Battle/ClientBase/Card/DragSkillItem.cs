@@ -1,5 +1,4 @@
 using System.Collections;
-using ToolCool;
 using UnityEngine;
 
 namespace melbeVo

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using ChatBase;
 using proto;
-using ToolCool;
 using UnityEngine;
 
 

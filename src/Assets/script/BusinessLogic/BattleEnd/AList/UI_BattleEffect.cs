@@ -1,4 +1,3 @@
-using ToolCool;
 using UnityEngine;
 using UnityEngine.UI;
 

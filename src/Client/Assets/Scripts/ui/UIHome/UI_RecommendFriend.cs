@@ -6,9 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 
-using calvador.net;
 using proto;
-using PureMVC.Interfaces;
 
 #endregion
 

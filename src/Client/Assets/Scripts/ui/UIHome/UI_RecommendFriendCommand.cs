@@ -1,7 +1,5 @@
 #region using
 
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 using UnityEngine;
 #endregion
 

@@ -2,9 +2,6 @@
 
 using System;
 using System.Collections.Generic;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
-using calvador.net;
 using proto;
 
 #endregion

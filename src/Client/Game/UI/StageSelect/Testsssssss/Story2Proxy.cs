@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using melbeVo.Utils;
-using Pet3rdAvgHandleMsgMdl;
-using PetEnum;
+using static PetEnum;
 
 namespace melbeVo
 {

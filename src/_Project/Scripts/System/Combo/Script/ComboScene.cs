@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using melbeVo;
-using Protos;
 using NetBuffer.Net.Event;
 using NetBuffer.Net.Protocol;
-using Sys;
 using AssetBundles;
 
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using melbeVo;
-using Protos;
 
 public class ComboSceneCommand : CommandBasic
 {

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using melbeVo;
-using UI_Deploy;
 using UnityEngine.UI;
 
 namespace melbeVo{

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using UI_Deploy;
 using melbeVo;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI_Deploy;
 using melbeVo;
 using UnityEngine.UI;
 

@@ -1,7 +1,4 @@
 using System;
-using Protocal;
-using CatLib;
-using MuGame;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

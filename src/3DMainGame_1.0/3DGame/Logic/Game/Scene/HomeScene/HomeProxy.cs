@@ -1,9 +1,5 @@
 using System;
-using Protocal;
-using CatLib;
-using MuGame;
 using Object = UnityEngine.Object;
-using Utils;
 
 namespace melbeVo
 {

@@ -1,5 +1,4 @@
 using melbeVo;
-using proto.CsvToProto;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using melbeVo;
-using melbeVo.CsvToProto;
 using proto;
 using UnityEngine;
 using UnityEngine.UI;

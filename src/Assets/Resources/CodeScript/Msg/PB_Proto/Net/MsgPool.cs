@@ -1,6 +1,5 @@
 using System;
 using melbeVo.Net;
-using Rookie;
 using System.Collections.Generic;
 using ProtoBuf;
 using proto;

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 
 #if UNITY_EDITOR // Platform is Editor or Standalone
-using UnityEditor;
 #endif
 namespace melbeVo
 {

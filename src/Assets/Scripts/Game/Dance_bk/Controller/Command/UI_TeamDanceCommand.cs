@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Data;
 using AssetBundles;
 
 namespace melbeVo

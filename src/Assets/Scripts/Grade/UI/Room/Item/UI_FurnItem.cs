@@ -1,9 +1,6 @@
 using System;
-using PureMVC.Patterns;
 using UnityEngine;
-using PureMVC.Interfaces;
 using UnityEngine.UI;
-using JLibrary;
 
 namespace melbeVo
 {

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Protocol;
 using UnityEngine;
 
 namespace melbeVo

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using JLayout;
 using UnityEngine;
 using UnityEngine.UI;
 

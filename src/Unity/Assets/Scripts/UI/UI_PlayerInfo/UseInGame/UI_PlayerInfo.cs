@@ -1,9 +1,6 @@
 using System;
 using DG.Tweening;
-using Google.ProtocolBuffers;
 using LitJson;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 using UnityEngine;
 using UnityEngine.UI;
 

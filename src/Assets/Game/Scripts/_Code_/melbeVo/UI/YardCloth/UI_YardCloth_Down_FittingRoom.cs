@@ -77,7 +77,7 @@ namespace melbeVo
 
         private void JudgeHideAll()
         {
-            if( Input.GetMouseButtonDown( 0 ) && ( !UIHelper.RayOverUI( new string[] { global::Enum_Canvas.UI_GameGuiderCanvas.ToString() } ) ) )
+            if( Input.GetMouseButtonDown( 0 ) && ( !UIHelper.RayOverUI( new string[] { Enum_Canvas.UI_GameGuiderCanvas.ToString() } ) ) )
             {
                 if( EventSystem.current.currentSelectedGameObject == null )
                 {

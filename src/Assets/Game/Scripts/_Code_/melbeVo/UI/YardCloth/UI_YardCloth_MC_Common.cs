@@ -56,7 +56,7 @@ namespace melbeVo
         {
             facade.RemoveEvent( global::Event_Enum.YardCloth_Refresh.ToString(), new Func<object[], bool>( this.EventRefresh ) );
             facade.RemoveEvent( global::Event_Enum.PetInfo_CurPetBuyFinish.ToString(), new Func<object[], bool>( this.EventCurPetBuyFinish ) );
-            facade.RemoveCmd( global::CMD_Enum.UI_YardCloth_Pet.ToString() );
+            facade.RemoveCmd( CMD_Enum.UI_YardCloth_Pet.ToString() );
         }
 
         protected override void GameStart()
@@ -81,12 +81,12 @@ namespace melbeVo
             aqPet.isLocalPos = true;
             aqPet.rotate = Vector3.zero;
             aqPet.isLocalRotate = true;
-            aqPet.mediatorName = global::CMD_Enum.UI_YardCloth_Pet.ToString();
+            aqPet.mediatorName = CMD_Enum.UI_YardCloth_Pet.ToString();
             global::PetVO data = global::DataBase.GetData<global::PetVO>( this.TUIPetInfoProxy.CurPetInfo.ID.ToString() );
             aqPet.bundle = data.bundle;
             aqPet.prefab = data.prefab + "_cloth";
             aqPet.scale = Vector3.one * data.scale;
-            aqPet.petLayer = global::Enum_Layer.UIPet;
+            aqPet.petLayer = Enum_Layer.UIPet;
             aqPet.shadowType = Shadow.ShadowType.None;
             aqPet.poseType = ClothMgr.PoseType.LikeAnimal;
             aqPet.clothIDs = this.TUIPetInfoProxy.CurPetInfo.Clothes;

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using proto;
 using melbeVo.UI;
-using melbeVo.UI.FlyObj;
 
 namespace melbeVo.UI_Module
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using PureMVC.Interfaces;
 using UnityEngine;
 using UnityEngine.UI;
 using melbeVo.Net;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CMD;
 using proto;
 using UnityEngine.EventSystems;
 

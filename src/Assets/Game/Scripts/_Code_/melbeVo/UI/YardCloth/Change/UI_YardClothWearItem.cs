@@ -91,7 +91,7 @@ namespace melbeVo
 
         protected override void GameAwake()
         {
-            global::UGUIBtnListener.Get( base.gameObject, global::Enum_SoundEffect_UI.anniu.ToString(), true ).onClicked += new VoidDelegate( this.OnClickItem );
+            global::UGUIBtnListener.Get( base.gameObject, Enum_SoundEffect_UI.anniu.ToString(), true ).onClicked += new VoidDelegate( this.OnClickItem );
             this.m_Select = base.transform.FindChild( "Cloth/Select" );
             this.m_Cloth = base.transform.FindChild( "Cloth" );
             this.m_Cloth.gameObject.SetActive( false );
@@ -160,7 +160,7 @@ namespace melbeVo
                     UIHelper.SetItemStars( this.m_Star, data.star, UIHelper.Enum_StarUseType.Normal, null );
                     if( data.isEffects == 1 )
                     {
-                        this.YardClothProxy.LoadRes( this.m_Fx, global::Enum_Bundle.ui_bundle.ToString(), "UI_Item_ShopCloth_Light_prf", null, false );
+                        this.YardClothProxy.LoadRes( this.m_Fx, Enum_Bundle.ui_bundle.ToString(), "UI_Item_ShopCloth_Light_prf", null, false );
                     }
                     else
                     {

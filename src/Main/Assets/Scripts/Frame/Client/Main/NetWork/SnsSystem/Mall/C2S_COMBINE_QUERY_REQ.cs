@@ -1,5 +1,4 @@
 //组合查询家具信息
-using Tool;
 using proto;
 
 public class C2S_COMBINE_QUERY_REQ : BaseRqst

@@ -1,6 +1,5 @@
 //查询当前版动的宠物
 using proto;
-using Tool;
 
 public class C2S_QUERY_ACTIVE_PET_REQ : BaseRqst
 {
