@@ -1,6 +1,5 @@
 namespace melbeVo
 {
-    using DG.Tweening;
     using proto;
     using UnityEngine;
 

@@ -5,7 +5,6 @@ using melbeVo;
 using melbeVo.Utils;
 using UnityEngine.UI;
 using LitJson;
-using UnityEngine.Rendering;
 
 public class WeatherSystem : ProxyBasic
 {

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using melbeVo;
 using UnityEngine;
 using UnityEngine.UI;

@@ -936,4 +936,9 @@ public enum Event_Enum
     //shop 界面的摇一摇抽奖奖励
     EvaluateStar_SelectStar,
     EvaluateStar_ChestFetchRsp,
+    FriendsUpdateTeamStatus,
+    MR_P_SYNC_HERO_RECRUIT_PERSON_TIME,
+    PetInfo_RefreshInfoPanel,
+    TeamInvite_GetFriendList,
+    TeamInvite_RefreshFriend,
 };

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using melbeVo;
 using proto;
-using PlayerInfo = proto.PlayerInfo;
 using UnityEngine.SceneManagement;
 
 namespace melbeVo

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using melbeVo;
+using proto;
 
 public class UI_TeamInviteItem : ViewBasic
 {

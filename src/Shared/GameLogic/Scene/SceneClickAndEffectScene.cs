@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Event_Enum = global::Event_Enum;
-using GameEvent = global::GameEvent;
 using UnityEngine;
 using proto;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using melbeVo;
 using Facade = melbeVo.Facade;
-using proto = global::proto;
 
 public class UI_TrainMediator : MediatorBasic
 {

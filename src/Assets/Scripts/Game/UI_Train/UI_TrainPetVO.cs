@@ -1,5 +1,4 @@
 using UnityEngine;
-using proto = global::proto;
 
 public class UI_TrainPetVO:IData
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using melbeVo;
 using UnityEngine;
-using proto = global::proto;
 
 public class UI_TrainProxy : ProxyBasic
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using proto = global::proto;
 /// <summary>
 /// 后端数据部分
 /// </summary>

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using proto;
 using melbeVo;
-using DG.Tweening;
 using LitJson;
 using UnityEngine.UI;
 

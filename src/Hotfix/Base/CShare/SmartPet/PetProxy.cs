@@ -1,4 +1,3 @@
-using Event_Enum = Event_Enum;
 
 namespace melbeVo
 {

@@ -8,7 +8,7 @@ using melbeVo;
 public class GameEvent : CEvent
 {
 
-    public GameEvent(string eventName, System.Object[] params_)
+    public GameEvent(string eventName, params System.Object[] params_)
         : base(eventName, params_)
     {
 

@@ -176,7 +176,7 @@ namespace melbeVo
         /// <returns></returns>
         bool Motion_Upgrade_Rsp(object[] args)
         {
-            melbeVo.proto.Motion cur_motion = (melbeVo.proto.Motion)args[0];
+            proto.Motion cur_motion = (proto.Motion)args[0];
             JerryDebug.LogMsg(melbeVo.Net.S2C_MOTION_UPGRADE_rspn.rsp);
             if (melbeVo.Net.S2C_MOTION_UPGRADE_rspn.rsp != null)
             {

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using melbeVo.Utils;
 using System;
 using System.Collections;

@@ -8,7 +8,7 @@ class UI_PrivateMsgChatProxy : ProxyBasic
     /// <summary>
     /// 显示聊天@ UI_PrivateMsgChat.ReadOutMsg
     /// </summary>
-    public CallFn<System.Collections.Generic.List<proto.PChat_OneChat>> analysys;
+    public CallFn<System.Collections.Generic.List<PChat_OneChat>> analysys;
     public UI_PrivateMsgChatProxy(string NAME)
         : base(NAME)
     {

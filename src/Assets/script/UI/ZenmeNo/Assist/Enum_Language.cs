@@ -166,6 +166,7 @@ namespace Assets.Script
         UI_HouseAtlasDetial,
         UI_HouseAtlasUP,
         UI_ItemGiveUp,
+        Null,
     }
 
 }

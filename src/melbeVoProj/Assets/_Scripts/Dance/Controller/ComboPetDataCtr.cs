@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using proto;
-using Protocol = proto.CMD_BATTLE.Protocol;
 using melbeVo;
 
 public class ComboPetDataCtr : DanceTargetMgr

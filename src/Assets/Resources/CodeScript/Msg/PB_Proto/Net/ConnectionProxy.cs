@@ -100,7 +100,7 @@ namespace melbeVo.Net
 
         protected bool doCreateConnection(object[] args)
         {
-            UnitySocket.MSG_haldlerPool = MsgPool.MSG_handlerPool;
+            global::UnitySocket.UnitySocket.MSG_haldlerPool = MsgPool.MSG_handlerPool;
 
             NetworkConfig config = NetworkConfig.GetInstance();
             string[] addr = _tokeninfo.addr.Split(':');
@@ -144,6 +144,11 @@ namespace melbeVo.Net
             {
                 DebugTool.LogBlue(string.Format("<------------------连接成功，2 进行 skey 申请 id:{0}, skey:{1}------------------>", userId, skey));
             }
+        }
+
+        public void Send<T>(ushort cmd, T data)
+        {
+            Send<T>((CMD_PLAYER)cmd, data);
         }
 
         public void Send<T>(CMD_PLAYER cmd, T data)

@@ -1,5 +1,4 @@
 using System;
-using DG.Tweening;
 using LitJson;
 using UnityEngine;
 using UnityEngine.UI;

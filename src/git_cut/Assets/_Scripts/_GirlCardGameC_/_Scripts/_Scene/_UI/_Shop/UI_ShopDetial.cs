@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 	
 namespace melbeVo {
 	public class UI_ShopBoxDetial : UI_CommonAni

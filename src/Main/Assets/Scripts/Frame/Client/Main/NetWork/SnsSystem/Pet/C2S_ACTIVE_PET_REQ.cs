@@ -1,6 +1,5 @@
 using System;
 using proto;
-using DG.Tweening;
 using melbeVo;
 
 public class C2S_ACTIVE_PET_REQ : BaseRqst

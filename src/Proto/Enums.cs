@@ -1,0 +1,179 @@
+// Enumerations of the game protocol.
+namespace proto
+{
+    // Return codes of the game server (the error code of every response).
+    public enum RET_PLAYER
+    {
+        ERR_OK = 0,
+        ERR_GOLD_LESS = 57345,
+        ERR_DIAMOND_LESS = 57346,
+        ERR_RECHARGE_LESS = 57347,
+        ERR_ENERGY_LESS = 57348,
+        ERR_COIN_LESS = 57349,
+        ERR_MEDAL_LESS = 57350,
+        ERR_MEDAL_LESS_ARENA = 57351,
+        ERR_HEART_LESS = 57352,
+        ERR_EQUIP_LEVEL_REQ = 57354,
+        ERR_EQUIP_RESOLVE_LV2 = 57355,
+        ERR_EQUIP_RESOLVE_LV3 = 57356,
+        ERR_EQUIP_COUNT_LIMIT = 57357,
+        ERR_MATERIAL_INVALID = 57358,
+        ERR_NPC_FAVOR_LEVEL_NOT_BIG = 57359,
+        ERR_CHALLENGE_MEDAL_LESS = 57361,
+        ERR_PLAYER_LEVEL_REQ = 57601,
+        ERR_VIP_LEVEL_REQ = 57602,
+        ERR_EQUIP_ENCH_LV4 = 57857,
+        ERR_EQUIP_ENCH_SCORE2 = 57858,
+        ERR_EQUIP_ENCH_SCORE3 = 57859,
+        ERR_ARENA_CUP_LESS = 57889,
+        ERR_EQUIP_NOT_FOUND = 57905,
+        ERR_LEVEL_LESS = 60929,
+        ERR_EMBATTLE_POWER_LACK = 60930,
+        ERR_UNKOWN = 65535,
+        RET_PLAYER_COIN_NOT_ENOUGH = ERR_GOLD_LESS,
+        RET_PLAYER_DIAMOND_NOT_ENOUGH = ERR_DIAMOND_LESS,
+        RET_PLAYER_SP_NOT_ENOUGH = ERR_ENERGY_LESS,
+        RET_PLAYER_VOUCHER_COIN_NOT_ENOUGH = ERR_COIN_LESS,
+        RET_PLAYER_HEART_NOT_ENOUGH = ERR_HEART_LESS,
+    }
+
+    public enum SEX
+    {
+        SEX_INIT = 0,
+        SEX_MALE = 1,
+        SEX_FEMALE = 2,
+        MALE = SEX_MALE, Male = SEX_MALE, male = SEX_MALE, Man = SEX_MALE, BOY = SEX_MALE,
+        FEMALE = SEX_FEMALE, Female = SEX_FEMALE, female = SEX_FEMALE, GIRL = SEX_FEMALE, sexF = SEX_FEMALE,
+    }
+
+    public enum FEED_ATTR
+    {
+        FEED_ATTR_FOOD = 1,
+        FEED_ATTR_WATER = 2,
+        FEED_ATTR_MOOD = 3,
+        FEED_ATTR_CLEAN = 4,
+        FOOD = FEED_ATTR_FOOD, FA_FOOD = FEED_ATTR_FOOD, ATTR_FOOD = FEED_ATTR_FOOD,
+        WATER = FEED_ATTR_WATER, FA_WATER = FEED_ATTR_WATER, ATTR_WATER = FEED_ATTR_WATER,
+        MOOD = FEED_ATTR_MOOD, FA_MOOD = FEED_ATTR_MOOD, ATTR_MOOD = FEED_ATTR_MOOD, PLAY = FEED_ATTR_MOOD,
+        CLEAN = FEED_ATTR_CLEAN, FA_CLEAN = FEED_ATTR_CLEAN, ATTR_HEALTH = FEED_ATTR_CLEAN, HEALTH = FEED_ATTR_CLEAN,
+    }
+
+    public enum TRAIN_ATTR
+    {
+        TRAIN_ATTR_HP = 1,
+        TRAIN_ATTR_ATK_PHSIC = 2,
+        TRAIN_ATTR_ATK_MAGIC = 3,
+        TRAIN_ATTR_DEF_PHSIC = 4,
+        TRAIN_ATTR_DEF_MAGIC = 5,
+        TRAIN_ATTR_SPD = 6,
+        FRIENDSHIP = 7,
+        HUNGER = 8,
+        THRIST = 9,
+        CLEANESS = 10,
+        WEIGHT = 11,
+        ENERGY = 12,
+        SKILL_POWER = 13,
+        SKILL_CUTE = 14,
+        FIGHT = 15,
+        RECRUIT = 16,
+        THEATRE = 17,
+        INCOME = 18,
+        HALL = 19,
+        EXPLORE = 20,
+        DISK = 21,
+        TALENT = 22,
+        TRAIL_OTHER = 23,
+    }
+
+    public enum FIGHT_ATTR
+    {
+        FIGHT_ATTR_HP = 1,
+        FIGHT_ATTR_ATK_PHSIC = 2,
+        FIGHT_ATTR_ATK_MAGIC = 3,
+        FIGHT_ATTR_DEF_PHSIC = 4,
+        FIGHT_ATTR_DEF_MAGIC = 5,
+        FIGHT_ATTR_SPD = 6,
+        HIT_RATIO = 7,
+        DODGE = 8,
+        MONEY = 9,
+        HP = FIGHT_ATTR_HP, ATTACK = FIGHT_ATTR_ATK_PHSIC, MAGIC_ATTACK = FIGHT_ATTR_ATK_MAGIC,
+        PHYSICS_DEF = FIGHT_ATTR_DEF_PHSIC, MAGIC_DEF = FIGHT_ATTR_DEF_MAGIC, SPEED = FIGHT_ATTR_SPD, HIT = HIT_RATIO,
+    }
+
+    public enum EQUIP_POS
+    {
+        EQUIP_EAR = 1,
+        EQUIP_FACE = 2,
+        EQUIP_BODY = 3,
+        EQUIP_FULLBODY = 4,
+        EQUIP_POS_BACK = 5,
+        ewsHead = EQUIP_EAR, POS_HAT = EQUIP_EAR, EQUIP_POS_RING1 = EQUIP_EAR,
+        ewsFace = EQUIP_FACE, POS_COAT = EQUIP_FACE, EQUIP_POS_RING2 = EQUIP_FACE,
+        ewsBody = EQUIP_BODY, POS_TROUSER = EQUIP_BODY, EQUIP_POS_RING3 = EQUIP_BODY,
+        ewsSpecial = EQUIP_FULLBODY, EQUIP_POS_SUIT = EQUIP_FULLBODY,
+    }
+
+    public enum FRIEND_STATE
+    {
+        FRIEND_STATE_NONE = 0,
+        FRIEND_STATE_FOLLOW = 1,
+        FRIEND_STATE_FOLLOW_EACH_OTHER_HALF = 2,
+        FRIEND_STATE_FOLLOW_EACH_OTHER = 3,
+        LBS = 4,
+        FOLLOWER = FRIEND_STATE_FOLLOW_EACH_OTHER_HALF,
+        FW_EA = FRIEND_STATE_FOLLOW_EACH_OTHER, F_CONFIRM = FRIEND_STATE_FOLLOW_EACH_OTHER,
+    }
+
+    public enum MISSION_TYPE { DAILY = 1, SPECIAL = 2 }
+
+    public enum MISSION_STATE
+    {
+        M_STATE_UNSTART = 1,
+        M_STATE_FINISHED = 2,
+        M_STATE_FETCHED = 3,
+        IMS_PROCESSING = M_STATE_UNSTART, state_not_fulfill = M_STATE_UNSTART,
+        IMS_READY_TO_FETCH = M_STATE_FINISHED, state_fulfilled = M_STATE_FINISHED,
+        IMS_DONE = M_STATE_FETCHED, state_rewarded = M_STATE_FETCHED, MS_DONE = M_STATE_FETCHED,
+    }
+
+    public enum ORDER_MISSION_STATE
+    {
+        NONE = 0,
+        NEW = 1,
+        PROGRESS = 2,
+        COOLDOWN = 3,
+        ORDER_MISSION_STATE_EMPTY = NONE, ORDER_MISSION_STATE_DONE = PROGRESS, ORDER_MISSION_STATE_CD = COOLDOWN,
+    }
+
+    public enum ATLAS_TYPE { }
+
+    public enum ATLAS_STATE
+    {
+        ATLAS_STATE_NONE = 0,
+        ATLAS_STATE_LOCK = 1,
+        ATLAS_STATE_HAS = 2,
+        ATLAS_STATE_FETCH = 3,
+        ATLAS_STATE_NULL = ATLAS_STATE_NONE, ATLAS_NONE = ATLAS_STATE_NONE,
+        ATLAS_CAN_MAKE = ATLAS_STATE_LOCK, ATLAS_CAN_LVUP = ATLAS_STATE_HAS, ATLAS_NEW = ATLAS_STATE_FETCH,
+    }
+
+    public enum COMBINE_TYPE { COMBINE_None = 0, COMBINE_DRESS = 1, COMBINE_EQUIP = 2, COMBINE_FURNITURE = 3 }
+
+    public enum CHAT_TYPE { CT_WORLD = 1, CT_GROUP = 2, CT_SYSTEM = 3, CT_GM = 4, CT_TEAM_MATCHING_RESQUE = 5, P2P = 6 }
+
+    public enum SNS_ROOM_TYPE { R_WORLD = 1, DANCE = 2, WALK = 3 }
+
+    public enum HOME_OPER { HOME_OPER_ROB = 1, HOME_OPER_BE_ROB = 2, HOME_OPER_KICK = 3, HOME_OPER_SAFE = 4, HOME_OPER_RELEASE = 5 }
+
+    public enum NEST_CHEST_STATE { CHEST_HAS_CHEST = 1 }
+
+    public enum STAGE_TYPE { }
+
+    public enum STAGE_RANK { EASY = 1, MIDDLE = 2, PERFECT = 3, RANK_B = MIDDLE }
+
+    public enum VIP_CARD_TYPE { VIP_CARD_TYPE_MONTH = 1, VIP_CARD_TYPE_HALF_YEAR = 2, VIP_CARD_TYPE_YEAR = 3, VIP_WEEK_CARD = 4 }
+
+    public enum WALK_EVENT_TYPE { WALK_MEET = 1, WALK_ASK = 2, WALK_PLATE = 3 }
+
+    public enum WALK_QUIT_REASON { WALK_QUIT_CONNECT_TIMEOUT = 1, WALK_QUIT_PET_SP_NOT_ENOUGH = 2 }
+}
