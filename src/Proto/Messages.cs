@@ -811,6 +811,7 @@ namespace proto
     [ProtoContract]
     public class TRAINER_START_RSP
     {
+        [ProtoMember(1)] public List<ENTRY> list = new List<ENTRY>();
         [ProtoContract]
         public class ENTRY
         {
@@ -1285,5 +1286,461 @@ namespace proto
         [ProtoMember(1)] public List<Res> output = new List<Res>();
         [ProtoMember(2)] public int evaluate_count;
         [ProtoMember(3)] public float evaluate_grade;
+    }
+
+    [ProtoContract]
+    public class BUY_CROP_FEED_CAPACITY_RSP
+    {
+        [ProtoMember(1)] public int capacity;
+        [ProtoMember(2)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class SNS_WALK_EVENT_BEGIN_NOTICE
+    {
+        [ProtoMember(1)] public WALK_EVENT_TYPE type;
+        [ProtoMember(2)] public List<WalkMate> mate_list = new List<WalkMate>();
+    }
+
+    [ProtoContract]
+    public class SNS_DANCE_START_RSP
+    {
+        [ProtoMember(1)] public uint stage_id;
+        [ProtoMember(2)] public List<Motion> motion_list = new List<Motion>();
+        [ProtoMember(3)] public List<Player> player_list = new List<Player>();
+        [ProtoMember(4)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class SNS_DANCE_CHECK_START_RSP
+    {
+        [ProtoMember(1)] public uint stage_id;
+        [ProtoMember(2)] public List<Motion> motion_list = new List<Motion>();
+        [ProtoMember(3)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class SNS_DANCE_FINISH_RSP
+    {
+        [ProtoMember(1)] public List<Res> res_list = new List<Res>();
+        [ProtoMember(2)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class SNS_DANCE_CHECK_FINISH_RSP
+    {
+        [ProtoMember(1)] public List<Res> res_list = new List<Res>();
+        [ProtoMember(2)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class SNS_DANCE_QUIZ_START_NOTICE
+    {
+        [ProtoMember(1)] public string text = "";
+    }
+
+    [ProtoContract]
+    public class SNS_DANCE_QUIZ_ANSWER_RSP
+    {
+        [ProtoMember(1)] public List<Res> res_list = new List<Res>();
+        [ProtoMember(2)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class SNS_DANCE_QUIZ_FINISH_NOTICE
+    {
+        [ProtoMember(1)] public string text = "";
+        [ProtoMember(2)] public List<QuizRankingEntry> ranking = new List<QuizRankingEntry>();
+    }
+
+    [ProtoContract]
+    public class TITLE_QUERY_RSP
+    {
+        [ProtoMember(1)] public uint id;
+        [ProtoMember(2)] public List<Res> res_list = new List<Res>();
+    }
+
+    [ProtoContract]
+    public class TITLE_UNLOCK_RSP
+    {
+        [ProtoMember(1)] public Pet pet;
+        [ProtoMember(2)] public List<Res> res_list = new List<Res>();
+        [ProtoMember(3)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class QUERY_TRAIN_FEED_RSP
+    {
+        [ProtoMember(1)] public List<Item> item_list = new List<Item>();
+    }
+
+    [ProtoContract]
+    public class USE_TRAIN_FEED_RSP
+    {
+        [ProtoMember(1)] public Item item;
+        [ProtoMember(2)] public Pet pet;
+        [ProtoMember(3)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class EQUIP_LOTTERY_RSP
+    {
+        [ProtoMember(1)] public List<Res> res_list = new List<Res>();
+        [ProtoMember(2)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class QUERY_MAIL_RSP
+    {
+        [ProtoMember(1)] public List<Mail> list = new List<Mail>();
+    }
+
+    [ProtoContract]
+    public class TRAINER_FINISH_RSP
+    {
+        [ProtoMember(1)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class COMBINE_RSP
+    {
+        [ProtoMember(1)] public uint id;
+        [ProtoMember(2)] public List<Item> crop_list = new List<Item>();
+        [ProtoMember(3)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class COMBINE_BUY_RSP
+    {
+        [ProtoMember(1)] public List<Item> crop_list = new List<Item>();
+        [ProtoMember(2)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class LOGIN_RSP
+    {
+        [ProtoMember(1)] public Player player;
+        [ProtoMember(2)] public RedDot red_dot;
+        [ProtoMember(3)] public uint sign_in_id;
+        [ProtoMember(4)] public bool new_sp;
+        [ProtoMember(5)] public List<uint> theme_list = new List<uint>();
+    }
+
+    [ProtoContract]
+    public class HEARTBEAT_RSP
+    {
+        [ProtoMember(1)] public long time;
+        [ProtoMember(2)] public RedDot red_dot;
+        [ProtoMember(3)] public List<SceneOutput> scene_output_list = new List<SceneOutput>();
+    }
+
+    [ProtoContract]
+    public class SET_PLAYER_INFO_RSP
+    {
+        [ProtoMember(1)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class SET_PLAYER_NICKNAME_RSP
+    {
+        [ProtoMember(1)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class SIGN_IN_RSP
+    {
+        [ProtoMember(1)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class SPOT_QUERY_AND_MARK_RSP
+    {
+        [ProtoMember(1)] public bool marked;
+    }
+
+    [ProtoContract]
+    public class SCENE_THEME_SET_RSP
+    {
+        [ProtoMember(1)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class GM_COMMAND_RSP
+    {
+        [ProtoMember(1)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class BUY_GOLD_RSP
+    {
+        [ProtoMember(1)] public uint id;
+        [ProtoMember(2)] public int gold;
+        [ProtoMember(3)] public List<uint> bought_list = new List<uint>();
+        [ProtoMember(4)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class BUY_GOLD_QUERY_RSP
+    {
+        [ProtoMember(1)] public List<uint> bought_list = new List<uint>();
+    }
+
+    [ProtoContract]
+    public class GET_SP_OUTPUT_RSP
+    {
+        [ProtoMember(1)] public List<Res> reward_list = new List<Res>();
+        [ProtoMember(2)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class DROP_CROP_FEED_RSP
+    {
+        [ProtoMember(1)] public Item item;
+    }
+
+    [ProtoContract]
+    public class QUERY_ACTIVE_PET_RSP
+    {
+        [ProtoMember(1)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class TrainQueryRsp
+    {
+        [ProtoMember(1)] public List<TRAIN_ATTR> attr_list = new List<TRAIN_ATTR>();
+    }
+
+    [ProtoContract]
+    public class TrainDoneRsp
+    {
+        [ProtoMember(1)] public List<Res> reward_list = new List<Res>();
+        [ProtoMember(2)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class FEED_QUERY_RSP
+    {
+        [ProtoMember(1)] public int attr_val;
+        [ProtoMember(2)] public List<Item> item_list = new List<Item>();
+    }
+
+    [ProtoContract]
+    public class TOUCH_PET_RSP
+    {
+        [ProtoMember(1)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class EQUIP_PET_RSP
+    {
+        [ProtoMember(1)] public List<Equip> equip_list = new List<Equip>();
+        [ProtoMember(2)] public Pet pet;
+        [ProtoMember(3)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class RENAME_PET_RSP
+    {
+        [ProtoMember(1)] public uint id;
+        [ProtoMember(2)] public string name = "";
+        [ProtoMember(3)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class ACTIVE_PET_RSP
+    {
+        [ProtoMember(1)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class INIT_PET_RSP
+    {
+        [ProtoMember(1)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class QUERY_TALENT_RSP
+    {
+        [ProtoMember(1)] public List<Talent> talent_list = new List<Talent>();
+        [ProtoMember(2)] public int talent_piece;
+    }
+
+    [ProtoContract]
+    public class PLACE_TALENT_RSP
+    {
+        [ProtoMember(1)] public List<Talent> talent_list = new List<Talent>();
+        [ProtoMember(2)] public Pet pet;
+        [ProtoMember(3)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class BREAK_TALENT_RSP
+    {
+        [ProtoMember(1)] public List<Talent> talent_list = new List<Talent>();
+        [ProtoMember(2)] public int talent_piece;
+    }
+
+    [ProtoContract]
+    public class TALENT_LOTTERY_RSP
+    {
+        [ProtoMember(1)] public Talent talent;
+        [ProtoMember(2)] public int talent_piece;
+        [ProtoMember(3)] public List<Res> res_list = new List<Res>();
+        [ProtoMember(4)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class UPGRADE_EQUIP_SLOT_RSP
+    {
+        [ProtoMember(1)] public Pet pet;
+        [ProtoMember(2)] public int equip_piece;
+        [ProtoMember(3)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class QUERY_EQUIP_PIECE_RSP
+    {
+        [ProtoMember(1)] public int equip_piece;
+    }
+
+    [ProtoContract]
+    public class QueryMotionListRsp
+    {
+        [ProtoMember(1)] public List<Motion> motion_list = new List<Motion>();
+    }
+
+    [ProtoContract]
+    public class UpgradeMotionRsp
+    {
+        [ProtoMember(1)] public Motion motion;
+        [ProtoMember(2)] public Pet pet;
+        [ProtoMember(3)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class PASS_STAGE_RSP
+    {
+        [ProtoMember(1)] public Player diff_player;
+        [ProtoMember(2)] public List<Res> reward_list = new List<Res>();
+        [ProtoMember(3)] public List<Res> first_reward_list = new List<Res>();
+    }
+
+    [ProtoContract]
+    public class EASY_PASS_STAGE_RSP
+    {
+        [ProtoMember(1)] public Player diff_player;
+        [ProtoMember(2)] public List<Res> reward_list = new List<Res>();
+    }
+
+    [ProtoContract]
+    public class START_STAGE_FIGHT_RSP
+    {
+        [ProtoMember(1)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class CLEAR_HARD_STAGE_GOT_TALENT_FLAG_RSP
+    {
+        [ProtoMember(1)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class FETCH_STAGE_REWARD_RSP
+    {
+        [ProtoMember(1)] public List<Res> res_list = new List<Res>();
+        [ProtoMember(2)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class FETCH_CHAPTER_AWARD_RSP
+    {
+        [ProtoMember(1)] public List<Res> res_list = new List<Res>();
+        [ProtoMember(2)] public List<uint> awarded_chapters = new List<uint>();
+        [ProtoMember(3)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class QUERY_FIGHT_SCHEME_RSP
+    {
+        [ProtoMember(1)] public List<Pet> pet_list = new List<Pet>();
+    }
+
+    [ProtoContract]
+    public class MISSION_QUERY_RSP
+    {
+        [ProtoMember(1)] public List<Mission> mission_list = new List<Mission>();
+        [ProtoMember(2)] public int activeness;
+        [ProtoMember(3)] public List<uint> activeness_fetched = new List<uint>();
+    }
+
+    [ProtoContract]
+    public class MISSION_FETCH_REWARDS_RSP
+    {
+        [ProtoMember(1)] public Player diff_player;
+        [ProtoMember(2)] public List<Res> res_list = new List<Res>();
+        [ProtoMember(3)] public List<Mission> mission_list = new List<Mission>();
+        [ProtoMember(4)] public int activeness;
+    }
+
+    [ProtoContract]
+    public class ORDER_MISSION_QUERY_RSP
+    {
+        [ProtoMember(1)] public List<OrderMission> list = new List<OrderMission>();
+    }
+
+    [ProtoContract]
+    public class ORDER_MISSION_COMMIT_RSP
+    {
+        [ProtoMember(1)] public List<OrderMission> list = new List<OrderMission>();
+        [ProtoMember(2)] public List<Res> reward_list = new List<Res>();
+        [ProtoMember(3)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class ORDER_MISSION_GIVE_UP_RSP
+    {
+        [ProtoMember(1)] public OrderMission mission;
+    }
+
+    [ProtoContract]
+    public class ORDER_MISSION_CLEAR_CD_RSP
+    {
+        [ProtoMember(1)] public OrderMission mission;
+        [ProtoMember(2)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class FARM_QUERY_RSP
+    {
+        [ProtoMember(1)] public List<FarmLand> list = new List<FarmLand>();
+    }
+
+    [ProtoContract]
+    public class FARM_OPEN_RSP
+    {
+        [ProtoMember(1)] public FarmLand land;
+        [ProtoMember(2)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class FARM_GROW_RSP
+    {
+        [ProtoMember(1)] public FarmLand land;
+        [ProtoMember(2)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class FARM_HARVEST_RSP
+    {
+        [ProtoMember(1)] public FarmLand land;
+        [ProtoMember(2)] public List<Res> res_list = new List<Res>();
+        [ProtoMember(3)] public Player diff_player;
+    }
+
+    [ProtoContract]
+    public class FARM_SPEED_UP_RSP
+    {
+        [ProtoMember(1)] public FarmLand land;
+        [ProtoMember(2)] public Player diff_player;
     }
 }

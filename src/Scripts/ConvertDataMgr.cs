@@ -800,7 +800,7 @@ namespace melbeVo
 
         public static ParamVO GetGroupEffectDataByType(Enum_CardType _type)
         {
-            if (_type == Enum_CardType.None)
+            if (_type == Enum_CardType.CT_INVALID)
             {
                 return null;
             }
@@ -940,7 +940,7 @@ namespace melbeVo
                 _color = new Color32(110,192,60,255);
                 _color_outline = Color.white;
             }
-            else if(_data.groupType != Enum_CardType.None)
+            else if(_data.groupType != Enum_CardType.CT_INVALID)
             {
                 _color = new Color32(189,65,241,255);
                 _color_outline = Color.white;

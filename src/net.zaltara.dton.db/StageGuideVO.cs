@@ -1,14 +1,6 @@
 using System;
 using net.ib.dt.db.vo;
-using net.ib.orm.vo;
-using net.ib.orm.collect;
-using net.ib.orm.tools;
-using net.ib.orm;
-using net.ib.tools.log;
-using net.ib.sqlExcutor.dataAccessObject;
-using net.ib.mvc.db.dao;
 using net.ib.dt.db;
-using net.ib.dt.db.dao;
 
 
 namespace net.ib.dt.db.vo

@@ -75,12 +75,43 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>A clip's state: its time runs from 0 to its length (one second: there are no clips here).</summary>
+    public sealed class AnimationState
+    {
+        public float time;
+        public float length = 1f;
+    }
+
+    /// <summary>Plays clips by name; a clip plays for its length on the frame loop, then stops.</summary>
     public sealed class Animation : Behaviour
     {
+        readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        string current;
         bool playing;
 
         public bool isPlaying { get { return playing && running; } }
 
+        public AnimationState this[string name]
+        {
+            get
+            {
+                AnimationState state;
+                if (!states.TryGetValue(name, out state)) states[name] = state = new AnimationState();
+                return state;
+            }
+        }
+
         public bool Play() { playing = true; return true; }
+        public bool Play(string name)
+        {
+            current = name;
+            this[name].time = 0f;
+            playing = true;
+            float end = Time.time + this[name].length;
+            EngineLoop.Schedule(end, () => { if (current == name && Time.time >= end) playing = false; });
+            return true;
+        }
+        public bool IsPlaying(string name) { return isPlaying && current == name; }
+        public void Sample() { if (current != null && this[current].time >= this[current].length) playing = false; }
     }
 }

@@ -156,7 +156,23 @@ namespace UnityEngine
         public bool enableEmission = true;
     }
 
-    public sealed class AudioSource : Behaviour { }
+    /// <summary>Keeps its clip and flags; nothing is heard.</summary>
+    public sealed class AudioSource : Behaviour
+    {
+        bool playing, paused;
+
+        public AudioClip clip;
+        public bool loop;
+        public bool mute;
+        public float volume = 1f;
+        public bool isPlaying { get { return playing && !paused && running; } }
+
+        public void Play() { playing = true; paused = false; }
+        public void Stop() { playing = false; paused = false; }
+        public void Pause() { paused = true; }
+        public void UnPause() { paused = false; }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+    }
 
     public sealed class AudioClip : Object { }
 }

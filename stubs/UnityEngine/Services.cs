@@ -35,6 +35,10 @@ namespace UnityEngine
 
         public static int targetFrameRate = -1;
 
+        // The player's data folder is a folder "Data" in the current directory.
+        public static string dataPath { get { return System.IO.Path.Combine(Environment.CurrentDirectory, "Data"); } }
+        public static string streamingAssetsPath { get { return System.IO.Path.Combine(dataPath, "StreamingAssets"); } }
+
         // Raised by Quit; the player stops its frames on it.
         public static event Action quitting;
 

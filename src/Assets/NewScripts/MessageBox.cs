@@ -142,7 +142,7 @@ public class MessageBox : ViewBasic
         Facade.instance.ExecuteCmd(new CEvent(CMD_Enum.SystemModle.ToString(), new object[] { content }));
     }
 
-    public static void ShowTips(string tips, GameObject parent, Vector2 init_pos, bool is_alpha = true, float wait_time = 0, bool is_scale = false, bool is_fade_in = false)
+    public static void ShowTips(string tips, GameObject parent, Vector2 init_pos = default(Vector2), bool is_alpha = true, float wait_time = 0, bool is_scale = false, bool is_fade_in = false)
     {
         if (alphaTipGo == null)
         {
@@ -193,7 +193,7 @@ public class MessageBox : ViewBasic
         });
     }
 
-    public static void CheckNetWorkState(Action callback, int part)
+    public static void CheckNetWorkState(Action callback, int part = 0)
     {
         NetworkReachability networkState = Application.internetReachability;
         DebugTool.LogCyan("networkState: " + networkState);

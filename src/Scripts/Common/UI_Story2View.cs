@@ -215,7 +215,7 @@ namespace melbeVo
         //选中某个宠物后隐藏上一个宠物的信息
         private bool EventSelectOne(object[] args)
         {
-            _inName.text = ConvertDataMgr.CheckPetName(TStoryProxy._petConfig[TStoryProxy._curPetIdx].petID);
+            _inName.text = ConvertDataMgr.CheckPetName(TStoryProxy._petConfig[TStoryProxy._curPetIdx].petID, string.Empty);
             if (TStoryProxy._lastPetIdx != -1)
             {
                 _petInfos[TStoryProxy._lastPetIdx].gameObject.SetActive(false);

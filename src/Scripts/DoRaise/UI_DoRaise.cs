@@ -142,7 +142,7 @@ namespace melbeVo
             FillBtn();
             TranslateStaticLabel();
             
-            TryShow(immediate:true);
+            TryShow(withAnim: false);
         }
 
         protected override void GameOnDestroy()
@@ -166,7 +166,7 @@ namespace melbeVo
             base.InitData(data);
             _data = data as UI_DoRaiseProxy.DoRaiseInitData;
             everBeforeHide = false;
-            TryShow(immediate: true);
+            TryShow(withAnim: false);
         }
 
         protected override void BeforeHide(int flag)
@@ -293,6 +293,7 @@ namespace melbeVo
                 return true;
             }
             UI_DoRaiseProxy.IsInFeeding = true;
+            facade.DispatchEvent(new GameEvent(Event_Enum.DoRaise_UseRaiseItem.ToString(), rsp.item));
             _raiseRewards = rsp.reward_list;
 
             CalAddVal(rsp.diff_player);

@@ -643,7 +643,7 @@ namespace melbeVo
             if (battleProxy().m_PVEData.isGuide)
             {
                 facade.DispatchEvent(new GameEvent(Event_Enum.Battle_ChangeGuider.ToString(), card_index));
-                if (_dog_datas == null || _dog_datas.Count == 0 || _dog_datas[0].groupType == Enum_CardType.CT_NONE)
+                if (_dog_datas == null || _dog_datas.Count == 0 || _dog_datas[0].groupType == Enum_CardType.CT_INVALID)
                 {
                     if (m_isDragFull)
                     {
@@ -652,7 +652,7 @@ namespace melbeVo
                 }
                 else
                 {
-                    if (_dog_datas[0].groupFunType == Enum_CardFunctionType.NONE)
+                    if (_dog_datas[0].groupFunType == Enum_FunEffectType.None)
                     {
                         if (GameProxy.IsStoryGuide || _dog_datas[0].groupType == Enum_CardType.CT_6_SAME_COLOR || _dog_datas[0].groupType == Enum_CardType.CT_5_SAME_COLOR)
                         {

@@ -199,7 +199,7 @@ namespace melbeVo
                 };
 
 
-                if (structdog.shadowType != Shadow.ShadowType.UnEnable)
+                if (structdog.shadowType != Shadow.ShadowType.None)
                 {
                     petCtr.m_shadowData = new Shadow.ShadowData()
                     {

@@ -23,6 +23,8 @@ namespace melbeVo
 
         public int BuyCnt;
 
+        public bool IsLstLoadShow;
+
         public StateType CurStateType = StateType.None;
 
         public enum StateType

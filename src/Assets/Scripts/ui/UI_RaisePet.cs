@@ -68,7 +68,7 @@ namespace melbeVo
             _autoFeed = this._ui.FindChild("AutoFeedSet");
             UGUIEventListener.Get(this._autoFeed.gameObject, Enum_SoundEffect_UI.anniu.ToString(), true, Enum_Key.f).onClick += (go) =>
             {
-                if (HomeProxy.IsFunctionOpen("Vip"))
+                if (HomeProxy.IsFunctionOpen("Vip", true))
                 {
                     if (GameProxy.m_PlayerInfo.IsVip(proto.VIP_CARD_TYPE.VIP_WEEK_CARD))
                     {
@@ -262,7 +262,7 @@ namespace melbeVo
 
         private void OnClickEnterShop(GameObject go)
         {
-            if (HomeProxy.IsFunctionOpen("Shop"))
+            if (HomeProxy.IsFunctionOpen("Shop", true))
             {
                 EnterShopData data = new EnterShopData();
                 data.from_type = Enum_FromType.RaisePet;

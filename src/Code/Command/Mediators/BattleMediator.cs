@@ -344,7 +344,7 @@ namespace melbeVo
                         if (is_show_effect && is_player)
                         {
                             //判断是那种连击组
-                            if (_data.groupType != Enum_GroupType.None)
+                            if (_data.groupType != Enum_CardType.CT_INVALID)
                             {
                                 if (_data.isFirstIndex)
                                 {
@@ -532,7 +532,7 @@ namespace melbeVo
             {
                 if (battleProxy().CurBattleType == Enum_BattleType.DoublePVE)
                 {
-                    if (GameProxy.PvpType == Enum_PvpType.Challenge || GameProxy.PvpType == Enum_PvpType.Robot)
+                    if (GameProxy.PvpType == Enum_PvpType.PVP || GameProxy.PvpType == Enum_PvpType.Robot)
                     {
                         tempId = GameProxy.curRandomEnemyID;
                         battleProxy().randomEnemyID = (uint)tempId;

@@ -83,7 +83,7 @@ namespace melbeVo
             }
             this.m_StarScore = this.transform.FindChild("Star/score");
             this._numImageCtr = this.m_StarScore.gameObject.AddComponent<NumImageCtr>();
-            this._numImageCtr.InitImageList(4);
+            this._numImageCtr.InitImageList(4, 1f);
 
             this._awardNode = this.transform.FindChild("AwardNode");
 

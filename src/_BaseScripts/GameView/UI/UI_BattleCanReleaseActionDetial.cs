@@ -113,9 +113,9 @@ namespace melbeVo
 				{
 					BattleCanReleaseActionCardData cardData = battleProxy().PlayerCanReleaseCardDatas[i];
 					canReleaseCardList[i].curCardData = cardData;
-					if (cardData.funEffectData != null && cardData.funEffectData.funType != Enum_FunEffectType.NONE)
+					if (cardData.funEffectData != null && cardData.funEffectData.funType != Enum_FunEffectType.None)
 					{
-						canReleaseCardList[i].UpdataCanReleaseCards(cardData.actionData, cardData.funEffectData == null ? Enum_FunEffectType.NONE : cardData.funEffectData.funType);
+						canReleaseCardList[i].UpdataCanReleaseCards(cardData.actionData, cardData.funEffectData == null ? Enum_FunEffectType.None : cardData.funEffectData.funType);
 					}
 				}
 			}
@@ -995,7 +995,7 @@ namespace melbeVo
         private bool PlaySpecialEffect(object[] args)
         {
             var dog_list = (List<DogBattleData>)args[0];
-            if (dog_list[0].permutationType == Enum_FunEffectPermutationType.NONE ||
+            if (dog_list[0].permutationType == Enum_FunEffectPermutationType.None ||
                 dog_list[0].permutationType == Enum_FunEffectPermutationType.AllSingle)
             {//全单牌 || 不需要这个效果
                 return true;
@@ -1028,7 +1028,7 @@ namespace melbeVo
             int _index = Convert.ToInt32(args[1]);
             FunEffectData _fun_data = (FunEffectData)args[2];
             var _item = UGUItools.createCompByPrefab<UI_BattleActionItem>(actionItemGo, m_leftCardParentTrans.gameObject, true);
-            var _fun_type = _fun_data == null ? Enum_FunEffectType.NONE : _fun_data.funType;
+            var _fun_type = _fun_data == null ? Enum_FunEffectType.None : _fun_data.funType;
 
             BattleActionDataUI _item_data = new BattleActionDataUI
             {

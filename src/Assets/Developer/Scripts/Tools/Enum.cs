@@ -11,6 +11,9 @@ namespace melbeVo{
         Normal = 0,
         Ready,
         OutTime,
+        Idle,
+        NoOutTime = Normal,
+        Timing = Normal,
     }
 
     public enum Enum_DragDirection
@@ -229,6 +232,7 @@ namespace melbeVo{
         ReadyTips,
         BattleTips,
         Battle,
+        Reason,
     }
 
     public enum Enum_ResultScoreType
@@ -257,6 +261,8 @@ namespace melbeVo{
         Graphical = 4,
         Lock = 5,
         None = 6,
+        ApproachToWin = Boss,
+        CombatPower = Boss,
     }
 
     public enum Enum_ShowRecruitType

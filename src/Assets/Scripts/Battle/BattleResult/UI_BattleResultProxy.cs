@@ -50,12 +50,12 @@ namespace melbeVo
         ///培养师练达等级是否上升
         public bool isUpLevel = false;
         ///战斗类型
-        public Global.Enum_BattleType battleType;
+        public Enum_BattleType battleType;
         public FightScore arenaScoreData;//勇者竞技场战斗胜负的积分变化
 
         ///左侧玩家属性数据
         public ResultPlayerItemData LeftPlayerData;
-        public BattleResultData(PetBasicAttribateData player_attr, PetBasicAttribateData enemy_attr, Battle_Result battle_result, Global.Enum_BattleType battle_type)
+        public BattleResultData(PetBasicAttribateData player_attr, PetBasicAttribateData enemy_attr, Battle_Result battle_result, Enum_BattleType battle_type)
         {
             battleType = battle_type;
             LeftPlayerData = new ResultPlayerItemData(player_attr.avatarIcon, player_attr.accountName, true, player_attr.isHasFamily, player_attr.familyIcon, player_attr.familyName, 0);
@@ -221,7 +221,7 @@ namespace melbeVo
 
         public void InitResultScoreList(FightScore _self, FightScore _oppo)
         {
-            if (battleType == Global.Enum_BattleType.Single)
+            if (battleType == Enum_BattleType.Single)
             {
                 return;
             }

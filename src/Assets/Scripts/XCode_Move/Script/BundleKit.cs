@@ -206,7 +206,7 @@ namespace melbeVo
             AssetBundleManager.setNative(isNativo, GameConfig.AssetsBundle_PATH);
             AssetBundleManager.StartCoroutine(AssetBundleManager.InitManager(UnityAboutUtility.GetPlatformName()));
 
-            if (RemotePackage == Enum_AssetBundlePartFlag.Normal) {
+            if (RemotePackage == Enum_AssetBundlePartFlag.RemotePackage1) {
                 index = 0;
             }
             else if (RemotePackage == Enum_AssetBundlePartFlag.RemotePackage2) {
@@ -216,7 +216,7 @@ namespace melbeVo
                 index = 2;
             }
             try {
-                if (RemotePackage == Enum_AssetBundlePartFlag.Normal) {
+                if (RemotePackage == Enum_AssetBundlePartFlag.RemotePackage1) {
                     AssetBundleManager.LoadAllAssetsBundlePackage(new List<string>(GameConfig.s_Abundles_Preset1), RemotePackage.ToString());
                 }
                 else if (RemotePackage == Enum_AssetBundlePartFlag.RemotePackage2) {

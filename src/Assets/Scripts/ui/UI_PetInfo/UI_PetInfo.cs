@@ -343,7 +343,7 @@ namespace melbeVo
 
         IEnumerator IE_FillPetHead()
         {
-            List<UI_PetInfoProxy.PetInfo> petLst = TUIPetInfoProxy.GetShowPetList();
+            List<UI_PetInfoProxy.PetInfo> petLst = TUIPetInfoProxy.GetPetList();
             if (petLst.Count == 0)
                 yield break;
 
@@ -354,9 +354,6 @@ namespace melbeVo
                 UI_PetInfoPetHead head = _cachedDatas.Find((x) => { return x.m_Data.info.ID == petInfo.ID; });
                 if (head == null)
                 {
-                    UI_PetInfoPetHead _cachedData = new UI_PetInfoPetHead();
-                    _cachedDatas.Add(_cachedData);
-
                     for (int j = _content.childCount; j <= i; ++j)
                     {
                         Transform addNode = GameObject.Instantiate(_BustPhotoPrefab);
@@ -379,30 +376,9 @@ namespace melbeVo
                         TUIPetInfoProxy.IsLstLoadShow = true;
                     }
 
-                    _cachedData.Init(childNode.gameObject);
-                    _cachedData.m_Data.info = petInfo;
-
-                    //添加数据变化回调函数
-                    ChangePetData changeFun = (index, flg) =>
-                    {
-                        TUIPetInfoProxy.SelectPetIndex(index);
-                        facade.DispatchEvent(new GameEvent(Event_Enum.PetInfo_RefreshInfoPanel.ToString(), true));
-
-                        for (int k = 0; k < _content.childCount; ++k)
-                        {
-                            UI_PetInfoPetHead head1 = _cachedDatas[k];
-
-                            if (k == index)
-                            {
-                                head1.changeBorderImg.gameObject.SetActive(true);
-                            }
-                            else
-                            {
-                                head1.changeBorderImg.gameObject.SetActive(false);
-                            }
-                        }
-                    };
-                    _cachedData.changePetData = changeFun;
+                    UI_PetInfoPetHead _cachedData = childNode.gameObject.AddComponent<UI_PetInfoPetHead>();
+                    _cachedDatas.Add(_cachedData);
+                    _cachedData.InitData(new UI_PetInfoPetHead.PetInfoPetHeadData() { info = petInfo });
                 }
                 else
                 {
@@ -416,8 +392,7 @@ namespace melbeVo
                     {
                         TUIPetInfoProxy.IsLstLoadShow = true;
                     }
-                    head.Init(childNode.gameObject);
-                    head.m_Data.info = petInfo;
+                    head.InitData(new UI_PetInfoPetHead.PetInfoPetHeadData() { info = petInfo });
                 }
             }
         }

@@ -538,6 +538,16 @@ namespace melbeVo
 				posR = new Vector3(0.33f, 0f, -2.6f);
 			}
 		}
+		/// <summary>
+		/// 得分高的一方站到前面 (离镜头近), 镜头跟随前面的一方
+		/// </summary>
+		public void GetPosByScore(bool is_left_front, out Vector3 pos_l, out Vector3 pos_r)
+		{
+			isLeftFront = is_left_front;
+			Vector3 _front = new Vector3(0f, 0f, -0.3f);
+			pos_l = is_left_front ? posL + _front : posL - _front;
+			pos_r = is_left_front ? posR - _front : posR + _front;
+		}
 		#endregion
 
 		public int GetCupNum(List<bool> result_list = null)
@@ -1267,7 +1277,7 @@ namespace melbeVo
 		{
 			for (int i = 0; i < 4; i++)
 			{
-				BattleActionCardData _card_data = new BattleActionCardData(i, true);
+				BattleActionCardData _card_data = new BattleActionCardData(i, true, false);
 				ToSelfActionCardData.Add(_card_data);
 			}
 		}

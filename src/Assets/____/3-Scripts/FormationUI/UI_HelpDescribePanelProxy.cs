@@ -63,7 +63,7 @@ public class UI_HelpDescribePanelProxy : ProxyBasic
             _dogList = CommonDataMgr.UpdateGroup(_dogList);
             for (int i = _dogList.Count - 1; i >= 0; i--)
             {
-                if (_dogList[i].cardType == Enum_CardType.CT_0_Invalid)
+                if (_dogList[i].cardType == Enum_CardType.CT_INVALID)
                 {
                     _dogList.Remove(_dogList[i]);
                     continue;
@@ -73,8 +73,8 @@ public class UI_HelpDescribePanelProxy : ProxyBasic
             _groupData.dogDatas = _dogList;
             _groupData.groupType = (_dogList[0].groupType == Enum_CardType.CT_3_LINE_SAME_COLOR
                 || _dogList[0].groupType == Enum_CardType.CT_4_LINE_SAME_COLOR
-                ? Enum_GroupType.ColorGroup : _dogList[0].groupType == Enum_CardType.CT_0_Invalid
-                    ? Enum_GroupType.None : Enum_GroupType.NormalGroup);
+                ? Enum_GroupType.Shunzi : _dogList[0].groupType == Enum_CardType.CT_INVALID
+                    ? Enum_GroupType.Null : Enum_GroupType.Group);
             _groupData.tips = ConvertDataMgr.GetTextByID(_KV.Value.desc);
             _groupData.funEffectType = _effectType;          
             if (_KV.Value.type == 1)

@@ -112,7 +112,7 @@ public class UI_OpenEgg : UI_CommonAni
 			if (can_click) {
 				can_click = false;
 				StopCoroutine ("playNiuDan1");
-				if (m_eggData.eggType == Enum_EggType.EquipEgg) {
+				if (m_eggData.eggType == Enum_EggType.ClothEgg) {
 					C2S_EQUIP_LOTTERY_REQ req = new C2S_EQUIP_LOTTERY_REQ();
 					req.execute();
 				} else if (m_eggData.eggType == Enum_EggType.TalentEgg)

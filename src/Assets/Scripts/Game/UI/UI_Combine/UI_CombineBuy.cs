@@ -98,7 +98,7 @@ namespace melbeVo
 
 		private void CalMoney(Res item)
 		{
-			buyMoney += UI_CombineProxy.CalOneFarmItemMoney((int)item.id) * item.amount;
+			buyMoney += UI_CombineProxy.CalOneFarmItemMoney(item.id) * item.amount;
 		}
 
 		private void LoadIcon(uint id,Transform icon)

@@ -82,7 +82,7 @@ namespace melbeVo
 
 		private void RefreshAmt()
 		{
-			int amt=TCombineProxy.GetItemAmt((int)_data.res.id);
+			int amt=TCombineProxy.GetItemAmt(_data.res.id);
 
 			buyAmt=_data.res.amount-amt;
 			if(amt>=_data.res.amount){
@@ -134,7 +134,7 @@ namespace melbeVo
 
 			private void CalBuyMoney()
 			{
-				buyOneMoney=UI_CombineProxy.CalOneFarmItemMoney((int)res.id);
+				buyOneMoney=UI_CombineProxy.CalOneFarmItemMoney(res.id);
 			}
 		}
 	}

@@ -570,7 +570,7 @@ namespace melbeVo.UI_Module
             _score.InitData(data);
             if (gameObject.activeSelf == true)
             {
-                if (type == Enum_CurrencyType.SPANDGOLD)
+                if (type == Enum_CurrencyType.B)
                 {
                     _sp.gameObject.SetActive(true);
                     _gold.gameObject.SetActive(true);
@@ -982,7 +982,7 @@ namespace melbeVo.UI_Module
 
                 changeColor();
 
-                _trainerRankTex.text = CommonDataMgr.UpdateTrainerRankTex(stage);
+                _trainerRankTex.text = CommonDataMgr.UpdateTrainerRankTex(stage, true);
             }
         }
 

@@ -3,7 +3,7 @@ namespace melbeVo.Net
     /// <summary>
     /// 查询PVP基础信息
     /// </summary>
-    class S2C_ARENA_INFO_rspn : S2C_Handler
+    public class S2C_ARENA_INFO_rspn : S2C_Handler
     {
         public static proto.ARENA_QUERY_INFO_RSP rsp = null;
         public class ArenaInfoRspData : IData

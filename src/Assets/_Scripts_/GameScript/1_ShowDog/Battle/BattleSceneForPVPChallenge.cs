@@ -162,7 +162,7 @@ namespace melbeVo
         private bool ChallengePVP_RemoveCardData(params object[] args)
         {
             int _num = Convert.ToInt32(args[0]);
-            battleProxy().ResetCanReleaseData(true, _num);
+            battleProxy().ResetCanReleaseData(true, _num, null);
 
             List<RemoveCardData> _remove_vo_list = new List<RemoveCardData>();
             for (int i = _num; i > 0; i--)

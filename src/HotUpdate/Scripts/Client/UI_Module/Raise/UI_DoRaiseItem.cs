@@ -125,7 +125,7 @@ namespace melbeVo
 				CommonDataMgr.OpenPropDetialPanel (new PropItemDataUI () {
                     showFromType = Enum_ShowFromType.Raise,
                     propType = Enum_propType.Feed,
-					combineType = 	_data.raiseType == FEED_ATTR.HEALTH ? UI_CombineProxy.CombineType.RaiseHealth : _data.raiseType == FEED_ATTR.MOOD ? UI_CombineProxy.CombineType.RaiseMood : UI_CombineProxy.CombineType.RaiseDiligent,
+					combineType = 	_data.raiseType == FEED_ATTR.HEALTH || _data.raiseType == FEED_ATTR.MOOD ? UI_CombineProxy.CombineType.MoodClean : _data.raiseType == FEED_ATTR.WATER ? UI_CombineProxy.CombineType.Water : UI_CombineProxy.CombineType.Food,
 					resVO = DataBase.GetData<ResVO> (_data.data.vo.id),
 					shopVO = DataBase.GetData<ShopVO>(_data.data.vo.shopId)
 				});

@@ -99,7 +99,7 @@ namespace melbeVo
                 int score = ConvertDataMgr.GetActionScoreByType(GetScoreData(), _dog_data, out tips_tex_color, out tips_score_color);
                 ui_battleActionItem.ChangeScore(score, tips_tex_color, tips_score_color);
 
-                if (_dog_data.groupType == Enum_GroupType.Null)
+                if (_dog_data.groupType == Enum_CardType.CT_INVALID)
                 {
                     _group_type = Enum_GroupType.Null;
                     ui_battleActionItem.ResetGroupEffect();

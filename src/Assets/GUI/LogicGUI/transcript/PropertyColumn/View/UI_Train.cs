@@ -57,7 +57,7 @@ public class UI_Train : ViewBasic
         transform.localPosition = Vector3.back;
 
         Transform clothmask = transform.FindChild("MC/Mid/3D/clothmask");
-        Utils.ShaderTools.ForceShaderSpecifyObj(clothmask.gameObject);
+        melbeVo.Utils.ShaderTools.ForceShaderSpecifyObj(clothmask.gameObject);
 
         _tran_pet = transform.FindChild("MC/Mid/3D/Pet");
         _tran_petInfo = transform.FindChild("MC/Mid/UI_petInfo");

@@ -82,7 +82,7 @@ namespace melbeVo
             aqPet.rotate = Vector3.zero;
             aqPet.isLocalRotate = true;
             aqPet.mediatorName = CMD_Enum.UI_YardCloth_Pet.ToString();
-            global::PetVO data = global::DataBase.GetData<global::PetVO>( this.TUIPetInfoProxy.CurPetInfo.ID.ToString() );
+            global::PetVO data = DataBase.GetData<global::PetVO>( this.TUIPetInfoProxy.CurPetInfo.ID.ToString() );
             aqPet.bundle = data.bundle;
             aqPet.prefab = data.prefab + "_cloth";
             aqPet.scale = Vector3.one * data.scale;

@@ -234,7 +234,7 @@ namespace melbeVo.UI_Module
             if(args.Length > 1)
             {
                 Vector3 targetWorldPos = (Vector3)args[1];
-                GameObject go_bomb_effect_src = melbeVo.UI.UI_Currency.m_ui_fly_bomb_effect;
+                GameObject go_bomb_effect_src = melbeVo.UI_Module.UI_Currency.m_ui_fly_bomb_effect;
                 GameObject ui_bombEffect = go_bomb_effect_src.CreateCompByPrefab(base.gameObject, true, false);
                 ui_bombEffect.transform.position = targetWorldPos;
                 TimerMgr.Register("GetBonusParticalSysDead" + UnityEngine.Random.Range(0f,1f),1f,delegate{

@@ -155,7 +155,7 @@ namespace melbeVo
                 if( ( this.m_Data.eq != null ) && ( this.m_Data.eq.id != 0 ) )
                 {
                     this.m_Cloth.gameObject.SetActive( true );
-                    global::ClothVO data = global::DataBase.GetData<global::ClothVO>( this.m_Data.eq.id.ToString() );
+                    global::ClothVO data = DataBase.GetData<global::ClothVO>( this.m_Data.eq.id.ToString() );
                     this.YardClothProxy.LoadRes( this.m_ClothParent, data.bundle, data.prefab, null, false );
                     UIHelper.SetItemStars( this.m_Star, data.star, UIHelper.Enum_StarUseType.Normal, null );
                     if( data.isEffects == 1 )

@@ -1,0 +1,65 @@
+using UnityEngine;
+
+namespace melbeVo
+{
+    /// <summary>
+    /// 战斗结算: 战斗场景执行它后, 结算数据备好时 (ShowCalculate) 打开 PVP 或 PVE 的结算界面
+    /// </summary>
+    public class UI_BattleResultCommand : CommandBasic
+    {
+        public static string NAME
+        {
+            get { return CMD_Enum.UI_BattleResult.ToString(); }
+        }
+
+        private ViewBasic _view;
+
+        public override void OnCreate()
+        {
+            proxy = new UI_BattleResultProxy(NAME);
+            facade.AddEvent(Event_Enum.ShowCalculate.ToString(), ShowCalculate);
+        }
+
+        protected override void OnDispose()
+        {
+            facade.RemoveEvent(Event_Enum.ShowCalculate.ToString(), ShowCalculate);
+            if (_view != null)
+            {
+                Object.Destroy(_view.gameObject);
+            }
+        }
+
+        private bool ShowCalculate(object[] args)
+        {
+            BattleProxy _battle = (BattleProxy)facade.GetProxy(BattleCommand.NAME);
+            if (_battle == null || _battle.battleResultData == null)
+            {
+                return true;
+            }
+            BattleResultData _data = _battle.battleResultData;
+            if (_view != null)
+            {
+                Object.Destroy(_view.gameObject);
+                _view = null;
+            }
+            bool is_pvp = _data.battleType == Enum_BattleType.DoublePVP;
+            CommonDataMgr.createPrefab(GameConfig.CANVAS.gameObject, Enum_Bundle.ui_bundle.ToString(),
+                is_pvp ? "UI_BattleResultForPVP" : "UI_BattleResultForPVE", (GameObject x) =>
+            {
+                if (is_pvp)
+                {
+                    UI_BattleResultForPVP _pvp = UGUItools.addCompTo<UI_BattleResultForPVP>(x, null);
+                    _view = _pvp;
+                    _pvp.InitData(_data);
+                }
+                else
+                {
+                    UI_BattleResultForPVE _pve = UGUItools.addCompTo<UI_BattleResultForPVE>(x, null);
+                    _view = _pve;
+                    _pve.InitData(_data);
+                }
+            }, false);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using proto;
+
+namespace melbeVo.Net
+{
+    public class S2C_BREAK_TALENT_RSP : S2C_Handler
+    {
+        public override void execute(int cmd, ushort ErrCode, byte[] payloads)
+        {
+            base.execute(cmd, ErrCode, payloads);
+            if (MsgPool.CheckError(ErrCode))
+            {
+                return;
+            }
+            BREAK_TALENT_RSP rsp = getData<BREAK_TALENT_RSP>();
+            facade.DispatchEvent(new GameEvent(Event_Enum.Talent_BreakTalentRsp.ToString(), rsp.talent_list, rsp.talent_piece));
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace melbeVo.Net
+{
+    public class S2C_CLIENT_LOG_RSP : S2C_Handler
+    {
+        public override void execute(int cmd, ushort ErrCode, byte[] payloads)
+        {
+            base.execute(cmd, ErrCode, payloads);
+            MsgPool.CheckError(ErrCode);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using proto;
+
+namespace melbeVo.Net
+{
+    public class S2C_INIT_PET_RSP : S2C_Handler
+    {
+        public override void execute(int cmd, ushort ErrCode, byte[] payloads)
+        {
+            base.execute(cmd, ErrCode, payloads);
+            if (MsgPool.CheckError(ErrCode))
+            {
+                return;
+            }
+            INIT_PET_RSP rsp = getData<INIT_PET_RSP>();
+            facade.DispatchEvent(new GameEvent(Event_Enum.Game_ProcessDiffPlayer.ToString(), rsp.diff_player));
+        }
+    }
+}

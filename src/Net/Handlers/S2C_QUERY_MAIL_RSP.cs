@@ -1,0 +1,18 @@
+using proto;
+
+namespace melbeVo.Net
+{
+    public class S2C_QUERY_MAIL_RSP : S2C_Handler
+    {
+        public override void execute(int cmd, ushort ErrCode, byte[] payloads)
+        {
+            base.execute(cmd, ErrCode, payloads);
+            if (MsgPool.CheckError(ErrCode))
+            {
+                return;
+            }
+            QUERY_MAIL_RSP rsp = getData<QUERY_MAIL_RSP>();
+            facade.DispatchEvent(new GameEvent(Event_Enum.Email_EmailQueryRsp.ToString(), rsp.list));
+        }
+    }
+}

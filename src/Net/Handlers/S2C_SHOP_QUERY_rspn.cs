@@ -1,0 +1,19 @@
+using proto;
+
+namespace melbeVo.Net
+{
+    public class S2C_SHOP_QUERY_rspn : S2C_Handler
+    {
+        public override void execute(int cmd, ushort ErrCode, byte[] payloads)
+        {
+            base.execute(cmd, ErrCode, payloads);
+            if (MsgPool.CheckError(ErrCode))
+            {
+                return;
+            }
+            SHOP_QUERY_RSP rsp = getData<SHOP_QUERY_RSP>();
+            GameProxy.m_PlayerInfo.RefreshThemeList(rsp.theme_list);
+            facade.DispatchEvent(new GameEvent(Event_Enum.Shop_Query_rsp.ToString(), rsp));
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using proto;
+
+namespace melbeVo.Net
+{
+    public class S2C_SNS_DANCE_CHECK_START_RSP : S2C_Handler
+    {
+        public override void execute(int cmd, ushort ErrCode, byte[] payloads)
+        {
+            base.execute(cmd, ErrCode, payloads);
+            if (MsgPool.CheckError(ErrCode))
+            {
+                return;
+            }
+            SNS_DANCE_CHECK_START_RSP rsp = getData<SNS_DANCE_CHECK_START_RSP>();
+            facade.DispatchEvent(new GameEvent(Event_Enum.Game_ProcessDiffPlayer.ToString(), rsp.diff_player));
+            facade.DispatchEvent(new GameEvent(Event_Enum.TrainDance_StartDanceRSP.ToString(), rsp.stage_id, rsp.motion_list));
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using proto;
+
+namespace melbeVo.Net
+{
+    public class S2C_SNS_DANCE_QUIZ_FINISH_NOTICE : S2C_Handler
+    {
+        public override void execute(int cmd, ushort ErrCode, byte[] payloads)
+        {
+            base.execute(cmd, ErrCode, payloads);
+            if (MsgPool.CheckError(ErrCode))
+            {
+                return;
+            }
+            SNS_DANCE_QUIZ_FINISH_NOTICE notice = getData<SNS_DANCE_QUIZ_FINISH_NOTICE>();
+            CommonDanceSceneProxy._rankingData = notice.ranking;
+            ChatData chat = new ChatData();
+            chat.type = CHAT_TYPE.CT_SYSTEM;
+            chat.text = notice.text;
+            chat.time = GameProxy.ServerTimestamp;
+            facade.DispatchEvent(new GameEvent(Event_Enum.TrainDance_QuesTimeOverRsp.ToString(), notice));
+            facade.DispatchEvent(new GameEvent(Event_Enum.Chat_QA_Result_Dance.ToString(), chat));
+        }
+    }
+}

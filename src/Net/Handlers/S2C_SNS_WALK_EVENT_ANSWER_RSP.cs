@@ -1,0 +1,16 @@
+using proto;
+
+namespace melbeVo.Net
+{
+    public class S2C_SNS_WALK_EVENT_ANSWER_RSP : S2C_Handler
+    {
+        public override void execute(int cmd, ushort ErrCode, byte[] payloads)
+        {
+            base.execute(cmd, ErrCode, payloads);
+            if (MsgPool.CheckError(ErrCode))
+            {
+                DebugTool.LogOrange("error");
+            }
+        }
+    }
+}

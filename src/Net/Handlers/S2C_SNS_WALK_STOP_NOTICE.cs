@@ -1,0 +1,23 @@
+using proto;
+
+namespace melbeVo.Net
+{
+    public class S2C_SNS_WALK_STOP_NOTICE : S2C_Handler
+    {
+        public override void execute(int cmd, ushort ErrCode, byte[] payloads)
+        {
+            base.execute(cmd, ErrCode, payloads);
+            if (MsgPool.CheckError(ErrCode))
+            {
+                return;
+            }
+            SNS_WALK_STOP_NOTICE notice = getData<SNS_WALK_STOP_NOTICE>();
+            WalkPetProxy walkPetProxy = facade.GetProxy(WalkPetCommand.NAME) as WalkPetProxy;
+            if (walkPetProxy != null)
+            {
+                walkPetProxy.StartOrStopWalkPet(false);
+            }
+            facade.DispatchEvent(new GameEvent(Event_Enum.WalkPet_WalkStopNotice.ToString(), notice));
+        }
+    }
+}

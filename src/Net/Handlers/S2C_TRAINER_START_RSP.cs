@@ -1,0 +1,17 @@
+using melbeVo;
+using proto;
+
+public class S2C_TRAINER_START_RSP : melbeVo.Net.S2C_Handler
+{
+    public override void execute(int cmd, ushort ErrCode, byte[] payloads)
+    {
+        base.execute(cmd, ErrCode, payloads);
+        if (MsgPool.CheckError(ErrCode))
+        {
+            return;
+        }
+        TRAINER_START_RSP rsp = getData<TRAINER_START_RSP>();
+        ComboSceneProxy.petList = rsp.list;
+        facade.DispatchEvent(new GameEvent(Event_Enum.Trainer_StartRsp.ToString(), rsp.list));
+    }
+}

@@ -1,0 +1,842 @@
+// Stand-in for the game's server (not part of this project): the requests that set something keep it
+// in the player's data, and the notices the client waits for after a request.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using proto;
+
+namespace GameServer
+{
+    public partial class Game
+    {
+        // A notice sent after the response, after delay milliseconds.
+        struct Notice
+        {
+            public string name;
+            public JsonObject set;
+            public int delay;
+        }
+
+        void Apply(JsonObject s, CMD_PLAYER cmd, byte[] payload, JsonObject rsp, List<Notice> notices)
+        {
+            JsonObject player = (JsonObject)s["@player"];
+            switch (cmd)
+            {
+                case CMD_PLAYER.SET_GUIDE_STATE_REQ:
+                    s["@guide"] = Decode<SET_GUIDE_STATE_REQ>(payload).state;
+                    break;
+                case CMD_PLAYER.INIT_PET_REQ:
+                {
+                    INIT_PET_REQ r = Decode<INIT_PET_REQ>(payload);
+                    JsonObject pet = AddPet(s, r.id);
+                    pet["name"] = r.name;
+                    player["pet"] = "@pets#" + r.id;
+                    break;
+                }
+                case CMD_PLAYER.FETCH_SCENE_OUTPUT_REQ:
+                {
+                    FETCH_SCENE_OUTPUT_REQ r = Decode<FETCH_SCENE_OUTPUT_REQ>(payload);
+                    GiveAll(s, s["FETCH_SCENE_OUTPUT_RSP"]?["reward_list"]);
+                    rsp["scene_output"] = Entry(s, "@scene_outputs", r.id);
+                    rsp["sub_id"] = r.sub_id;
+                    break;
+                }
+                case CMD_PLAYER.MARK_SCENE_OUTPUT_REQ:
+                    Entry(s, "@scene_outputs", Decode<MARK_SCENE_OUTPUT_REQ>(payload).id)["marked"] = true;
+                    break;
+                case CMD_PLAYER.SCENE_THEME_SET_REQ:
+                    player["theme"] = Decode<SCENE_THEME_SET_REQ>(payload).id;
+                    break;
+                case CMD_PLAYER.SET_PLAYER_INFO_REQ:
+                {
+                    SET_PLAYER_INFO_REQ r = Decode<SET_PLAYER_INFO_REQ>(payload);
+                    if (r.birthday != null) player["birthday"] = JsonSerializer.SerializeToNode(r.birthday, options);
+                    if (!string.IsNullOrEmpty(r.headurl)) player["headurl"] = r.headurl;
+                    if (r.sex != SEX.SEX_INIT) player["sex"] = (int)r.sex;
+                    if (r.signature != null) player["signature"] = r.signature;
+                    break;
+                }
+                case CMD_PLAYER.SET_PLAYER_NICKNAME_REQ:
+                    player["nickname"] = Decode<SET_PLAYER_NICKNAME_REQ>(payload).nickname;
+                    break;
+                case CMD_PLAYER.SET_MAIL_READ_REQ:
+                    Entry(s, "@mails", Decode<SET_MAIL_READ_REQ>(payload).id)["read"] = true;
+                    break;
+                case CMD_PLAYER.LOGIN_REQ:
+                case CMD_PLAYER.HEARTBEAT_REQ:
+                    s["@red_dot"]["new_mail"] = List(s, "@mails").Any(m => !(bool)m["read"]);
+                    rsp["time"] = Now();
+                    break;
+                case CMD_PLAYER.SIGN_IN_REQ:
+                    if (Num(s["@sign_in_id"]) != 0) GiveAll(s, s["@sign_in_reward"]);
+                    s["@sign_in_id"] = 0;
+                    break;
+                case CMD_PLAYER.BUY_GOLD_REQ:
+                {
+                    uint id = Decode<BUY_GOLD_REQ>(payload).id;
+                    JsonObject offer = Find(buyGold, id);
+                    string[] cost = ((string)offer["cost"]).Split('^');
+                    Give(s, uint.Parse(cost[0]), -int.Parse(cost[1]));
+                    Give(s, 1, (int)Num(offer["output1"]));
+                    List(s, "@gold_bought").Add(id);
+                    rsp["id"] = id;
+                    rsp["gold"] = Num(offer["output1"]);
+                    break;
+                }
+                case CMD_PLAYER.GET_SP_OUTPUT_REQ:
+                    GiveAll(s, s["GET_SP_OUTPUT_RSP"]["reward_list"]);
+                    break;
+                case CMD_PLAYER.SPOT_QUERY_AND_MARK_REQ:
+                {
+                    uint id = Decode<SPOT_QUERY_AND_MARK_REQ>(payload).id;
+                    rsp["marked"] = List(s, "@spots").Any(n => Num(n) == id);
+                    if (!(bool)rsp["marked"]) List(s, "@spots").Add(id);
+                    break;
+                }
+                case CMD_PLAYER.SET_AUTO_FEED_OPTS_REQ:
+                    s["@auto_feed"] = JsonSerializer.SerializeToNode(Decode<SET_AUTO_FEED_OPTS_REQ>(payload).opts ?? new AutoFeedOpts(), options);
+                    break;
+                case CMD_PLAYER.BUY_CROP_FEED_CAPACITY_REQ:
+                    s["ORDER_MISSION_QUERY_ITEM_RSP"]["capacity"] = Num(s["ORDER_MISSION_QUERY_ITEM_RSP"]["capacity"]) + 10;
+                    rsp["capacity"] = s["ORDER_MISSION_QUERY_ITEM_RSP"]["capacity"].DeepClone();
+                    break;
+                case CMD_PLAYER.DROP_CROP_FEED_REQ:
+                {
+                    DROP_CROP_FEED_REQ r = Decode<DROP_CROP_FEED_REQ>(payload);
+                    Give(s, r.id, -r.amt);
+                    rsp["item"] = Item(s, r.id);
+                    break;
+                }
+                case CMD_PLAYER.USE_TRAIN_FEED_REQ:
+                {
+                    USE_TRAIN_FEED_REQ r = Decode<USE_TRAIN_FEED_REQ>(payload);
+                    JsonObject feed = Entry(s, "@train_feeds", r.id);
+                    if (feed != null) feed["amount"] = Math.Max(0, Num(feed["amount"]) - r.count);
+                    rsp["item"] = feed?.DeepClone();
+                    rsp["pet"] = "@pets#" + r.pet_id;
+                    break;
+                }
+                case CMD_PLAYER.FEED_QUERY_REQ:
+                {
+                    FEED_ATTR type = Decode<FEED_QUERY_REQ>(payload).type;
+                    JsonNode attrs = ActivePet(s)?["feed_attr"]?["attrs"];
+                    JsonNode attr = (attrs as JsonArray)?.FirstOrDefault(a => Value<FEED_ATTR>(a["type"]) == (int)type);
+                    rsp["attr_val"] = Num(attr?["val"]);
+                    break;
+                }
+                case CMD_PLAYER._CMD_TRAIN_DONE_REQ:
+                    GiveAll(s, s["TrainDoneRsp"]["reward_list"]);
+                    break;
+                case CMD_PLAYER.FEED_USE_REQ:
+                {
+                    uint id = Decode<FEED_USE_REQ>(payload).item_id;
+                    Give(s, id, -1);
+                    GiveAll(s, s["FEED_USE_RSP"]?["reward_list"]);
+                    rsp["item"] = Item(s, id);
+                    break;
+                }
+                case CMD_PLAYER.TOUCH_PET_REQ:
+                {
+                    JsonObject pet = ActivePet(s);
+                    if (pet != null) pet["exp"] = Num(pet["exp"]) + Decode<TOUCH_PET_REQ>(payload).pet_exp;
+                    break;
+                }
+                case CMD_PLAYER.ACTIVE_PET_REQ:
+                    player["pet"] = "@pets#" + Decode<ACTIVE_PET_REQ>(payload).id;
+                    break;
+                case CMD_PLAYER.QUERY_ACTIVE_PET_REQ:
+                    rsp["diff_player"] = new JsonObject { ["pet"] = player["pet"]?.DeepClone() };
+                    break;
+                case CMD_PLAYER.RENAME_PET_REQ:
+                {
+                    RENAME_PET_REQ r = Decode<RENAME_PET_REQ>(payload);
+                    Entry(s, "@pets", r.id)["name"] = r.name;
+                    rsp["id"] = r.id;
+                    rsp["name"] = r.name;
+                    break;
+                }
+                case CMD_PLAYER.EQUIP_PET_REQ:
+                {
+                    EQUIP_PET_REQ r = Decode<EQUIP_PET_REQ>(payload);
+                    foreach (JsonObject slot in (JsonArray)Entry(s, "@pets", r.pet_id)["equip_slot_list"])
+                    {
+                        bool worn = slot["equip"] != null && Num(slot["equip"]["id"]) == r.equip_id;
+                        if (r.take_off && worn) slot.Remove("equip");
+                        else if (!r.take_off && Value<EQUIP_POS>(slot["pos"]) == ClothPos(r.equip_id)) slot["equip"] = new JsonObject { ["id"] = r.equip_id, ["viewed"] = true };
+                    }
+                    rsp["pet"] = "@pets#" + r.pet_id;
+                    break;
+                }
+                case CMD_PLAYER.PLACE_TALENT_REQ:
+                {
+                    PLACE_TALENT_REQ r = Decode<PLACE_TALENT_REQ>(payload);
+                    JsonArray slots = (JsonArray)Entry(s, "@pets", r.pet_id)["talent_slot_list"];
+                    while (slots.Count <= r.slot_idx) slots.Add(new JsonObject());
+                    // the talent leaves the bag for the slot; the one it replaces goes back
+                    JsonObject talent = Entry(s, "@talents", r.talent_id);
+                    if (slots[r.slot_idx]["talent"] != null) List(s, "@talents").Add(slots[r.slot_idx]["talent"].DeepClone());
+                    List(s, "@talents").Remove(talent);
+                    slots[r.slot_idx] = talent == null ? new JsonObject() : new JsonObject { ["talent"] = talent };
+                    rsp["pet"] = "@pets#" + r.pet_id;
+                    break;
+                }
+                case CMD_PLAYER.BREAK_TALENT_REQ:
+                    List(s, "@talents").Remove(Entry(s, "@talents", Decode<BREAK_TALENT_REQ>(payload).talent_id));
+                    break;
+                case CMD_PLAYER.TALENT_LOTTERY_REQ:
+                {
+                    JsonObject talent = (JsonObject)s["TALENT_LOTTERY_RSP"]["talent"].DeepClone();
+                    talent["id"] = List(s, "@talents").Concat(List(s, "@pets").SelectMany(p => (JsonArray)p["talent_slot_list"]).Select(t => t["talent"]))
+                        .Select(t => Num(t?["id"])).DefaultIfEmpty(0).Max() + 1;
+                    List(s, "@talents").Add(talent);
+                    rsp["talent"] = talent.DeepClone();
+                    rsp["res_list"] = new JsonArray(new JsonObject { ["id"] = talent["base_id"].DeepClone(), ["amount"] = 1 });
+                    break;
+                }
+                case CMD_PLAYER.UPGRADE_EQUIP_SLOT_REQ:
+                {
+                    UPGRADE_EQUIP_SLOT_REQ r = Decode<UPGRADE_EQUIP_SLOT_REQ>(payload);
+                    foreach (JsonObject slot in (JsonArray)Entry(s, "@pets", r.pet_id)["equip_slot_list"])
+                        if (Value<EQUIP_POS>(slot["pos"]) == (int)r.pos) slot["lev"] = Num(slot["lev"]) + 1;
+                    rsp["pet"] = "@pets#" + r.pet_id;
+                    break;
+                }
+                case CMD_PLAYER.EQUIP_LOTTERY_REQ:
+                    GiveAll(s, s["EQUIP_LOTTERY_RSP"]["res_list"]);
+                    break;
+                case CMD_PLAYER.MARK_EQUIP_VIEWED_REQ:
+                    foreach (uint id in Decode<MARK_EQUIP_VIEWED_REQ>(payload).id_list)
+                        if (Entry(s, "@equips", id) != null) Entry(s, "@equips", id)["viewed"] = true;
+                    break;
+                case CMD_PLAYER.SEND_MOTION_UPGRADE:
+                {
+                    JsonObject motion = Entry(s, "@motions", Decode<UpgradeMotionReq>(payload).id);
+                    if (motion != null) motion["lev"] = Num(motion["lev"]) + 1;
+                    rsp["motion"] = motion?.DeepClone();
+                    rsp["pet"] = s["@player"]["pet"]?.DeepClone();
+                    break;
+                }
+                case CMD_PLAYER.MOTION_MARK_VIEWED_REQ:
+                    Entry(s, "@motions", Decode<MOTION_MARK_VIEWED_REQ>(payload).id)?.Add("viewed", true);
+                    break;
+                case CMD_PLAYER.PASS_STAGE_REQ:
+                {
+                    PASS_STAGE_REQ r = Decode<PASS_STAGE_REQ>(payload);
+                    JsonObject stage = Entry(s, "@stages", r.id);
+                    rsp["reward_list"] = GiveAll(s, s["PASS_STAGE_RSP"]["reward_list"]);
+                    if (stage == null)
+                    {
+                        List(s, "@stages").Add(stage = new JsonObject { ["id"] = r.id });
+                        rsp["first_reward_list"] = GiveAll(s, s["PASS_STAGE_RSP"]["first_reward_list"]);
+                    }
+                    stage["rank"] = (int)r.rank;
+                    stage["score"] = Math.Max(r.score, stage["score"] == null ? 0 : Num(stage["score"]));
+                    break;
+                }
+                case CMD_PLAYER.EASY_PASS_STAGE_REQ:
+                    GiveAll(s, s["EASY_PASS_STAGE_RSP"]["reward_list"]);
+                    break;
+                case CMD_PLAYER.FETCH_STAGE_REWARD_REQ:
+                    GiveAll(s, s["FETCH_STAGE_REWARD_RSP"]["res_list"]);
+                    break;
+                case CMD_PLAYER.CLEAR_HARD_STAGE_GOT_TALENT_FLAG_REQ:
+                    player["hard_stage_got_talent_flag"] = false;
+                    break;
+                case CMD_PLAYER.FETCH_CHAPTER_AWARD_REQ:
+                    ((JsonArray)s["QUERY_STAGE_ATLAS_RSP"]["awarded_chapters"]).Add(Decode<FETCH_CHAPTER_AWARD_REQ>(payload).id);
+                    GiveAll(s, s["FETCH_CHAPTER_AWARD_RSP"]["res_list"]);
+                    rsp["awarded_chapters"] = s["QUERY_STAGE_ATLAS_RSP"]["awarded_chapters"].DeepClone();
+                    break;
+                case CMD_PLAYER.MISSION_QUERY_REQ:
+                    rsp["mission_list"] = Decode<MISSION_QUERY_REQ>(payload).type == MISSION_TYPE.DAILY ? "@daily" : "@missions";
+                    break;
+                case CMD_PLAYER.MISSION_FETCH_REWARDS_REQ:
+                {
+                    uint id = Decode<MISSION_FETCH_REWARDS_REQ>(payload).id;
+                    bool daily = Entry(s, "@daily", id) != null;
+                    JsonObject mission = Entry(s, daily ? "@daily" : "@missions", id);
+                    if (mission != null) mission["state"] = (int)MISSION_STATE.M_STATE_FETCHED;
+                    rsp["res_list"] = GiveAll(s, s["MISSION_FETCH_REWARDS_RSP"]["res_list"]);
+                    rsp["mission_list"] = daily ? "@daily" : "@missions";
+                    break;
+                }
+                case CMD_PLAYER.MISSION_FETCH_ACTIVENESS_REQ:
+                    List(s, "@activeness_fetched").Add(Decode<MISSION_FETCH_ACTIVENESS_REQ>(payload).id);
+                    GiveAll(s, s["MISSION_FETCH_ACTIVENESS_RSP"]["res_list"]);
+                    break;
+                case CMD_PLAYER.SHOP_BUY_REQ:
+                {
+                    SHOP_BUY_REQ r = Decode<SHOP_BUY_REQ>(payload);
+                    int amount = Math.Max(r.amount, 1);
+                    JsonObject goods = Find(shop, r.id);
+                    if (goods == null) break;
+                    string[] prices = ((string)goods["saleCost"]).Split('|');
+                    string[] price = prices[r.price_idx >= 0 && r.price_idx < prices.Length ? r.price_idx : 0].Split('^');
+                    Give(s, uint.Parse(price[0]), -int.Parse(price[1]) * amount);
+                    uint resId = uint.Parse((string)goods["resId"]);
+                    Give(s, resId, amount);
+                    rsp["res_list"] = new JsonArray(new JsonObject { ["id"] = resId, ["amount"] = amount });
+                    if (resId / 100000 == 4) rsp["equip_list"] = new JsonArray(new JsonObject { ["id"] = resId, ["viewed"] = false });
+                    if (resId / 100000 == 8) rsp["theme_list"] = new JsonArray(resId);
+                    break;
+                }
+                case CMD_PLAYER.ORDER_MISSION_COMMIT_REQ:
+                {
+                    JsonObject order = Entry(s, "@orders", Decode<ORDER_MISSION_COMMIT_REQ>(payload).idx, "idx");
+                    foreach (JsonNode item in (JsonArray)order["item_list"]) Give(s, (uint)Num(item["id"]), -(int)Num(item["needed_amount"]));
+                    rsp["reward_list"] = GiveAll(s, order["reward_list"]);
+                    order["state"] = (int)ORDER_MISSION_STATE.COOLDOWN;
+                    order["cd_timestamp"] = Now() + 600;
+                    break;
+                }
+                case CMD_PLAYER.ORDER_MISSION_GIVE_UP_REQ:
+                {
+                    JsonObject order = Entry(s, "@orders", Decode<ORDER_MISSION_GIVE_UP_REQ>(payload).idx, "idx");
+                    order["state"] = (int)ORDER_MISSION_STATE.COOLDOWN;
+                    order["cd_timestamp"] = Now() + 600;
+                    rsp["mission"] = order.DeepClone();
+                    break;
+                }
+                case CMD_PLAYER.ORDER_MISSION_CLEAR_CD_REQ:
+                {
+                    JsonObject order = Entry(s, "@orders", Decode<ORDER_MISSION_CLEAR_CD_REQ>(payload).idx, "idx");
+                    order["state"] = (int)ORDER_MISSION_STATE.NEW;
+                    order["cd_timestamp"] = 0;
+                    rsp["mission"] = order.DeepClone();
+                    break;
+                }
+                case CMD_PLAYER.ORDER_MISSION_MARK_VIEWED_REQ:
+                {
+                    ORDER_MISSION_MARK_VIEWED_REQ r = Decode<ORDER_MISSION_MARK_VIEWED_REQ>(payload);
+                    JsonObject order = Entry(s, "@orders", r.idx, "idx");
+                    order["state"] = (int)ORDER_MISSION_STATE.PROGRESS;
+                    order["player_headurl"] = r.player_headurl;
+                    order["player_name"] = r.player_name;
+                    break;
+                }
+                case CMD_PLAYER.TITLE_QUERY_REQ:
+                    rsp["id"] = Entry(s, "@pets", Decode<TITLE_QUERY_REQ>(payload).pet_id)?["title"]?.DeepClone();
+                    break;
+                case CMD_PLAYER.TITLE_UNLOCK_REQ:
+                {
+                    uint id = Decode<TITLE_UNLOCK_REQ>(payload).pet_id;
+                    JsonObject pet = Entry(s, "@pets", id);
+                    pet["title"] = Math.Min(Num(pet["title"]) + 1, 3);
+                    rsp["pet"] = "@pets#" + id;
+                    break;
+                }
+                case CMD_PLAYER.TRAINER_FETCH_AWARD_REQ:
+                    GiveAll(s, s["TRAINER_FETCH_AWARD_RSP"]["res_list"]);
+                    s["TRAINER_QUERY_RANKING_RSP"]["awarded"] = true;
+                    break;
+                case CMD_PLAYER.TRAINER_FINISH_REQ:
+                {
+                    TRAINER_FINISH_REQ r = Decode<TRAINER_FINISH_REQ>(payload);
+                    s["TRAINER_QUERY_RANKING_RSP"]["stage"] = r.stage;
+                    s["TRAINER_QUERY_RANKING_RSP"]["score"] = r.score;
+                    player["trainer_stage"] = r.stage;
+                    break;
+                }
+                case CMD_PLAYER.FARM_OPEN_REQ:
+                    Land(s, Decode<FARM_OPEN_REQ>(payload).land_id, rsp);
+                    break;
+                case CMD_PLAYER.FARM_GROW_REQ:
+                {
+                    FARM_GROW_REQ r = Decode<FARM_GROW_REQ>(payload);
+                    JsonObject land = Land(s, r.land_id, rsp);
+                    land["item_id"] = r.item_id;
+                    land["time"] = Now() + 60 * Num(Find(farmItems, r.item_id)?["time"]);
+                    break;
+                }
+                case CMD_PLAYER.FARM_SPEED_UP_REQ:
+                    Land(s, Decode<FARM_SPEED_UP_REQ>(payload).land_id, rsp)["time"] = Now();
+                    break;
+                case CMD_PLAYER.FARM_HARVEST_REQ:
+                {
+                    JsonObject land = Land(s, Decode<FARM_HARVEST_REQ>(payload).land_id, rsp);
+                    if (land["item_id"] != null && Num(land["item_id"]) != 0)
+                    {
+                        Give(s, (uint)Num(land["item_id"]), 2);
+                        rsp["res_list"] = new JsonArray(new JsonObject { ["id"] = Num(land["item_id"]), ["amount"] = 2 });
+                    }
+                    land["item_id"] = 0;
+                    land["time"] = 0;
+                    break;
+                }
+                case CMD_PLAYER.ATLAS_UPGRADE_REQ:
+                {
+                    JsonObject atlas = Entry(s, "@atlas", Decode<ATLAS_UPGRADE_REQ>(payload).id);
+                    if (atlas != null) atlas["lev"] = Num(atlas["lev"]) + 1;
+                    rsp["atlas"] = atlas?.DeepClone();
+                    break;
+                }
+                case CMD_PLAYER.ATLAS_MARK_VIEWED_REQ:
+                    Entry(s, "@atlas", Decode<ATLAS_MARK_VIEWED_REQ>(payload).id)?.Add("viewed", true);
+                    break;
+                case CMD_PLAYER.FURNITURE_PUT_ON_REQ:
+                {
+                    JsonArray entries = new JsonArray();
+                    foreach (FURNITURE_PUT_ON_REQ.ENTRY e in Decode<FURNITURE_PUT_ON_REQ>(payload).list)
+                    {
+                        JsonNode place = JsonSerializer.SerializeToNode(e.place, options);
+                        JsonObject layout = Entry(s, "@layouts", (long)e.replaced, "uniq_id");
+                        if (layout != null && e.replaced >> 32 == e.id)
+                            layout["place"] = place;
+                        else
+                        {
+                            if (layout != null)
+                            {
+                                List(s, "@layouts").Remove(layout);
+                                Furniture(s, (uint)(e.replaced >> 32), 1);
+                            }
+                            ulong uniq = ((ulong)e.id << 32) + (ulong)List(s, "@layouts").Select(l => Num(l["uniq_id"]) & 0xffffffff).DefaultIfEmpty(0).Max() + 1;
+                            List(s, "@layouts").Add(layout = new JsonObject { ["uniq_id"] = uniq, ["place"] = place });
+                            Furniture(s, e.id, -1);
+                        }
+                        entries.Add(new JsonObject { ["layout"] = layout.DeepClone(), ["replaced"] = e.replaced, ["id"] = e.id });
+                    }
+                    rsp["list"] = entries;
+                    break;
+                }
+                case CMD_PLAYER.FURNITURE_TAKE_OFF_REQ:
+                {
+                    ulong uniq = Decode<FURNITURE_TAKE_OFF_REQ>(payload).uniq_id;
+                    JsonObject layout = Entry(s, "@layouts", (long)uniq, "uniq_id");
+                    if (layout != null)
+                    {
+                        List(s, "@layouts").Remove(layout);
+                        Furniture(s, (uint)(uniq >> 32), 1);
+                    }
+                    rsp["uniq_id"] = layout == null ? 0 : uniq;
+                    break;
+                }
+                case CMD_PLAYER.COMBINE_REQ:
+                {
+                    uint id = Decode<COMBINE_REQ>(payload).id;
+                    Give(s, id, 1);
+                    rsp["id"] = id;
+                    break;
+                }
+                case CMD_PLAYER.COMBINE_BUY_REQ:
+                {
+                    foreach (COMBINE_BUY_REQ.ENTRY e in Decode<COMBINE_BUY_REQ>(payload).list) Give(s, e.id, e.amt);
+                    break;
+                }
+                case CMD_PLAYER.ARENA_FETCH_CUP_CHEST_REQ:
+                    GiveAll(s, s["ARENA_FETCH_CUP_CHEST_RSP"]["res_list"]);
+                    break;
+                case CMD_PLAYER.ARENA_ENTER_MATCHING_REQ:
+                    s["@round"] = 0;
+                    notices.Add(Sync(s, "START", new JsonObject { ["self"] = Fighter(s), ["oppo"] = "@arena_oppo" }, 1000));
+                    notices.Add(Sync(s, "PREPARE", Scores(s), 4000));
+                    notices.Add(Sync(s, "PERFORM", Perform(), 4000 + PrepareTime));
+                    break;
+                case CMD_PLAYER.ARENA_BATTLE_SET_MOTION_REQ:
+                    s["@arena_motions"] = JsonSerializer.SerializeToNode(Decode<ARENA_BATTLE_SET_MOTION_REQ>(payload).motion_list, options);
+                    break;
+                case CMD_PLAYER.ARENA_BATTLE_SET_SCORE_REQ:
+                {
+                    s["@arena_score"] = JsonSerializer.SerializeToNode(Decode<ARENA_BATTLE_SET_SCORE_REQ>(payload).score ?? new FightScore(), options);
+                    s["@round"] = Num(s["@round"]) + 1;
+                    if (Num(s["@round"]) < 3)
+                    {
+                        notices.Add(Sync(s, "PREPARE", Scores(s), 1000));
+                        notices.Add(Sync(s, "PERFORM", Perform(), 1000 + PrepareTime));
+                    }
+                    else
+                    {
+                        JsonObject finish = (JsonObject)Resolve(s, "@arena_finish");
+                        foreach (KeyValuePair<string, JsonNode> kv in Scores(s)) finish[kv.Key] = kv.Value?.DeepClone();
+                        GiveAll(s, finish["reward_list"]);
+                        notices.Add(Sync(s, "FINISH", finish, 1000));
+                    }
+                    break;
+                }
+                case CMD_PLAYER.ARENA_ROBOT_STAGE_PASS_REQ:
+                    GiveAll(s, s["ARENA_ROBOT_STAGE_PASS_RSP"]["res_list"]);
+                    break;
+                case CMD_PLAYER.CHALLENGE_FINISH_REQ:
+                {
+                    CHALLENGE_FINISH_REQ r = Decode<CHALLENGE_FINISH_REQ>(payload);
+                    JsonNode q = s["CHALLENGE_QUERY_RSP"];
+                    q["score"] = Math.Max(Num(q["score"]), r.score);
+                    if (r.win_flag)
+                    {
+                        q["layer"] = Num(q["layer"]) + 1;
+                        ((JsonArray)q["layer_to_fetch"]).Add(Num(q["layer"]) - 1);
+                    }
+                    GiveAll(s, s["CHALLENGE_FINISH_RSP"]["res_list"]);
+                    break;
+                }
+                case CMD_PLAYER.CHALLENGE_FETCH_REWARD_REQ:
+                {
+                    JsonArray toFetch = (JsonArray)s["CHALLENGE_QUERY_RSP"]["layer_to_fetch"];
+                    toFetch.Remove(toFetch.FirstOrDefault(l => Num(l) == Decode<CHALLENGE_FETCH_REWARD_REQ>(payload).layer));
+                    GiveAll(s, s["CHALLENGE_FETCH_REWARD_RSP"]["res_list"]);
+                    rsp["layer_to_fetch"] = toFetch.DeepClone();
+                    break;
+                }
+                case CMD_PLAYER.SNS_ENTER_ROOM_REQ:
+                    rsp["id"] = Decode<SNS_ENTER_ROOM_REQ>(payload).id;
+                    notices.Add(new Notice { name = "SNS_CHAT_NOTICE", set = new JsonObject { ["list"] = "@chat" } });
+                    break;
+                case CMD_PLAYER.SNS_CHAT_REQ:
+                {
+                    SNS_CHAT_REQ r = Decode<SNS_CHAT_REQ>(payload);
+                    JsonObject chat = (JsonObject)JsonSerializer.SerializeToNode(r.data ?? new ChatData(), options);
+                    chat["time"] = Now();
+                    chat["player_id"] = player["id"].DeepClone();
+                    chat["player_name"] = player["nickname"].DeepClone();
+                    chat["player_sex"] = player["sex"].DeepClone();
+                    chat["player_headurl"] = player["headurl"].DeepClone();
+                    chat["arena_grade"] = player["arena_grade"].DeepClone();
+                    List(s, "@chat").Add(chat);
+                    notices.Add(new Notice { name = "SNS_CHAT_NOTICE", set = new JsonObject { ["list"] = new JsonArray(chat.DeepClone()) } });
+                    break;
+                }
+                case CMD_PLAYER.SNS_WALK_START_REQ:
+                    // a walk event: a meeting, then its end and the walk's reward
+                    GiveAll(s, s["SNS_WALK_REWARD_NOTICE"]["res_list"]);
+                    notices.Add(new Notice { name = "SNS_WALK_EVENT_BEGIN_NOTICE", set = new JsonObject(), delay = 3000 });
+                    notices.Add(new Notice { name = "SNS_WALK_EVENT_END_NOTICE", set = new JsonObject(), delay = 8000 });
+                    notices.Add(new Notice { name = "SNS_WALK_REWARD_NOTICE", set = new JsonObject(), delay = 8000 });
+                    break;
+                case CMD_PLAYER.SNS_DANCE_START_REQ:
+                    // a quiz in the dance room's chat while the dance goes on
+                    notices.Add(new Notice { name = "SNS_DANCE_QUIZ_START_NOTICE", set = new JsonObject(), delay = 3000 });
+                    notices.Add(new Notice { name = "SNS_DANCE_QUIZ_FINISH_NOTICE", set = new JsonObject(), delay = 18000 });
+                    break;
+                case CMD_PLAYER.SNS_DANCE_FINISH_REQ:
+                    GiveAll(s, s["SNS_DANCE_FINISH_RSP"]["res_list"]);
+                    GiveAll(s, s["SNS_DANCE_POPULARITY_NOTICE"]["res_list"]);
+                    notices.Add(new Notice { name = "SNS_DANCE_POPULARITY_NOTICE", set = new JsonObject() });
+                    break;
+                case CMD_PLAYER.SNS_DANCE_CHECK_FINISH_REQ:
+                    GiveAll(s, s["SNS_DANCE_CHECK_FINISH_RSP"]["res_list"]);
+                    break;
+                case CMD_PLAYER.SNS_DANCE_QUIZ_ANSWER_REQ:
+                    GiveAll(s, s["SNS_DANCE_QUIZ_ANSWER_RSP"]["res_list"]);
+                    break;
+                case CMD_PLAYER.SNS_SHOW_CREATE_TEAM_REQ:
+                {
+                    SNS_SHOW_CREATE_TEAM_REQ r = Decode<SNS_SHOW_CREATE_TEAM_REQ>(payload);
+                    s["@team"] = new JsonObject { ["team_id"] = 1, ["map_id"] = r.map_id, ["mate_list"] = new JsonArray(Mate(s)) };
+                    rsp["team_id"] = 1;
+                    rsp["map_id"] = r.map_id;
+                    notices.Add(TeamUpdate(s));
+                    break;
+                }
+                case CMD_PLAYER.SNS_SHOW_JOIN_TEAM_REQ:
+                {
+                    SNS_SHOW_JOIN_TEAM_REQ r = Decode<SNS_SHOW_JOIN_TEAM_REQ>(payload);
+                    JsonArray mates = (JsonArray)Resolve(s, "@mates");
+                    mates.Add(Mate(s));
+                    s["@team"] = new JsonObject { ["team_id"] = r.team_id, ["map_id"] = r.map_id, ["mate_list"] = mates };
+                    rsp["team_id"] = r.team_id;
+                    rsp["map_id"] = r.map_id;
+                    rsp["mate_list"] = mates.DeepClone();
+                    notices.Add(TeamUpdate(s));
+                    break;
+                }
+                case CMD_PLAYER.SNS_SHOW_LEAVE_TEAM_REQ:
+                    s.Remove("@team");
+                    s["@show_started"] = false;
+                    break;
+                case CMD_PLAYER.SNS_SHOW_KICKOUT_TEAM_REQ:
+                {
+                    JsonArray mates = (JsonArray)s["@team"]?["mate_list"] ?? new JsonArray();
+                    mates.Remove(Find(mates, Decode<SNS_SHOW_KICKOUT_TEAM_REQ>(payload).id));
+                    rsp["mate_list"] = mates.DeepClone();
+                    notices.Add(TeamUpdate(s));
+                    break;
+                }
+                case CMD_PLAYER.SNS_SHOW_START_REQ:
+                    s["@show_started"] = true;
+                    notices.Add(new Notice { name = "SNS_SHOW_START_NOTICE", set = new JsonObject { ["show_id"] = ShowId(s), ["mate_list"] = Mates(s) } });
+                    break;
+                case CMD_PLAYER.SNS_SHOW_SET_SCORE_REQ:
+                {
+                    FightScore score = Decode<SNS_SHOW_SET_SCORE_REQ>(payload).score ?? new FightScore();
+                    JsonArray entries = new JsonArray();
+                    foreach (JsonObject m in Mates(s).OfType<JsonObject>())
+                    {
+                        bool me = Num(m["id"]) == Num(player["id"]);
+                        entries.Add(new JsonObject { ["id"] = m["id"].DeepClone(), ["nickname"] = m["name"]?.DeepClone(), ["headurl"] = m["headurl"]?.DeepClone(), ["lev"] = m["lev"]?.DeepClone(),
+                            ["score"] = JsonSerializer.SerializeToNode(me ? score : new FightScore { total = 1500, basic = 1000, equip = 500 }, options),
+                            ["output_list"] = new JsonArray(new JsonObject { ["id"] = 1, ["amount"] = 200 }) });
+                    }
+                    Give(s, 1, 200);
+                    s["@show_started"] = false;
+                    notices.Add(new Notice { name = "SNS_SHOW_FINISH_NOTICE", set = new JsonObject { ["show_id"] = ShowId(s), ["entry_list"] = entries } });
+                    break;
+                }
+                case CMD_PLAYER.SNS_SHOW_QUERY_STATE_REQ:
+                    rsp["started"] = s["@show_started"]?.DeepClone() ?? false;
+                    rsp["show_id"] = ShowId(s);
+                    rsp["mate_list"] = Mates(s);
+                    break;
+                case CMD_PLAYER.SNS_FRIENDS_QUERY_LIST_REQ:
+                {
+                    SNS_FRIENDS_QUERY_LIST_REQ r = Decode<SNS_FRIENDS_QUERY_LIST_REQ>(payload);
+                    rsp["list"] = new JsonArray(List(s, "@friends").OfType<JsonObject>()
+                        .Where(f => (r.with_recommended || Value<FRIEND_STATE>(f["state"]) != 0) && (!r.online_only || (bool)f["online"])).Select(f => f.DeepClone()).ToArray());
+                    break;
+                }
+                case CMD_PLAYER.SNS_FRIENDS_QUERY_REQ:
+                    rsp["friend"] = Entry(s, "@friends", Decode<SNS_FRIENDS_QUERY_REQ>(payload).player_id)?.DeepClone();
+                    break;
+                case CMD_PLAYER.SNS_FRIENDS_FILTER_REQ:
+                {
+                    SNS_FRIENDS_FILTER_REQ r = Decode<SNS_FRIENDS_FILTER_REQ>(payload);
+                    rsp["list"] = new JsonArray(List(s, "@friends").OfType<JsonObject>()
+                        .Where(f => r.id == 0 && string.IsNullOrEmpty(r.name) || Num(f["id"]) == r.id || !string.IsNullOrEmpty(r.name) && ((string)f["nickname"]).Contains(r.name))
+                        .Select(f => f.DeepClone()).ToArray());
+                    break;
+                }
+                case CMD_PLAYER.SNS_FRIENDS_FOLLOW_REQ:
+                case CMD_PLAYER.SNS_FRIENDS_UNFOLLOW_REQ:
+                {
+                    bool follow = cmd == CMD_PLAYER.SNS_FRIENDS_FOLLOW_REQ;
+                    JsonObject f = Entry(s, "@friends", follow ? Decode<SNS_FRIENDS_FOLLOW_REQ>(payload).id : Decode<SNS_FRIENDS_UNFOLLOW_REQ>(payload).id);
+                    if (f != null)
+                    {
+                        int state = Value<FRIEND_STATE>(f["state"]);
+                        bool followsMe = state == (int)FRIEND_STATE.FRIEND_STATE_FOLLOW_EACH_OTHER || state == (int)FRIEND_STATE.FRIEND_STATE_FOLLOW_EACH_OTHER_HALF;
+                        f["state"] = (int)(follow ? (followsMe ? FRIEND_STATE.FRIEND_STATE_FOLLOW_EACH_OTHER : FRIEND_STATE.FRIEND_STATE_FOLLOW)
+                            : (followsMe ? FRIEND_STATE.FRIEND_STATE_FOLLOW_EACH_OTHER_HALF : FRIEND_STATE.FRIEND_STATE_NONE));
+                    }
+                    rsp["list"] = new JsonArray(List(s, "@friends").OfType<JsonObject>().Where(e => Value<FRIEND_STATE>(e["state"]) != 0).Select(e => e.DeepClone()).ToArray());
+                    break;
+                }
+                case CMD_PLAYER.SNS_HOME_QUERY_REQ:
+                    rsp["home"] = Home(s, Decode<SNS_HOME_QUERY_REQ>(payload).player_id).DeepClone();
+                    break;
+                case CMD_PLAYER.SNS_HOME_HEI_REQ:
+                {
+                    JsonObject home = Home(s, Decode<SNS_HOME_HEI_REQ>(payload).player_id);
+                    home["heied"] = true;
+                    GiveAll(s, s["SNS_HOME_HEI_RSP"]["res_list"]);
+                    rsp["home"] = home.DeepClone();
+                    break;
+                }
+                case CMD_PLAYER.SNS_HOME_MO_REQ:
+                {
+                    uint id = Decode<SNS_HOME_MO_REQ>(payload).player_id;
+                    JsonObject f = Entry(s, "@friends", id);
+                    if (f != null) f["intimacy"] = Num(f["intimacy"]) + 1;
+                    rsp["home"] = Home(s, id).DeepClone();
+                    rsp["friend"] = f?.DeepClone();
+                    break;
+                }
+                case CMD_PLAYER.SNS_HOME_MESSAGE_QUERY_REQ:
+                    rsp["list"] = Messages(s, Decode<SNS_HOME_MESSAGE_QUERY_REQ>(payload).player_id);
+                    break;
+                case CMD_PLAYER.SNS_HOME_MESSAGE_LEAVE_REQ:
+                {
+                    SNS_HOME_MESSAGE_LEAVE_REQ r = Decode<SNS_HOME_MESSAGE_LEAVE_REQ>(payload);
+                    List(s, "@messages").Add(new JsonObject { ["board"] = Board(s, r.player_id), ["id"] = player["id"].DeepClone(), ["sex"] = player["sex"].DeepClone(),
+                        ["nickname"] = player["nickname"].DeepClone(), ["lev"] = player["lev"].DeepClone(), ["arena_grade"] = player["arena_grade"].DeepClone(),
+                        ["headurl"] = player["headurl"].DeepClone(), ["time"] = Now(), ["text"] = r.text });
+                    rsp["list"] = Messages(s, r.player_id);
+                    break;
+                }
+                case CMD_PLAYER.SNS_TREASURY_HELP_REQ:
+                {
+                    JsonArray helpers = (JsonArray)s["@treasury"]["helper_list"];
+                    if (Find(helpers, Num(player["id"])) == null)
+                        helpers.Add(new JsonObject { ["id"] = player["id"].DeepClone(), ["sex"] = player["sex"].DeepClone(), ["nickname"] = player["nickname"].DeepClone(),
+                            ["lev"] = player["lev"].DeepClone(), ["arena_grade"] = player["arena_grade"].DeepClone(), ["headurl"] = player["headurl"].DeepClone() });
+                    rsp["friend"] = Entry(s, "@friends", Decode<SNS_TREASURY_HELP_REQ>(payload).player_id)?.DeepClone();
+                    break;
+                }
+                case CMD_PLAYER.SNS_TREASURY_ROB_REQ:
+                    Give(s, 1, (int)Num(s["SNS_TREASURY_ROB_RSP"]["amount"]));
+                    Home(s, Decode<SNS_TREASURY_ROB_REQ>(payload).player_id)["treasury_opered"] = true;
+                    break;
+                case CMD_PLAYER.SNS_TREASURY_FETCH_REQ:
+                    rsp["amount"] = s["@treasury"]["amount"].DeepClone();
+                    Give(s, 1, (int)Num(s["@treasury"]["amount"]));
+                    s["@treasury"]["amount"] = 0;
+                    s["@treasury"]["begin_time"] = Now();
+                    break;
+                case CMD_PLAYER.SNS_NEST_CHEST_FETCH_REQ:
+                {
+                    SNS_NEST_CHEST_FETCH_REQ r = Decode<SNS_NEST_CHEST_FETCH_REQ>(payload);
+                    JsonNode nest = s["SNS_NEST_QUERY_RSP"];
+                    long count = Num(nest["evaluate_count"]);
+                    nest["evaluate_grade"] = (nest["evaluate_grade"].GetValue<double>() * count + r.evaluate) / (count + 1);
+                    nest["evaluate_count"] = count + 1;
+                    nest.AsObject().Remove("chest");
+                    GiveAll(s, s["SNS_NEST_CHEST_FETCH_RSP"]["output"]);
+                    rsp["evaluate_count"] = nest["evaluate_count"].DeepClone();
+                    rsp["evaluate_grade"] = nest["evaluate_grade"].DeepClone();
+                    break;
+                }
+            }
+        }
+
+        static long Num(JsonNode n)
+        {
+            long v;
+            if (n != null && n.GetValueKind() == JsonValueKind.String) return long.TryParse((string)n, out v) ? v : 0;
+            return n == null ? 0 : n.Deserialize<long>(options);
+        }
+
+        // An enum value, written in data.json by name or number.
+        static int Value<T>(JsonNode n) where T : struct, Enum
+        {
+            return n != null && n.GetValueKind() == JsonValueKind.String ? Convert.ToInt32(Enum.Parse<T>((string)n)) : (int)Num(n);
+        }
+
+        // The slot of a cloth (Cloth.json's type): ear, face, body by its place in each set of three.
+        static int ClothPos(uint clothId)
+        {
+            return (int)((clothId - 400001) % 3) + 1;
+        }
+
+        static JsonArray List(JsonObject s, string name)
+        {
+            if (s[name] == null) s[name] = new JsonArray();
+            return (JsonArray)s[name];
+        }
+
+        static JsonObject Entry(JsonObject s, string list, long id, string key = "id")
+        {
+            return Find(List(s, list), id, key);
+        }
+
+        static JsonObject ActivePet(JsonObject s)
+        {
+            string pet = (string)s["@player"]["pet"];
+            return pet == null ? null : Entry(s, "@pets", long.Parse(pet.Split('#')[1]));
+        }
+
+        static JsonObject AddPet(JsonObject s, uint id)
+        {
+            JsonObject pet = Entry(s, "@pets", id);
+            if (pet == null)
+                List(s, "@pets").Add(pet = new JsonObject { ["id"] = id, ["lev"] = 1, ["exp"] = 0, ["sp"] = 100, ["birthday"] = Now(), ["equip_slot_list"] = new JsonArray(
+                    new JsonObject { ["pos"] = 1, ["lev"] = 1 }, new JsonObject { ["pos"] = 2, ["lev"] = 1 }, new JsonObject { ["pos"] = 3, ["lev"] = 1 }),
+                    ["talent_slot_list"] = new JsonArray(new JsonObject(), new JsonObject(), new JsonObject()), ["motion_list"] = new JsonArray(200001, 200002, 200003) });
+            return pet;
+        }
+
+        // Adds amount of resource id (less when negative): currencies are the player's, pets, clothes
+        // and themes are kept, furniture counted, the rest are items.
+        static void Give(JsonObject s, uint id, int amount)
+        {
+            JsonObject player = (JsonObject)s["@player"];
+            string currency = id == 1 ? "gold" : id == 2 ? "diamond" : id == 3 ? "voucher" : id == 4 ? "sp" : id == 5 ? "exp" : null;
+            if (currency != null) player[currency] = Math.Max(0, Num(player[currency]) + amount);
+            else if (id / 100000 == 3 && amount > 0) AddPet(s, id);
+            else if (id / 100000 == 4 && amount > 0 && Entry(s, "@equips", id) == null) List(s, "@equips").Add(new JsonObject { ["id"] = id, ["viewed"] = false });
+            else if (id / 100000 == 8 && amount > 0 && !List(s, "@themes").Any(t => Num(t) == id)) List(s, "@themes").Add(id);
+            else if (id / 100000 == 15 || id == 602401) Furniture(s, id, amount);
+            else if (id > 7)
+            {
+                JsonObject item = Entry(s, "@items", id);
+                if (item == null) List(s, "@items").Add(item = new JsonObject { ["id"] = id, ["amount"] = 0 });
+                item["amount"] = Math.Max(0, Num(item["amount"]) + amount);
+            }
+        }
+
+        // Gives each Res of list; returns a copy of the list.
+        static JsonNode GiveAll(JsonObject s, JsonNode list)
+        {
+            foreach (JsonNode res in (list as JsonArray) ?? new JsonArray()) Give(s, (uint)Num(res["id"]), (int)Num(res["amount"]));
+            return list?.DeepClone();
+        }
+
+        static void Furniture(JsonObject s, uint id, int amount)
+        {
+            JsonObject f = Entry(s, "@furniture", id);
+            if (f == null) List(s, "@furniture").Add(f = new JsonObject { ["id"] = id, ["amt"] = 0 });
+            f["amt"] = Math.Max(0, Num(f["amt"]) + amount);
+        }
+
+        static JsonObject Item(JsonObject s, uint id)
+        {
+            return (JsonObject)Entry(s, "@items", id)?.DeepClone() ?? new JsonObject { ["id"] = id, ["amount"] = 0 };
+        }
+
+        // A land of the farm (one is there once opened).
+        static JsonObject Land(JsonObject s, uint id, JsonObject rsp)
+        {
+            JsonObject land = Entry(s, "@lands", id);
+            if (land == null) List(s, "@lands").Add(land = new JsonObject { ["id"] = id, ["item_id"] = 0, ["time"] = 0 });
+            rsp["land"] = "@lands#" + id;
+            return land;
+        }
+
+        static JsonObject Home(JsonObject s, uint playerId)
+        {
+            JsonObject home = Entry(s, "@homes", playerId);
+            if (home == null) List(s, "@homes").Add(home = new JsonObject { ["id"] = playerId, ["treasury_opered"] = false, ["heied"] = false });
+            return home;
+        }
+
+        // The message board of a player: 0 is the player's own.
+        static long Board(JsonObject s, uint playerId)
+        {
+            return playerId == Num(s["@player"]["id"]) ? 0 : playerId;
+        }
+
+        static JsonArray Messages(JsonObject s, uint playerId)
+        {
+            return new JsonArray(List(s, "@messages").Where(m => Num(m["board"]) == Board(s, playerId)).Select(m => m.DeepClone()).ToArray());
+        }
+
+        static JsonObject Mate(JsonObject s)
+        {
+            JsonObject p = (JsonObject)Resolve(s, "@player");
+            return new JsonObject { ["id"] = p["id"].DeepClone(), ["lev"] = p["lev"].DeepClone(), ["name"] = p["nickname"].DeepClone(), ["headurl"] = p["headurl"].DeepClone(),
+                ["trainer_stage"] = p["trainer_stage"]?.DeepClone(), ["pet"] = p["pet"]?.DeepClone(), ["motion_list"] = Resolve(s, "@motions") };
+        }
+
+        static JsonArray Mates(JsonObject s)
+        {
+            return (JsonArray)(s["@team"]?["mate_list"]?.DeepClone() ?? new JsonArray(Mate(s)));
+        }
+
+        static long ShowId(JsonObject s)
+        {
+            return Num(s["@team"]?["map_id"]) * 10 + 1;
+        }
+
+        static Notice TeamUpdate(JsonObject s)
+        {
+            return new Notice { name = "SNS_SHOW_TEAM_UPDATE_NOTICE", set = new JsonObject { ["mate_list"] = Mates(s) } };
+        }
+
+        // The player as an arena fighter (the opponent is @arena_oppo in data.json).
+        static JsonObject Fighter(JsonObject s)
+        {
+            JsonObject p = (JsonObject)Resolve(s, "@player");
+            return new JsonObject { ["lev"] = p["lev"].DeepClone(), ["grade"] = p["arena_grade"].DeepClone(), ["nickname"] = p["nickname"].DeepClone(), ["sex"] = p["sex"].DeepClone(),
+                ["headurl"] = p["headurl"].DeepClone(), ["pet"] = p["pet"]?.DeepClone(), ["motion_list"] = Resolve(s, "@motions") };
+        }
+
+        static JsonObject Scores(JsonObject s)
+        {
+            JsonNode self = s["@arena_score"]?.DeepClone() ?? new JsonObject { ["total"] = 0 };
+            long round = Num(s["@round"]);
+            return new JsonObject { ["self"] = self, ["oppo"] = new JsonObject { ["total"] = 400 * round, ["basic"] = 300 * round, ["equip"] = 100 * round }, ["is_winner"] = Num(self["total"]) >= 400 * round };
+        }
+
+        // A round: PREPARE, then PERFORM when the preparing time (Pvp.json's time) is over, then the
+        // client's score; three rounds, then FINISH.
+        const int PrepareTime = 20000;
+
+        static JsonObject Perform()
+        {
+            return new JsonObject { ["self"] = "@arena_motions", ["oppo"] = "@arena_oppo_motions" };
+        }
+
+        static Notice Sync(JsonObject s, string phase, JsonObject part, int delay)
+        {
+            return new Notice { name = "ARENA_BATTLE_SYNC_NOTICE", set = new JsonObject { ["phase"] = phase, [phase.ToLowerInvariant()] = part }, delay = delay };
+        }
+    }
+}
