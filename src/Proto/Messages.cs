@@ -726,7 +726,23 @@ namespace proto
         [ProtoMember(3)] public List<Equip> equip_list = new List<Equip>();
     }
 
-    [ProtoContract] public class QUERY_STAGE_RSP { }
+    [ProtoContract]
+    public class QUERY_STAGE_RSP
+    {
+        [ProtoMember(1)] public List<ENTRY> stage_list = new List<ENTRY>();
+        [ProtoMember(2)] public int ticket;
+        [ProtoMember(3)] public bool new_normal_stage_passed;
+        [ProtoMember(4)] public List<uint> fetched_reward_list = new List<uint>();
+        [ProtoContract]
+        public class ENTRY
+        {
+            [ProtoMember(1)] public uint id;
+            [ProtoMember(2)] public int challenge_num;
+            [ProtoMember(3)] public int buy_num;
+            [ProtoMember(4)] public int rank;
+            [ProtoMember(5)] public int score;
+        }
+    }
 
     [ProtoContract]
     public class QUERY_STAGE_ATLAS_RSP
@@ -892,11 +908,24 @@ namespace proto
         [ProtoMember(5)] public List<int> furniture_amt_list = new List<int>();
     }
 
-    [ProtoContract] public class LOTTERY_QUERY_RSP { }
+    [ProtoContract]
+    public class LOTTERY_QUERY_RSP
+    {
+        [ProtoMember(1)] public List<Res> res_list = new List<Res>();
+    }
 
-    [ProtoContract] public class LOTTERY_RUN_RSP { }
+    [ProtoContract]
+    public class LOTTERY_RUN_RSP
+    {
+        [ProtoMember(1)] public List<int> index_list = new List<int>();
+        [ProtoMember(2)] public List<Res> res_list = new List<Res>();
+    }
 
-    [ProtoContract] public class LOTTERY_REFRESH_RSP { }
+    [ProtoContract]
+    public class LOTTERY_REFRESH_RSP
+    {
+        [ProtoMember(1)] public List<Res> res_list = new List<Res>();
+    }
 
     [ProtoContract]
     public class ARENA_QUERY_INFO_RSP

@@ -22,7 +22,7 @@ namespace GameServer
     /// the entry of the list NAME whose id is ID, "@now+SECONDS" for a time from the player's first
     /// request (seconds).
     /// </summary>
-    public partial class Game
+    partial class Game
     {
         static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, Converters = { new JsonStringEnumConverter() } };
         static readonly Dictionary<int, string[]> cmdNames = Enum.GetNames(typeof(CMD_PLAYER))
@@ -68,7 +68,7 @@ namespace GameServer
         /// The account's copy of the data (made on its first request). An account named new... starts
         /// as a new player: no nickname, no pet.
         /// </summary>
-        public JsonObject Account(string account)
+        JsonObject Account(string account)
         {
             lock (accounts)
             {
@@ -76,7 +76,7 @@ namespace GameServer
                 if (accounts.TryGetValue(account, out s)) return s;
                 s = (JsonObject)Times(JsonNode.Parse(data));
                 s["@player"]["id"] = Uid(account);
-                if (account.StartsWith("new"))
+                if (account.StartsWith("new", StringComparison.Ordinal))
                 {
                     s["@player"]["nickname"] = "";
                     s["@player"].AsObject().Remove("pet");
@@ -156,12 +156,18 @@ namespace GameServer
                 if (type != null || protoTypes.TryGetValue(n, out type) || protoTypes.TryGetValue(Pascal(n), out type)) break;
             MemoryStream ms = new MemoryStream();
             if (type != null)
-            {
-                JsonObject msg = (Resolve(s, s[type.Name]) as JsonObject) ?? new JsonObject();
-                foreach (KeyValuePair<string, JsonNode> kv in set.ToList())
-                    if (type.GetField(kv.Key) != null) msg[kv.Key] = Resolve(s, kv.Value);
-                Serializer.NonGeneric.Serialize(ms, msg.Deserialize(type, options));
-            }
+                try
+                {
+                    JsonObject msg = (Resolve(s, s[type.Name]) as JsonObject) ?? new JsonObject();
+                    foreach (KeyValuePair<string, JsonNode> kv in set.ToList())
+                        if (type.GetField(kv.Key) != null) msg[kv.Key] = Resolve(s, kv.Value);
+                    Serializer.NonGeneric.Serialize(ms, msg.Deserialize(type, options));
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine("game server stand-in: " + type.Name + ": " + e.Message);
+                    ms.SetLength(0);
+                }
             return NetFrame.Pack((ushort)id, 0, ms.ToArray());
         }
 

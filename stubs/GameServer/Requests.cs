@@ -39,7 +39,7 @@ namespace GameServer
                 {
                     FETCH_SCENE_OUTPUT_REQ r = Decode<FETCH_SCENE_OUTPUT_REQ>(payload);
                     GiveAll(s, s["FETCH_SCENE_OUTPUT_RSP"]?["reward_list"]);
-                    rsp["scene_output"] = Entry(s, "@scene_outputs", r.id);
+                    rsp["scene_output"] = "@scene_outputs#" + r.id;
                     rsp["sub_id"] = r.sub_id;
                     break;
                 }
@@ -207,8 +207,7 @@ namespace GameServer
                     GiveAll(s, s["EQUIP_LOTTERY_RSP"]["res_list"]);
                     break;
                 case CMD_PLAYER.MARK_EQUIP_VIEWED_REQ:
-                    foreach (uint id in Decode<MARK_EQUIP_VIEWED_REQ>(payload).id_list)
-                        if (Entry(s, "@equips", id) != null) Entry(s, "@equips", id)["viewed"] = true;
+                    foreach (uint id in Decode<MARK_EQUIP_VIEWED_REQ>(payload).id_list) Viewed(Entry(s, "@equips", id));
                     break;
                 case CMD_PLAYER.SEND_MOTION_UPGRADE:
                 {
@@ -219,7 +218,7 @@ namespace GameServer
                     break;
                 }
                 case CMD_PLAYER.MOTION_MARK_VIEWED_REQ:
-                    Entry(s, "@motions", Decode<MOTION_MARK_VIEWED_REQ>(payload).id)?.Add("viewed", true);
+                    Viewed(Entry(s, "@motions", Decode<MOTION_MARK_VIEWED_REQ>(payload).id));
                     break;
                 case CMD_PLAYER.PASS_STAGE_REQ:
                 {
@@ -228,17 +227,28 @@ namespace GameServer
                     rsp["reward_list"] = GiveAll(s, s["PASS_STAGE_RSP"]["reward_list"]);
                     if (stage == null)
                     {
-                        List(s, "@stages").Add(stage = new JsonObject { ["id"] = r.id });
+                        List(s, "@stages").Add(stage = new JsonObject { ["id"] = r.id, ["challenge_num"] = 1, ["score"] = 0 });
                         rsp["first_reward_list"] = GiveAll(s, s["PASS_STAGE_RSP"]["first_reward_list"]);
+                        s["@new_stage_passed"] = true;
                     }
-                    stage["rank"] = (int)r.rank;
-                    stage["score"] = Math.Max(r.score, stage["score"] == null ? 0 : Num(stage["score"]));
+                    stage["rank"] = Math.Max((int)r.rank, Num(stage["rank"]));
+                    stage["score"] = Math.Max(r.score, Num(stage["score"]));
+                    break;
+                }
+                case CMD_PLAYER.START_STAGE_FIGHT_REQ:
+                {
+                    JsonObject stage = Entry(s, "@stages", Decode<START_STAGE_FIGHT_REQ>(payload).id);
+                    if (stage != null) stage["challenge_num"] = Num(stage["challenge_num"]) + 1;
                     break;
                 }
                 case CMD_PLAYER.EASY_PASS_STAGE_REQ:
                     GiveAll(s, s["EASY_PASS_STAGE_RSP"]["reward_list"]);
                     break;
+                case CMD_PLAYER.MARK_NEW_NORMAL_STAGE_PASSED_REQ:
+                    s["@new_stage_passed"] = false;
+                    break;
                 case CMD_PLAYER.FETCH_STAGE_REWARD_REQ:
+                    List(s, "@stage_rewards_fetched").Add((int)Decode<FETCH_STAGE_REWARD_REQ>(payload).type);
                     GiveAll(s, s["FETCH_STAGE_REWARD_RSP"]["res_list"]);
                     break;
                 case CMD_PLAYER.CLEAR_HARD_STAGE_GOT_TALENT_FLAG_REQ:
@@ -373,7 +383,7 @@ namespace GameServer
                     break;
                 }
                 case CMD_PLAYER.ATLAS_MARK_VIEWED_REQ:
-                    Entry(s, "@atlas", Decode<ATLAS_MARK_VIEWED_REQ>(payload).id)?.Add("viewed", true);
+                    Viewed(Entry(s, "@atlas", Decode<ATLAS_MARK_VIEWED_REQ>(payload).id));
                     break;
                 case CMD_PLAYER.FURNITURE_PUT_ON_REQ:
                 {
@@ -713,13 +723,16 @@ namespace GameServer
             return pet == null ? null : Entry(s, "@pets", long.Parse(pet.Split('#')[1]));
         }
 
+        // A pet of the player: a new one is data.json's @new_pet.
         static JsonObject AddPet(JsonObject s, uint id)
         {
             JsonObject pet = Entry(s, "@pets", id);
             if (pet == null)
-                List(s, "@pets").Add(pet = new JsonObject { ["id"] = id, ["lev"] = 1, ["exp"] = 0, ["sp"] = 100, ["birthday"] = Now(), ["equip_slot_list"] = new JsonArray(
-                    new JsonObject { ["pos"] = 1, ["lev"] = 1 }, new JsonObject { ["pos"] = 2, ["lev"] = 1 }, new JsonObject { ["pos"] = 3, ["lev"] = 1 }),
-                    ["talent_slot_list"] = new JsonArray(new JsonObject(), new JsonObject(), new JsonObject()), ["motion_list"] = new JsonArray(200001, 200002, 200003) });
+            {
+                List(s, "@pets").Add(pet = (JsonObject)s["@new_pet"].DeepClone());
+                pet["id"] = id;
+                pet["birthday"] = Now();
+            }
             return pet;
         }
 
@@ -754,6 +767,11 @@ namespace GameServer
             JsonObject f = Entry(s, "@furniture", id);
             if (f == null) List(s, "@furniture").Add(f = new JsonObject { ["id"] = id, ["amt"] = 0 });
             f["amt"] = Math.Max(0, Num(f["amt"]) + amount);
+        }
+
+        static void Viewed(JsonObject entry)
+        {
+            if (entry != null) entry["viewed"] = true;
         }
 
         static JsonObject Item(JsonObject s, uint id)

@@ -19,7 +19,7 @@ namespace GameServer
         TcpListener http, tcp;
         readonly ConcurrentDictionary<string, string> tokens = new ConcurrentDictionary<string, string>();
         readonly List<TcpClient> clients = new List<TcpClient>();
-        public readonly Game game = new Game();
+        readonly Game game = new Game();
 
         public int HttpPort { get; private set; }
         public int TcpPort { get; private set; }
@@ -57,7 +57,10 @@ namespace GameServer
                         Thread t = new Thread(() =>
                         {
                             try { serve(client); }
-                            catch (Exception e) when (e is IOException || e is SocketException || e is ObjectDisposedException) { }
+                            catch (Exception e)
+                            {
+                                if (!(e is IOException || e is SocketException || e is ObjectDisposedException)) Console.Error.WriteLine("game server stand-in: " + e);
+                            }
                             lock (clients) clients.Remove(client);
                             client.Close();
                         });
@@ -104,7 +107,7 @@ namespace GameServer
                 {
                     string token = Guid.NewGuid().ToString("N");
                     tokens[token] = account;
-                    body = new JsonObject { ["ret"] = 0, ["msg"] = "登录成功", ["token"] = token, ["uid"] = Game.Uid(account).ToString(), ["addr"] = "127.0.0.1:" + TcpPort };
+                    body = new JsonObject { ["ret"] = 0, ["msg"] = "Signed in", ["token"] = token, ["uid"] = Game.Uid(account).ToString(), ["addr"] = "127.0.0.1:" + TcpPort };
                 }
             }
             else if (path == "/v")

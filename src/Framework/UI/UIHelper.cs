@@ -250,6 +250,15 @@ namespace melbeVo
             return false;
         }
 
+        /// <summary>
+        /// 数组里有没有这个值, 有时 index 为它的位置 (没有时为 -1)
+        /// </summary>
+        public static bool IsContains<T>(T[] array, T val, out int index)
+        {
+            index = array == null ? -1 : System.Array.IndexOf(array, val);
+            return index >= 0;
+        }
+
         #endregion
 
         #region 坐标

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using proto;
 using UnityEngine;
@@ -205,7 +206,7 @@ namespace melbeVo
             }
             transform.position = world;
             transform.rotation = Quaternion.Euler(0, rotY, 0);
-            _col.size = new Vector3(Mathf.Max(half.x * 2, 0.1f), Mathf.Max(half.y * 2, 0.1f), Mathf.Max(half.z * 2, 0.1f));
+            _col.size = new Vector3(Math.Max(half.x * 2, 0.1f), Math.Max(half.y * 2, 0.1f), Math.Max(half.z * 2, 0.1f));
 
             if (_selected && FurnitureShadow.Inst != null)
             {

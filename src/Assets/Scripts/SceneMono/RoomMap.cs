@@ -65,9 +65,9 @@ namespace melbeVo
 
             public IVector3(Vector3 v)
             {
-                x = Mathf.RoundToInt(v.x);
-                y = Mathf.RoundToInt(v.y);
-                z = Mathf.RoundToInt(v.z);
+                x = (int)Math.Round(v.x);
+                y = (int)Math.Round(v.y);
+                z = (int)Math.Round(v.z);
             }
         }
 
@@ -91,7 +91,7 @@ namespace melbeVo
             type = _type;
             _startPos = startPos;
             _size = size;
-            _flag = new int[Mathf.Max(1, size.x), Mathf.Max(1, size.y), Mathf.Max(1, size.z)];
+            _flag = new int[Math.Max(1, size.x), Math.Max(1, size.y), Math.Max(1, size.z)];
             ResetMapStartPosY();
         }
 
@@ -124,7 +124,7 @@ namespace melbeVo
             {
                 f = new IVector3(0, size.y, size.x);
             }
-            return new IVector3(_size.x == 0 ? 1 : Mathf.Max(1, f.x), _size.y == 0 ? 1 : Mathf.Max(1, f.y), _size.z == 0 ? 1 : Mathf.Max(1, f.z));
+            return new IVector3(_size.x == 0 ? 1 : Math.Max(1, f.x), _size.y == 0 ? 1 : Math.Max(1, f.y), _size.z == 0 ? 1 : Math.Max(1, f.z));
         }
 
         /// <summary>
@@ -154,9 +154,9 @@ namespace melbeVo
         public IVector3 ClampPos(IVector3 pos, IVector3 footprint)
         {
             return new IVector3(
-                Mathf.Clamp(pos.x, 0, Mathf.Max(0, _flag.GetLength(0) - footprint.x)),
-                Mathf.Clamp(pos.y, 0, Mathf.Max(0, _flag.GetLength(1) - footprint.y)),
-                Mathf.Clamp(pos.z, 0, Mathf.Max(0, _flag.GetLength(2) - footprint.z)));
+                Mathf.Clamp(pos.x, 0, Math.Max(0, _flag.GetLength(0) - footprint.x)),
+                Mathf.Clamp(pos.y, 0, Math.Max(0, _flag.GetLength(1) - footprint.y)),
+                Mathf.Clamp(pos.z, 0, Math.Max(0, _flag.GetLength(2) - footprint.z)));
         }
 
         /// <summary>
@@ -184,9 +184,9 @@ namespace melbeVo
         /// </summary>
         public void SetFlag(IVector3 pos, IVector3 footprint, int owner)
         {
-            for (int i = Mathf.Max(0, pos.x); i < Mathf.Min(_flag.GetLength(0), pos.x + footprint.x); i++)
-                for (int j = Mathf.Max(0, pos.y); j < Mathf.Min(_flag.GetLength(1), pos.y + footprint.y); j++)
-                    for (int k = Mathf.Max(0, pos.z); k < Mathf.Min(_flag.GetLength(2), pos.z + footprint.z); k++)
+            for (int i = Math.Max(0, pos.x); i < Mathf.Min(_flag.GetLength(0), pos.x + footprint.x); i++)
+                for (int j = Math.Max(0, pos.y); j < Mathf.Min(_flag.GetLength(1), pos.y + footprint.y); j++)
+                    for (int k = Math.Max(0, pos.z); k < Mathf.Min(_flag.GetLength(2), pos.z + footprint.z); k++)
                         _flag[i, j, k] = owner;
         }
 

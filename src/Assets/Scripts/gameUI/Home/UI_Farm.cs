@@ -115,7 +115,7 @@ public class UI_Farm : ViewBasic {
 			switch(e){
 			case Enum_RedDot.TreasuryDone:
 				ClientRedPoint.RedPointData data = new ClientRedPoint.RedPointData();
-				data.type = GameProxy.m_PlayerInfo.LocalRedDot.treasury_done ? ClientRedPoint.RedPointType.simple : ClientRedPoint.RedPointType.none;
+				data.type = GameProxy.m_PlayerInfo.LocalRedDot.treasury_done ? ClientRedPoint.RedPointType.Red : ClientRedPoint.RedPointType.None;
 				RefreshTip(_workRedPoint,data);
 				break;
 			}
@@ -164,12 +164,12 @@ public class UI_Farm : ViewBasic {
 			datas[0].text = null;
 
 			datas[1] = new ClientRedPoint.RedPointData();
-			datas[1].type = GameProxy.m_PlayerInfo.playervo.main_mission_done ? ClientRedPoint.RedPointType.simple : ClientRedPoint.RedPointType.none;
+			datas[1].type = GameProxy.m_PlayerInfo.playervo.main_mission_done ? ClientRedPoint.RedPointType.Red : ClientRedPoint.RedPointType.None;
 			datas[1].text = null;
 			data = ClientRedPoint.CombineData(datas);
 		}else{
 			data = new ClientRedPoint.RedPointData();
-			data.type = GameProxy.m_PlayerInfo.playervo.main_mission_done ? ClientRedPoint.RedPointType.simple : ClientRedPoint.RedPointType.none;
+			data.type = GameProxy.m_PlayerInfo.playervo.main_mission_done ? ClientRedPoint.RedPointType.Red : ClientRedPoint.RedPointType.None;
 			data.text = null;
 		}
 		RefreshTip(_orderMissionRedPoint,data);

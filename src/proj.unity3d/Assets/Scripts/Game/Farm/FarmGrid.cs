@@ -418,7 +418,7 @@ namespace melbeVo {
 
                     float _time = 0.6f;
 
-                    UIAlphaHelper.Get(this.gameObject).Reset();
+                    UIAlphaHelper.Get(this.gameObject).Reset(1f);
                     UIAlphaHelper.Get(this.gameObject).DoTween(0, _time, iTween.EaseType.easeInQuad, iTween.LoopType.none, false, 0, () => {
                         if (this != null && this.gameObject != null)
                             GameObject.Destroy(this.gameObject);

@@ -138,7 +138,7 @@ namespace melbeVo
                 id = UIHelper.StringToTArray<uint>(vo.id, ',')[0];
                 datas.Add(new UI_FurnItem.FurnItemInitData(
                     vo: vo,
-                    amt: TRoomProxy.GetFurnByID(id),
+                    furn: TRoomProxy.GetFurnByID(id, true),
                     setCnt: TRoomProxy.GetFurnSetCnt(id)));
             }
             UI_RoomCtrProxy.SortData<UI_FurnItem.FurnItemInitData>(datas, SwapData);

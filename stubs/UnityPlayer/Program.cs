@@ -1,0 +1,225 @@
+// Stand-in for the Unity player (the engine is not part of this project): it starts the server
+// stand-in on 127.0.0.1, builds the game's first scene, runs frames of a fixed step and reads typed
+// commands, one a line, from standard input (see Usage). The game's own log goes to standard error;
+// standard output holds one line (or, for dump, one line an object) for each command.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace UnityPlayer
+{
+    static class Program
+    {
+        const string Usage =
+            "commands: dump [PATH] | click PATH | type PATH TEXT | toggle PATH | drag PATH DX DY | wait SECONDS | fsm NAME PATH | quit\n" +
+            "PATH: object names from a root, e.g. PresetCanvas/UI_Panel_Account/username";
+
+        // Frames run after each command, so that the game reacts to it.
+        const int FramesAfterCommand = 3;
+
+        static TextWriter output;
+        static bool quitting;
+
+        static int Main(string[] args)
+        {
+            output = Console.Out;
+            Console.SetOut(Console.Error);
+
+            foreach (string name in new[] { "GameApp", "GameConfig", "ShowWhileToLoading", "DontRemove" })
+            {
+                if (Scenes.Script(name) == null)
+                {
+                    output.WriteLine("The game's " + name + " is not in the build yet: the start cannot run.");
+                    return 1;
+                }
+            }
+
+            // The game's saved preferences go to a folder of this run (the player's data folder).
+            string src = Resources.Root;
+            DirectoryInfo data = Directory.CreateTempSubdirectory("unityplayer-");
+            Directory.SetCurrentDirectory(data.FullName);
+
+            GameServer.Server server = new GameServer.Server();
+            server.Start(0, 0);
+            try
+            {
+                Application.quitting += () => quitting = true;
+                SceneManager.sceneLoaded += Scenes.Loaded;
+                Scenes.LoadFirst("http://127.0.0.1:" + server.HttpPort);
+                Frames(1);
+                output.WriteLine("ready (game data: " + src + "; server stand-in: http://127.0.0.1:" + server.HttpPort + ")");
+                output.WriteLine(Usage);
+
+                string line;
+                while (!quitting && (line = Console.In.ReadLine()) != null)
+                {
+                    if (line.Trim().Length == 0) continue;
+                    Run(line.Trim());
+                    output.Flush();
+                    if (!quitting) Frames(FramesAfterCommand);
+                }
+                if (!quitting) Application.Quit();
+                Frames(1);
+            }
+            finally
+            {
+                server.Stop();
+                Directory.SetCurrentDirectory(Path.GetTempPath());
+                data.Delete(true);
+            }
+            return 0;
+        }
+
+        /// <summary>Runs frames; each lasts at least a tenth of its game time in real time, so that the game's network has time to answer.</summary>
+        static void Frames(int count)
+        {
+            for (int i = 0; i < count && !quitting; i++)
+            {
+                EngineLoop.Step();
+                Thread.Sleep((int)(EngineLoop.FrameStep * 100f));
+            }
+        }
+
+        static void Run(string line)
+        {
+            string[] words = line.Split(' ', 2);
+            string command = words[0];
+            string rest = words.Length > 1 ? words[1].Trim() : "";
+            switch (command)
+            {
+                case "dump":
+                    if (rest.Length == 0)
+                    {
+                        foreach (GameObject root in Roots()) Dump(root, root.name);
+                    }
+                    else
+                    {
+                        GameObject go = Lookup(rest);
+                        if (go == null) output.WriteLine(rest + ": not found");
+                        else Dump(go, rest);
+                    }
+                    break;
+                case "click":
+                    Act(rest, go => PointerInput.Click(go) ? "clicked" : "nothing to click");
+                    break;
+                case "type":
+                    {
+                        // The path ends at the first space; the text is the rest of the line (none: an empty text).
+                        string[] parts = rest.Split(' ', 2);
+                        string text = parts.Length > 1 ? parts[1] : "";
+                        Act(parts[0], go => PointerInput.Type(go, text) ? "typed \"" + text + "\"" : "no input field");
+                    }
+                    break;
+                case "toggle":
+                    Act(rest, go =>
+                    {
+                        Toggle toggle = null;
+                        for (Transform t = go.transform; t != null && toggle == null; t = t.parent)
+                            foreach (Toggle found in t.GetComponents<Toggle>()) { toggle = found; break; }
+                        if (toggle == null) return "no toggle";
+                        PointerInput.Click(toggle.gameObject);
+                        return "toggle " + (toggle.isOn ? "on" : "off");
+                    });
+                    break;
+                case "drag":
+                    {
+                        string[] parts = rest.Split(' ');
+                        float dx, dy;
+                        if (parts.Length != 3 || !float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)
+                            || !float.TryParse(parts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out dy))
+                        {
+                            output.WriteLine("usage: drag PATH DX DY");
+                            break;
+                        }
+                        Act(parts[0], go => PointerInput.Drag(go, new Vector2(dx, dy)) ? "dragged" : "nothing to drag");
+                    }
+                    break;
+                case "wait":
+                    {
+                        float seconds;
+                        if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) || seconds < 0f)
+                        {
+                            output.WriteLine("usage: wait SECONDS");
+                            break;
+                        }
+                        Frames((int)Math.Round(seconds / EngineLoop.FrameStep));
+                        output.WriteLine("waited " + rest + "s");
+                    }
+                    break;
+                case "fsm":
+                    output.WriteLine("fsm: not yet (the example FSMs are not built yet)");
+                    break;
+                case "quit":
+                    output.WriteLine("quit");
+                    Application.Quit();
+                    break;
+                default:
+                    output.WriteLine("unknown command: " + command);
+                    output.WriteLine(Usage);
+                    break;
+            }
+        }
+
+        static void Act(string path, Func<GameObject, string> action)
+        {
+            GameObject go = Lookup(path);
+            output.WriteLine(path + ": " + (go == null ? "not found" : action(go)));
+        }
+
+        /// <summary>The active root objects, in the order they were made.</summary>
+        static List<GameObject> Roots()
+        {
+            FieldInfo all = typeof(GameObject).GetField("all", BindingFlags.Static | BindingFlags.NonPublic);
+            List<GameObject> roots = new List<GameObject>();
+            foreach (GameObject go in ((List<GameObject>)all.GetValue(null)).ToArray())
+                if (go.transform.parent == null && go.activeInHierarchy) roots.Add(go);
+            return roots;
+        }
+
+        /// <summary>The active object at a path of names from a root (nothing is made on the way).</summary>
+        static GameObject Lookup(string path)
+        {
+            string[] names = path.Split('/');
+            foreach (GameObject root in Roots())
+            {
+                if (root.name != names[0]) continue;
+                Transform t = root.transform;
+                for (int i = 1; i < names.Length && t != null; i++)
+                {
+                    Transform next = null;
+                    foreach (Transform child in t)
+                        if (child.name == names[i] && child.gameObject.activeSelf) { next = child; break; }
+                    t = next;
+                }
+                if (t != null) return t.gameObject;
+            }
+            return null;
+        }
+
+        /// <summary>Prints an active object and its active children: path, marks, text.</summary>
+        static void Dump(GameObject go, string path)
+        {
+            StringBuilder line = new StringBuilder(path);
+            Component[] components = go.GetComponents<Component>();
+            Toggle toggle = Array.Find(components, c => c is Toggle) as Toggle;
+            if (toggle != null) line.Append(toggle.isOn ? " [toggle on]" : " [toggle off]");
+            else if (Array.Exists(components, c => c is IPointerClickHandler)) line.Append(" [button]");
+            foreach (Component c in components)
+            {
+                if (c is InputField field) line.Append(" [input] \"" + field.text + "\"");
+                else if (c is Text text && text.text.Length > 0) line.Append(" \"" + text.text.Replace("\n", "\\n") + "\"");
+            }
+            output.WriteLine(line);
+            foreach (Transform child in go.transform)
+                if (child.gameObject.activeSelf) Dump(child.gameObject, path + "/" + child.name);
+        }
+    }
+}
