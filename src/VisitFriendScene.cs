@@ -162,7 +162,7 @@ namespace melbeVo
             {
                 petID = pet.id,
                 petLayer = layer,
-                fsmPetData = cmd == CMD_Enum.FriendPetMy ? PetEnum.PetType.FriendPetMy : PetEnum.PetType.FriendPetHe
+                fsmPetData = cmd == CMD_Enum.FriendPetMy ? PetEnum.PetType.FriendMy : PetEnum.PetType.FriendHe
             };
             structPet.shadowType = Shadow.ShadowType.Camera;
             structPet.shadowIndex = shadowIdx;

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Text.Json.Serialization;
@@ -19,7 +18,7 @@ namespace GameServer
     /// <summary>
     /// data.json: the key of a message is its proto type's name, its value the message's fields.
     /// Keys starting with @ are shared records; a value "@NAME" stands for the record NAME, "@NAME#ID" for
-    /// the entry of the list NAME whose id is ID, "@now+SECONDS" for a time from the player's first
+    /// the entry of the list NAME whose id is ID, "@now+SECONDS" for a time from the account's first
     /// request (seconds).
     /// </summary>
     partial class Game
@@ -31,13 +30,16 @@ namespace GameServer
             .Where(t => t.Namespace == "proto" && !t.IsNested && t.IsClass).ToDictionary(t => t.Name);
         static readonly string data = Text("data.json");
         // Config tables of the client that the server shares: goods and their prices, gold for
-        // diamonds, the growing time of crops.
+        // diamonds, the growing time of crops, the slot (type) of clothes.
         static readonly JsonArray shop = (JsonArray)JsonNode.Parse(Text("Shop.json"));
         static readonly JsonArray buyGold = (JsonArray)JsonNode.Parse(Text("BuyGold.json"));
         static readonly JsonArray farmItems = (JsonArray)JsonNode.Parse(Text("FarmItem.json"));
+        static readonly JsonArray cloth = (JsonArray)JsonNode.Parse(Text("Cloth.json"));
         // Responses whose type is named after their request's type, not the command.
         static readonly Dictionary<int, string> irregular = new Dictionary<int, string>
         {
+            [(int)CMD_PLAYER.TRAIN_QUERY_RSP] = "TrainQueryRsp",
+            [(int)CMD_PLAYER.TRAIN_DONE_RSP] = "TrainDoneRsp",
             [(int)CMD_PLAYER.MOTION_QUERY_RSP] = "QueryMotionListRsp",
             [(int)CMD_PLAYER.MOTION_UPGRADE_RSP] = "UpgradeMotionRsp",
         };
@@ -148,12 +150,10 @@ namespace GameServer
         byte[] Frame(JsonObject s, int id, JsonObject set)
         {
             string[] names;
-            cmdNames.TryGetValue(id, out names);
             string name;
             Type type = null;
-            if (irregular.TryGetValue(id, out name)) protoTypes.TryGetValue(name, out type);
-            foreach (string n in names ?? new string[0])
-                if (type != null || protoTypes.TryGetValue(n, out type) || protoTypes.TryGetValue(Pascal(n), out type)) break;
+            if (!irregular.TryGetValue(id, out name) && cmdNames.TryGetValue(id, out names)) name = names.FirstOrDefault(protoTypes.ContainsKey);
+            if (name != null) protoTypes.TryGetValue(name, out type);
             MemoryStream ms = new MemoryStream();
             if (type != null)
                 try
@@ -169,11 +169,6 @@ namespace GameServer
                     ms.SetLength(0);
                 }
             return NetFrame.Pack((ushort)id, 0, ms.ToArray());
-        }
-
-        static string Pascal(string name)
-        {
-            return string.Concat(name.Split('_').Select(w => w.Length == 0 ? "" : w.Substring(0, 1) + w.Substring(1).ToLowerInvariant()));
         }
 
         // A copy of node with its @ references filled in.

@@ -9,7 +9,7 @@ using proto;
 
 namespace GameServer
 {
-    public partial class Game
+    partial class Game
     {
         // A notice sent after the response, after delay milliseconds.
         struct Notice
@@ -55,7 +55,7 @@ namespace GameServer
                     if (r.birthday != null) player["birthday"] = JsonSerializer.SerializeToNode(r.birthday, options);
                     if (!string.IsNullOrEmpty(r.headurl)) player["headurl"] = r.headurl;
                     if (r.sex != SEX.SEX_INIT) player["sex"] = (int)r.sex;
-                    if (r.signature != null) player["signature"] = r.signature;
+                    if (!string.IsNullOrEmpty(r.signature)) player["signature"] = r.signature;
                     break;
                 }
                 case CMD_PLAYER.SET_PLAYER_NICKNAME_REQ:
@@ -112,9 +112,8 @@ namespace GameServer
                 case CMD_PLAYER.USE_TRAIN_FEED_REQ:
                 {
                     USE_TRAIN_FEED_REQ r = Decode<USE_TRAIN_FEED_REQ>(payload);
-                    JsonObject feed = Entry(s, "@train_feeds", r.id);
-                    if (feed != null) feed["amount"] = Math.Max(0, Num(feed["amount"]) - r.count);
-                    rsp["item"] = feed?.DeepClone();
+                    Give(s, r.id, -r.count);
+                    rsp["item"] = Item(s, r.id);
                     rsp["pet"] = "@pets#" + r.pet_id;
                     break;
                 }
@@ -164,7 +163,7 @@ namespace GameServer
                     {
                         bool worn = slot["equip"] != null && Num(slot["equip"]["id"]) == r.equip_id;
                         if (r.take_off && worn) slot.Remove("equip");
-                        else if (!r.take_off && Value<EQUIP_POS>(slot["pos"]) == ClothPos(r.equip_id)) slot["equip"] = new JsonObject { ["id"] = r.equip_id, ["viewed"] = true };
+                        else if (!r.take_off && Value<EQUIP_POS>(slot["pos"]) == Num(Find(cloth, r.equip_id)?["type"])) slot["equip"] = new JsonObject { ["id"] = r.equip_id, ["viewed"] = true };
                     }
                     rsp["pet"] = "@pets#" + r.pet_id;
                     break;
@@ -434,6 +433,30 @@ namespace GameServer
                     foreach (COMBINE_BUY_REQ.ENTRY e in Decode<COMBINE_BUY_REQ>(payload).list) Give(s, e.id, e.amt);
                     break;
                 }
+                case CMD_PLAYER.LOTTERY_RUN_REQ:
+                {
+                    // the wheel stops on the next slots in turn: one, or five for the rich man's run
+                    JsonArray slots = List(s, "@lottery_slots");
+                    JsonArray indexes = new JsonArray(), won = new JsonArray();
+                    for (int i = 0; i < (Decode<LOTTERY_RUN_REQ>(payload).rich_man ? 5 : 1) && slots.Count > 0; i++)
+                    {
+                        long index = Num(s["@lottery_next"]) % slots.Count;
+                        s["@lottery_next"] = index + 1;
+                        indexes.Add(index);
+                        won.Add(slots[(int)index].DeepClone());
+                    }
+                    rsp["index_list"] = indexes;
+                    rsp["res_list"] = GiveAll(s, won);
+                    break;
+                }
+                case CMD_PLAYER.LOTTERY_REFRESH_REQ:
+                {
+                    JsonArray slots = List(s, "@lottery_slots");
+                    JsonNode first = slots.FirstOrDefault();
+                    slots.Remove(first);
+                    if (first != null) slots.Add(first);
+                    break;
+                }
                 case CMD_PLAYER.ARENA_FETCH_CUP_CHEST_REQ:
                     GiveAll(s, s["ARENA_FETCH_CUP_CHEST_RSP"]["res_list"]);
                     break;
@@ -531,11 +554,16 @@ namespace GameServer
                     break;
                 case CMD_PLAYER.SNS_SHOW_CREATE_TEAM_REQ:
                 {
+                    // the team of the player, whom data.json's @mates join
                     SNS_SHOW_CREATE_TEAM_REQ r = Decode<SNS_SHOW_CREATE_TEAM_REQ>(payload);
-                    s["@team"] = new JsonObject { ["team_id"] = 1, ["map_id"] = r.map_id, ["mate_list"] = new JsonArray(Mate(s)) };
+                    JsonArray mates = (JsonArray)Resolve(s, "@mates");
+                    mates.Insert(0, Mate(s));
+                    s["@team"] = new JsonObject { ["team_id"] = 1, ["map_id"] = r.map_id, ["mate_list"] = mates };
                     rsp["team_id"] = 1;
                     rsp["map_id"] = r.map_id;
-                    notices.Add(TeamUpdate(s));
+                    Notice update = TeamUpdate(s);
+                    update.delay = 2000;
+                    notices.Add(update);
                     break;
                 }
                 case CMD_PLAYER.SNS_SHOW_JOIN_TEAM_REQ:
@@ -640,6 +668,9 @@ namespace GameServer
                     rsp["friend"] = f?.DeepClone();
                     break;
                 }
+                case CMD_PLAYER.SNS_HOME_HEI_CLEAR_SICK_REQ:
+                    s["@sick_time"] = 0;
+                    break;
                 case CMD_PLAYER.SNS_HOME_MESSAGE_QUERY_REQ:
                     rsp["list"] = Messages(s, Decode<SNS_HOME_MESSAGE_QUERY_REQ>(payload).player_id);
                     break;
@@ -700,12 +731,6 @@ namespace GameServer
             return n != null && n.GetValueKind() == JsonValueKind.String ? Convert.ToInt32(Enum.Parse<T>((string)n)) : (int)Num(n);
         }
 
-        // The slot of a cloth (Cloth.json's type): ear, face, body by its place in each set of three.
-        static int ClothPos(uint clothId)
-        {
-            return (int)((clothId - 400001) % 3) + 1;
-        }
-
         static JsonArray List(JsonObject s, string name)
         {
             if (s[name] == null) s[name] = new JsonArray();
@@ -736,16 +761,31 @@ namespace GameServer
             return pet;
         }
 
-        // Adds amount of resource id (less when negative): currencies are the player's, pets, clothes
-        // and themes are kept, furniture counted, the rest are items.
+        // Adds amount of resource id (less when negative): currencies are the player's, action cards
+        // and furniture are counted, pets, clothes and themes kept, the rest are items.
         static void Give(JsonObject s, uint id, int amount)
         {
             JsonObject player = (JsonObject)s["@player"];
             string currency = id == 1 ? "gold" : id == 2 ? "diamond" : id == 3 ? "voucher" : id == 4 ? "sp" : id == 5 ? "exp" : null;
             if (currency != null) player[currency] = Math.Max(0, Num(player[currency]) + amount);
-            else if (id / 100000 == 3 && amount > 0) AddPet(s, id);
-            else if (id / 100000 == 4 && amount > 0 && Entry(s, "@equips", id) == null) List(s, "@equips").Add(new JsonObject { ["id"] = id, ["viewed"] = false });
-            else if (id / 100000 == 8 && amount > 0 && !List(s, "@themes").Any(t => Num(t) == id)) List(s, "@themes").Add(id);
+            else if (id / 100000 == 2)
+            {
+                JsonObject motion = Entry(s, "@motions", id);
+                if (motion == null) List(s, "@motions").Add(motion = new JsonObject { ["id"] = id, ["lev"] = 1, ["amount"] = 0, ["viewed"] = false });
+                motion["amount"] = Math.Max(0, Num(motion["amount"]) + amount);
+            }
+            else if (id / 100000 == 3)
+            {
+                if (amount > 0) AddPet(s, id);
+            }
+            else if (id / 100000 == 4)
+            {
+                if (amount > 0 && Entry(s, "@equips", id) == null) List(s, "@equips").Add(new JsonObject { ["id"] = id, ["viewed"] = false });
+            }
+            else if (id / 100000 == 8)
+            {
+                if (amount > 0 && !List(s, "@themes").Any(t => Num(t) == id)) List(s, "@themes").Add(id);
+            }
             else if (id / 100000 == 15 || id == 602401) Furniture(s, id, amount);
             else if (id > 7)
             {

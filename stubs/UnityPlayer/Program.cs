@@ -28,7 +28,7 @@ namespace UnityPlayer
         static TextWriter output;
         static bool quitting;
 
-        static int Main(string[] args)
+        static int Main()
         {
             output = Console.Out;
             Console.SetOut(Console.Error);
@@ -67,7 +67,6 @@ namespace UnityPlayer
                     if (!quitting) Frames(FramesAfterCommand);
                 }
                 if (!quitting) Application.Quit();
-                Frames(1);
             }
             finally
             {

@@ -11,7 +11,7 @@ using Object = UnityEngine.Object;
 
 namespace UnityPlayer
 {
-    static class Scenes
+    public static class Scenes
     {
         static readonly Assembly game = typeof(melbeVo.Facade).Assembly;
 

@@ -12,7 +12,7 @@ public static partial class UGUItools
     /// <summary>
     /// 复制预制体到 parent 下 (名字与预制体相同); resetTransform: 位置归零、缩放为一; setActive: 激活复制出的对象
     /// </summary>
-    public static GameObject CreateCompByPrefab(this GameObject prefab, GameObject parent, bool resetTransform = false, bool setActive = false)
+    public static GameObject CreateCompByPrefab(this GameObject prefab, GameObject parent = null, bool resetTransform = false, bool setActive = false)
     {
         GameObject go = Object.Instantiate(prefab);
         go.name = prefab.name;
@@ -46,7 +46,7 @@ public static partial class UGUItools
     /// <summary>
     /// 取 go 上的 T, 没有就挂上; parent 不为空时先放到 parent 下
     /// </summary>
-    public static T addCompTo<T>(GameObject go, GameObject parent = null, bool resetTransform = false, bool setActive = false) where T : Component
+    public static T addCompTo<T>(this GameObject go, GameObject parent = null, bool resetTransform = false, bool setActive = false) where T : Component
     {
         if (parent != null || resetTransform || setActive)
         {
@@ -190,5 +190,15 @@ public static partial class UGUItools
             CleanChildren(comp.transform);
         }
         return view;
+    }
+
+    /// <summary>
+    /// 当前的一套光照贴图 (0 白天, 1 夜晚); 渲染不在这里, 只记下换上的是哪一套
+    /// </summary>
+    public static int curSkyIndex;
+
+    public static void swapSky(LightMapAssets lightMap, int index)
+    {
+        curSkyIndex = index;
     }
 }

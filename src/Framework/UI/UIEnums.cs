@@ -44,10 +44,10 @@ namespace melbeVo
     {
         Coin = 1,
         Diamond = 2,
-        Exp = 3,
-        GoldenCup = 4,
-        Medal = 5,
-        PICS = 100000,
+        Exp = 5,
+        GoldenCup = 6,
+        Medal = 7,
+        PICS = 13,
         ShowItemPack = 200000,
         RandomPack = 500000,
     }

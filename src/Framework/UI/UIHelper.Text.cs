@@ -7,9 +7,17 @@ namespace melbeVo
     public static partial class UIHelper
     {
         /// <summary>
+        /// Res 表 -> 掉落显示数据
+        /// </summary>
+        public static System.Collections.Generic.List<dropData> Res2DropData(this System.Collections.Generic.List<proto.Res> res_list, bool is_by_pet = false)
+        {
+            return ConvertDataMgr.Res2DropData(res_list, is_by_pet);
+        }
+
+        /// <summary>
         /// 界面上固定文字的翻译: root 下 path 处的 Text 换成文本 id 的内容; logMissing 时找不到节点要报出来
         /// </summary>
-        public static void TranslateStaticLable(Transform root, string id, string replaceContent, string path, bool logMissing = true)
+        public static void TranslateStaticLable(this Transform root, string id, string replaceContent, string path, bool logMissing = true)
         {
             Transform node = root.Find(path);
             Text text = node != null ? node.GetComponent<Text>() : null;
@@ -24,7 +32,7 @@ namespace melbeVo
             text.text = ConvertDataMgr.GetTextByID(id, replaceContent);
         }
 
-        public static void TranslateStaticLable(Transform root, string id, string path)
+        public static void TranslateStaticLable(this Transform root, string id, string path)
         {
             TranslateStaticLable(root, id, string.Empty, path);
         }

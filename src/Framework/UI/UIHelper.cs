@@ -76,7 +76,12 @@ namespace melbeVo
         /// 把 prefab 复制到 parent 下 (prefab 为空时新建空对象). drawOrder: 缩放倍数; togglev: 激活复制品;
         /// localScale: 缩放从一算起 (否则从预制体的缩放算起); localPos: 位置归零; isParentDestroy: 先删掉 parent 原有的子节点
         /// </summary>
-        public static GameObject CloneGo(Transform parent = null, GameObject prefab = null, float drawOrder = 1f, bool togglev = true,
+        public static GameObject CloneGo()
+        {
+            return CloneGo(null);
+        }
+
+        public static GameObject CloneGo(this Transform parent, GameObject prefab = null, float drawOrder = 1f, bool togglev = true,
             bool localScale = true, bool localPos = true, bool isParentDestroy = false)
         {
             if (isParentDestroy)
@@ -113,7 +118,7 @@ namespace melbeVo
         /// <summary>
         /// 同 CloneGo, 交出复制品上的 T (没有就挂上)
         /// </summary>
-        public static T CloneT<T>(Transform parent = null, GameObject prefab = null, float drawOrder = 1f, bool togglev = true,
+        public static T CloneT<T>(this Transform parent, GameObject prefab = null, float drawOrder = 1f, bool togglev = true,
             bool localScale = true, bool localPos = true) where T : Component
         {
             return UGUItools.addCompTo<T>(CloneGo(parent, prefab, drawOrder, togglev, localScale, localPos));
@@ -127,7 +132,7 @@ namespace melbeVo
         /// <summary>
         /// 直接子节点上的 T
         /// </summary>
-        public static T[] FindComsInDirectChilren<T>(Transform parent) where T : Component
+        public static T[] FindComsInDirectChilren<T>(this Transform parent) where T : Component
         {
             List<T> list = new List<T>();
             for (int i = 0; i < parent.childCount; i++)
@@ -328,7 +333,7 @@ namespace melbeVo
         /// <summary>
         /// 节点在其根画布里的坐标; includeSelf 为 false 时是其父节点的 (用来算要赋的 localPosition)
         /// </summary>
-        public static Vector3 CalUIPosRelateToCanvas(Transform trans, bool includeSelf = true)
+        public static Vector3 CalUIPosRelateToCanvas(this Transform trans, bool includeSelf = true)
         {
             Canvas root = RootCanvasOf(trans);
             Transform t = includeSelf || trans.parent == null ? trans : trans.parent;

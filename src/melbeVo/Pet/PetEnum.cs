@@ -629,6 +629,7 @@ public class PetEnum
         HitRightLie3 = 137,
         HitLay22HitLay2 = 138,
         HitLay3 = 139,
+        Guider_Null = 0,
     }
 
     /// <summary>

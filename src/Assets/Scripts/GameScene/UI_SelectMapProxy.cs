@@ -119,7 +119,7 @@ public class UI_SelectMapMediator : MediatorBasic
         UI_SelectMapProxy._curSeletMap = _item_data.showMap;
         UIHelper.SetActive(false, _view.gameObject);
 
-        if (UI_SelectMapProxy.enterDanceMapType == Enum_CheckMapEnterType.Train)
+        if (UI_SelectMapProxy.enterDanceMapType == Enum_CheckMapEnterType.FromCreate)
         {
             uint map_id = (uint)Convert.ToInt32(UI_SelectMapProxy._curSeletMap.id);
             C2S_SNS_SHOW_CREATE_TEAM_REQ _req = new C2S_SNS_SHOW_CREATE_TEAM_REQ();

@@ -330,6 +330,7 @@ namespace melbeVo
             {
                 TRoomProxy.PutOnFurn(m_Layout.place, m_Config.type, m_Layout.uniq_id);
                 _waitUniqID = true;
+                Map.ClearFlag(Owner);
                 Map.SetFlag(_pos, Footprint, Owner);
             }
             else
@@ -369,6 +370,8 @@ namespace melbeVo
         {
             if (!_selected)
                 return true;
+            if (RoomProxy.m_SelectFacilities)
+                return EventCancelFacilities(args);
             _arena = _oriArena;
             _pos = _oriPos;
             PlaceAt();
@@ -438,6 +441,8 @@ namespace melbeVo
             m_Config = _oriConfig;
             _oriConfig = null;
             LoadModel();
+            Map.ClearFlag(Owner);
+            Map.SetFlag(_pos, Footprint, Owner);
             Deselect();
             return true;
         }

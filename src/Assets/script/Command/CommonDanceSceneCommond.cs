@@ -50,21 +50,19 @@ public class CommonDanceSceneCommond : CommandBasic
                 array = ConvertDataMgr.GetClothIDs(pet.equip_slot_list);
             }
             StructPet dogData = CommonDataMgr.InitStructPetData(
-                parent: GameObject.Find("dogParent"),
-                local_pos: new Vector3(0.06f, 0f, -0.03f),
-                local_angle: new Vector3(0f, 180f, 0f),
-                local_scale: Vector3.one * data2.scaleBattle,
-                child_name: CMD_Enum.BattlePet_mine.ToString(),
-                confName: data2.bundle,
-                prefab: data2.prefabBattle,
+                _parent: GameObject.Find("dogParent"),
+                _pos: new Vector3(0.06f, 0f, -0.03f),
+                _rotate: new Vector3(0f, 180f, 0f),
+                _scale: Vector3.one * data2.scaleBattle,
+                _mediator: CMD_Enum.BattlePet_mine.ToString(),
+                _bundle: data2.bundle,
+                _prefab: data2.prefabBattle,
                 cloth_ids: array,
-                poseType: ClothMgr.PoseType.LikeHuman,
+                pos_type: ClothMgr.PoseType.LikeHuman,
                 _layer: Enum_Layer.pet1,
                 shadowType: melbeVo.Shadow.ShadowType.Simple,
-                idleAniIndex: 0,
-                normalModelTag: Enum_Layer.Default,
-                _isFastBattle: false,
-                isPvpRivalPet: false
+                shadow_index: 0,
+                shadow_layer: Enum_Layer.Default
             );
             CommonDataMgr.CreateDog(dogData);
         }
@@ -73,7 +71,7 @@ public class CommonDanceSceneCommond : CommandBasic
         {
             if (CommonDanceSceneProxy._commonDanceData.enterType == Enum_PetOutType.TeamDance)
             {
-                UI_SelectMapMediator.ShowMap(CommonDanceSceneProxy._commonDanceData.showData, isTeam: true);
+                UI_SelectMapMediator.ShowMap(CommonDanceSceneProxy._commonDanceData.showData, is_enter: true);
             }
             else
             {

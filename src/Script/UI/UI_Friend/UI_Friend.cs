@@ -193,8 +193,8 @@ namespace melbeVo
                 if (item == null)
                 {
                     UI_FriendItem tempItem = UGUItools.CreateCompByPrefab(
-                        _itemPrefab, _content.gameObject, false, false)
-                        .addMissingComp<UI_FriendItem>();
+                        _itemPrefab.gameObject, _content.gameObject, false, false)
+                        .addCompTo<UI_FriendItem>();
                     item = tempItem;
                     item.InitData(new UI_FriendItem.FriendItemData{friend = friend, type = UI_FriendItem.FriendItemType.FriendList});
                     yield return tempItem;

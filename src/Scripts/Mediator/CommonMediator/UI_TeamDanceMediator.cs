@@ -11,7 +11,7 @@ namespace melbeVo
     public class UI_TeamDanceMediator : MediatorBasic {
         private UI_TeamDance _view;
         private UI_SelectMap _selectMap;
-        private global::ShowMapVO _curSeletMap;
+        private ShowMapVO _curSeletMap;
         private Enum_CheckMapEnterType _enter_type;
         private int cur_stage_id;
         private int last_stage_id;

@@ -19,9 +19,9 @@ namespace melbeVo
         private Transform _grid;
         private GameObject _itemPrefab;
         private GameObject _closeBtn;
-        private GameObject _runBtn;
-        private GameObject _runFiveBtn;
-        private GameObject _resetBtn;
+        private Transform _runBtn;
+        private Transform _runFiveBtn;
+        private Transform _resetBtn;
 
         private List<Transform> _cells = new List<Transform>();
         private bool _running = false;
@@ -33,14 +33,14 @@ namespace melbeVo
             this._itemPrefab = this.m_uiTrans.FindChild("bg/ItemPrefab").gameObject;
             this._itemPrefab.SetActive(false);
             this._closeBtn = this.m_uiTrans.FindChild("bg/Close").gameObject;
-            this._runBtn = this.m_uiTrans.FindChild("bg/RunBtn").gameObject;
-            this._runFiveBtn = this.m_uiTrans.FindChild("bg/RunFiveBtn").gameObject;
-            this._resetBtn = this.m_uiTrans.FindChild("bg/ResetBtn").gameObject;
+            this._runBtn = this.m_uiTrans.FindChild("bg/RunBtn");
+            this._runFiveBtn = this.m_uiTrans.FindChild("bg/RunFiveBtn");
+            this._resetBtn = this.m_uiTrans.FindChild("bg/ResetBtn");
 
             UIHelper.TranslateStaticLable(this.m_uiTrans, "180001", "bg/Title");
-            this._runBtn.FillCommonBtn(ConvertDataMgr.GetTextByID("180002"), OnClickRun);
-            this._runFiveBtn.FillCommonBtn(ConvertDataMgr.GetTextByID("180003"), OnClickRun);
-            this._resetBtn.FillCommonBtn(ConvertDataMgr.GetTextByID("180004"), OnClickReset);
+            PrefabInPrefab.GetChild(this._runBtn, x => x.FillCommonBtn(ConvertDataMgr.GetTextByID("180002"), go => OnClickRun(false)));
+            PrefabInPrefab.GetChild(this._runFiveBtn, x => x.FillCommonBtn(ConvertDataMgr.GetTextByID("180003"), go => OnClickRun(true)));
+            PrefabInPrefab.GetChild(this._resetBtn, x => x.FillCommonBtn(ConvertDataMgr.GetTextByID("180004"), OnClickReset));
         }
 
         protected override void GameStart()
@@ -120,11 +120,11 @@ namespace melbeVo
             get { return (UI_LuckyTurnTableProxy)facade.GetProxy(UI_LuckyTurnTableCommand.NAME); }
         }
 
-        private void OnClickRun(GameObject go)
+        private void OnClickRun(bool isFive)
         {
             if (this._running || locked_Close)
                 return;
-            this.Proxy.Run(go == this._runFiveBtn);
+            this.Proxy.Run(isFive);
         }
 
         private void OnClickReset(GameObject go)

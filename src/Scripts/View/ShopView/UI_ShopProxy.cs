@@ -165,7 +165,7 @@ namespace melbeVo
                 if (cloth_Vo.type1 == t&&cloth_Vo.type == _pos.GetHashCode() && 
                     !petEquipList.Exists(x =>  x.id == UIHelper.StringToTArray<uint>(cloth_Vo.id, ',')[0]))
                 {
-                    result.Add(new UI_ShopClothItem.ShopClothData(LS[i], cloth_Vo));
+                    result.Add(new UI_ShopClothItem.ShopClothData(LS[i], cloth_Vo, 0));
                 }
             }
 

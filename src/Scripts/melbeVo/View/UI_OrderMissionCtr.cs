@@ -242,13 +242,13 @@ namespace melbeVo
         {
             if (_mainMissionRedPoint != null)
                 _mainMissionRedPoint.SetState(new ClientRedPoint.RedPointData {
-                    type = GameProxy.m_PlayerInfo.playervo.main_mission_done ? ClientRedPoint.RedPointType.Flag : ClientRedPoint.RedPointType.None,
-                }, reverse: true);
+                    type = GameProxy.m_PlayerInfo.playervo.main_mission_done ? ClientRedPoint.RedPointType.Red : ClientRedPoint.RedPointType.None,
+                }, true);
             if (_orderMissionRedPoint != null)
                 _orderMissionRedPoint.SetState(new ClientRedPoint.RedPointData
                 {
                     type = (ClientRedPoint.RedPointType)GameProxy.m_PlayerInfo.playervo.order_mission_flag,
-                }, reverse: true);
+                }, true);
         }
 
         void FillData(UI_OrderMissionCtrProxy.TabType type, bool state)

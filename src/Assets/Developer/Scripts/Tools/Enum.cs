@@ -79,6 +79,7 @@ namespace melbeVo{
         FromNotEquiped = 1,
         FromAction = 2,
         FromShop = 3,
+        FromStageDetial = 4,
     }
 
     public enum Enum_EggType
@@ -101,6 +102,7 @@ namespace melbeVo{
         Shop = 0,
         Room = 1,
         Raise = 2,
+        None = 3,
     }
 
     public enum Enum_propType
@@ -117,12 +119,17 @@ namespace melbeVo{
         Daily,
         Null,       //null from protobuf
         MainMission,
+        // 任务目标类型 (任务表 type2 与 taskGoal 的第一项): 通关普通/无尽/困难关卡
+        NormalCopyClear = 11,
+        InfiniteCopyClear = 12,
+        HighCopyClear = 13,
     }
 
     public enum Enum_ShopItemType
     {
         FromCard = 0,
         FromBox = 1,
+        FromMotion = 2,
     }
 
     public enum Enum_ShopType
@@ -152,6 +159,7 @@ namespace melbeVo{
         CommonRewardTips = 0,
         TrainDance = 1,
         CommonReward = 2,
+        TrainGame = 3,
     }
 
     public enum Enum_Graphical

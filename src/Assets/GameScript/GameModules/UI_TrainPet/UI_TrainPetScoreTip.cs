@@ -24,7 +24,7 @@ namespace melbeVo
 		protected override void GameAwake()
 		{
 			_numImageCtr = gameObject.AddComponent<NumImageCtr>();
-			_numImageCtr.InitImageList(1);
+			_numImageCtr.InitImageList(1, 1f);
 			_awaked = true;
 			TryWork();
 		}

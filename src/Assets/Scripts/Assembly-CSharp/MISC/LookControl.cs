@@ -15,4 +15,5 @@ public enum LookBoundaryMode
 {
 	Keep,
 	Forward,
+	Free,
 }

@@ -49,7 +49,7 @@ namespace melbeVo
             var show_vo = getShowByID("102001");
             _room = InitRoomData(show_vo);
             showRoomData = _room;
-            petCtr.UpdateTarget(show_vo.finishScore, null, null, petCtr.trainPetDatas);
+            petCtr.UpdateTarget(show_vo.finishScore, null, null, petCtr.trainPetDatas, false, false, true);
         }
 
         public ShowRoomData InitRoomData(ShowVO _vo)

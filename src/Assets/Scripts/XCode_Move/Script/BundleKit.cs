@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using System;
 using System.Collections;
 using AssetBundles;
+using melbeVo.UI_Module;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 

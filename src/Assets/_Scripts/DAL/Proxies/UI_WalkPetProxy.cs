@@ -69,7 +69,7 @@ namespace melbeVo
         {
             if (resList == null || resList.Count <= 0)
                 return;
-	            facade.DispatchEvent(new GameEvent(Event_Enum.Social_AddAward.ToString(), resList.Res2DropData(false)));
+	            facade.DispatchEvent(new GameEvent(Event_Enum.Social_AddAward.ToString(), ConvertDataMgr.Res2DropData(resList, false)));
             if (toReady)
             {
                 Res _res = null;

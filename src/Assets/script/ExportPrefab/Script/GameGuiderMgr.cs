@@ -227,13 +227,13 @@ namespace melbeVo
             PetTrainJudgeAct t = PetTrainJudgeAct.STAND;
             if (special)
             {
-                proto.SpecialTrain st = (proto.SpecialTrain) type;
+                PetEnum.SpecialTrain st = (PetEnum.SpecialTrain) type;
                 switch (st)
                 {
-                    case proto.SpecialTrain.ST_LeftSide:
+                    case PetEnum.SpecialTrain.LeftSide:
                         t = PetTrainJudgeAct.LEFT_SIDE;
                         break;
-                    case proto.SpecialTrain.ST_RightSide:
+                    case PetEnum.SpecialTrain.RightSide:
                         t = PetTrainJudgeAct.RIGHT_SIDE;
                         break;
                 }

@@ -725,7 +725,7 @@ namespace melbeVo
 
         void createBoxItems() {
             GradeShopData _gradeShop = InitCurBoxData(GameProxy.m_PlayerInfo.playervo.arena_grade - 1);
-            if (shopProxy().m_enterShopData.second_type == Enum_ShopType.Look)
+            if (shopProxy().m_enterShopData.second_type == Enum_SecondUIType.BoxDetial)
             {
                 facade.DispatchEvent(new GameEvent(Event_Enum.ClickShopBoxItem.ToString(), _gradeShop));
             }

@@ -83,7 +83,7 @@ namespace melbeVo
             facade.AddEvent(Event_Enum.Home_RedDotChange.ToString(), EventRedDotChange);
             facade.AddEvent(Event_Enum.Email_SetReadRefreshList.ToString(), EventSetReadRefreshList);
             TranslateStaticLabel();
-            TryShow(isShowFloatCurrencyBar: true, isShowAni: true);
+            TryShow(true, true);
         }
 
         private Toggle _lastOne;
@@ -121,7 +121,7 @@ namespace melbeVo
                     UI_EmailProxy.msgChatPlayerID = VisitFriendProxy._friend.id;
                     break;
             }
-            TryShow(isShowFloatCurrencyBar: true, isShowAni: true);
+            TryShow(true, true);
         }
         #endregion
 

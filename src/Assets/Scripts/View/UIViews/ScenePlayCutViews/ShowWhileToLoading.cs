@@ -194,7 +194,7 @@ public class ShowWhileToLoading : ViewBasic
             case PLAT_FORM.test:
             case PLAT_FORM.P_CALVADOR:
             case PLAT_FORM.P_TENCENT:
-            case PLAT_FORM.P_MELRIRO:
+            case PLAT_FORM.P_EASTNET:
                 showMV();
                 break;
         }

@@ -146,7 +146,7 @@ namespace melbeVo
 		private bool HideEgg(object[] args)
 		{
 			Enum_EggType eggType = (Enum_EggType)(int)args [0];
-			if (eggType == Enum_EggType.OpenEgg)
+			if (eggType == Enum_EggType.ClothEgg)
 			{
 				UIHelper.SetActive(true, ui_shop.gameObject);
 				ui_shop.RollEgg();

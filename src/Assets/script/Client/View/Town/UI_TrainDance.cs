@@ -124,7 +124,7 @@ namespace melbeVo
             updateScore(0, 0, true);
         }
 
-        public void updateScore(int _target, int _curScore, bool _is_reset)
+        public void updateScore(int _target, int _curScore, bool _is_reset = false)
         {
             //重置为歸零
             float _scrollValue = 0;

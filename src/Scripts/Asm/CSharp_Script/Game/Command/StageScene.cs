@@ -97,8 +97,8 @@ namespace melbeVo
             }
             if (moveCamera != null)
             {
-                int _chapter = Mathf.Max(1, data.openedChapter);
-                moveCamera.SetCameraDataByChapter(_chapter, Mathf.Max(1, data.openedID), false, diff, _chapter);
+                int _chapter = System.Math.Max(1, data.openedChapter);
+                moveCamera.SetCameraDataByChapter(_chapter, System.Math.Max(1, data.openedID), false, diff, _chapter);
             }
             RefreshUI(false);
         }

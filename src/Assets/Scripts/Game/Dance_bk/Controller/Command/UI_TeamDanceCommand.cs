@@ -64,7 +64,7 @@ namespace melbeVo
             
 
 
-                teamDanceProxy().InitData(null);
+                teamDanceProxy().InitData(null, null);
 
                 SocialDanceDataUI _data = new SocialDanceDataUI();
                 

@@ -1033,7 +1033,8 @@ namespace melbeVo
         /// </summary>
         public static void RegisterWalkPet()
         {
-            MessageBox.SendSimpleMsg(ConvertDataMgr.GetTextByID("33"), null);
+            Facade.instance.RegisterCmd(typeof(WalkPetCommand), WalkPetCommand.NAME);
+            BundleKit.CreateScene(typeof(WalkPetCommand), Enum_Bundle.walkpetscene_bundle.ToString(), WalkPetProxy.SceneName, CMD_Enum.WalkPet);
         }
 
         /// <summary>

@@ -1,0 +1,326 @@
+// Example FSMs for the player's `fsm NAME PATH` command: a few short FSMs built in code from the
+// game's own PlayMaker actions (HutongGames.PlayMaker.Actions), one for each group of pet actions,
+// run on an object of the running game (the pet, or any other object). Each prints the states it
+// enters and the events sent to it. Without the pets' animator controllers (art), an animator enters
+// a state only when something plays it, so the animation waits end by their timeouts here.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using HutongGames.PlayMaker;
+using HutongGames.PlayMaker.Actions;
+using UnityEngine;
+
+namespace UnityPlayer
+{
+    public static class ExampleFsms
+    {
+        static readonly Dictionary<string, Action<Fsm, GameObject>> builders = new Dictionary<string, Action<Fsm, GameObject>>
+        {
+            { "flow", FlowFsm },            // J120
+            { "animation", AnimationFsm },  // J121
+            { "raise", RaiseFsm },          // J122
+            { "sickness", SicknessFsm },    // J123
+            { "touch", TouchFsm },          // J124
+            { "camera", CameraFsm },        // J125
+        };
+
+        /// <summary>The names Build takes (the job ids J120-J125 are taken too, in this order).</summary>
+        public static readonly string[] Names = { "flow", "animation", "raise", "sickness", "touch", "camera" };
+
+        /// <summary>Adds the example FSM of that name (or job id) to the target, printing each state entered and
+        /// event sent to output (standard output if none); it starts on the target's next frame. Null for an unknown name.</summary>
+        public static PlayMakerFSM Build(string name, GameObject target, TextWriter output = null)
+        {
+            int job = Array.IndexOf(new[] { "J120", "J121", "J122", "J123", "J124", "J125" }, name.ToUpperInvariant());
+            if (job >= 0) name = Names[job];
+            Action<Fsm, GameObject> build;
+            if (!builders.TryGetValue(name, out build)) return null;
+
+            PlayMakerFSM pm = target.AddComponent<PlayMakerFSM>();
+            Fsm fsm = pm.Fsm;
+            fsm.Name = name;
+            TextWriter log = output ?? Console.Out;
+            Fsm.StateEntered += (f, state) => { if (f == fsm) log.WriteLine(Line(name, "state " + state)); };
+            Fsm.EventSent += (f, evt) => { if (f == fsm) log.WriteLine(Line(name, "event " + evt)); };
+            build(fsm, target);
+            return pm;
+        }
+
+        static string Line(string name, string what)
+        {
+            return "fsm " + name + ": " + what + " (" + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + "s)";
+        }
+
+        /// <summary>Flow: a platform event, storing, picking and finding objects (the found one's layer set through a
+        /// property path), an int switch that changes its variable, a grid switch, a weighted random event, a bool
+        /// wait ending on its timeout, a time compare, and a break on the switched variable.</summary>
+        static void FlowFsm(Fsm fsm, GameObject target)
+        {
+            FsmInt choice = fsm.Variables.Add("Choice", (FsmInt)2);
+            FsmFloat startTime = fsm.Variables.Add("StartTime", (FsmFloat)Time.realtimeSinceStartup);
+
+            State(fsm, "Start", "ANDROID", "Store").AddAction<PlatformEvent>().androidEvent = new FsmEvent("ANDROID");
+
+            FsmState state = State(fsm, "Store", FsmEvent.Finished.Name, "Switch");
+            StoreGameObject store = state.AddAction<StoreGameObject>();
+            store.gameObject = new FsmGameObject { Value = target };
+            store.store = fsm.Variables.Add("Self", new FsmGameObject());
+            RandTarget rand = state.AddAction<RandTarget>();
+            GameObject other = target.transform.parent != null ? target.transform.parent.gameObject : target;
+            rand.selectedGameObjects = new[] { new FsmGameObject { Value = target }, new FsmGameObject { Value = other } };
+            rand.store = fsm.Variables.Add("Picked", new FsmGameObject());
+            FindAndGetComponent find = state.AddAction<FindAndGetComponent>();
+            find.objectName = target.name;
+            find.storeComponent = fsm.Variables.Add("Found", new FsmObject { ObjectType = typeof(Transform) });
+            state.AddAction<SetPropertys>().targetProperty = new[]
+            {
+                new FsmProperty { TargetObject = find.storeComponent, PropertyName = "gameObject.layer", Value = (FsmInt)target.layer, setProperty = true },
+            };
+
+            IntSwitch2 intSwitch = State(fsm, "Switch", "ONE", "Start", "TWO", "Grid").AddAction<IntSwitch2>();
+            intSwitch.intVariable = choice;
+            intSwitch.compareTo = new FsmInt[] { 1, 2 };
+            intSwitch.sendEvent = new[] { new FsmEvent("ONE"), new FsmEvent("TWO") };
+            intSwitch.changeValueTo = 0;
+
+            SwitchCaseCtr grid = State(fsm, "Grid", "UP_RIGHT", "Random").AddAction<SwitchCaseCtr>();
+            grid.XX = 1;
+            grid.YY = 1;
+            grid.sendEvent[5] = new FsmEvent("UP_RIGHT");
+
+            SendRandomEvent3 random = State(fsm, "Random", "LEFT", "Start", "RIGHT", "Wait").AddAction<SendRandomEvent3>();
+            random.events = new[] { new FsmEvent("LEFT"), new FsmEvent("RIGHT") };
+            random.weights = new[]
+            {
+                new CompoundArray_Weight_Repeat { weight = 0, repeat = true },
+                new CompoundArray_Weight_Repeat { weight = 1, repeat = true },
+            };
+
+            WaitBool wait = State(fsm, "Wait", FsmEvent.Finished.Name, "Timer").AddAction<WaitBool>();
+            wait.m_Target = fsm.Variables.Add("Done", (FsmBool)false);
+            wait.checkValue = true;
+            wait.maxTime = 1f;
+
+            TimeValueCompare timer = State(fsm, "Timer", "TIME_OVER", "Break").AddAction<TimeValueCompare>();
+            timer.floatVariable = startTime;
+            timer.compareValue = 1f;
+            timer.timeOverEvent = new FsmEvent("TIME_OVER");
+
+            CheckBreak check = State(fsm, "Break", "BREAK", "End").AddAction<CheckBreak>();
+            check.checkPara = choice;
+            check.checkValue = new FsmInt[] { 0 };
+            check.sendEvent = new FsmEvent("BREAK");
+
+            fsm.AddState("End");
+        }
+
+        /// <summary>Animation: act ids set as triggers, a child state's settings, a weighted random act, a wait for the
+        /// animator to enter a state (taking its timeout here), a wait for the current clip to end, an int set as trigger.</summary>
+        static void AnimationFsm(Fsm fsm, GameObject target)
+        {
+            if (target.GetComponent<Animator>() == null) target.AddComponent<Animator>();
+            foreach (string name in new[] { "C_enter_enterID", "C_enter_stateName", "C_enter_finishAudioID", "C_child_finishID", "C_click_enterID", "C_click_stateName" })
+                fsm.Variables.Add(name, new FsmInt());
+            fsm.Variables.Add("C_back_eventName", new FsmString());
+
+            SetActAniAsTrigger trigger = State(fsm, "Trigger", FsmEvent.Finished.Name, "Child").AddAction<SetActAniAsTrigger>();
+            trigger.enterID = PetEnum.ActID.Stand2Sit;
+            trigger.finishID = PetEnum.ActID.Empty;
+
+            SetChildState child = State(fsm, "Child", FsmEvent.Finished.Name, "Random").AddAction<SetChildState>();
+            child.enter_stateName = PetEnum.ActState.Sit;
+            child.enter_enterID = PetEnum.ActID.Stand2Sit;
+            child.child_finishID = PetEnum.ActID.SitChild12Sit;
+            child.click_enterID = PetEnum.ActID.Sit2SitChild1;
+            child.click_stateName = PetEnum.ActState.SitChild1;
+            child.back_eventName = "BACK_TO_SIT";
+
+            RandomActAni random = State(fsm, "Random", FsmEvent.Finished.Name, "WaitEnter").AddAction<RandomActAni>();
+            random.values = new[] { PetEnum.ActID.Jump };
+            random.sets = new[] { new RandomAudioSet() };
+
+            WaitEnterActState enter = State(fsm, "WaitEnter", "ENTERED", "WaitFinish", "TIMEOUT", "AnimEnd").AddAction<WaitEnterActState>();
+            enter.enterID = PetEnum.ActID.Jump;
+            enter.stateName = PetEnum.ActState.Jump;
+            enter.maxTime = 1.5f;
+            enter.sendEvent = new FsmEvent("ENTERED");
+            enter.timeOutEvent = new FsmEvent("TIMEOUT");
+
+            WaitFinishActState finish = State(fsm, "WaitFinish", FsmEvent.Finished.Name, "AnimEnd").AddAction<WaitFinishActState>();
+            finish.stateName = PetEnum.ActState.Jump;
+            finish.finishID = PetEnum.ActID.Move;
+            finish.maxTime = 3f;
+
+            State(fsm, "AnimEnd", FsmEvent.Finished.Name, "Back").AddAction<WaitAnimFinish>();
+
+            SetAnimatorIntAsTrigger back = State(fsm, "Back", FsmEvent.Finished.Name, "End").AddAction<SetAnimatorIntAsTrigger>();
+            back.parameter = "ActID";
+            back.Value = (int)PetEnum.ActID.Move;
+            back.backValue = (int)PetEnum.ActID.Empty;
+
+            fsm.AddState("End");
+        }
+
+        /// <summary>Raise, train, missions: the level-up end judge choosing feeding from AIState, then the replies the
+        /// raise, level-up, collect and train screens wait for, and a train mission reached.</summary>
+        static void RaiseFsm(Fsm fsm, GameObject target)
+        {
+            fsm.Variables.Add("PetData", (FsmInt)(int)PetEnum.PetType.HomePet);
+            fsm.Variables.Add("AIState", (FsmInt)(int)PetEnum.AIState.FoodOrWater);
+
+            PetLevUpEndJudge judge = State(fsm, "Judge", "FEED", "Ready", "IDLE", "End").AddAction<PetLevUpEndJudge>();
+            judge.toFoodOrWater = new FsmEvent("FEED");
+            judge.toIdle = new FsmEvent("IDLE");
+
+            FsmState state = State(fsm, "Ready", FsmEvent.Finished.Name, "Anim");
+            state.AddAction<PetRunToRaiseReached>();
+            state.AddAction<CurRaiseReady>();
+            state.AddAction<PetLevUpReady>();
+
+            state = State(fsm, "Anim", FsmEvent.Finished.Name, "Finish");
+            state.AddAction<ToPlayRaiseAnim>();
+            state.AddAction<PlayCleanAudio>();
+            state.AddAction<WaitAnimFinish>();
+
+            state = State(fsm, "Finish", FsmEvent.Finished.Name, "Train");
+            state.AddAction<RaiseAnimFinish>();
+            state.AddAction<RaiseFinish>();
+            state.AddAction<ToCollectTimeOutReached>();
+
+            state = State(fsm, "Train", "MISSION", "Special");
+            state.AddAction<PetTrainReached>();
+            ReachPetMission mission = state.AddAction<ReachPetMission>();
+            mission.m_TrainType = proto.TRAIN_ATTR.TRAIN_ATTR_HP;
+            mission.sendEvent = new FsmEvent("MISSION");
+
+            ReachPetMissionSpecial special = State(fsm, "Special", "DONE", "End").AddAction<ReachPetMissionSpecial>();
+            special.m_TrainType = PetEnum.SpecialTrain.LeftSide;
+            special.sendEvent = new FsmEvent("DONE");
+
+            fsm.AddState("End");
+        }
+
+        /// <summary>Sickness and friend visits: the hit settings, a sick pet waiting for a click on it (a click on the
+        /// home pet asks to cure it) until cured after 3 seconds, the cure told, then a friend's pet judged and focused.</summary>
+        static void SicknessFsm(Fsm fsm, GameObject target)
+        {
+            fsm.Variables.Add("PetData", (FsmInt)(int)PetEnum.PetType.HomePet);
+            foreach (string name in new[] { "H_click1_id", "H_click1_state", "H_click1_score", "H_click1_id_2_click1_id", "H_click2_id", "H_click2_state",
+                "H_click2_score", "H_click2_id_2_click2_id", "H_click3_id", "H_click3_state", "H_click_to_id" })
+                fsm.Variables.Add(name, new FsmInt());
+            fsm.Variables.Add("H_back_eventName", new FsmString());
+
+            SetHitState hit = State(fsm, "Hit", FsmEvent.Finished.Name, "Sick").AddAction<SetHitState>();
+            hit.click1_id = PetEnum.ActID.HitStand1;
+            hit.click1_state = PetEnum.ActState.HitStand1;
+            hit.click1_score = 1;
+            hit.click2_id = PetEnum.ActID.HitStand2;
+            hit.click2_state = PetEnum.ActState.HitStand2;
+            hit.click2_score = 2;
+            hit.click3_id = PetEnum.ActID.HitStand3;
+            hit.click3_state = PetEnum.ActState.HitStand3;
+            hit.click_to_id = PetEnum.ActID.Any2Sick;
+            hit.back_eventName = "BACK_TO_STAND";
+
+            FsmState state = State(fsm, "Sick", "CURED", "Leaved");
+            state.AddAction<PetSickClick>();
+            TimeValueCompare cured = state.AddAction<TimeValueCompare>();
+            cured.floatVariable = fsm.Variables.Add("SickSince", (FsmFloat)Time.realtimeSinceStartup);
+            cured.compareValue = 3f;
+            cured.everyFrame = true;
+            cured.timeOverEvent = new FsmEvent("CURED");
+
+            State(fsm, "Leaved", FsmEvent.Finished.Name, "Friend").AddAction<PetLeavedSick>();
+
+            state = State(fsm, "Friend", "FOCUS", "End");
+            state.AddAction<FriendHeAfterJudgeSick>();
+            BeforeFocusFriendHe focus = state.AddAction<BeforeFocusFriendHe>();
+            focus.isSick = true;
+            focus.sendEvent = new FsmEvent("FOCUS");
+
+            fsm.AddState("End");
+        }
+
+        /// <summary>Touch and interaction: AI state and colliders set, then touches judged (head: the home UI asked,
+        /// press and hold: the pet dragged) until 5 seconds pass without one.</summary>
+        static void TouchFsm(Fsm fsm, GameObject target)
+        {
+            foreach (string name in new[] { "AIState", "AIStateLast" }) fsm.Variables.Add(name, new FsmInt());
+            foreach (string name in new[] { "ModuleEnterTime", "ModuleEnterTime1", "DragPetWorldY", "DragPetLocalY" }) fsm.Variables.Add(name, new FsmFloat());
+            FsmInt refresh = fsm.Variables.Add("RefreshFlag", new FsmInt());
+
+            FsmState state = State(fsm, "Idle", FsmEvent.Finished.Name, "Touch");
+            state.AddAction<SetPetAIState>().state = PetEnum.AIState.Rest;
+            SetInteractionTimeRefresh both = state.AddAction<SetInteractionTimeRefresh>();
+            both.intVariable = refresh;
+            both.type = RefreshInteractionTime.RefreshType.Both;
+            state.AddAction<ColliderEnable>().enabeldCollider = true;
+            state.AddAction<AllColliderEnable>().enabledCollider = true;
+            state.AddAction<StopClickEffect>();
+            state.AddAction<PetSetGuideAct>().value = (int)PetEnum.ActID.Empty;
+
+            state = State(fsm, "Touch", "HEAD", "Head", "BODY", "Drag", "TIME_OUT", "Rest");
+            state.AddAction<SetPetAIState>().state = PetEnum.AIState.Interacte;
+            state.AddAction<RefreshInteractionTime>().UseFlag = refresh;
+            PetInteractiveClickAndPressJudge judge = state.AddAction<PetInteractiveClickAndPressJudge>();
+            judge.clickHead = new FsmEvent("HEAD");
+            judge.clickBody = new FsmEvent("BODY");
+            TimeValueCompare timeOut = state.AddAction<TimeValueCompare>();
+            timeOut.floatVariable = fsm.Variables.GetFsmFloat("ModuleEnterTime");
+            timeOut.compareValue = 5f;
+            timeOut.everyFrame = true;
+            timeOut.timeOverEvent = new FsmEvent("TIME_OUT");
+
+            state = State(fsm, "Head", FsmEvent.Finished.Name, "Touch");
+            state.AddAction<PetFSMClickUI>().val = PetEnum.FSMClickUI.Mood;
+            RefreshOnReturn(state, refresh);
+
+            state = State(fsm, "Drag", "DROPPED", "Touch", FsmEvent.Finished.Name, "Touch");
+            state.AddAction<DragPet>().finishEvent = new FsmEvent("DROPPED");
+            RefreshOnReturn(state, refresh);
+
+            State(fsm, "Rest").AddAction<SetPetAIState>().state = PetEnum.AIState.Rest;
+        }
+
+        // Touch starts its time-out again when it is entered from here.
+        static void RefreshOnReturn(FsmState state, FsmInt refresh)
+        {
+            SetInteractionTimeRefresh total = state.AddAction<SetInteractionTimeRefresh>();
+            total.intVariable = refresh;
+            total.type = RefreshInteractionTime.RefreshType.Total;
+        }
+
+        /// <summary>Camera, look, effects: a scene trigger made ready, an effect played on the pet each second (on
+        /// another object: a property set each second) for 3 seconds, then the pet's look reset.</summary>
+        static void CameraFsm(Fsm fsm, GameObject target)
+        {
+            State(fsm, "Ready", FsmEvent.Finished.Name, "Effect").AddAction<ReadySceneTrigger>();
+
+            FsmState state = State(fsm, "Effect", "RESET", "Reset");
+            ClientPet pet = target.GetComponent<ClientPet>();
+            SetPetEffect effect = state.AddAction<SetPetEffect>();
+            effect.targetProperty = pet != null
+                ? new FsmProperty { TargetObject = new FsmObject { Value = pet }, PropertyName = "PlayEffect", Value = (FsmString)"yun", setProperty = true }
+                : new FsmProperty { TargetObject = new FsmObject { Value = target.GetComponent<PlayMakerFSM>() }, PropertyName = "enabled", Value = (FsmBool)true, setProperty = true };
+            effect.playInterval = 1f;
+            TimeValueCompare reset = state.AddAction<TimeValueCompare>();
+            reset.floatVariable = fsm.Variables.Add("StartTime", (FsmFloat)Time.realtimeSinceStartup);
+            reset.compareValue = 3f;
+            reset.everyFrame = true;
+            reset.timeOverEvent = new FsmEvent("RESET");
+
+            State(fsm, "Reset", FsmEvent.Finished.Name, "End").AddAction<SceneTriggerResetLook>();
+
+            fsm.AddState("End");
+        }
+
+        /// <summary>A state, with the events (event name, then the state it leads to) that lead out of it.</summary>
+        static FsmState State(Fsm fsm, string name, params string[] transitions)
+        {
+            FsmState state = fsm.AddState(name);
+            for (int i = 0; i + 1 < transitions.Length; i += 2) state.AddTransition(transitions[i], transitions[i + 1]);
+            return state;
+        }
+    }
+}
