@@ -16,6 +16,12 @@ namespace UnityEngine.SceneManagement
         /// <summary>There is no build list here: a scene's index is the order in which its name was first loaded.</summary>
         public int buildIndex { get; internal set; }
         public bool isLoaded { get { return SceneManager.loaded.Contains(handle); } }
+
+        /// <summary>The root objects (one scene is loaded at a time here: those kept across loads too).</summary>
+        public GameObject[] GetRootGameObjects()
+        {
+            return GameObject.all.FindAll(go => go.transform.parent == null).ToArray();
+        }
     }
 
     public static class SceneManager

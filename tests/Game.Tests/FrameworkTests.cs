@@ -3,7 +3,7 @@ using melbeVo;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 
 namespace Game.Tests
 {

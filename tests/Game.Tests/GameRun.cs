@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The game as the start (stubs/UnityPlayer) joins it: the first scene's GameApp, the frames, and
+    /// the server stand-in on loopback. One run serves every test of the collection: it is started
+    /// on first use, once, and signed in as the account "alice".
+    /// </summary>
+    public sealed class GameRun : IDisposable
+    {
+        GameServer.Server server;
+        DirectoryInfo data;
+
+        /// <summary>What the login screen showed for a sign-in with an empty account, before the real one.</summary>
+        public string EmptyAccountMessage { get; private set; }
+
+        public void Start()
+        {
+            if (server != null) return;
+            data = Directory.CreateTempSubdirectory("gametests-");
+            string src = Resources.Root;
+            Directory.SetCurrentDirectory(data.FullName);
+            server = new GameServer.Server();
+            server.Start(0, 0);
+            SceneManager.sceneLoaded += UnityPlayer.Scenes.Loaded;
+            UnityPlayer.Scenes.LoadFirst("http://127.0.0.1:" + server.HttpPort);
+            Wait(3f);
+
+            Click("PresetCanvas/UI_Panel_Account/canClick");
+            Type("PresetCanvas/UI_Panel_Account/username", "");
+            Type("PresetCanvas/UI_Panel_Account/password", "secret");
+            Click("PresetCanvas/UI_Panel_Account/Button_Enter");
+            EmptyAccountMessage = TextOf("MessageBoxCanvas_2d/Content");
+            Click("MessageBoxCanvas_2d/OkBtn");
+
+            Type("PresetCanvas/UI_Panel_Account/username", "alice");
+            Click("PresetCanvas/UI_Panel_Account/Button_Enter");
+            WaitFor("Canvas/UI_Home", 20f);
+        }
+
+        /// <summary>Runs frames for that much game time, each lasting a little real time too, so the network can answer.</summary>
+        public void Wait(float seconds)
+        {
+            float end = Time.unscaledTime + seconds;
+            while (Time.unscaledTime < end)
+            {
+                EngineLoop.Step();
+                Thread.Sleep(2);
+            }
+        }
+
+        /// <summary>Runs frames until the object at path is there (or the time is up); returns it.</summary>
+        public GameObject WaitFor(string path, float seconds)
+        {
+            float end = Time.unscaledTime + seconds;
+            GameObject go = Find(path);
+            while (go == null && Time.unscaledTime < end)
+            {
+                EngineLoop.Step();
+                Thread.Sleep(2);
+                go = Find(path);
+            }
+            return go;
+        }
+
+        /// <summary>The active object at a path of names from a root ("Canvas/UI_Home/ML"), or null.</summary>
+        public GameObject Find(string path)
+        {
+            string[] names = path.Split('/');
+            foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
+            {
+                if (root.name != names[0] || root.transform.parent != null || !root.activeInHierarchy) continue;
+                Transform t = root.transform;
+                for (int i = 1; i < names.Length && t != null; i++)
+                {
+                    Transform next = null;
+                    foreach (Transform child in t)
+                        if (child.name == names[i] && child.gameObject.activeSelf) { next = child; break; }
+                    t = next;
+                }
+                if (t != null) return t.gameObject;
+            }
+            return null;
+        }
+
+        public GameObject Get(string path)
+        {
+            GameObject go = Find(path);
+            Assert.True(go != null, path + " is not there");
+            return go;
+        }
+
+        public void Click(string path)
+        {
+            PointerInput.Click(Get(path));
+            Wait(0.2f);
+        }
+
+        public void Type(string path, string text)
+        {
+            PointerInput.Type(Get(path), text);
+            Wait(0.1f);
+        }
+
+        public string TextOf(string path)
+        {
+            GameObject go = Find(path);
+            Text text = go != null ? go.GetComponent<Text>() : null;
+            return text != null ? text.text : null;
+        }
+
+        public void Dispose()
+        {
+            if (server == null) return;
+            SceneManager.sceneLoaded -= UnityPlayer.Scenes.Loaded;
+            server.Stop();
+            Directory.SetCurrentDirectory(Path.GetTempPath());
+            data.Delete(true);
+        }
+    }
+
+    [CollectionDefinition("Game")]
+    public class GameCollection : ICollectionFixture<GameRun> { }
+}
