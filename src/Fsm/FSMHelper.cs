@@ -19,6 +19,16 @@ public static class FSMHelper
     /// </summary>
     const float ActMaxTime = 5f;
 
+    /// <summary>
+    /// 等宠物走到目的地最多的秒数
+    /// </summary>
+    const float MoveMaxTime = 10f;
+
+    /// <summary>
+    /// 等宠物出场表演 (出场动作和对话) 最多的秒数
+    /// </summary>
+    const float HomeShowMaxTime = 10f;
+
     static readonly string[] IntVariables =
     {
         "PetData", "AIState", "AIStateLast",
@@ -90,7 +100,7 @@ public static class FSMHelper
 
     /// <summary>
     /// 给宠物加上名为 fsmName 的 FSM: 声明游戏读写的变量, 建好各界面发来的事件所进入的状态
-    /// (各状态用项目的动作回应界面: 准备好、动画播完、离开等); FSM 在宠物的 Start 时进入 Idle (好友模板先告知生病判断已做完)
+    /// (各状态用项目的动作回应界面: 准备好、到达、动画播完、离开等); FSM 在宠物的 Start 时开始, 按宠物自己判断的状态 (AIState) 进入生病或待机
     /// </summary>
     public static PlayMakerFSM AddFSM(Transform pet, string fsmName)
     {
@@ -112,6 +122,7 @@ public static class FSMHelper
         fsm.Variables.Add("MoveFinished", new FsmBool());
 
         ClientPet owner = pet.GetComponent<ClientPet>();
+        fsm.Variables.GetFsmInt("AIState").Value = (int)LowAttrState(owner);
         if (fsmName == FriendTemplate)
         {
             BuildFriend(fsm, owner);
@@ -124,13 +135,30 @@ public static class FSMHelper
     }
 
     /// <summary>
-    /// 自家宠物: 隐藏、生病、升级、饲养 (喂食/喝水/梳洗/玩耍)、调教、收集、场景触发、引导
+    /// 宠物自己判断的状态 (生病、饥饿等)
+    /// </summary>
+    static PetEnum.AIState LowAttrState(ClientPet owner)
+    {
+        YardPet yardPet = owner as YardPet;
+        if (yardPet != null)
+        {
+            return yardPet.LowAttrState();
+        }
+        FriendPet friendPet = owner as FriendPet;
+        return friendPet != null ? friendPet.LowAttrState() : PetEnum.AIState.None;
+    }
+
+    /// <summary>
+    /// 自家宠物: 出场表演、生病判断, 然后待机 (恢复自由地看); 点地移动、隐藏、生病、升级、饲养 (跑过来, 喂食/喝水/梳洗/玩耍)、调教、收集、场景触发、引导
     /// </summary>
     static void BuildHome(Fsm fsm, ClientPet owner)
     {
-        SetAIState(State(fsm, "Idle", null, "LEAVE_RAISE", "LEAVE_RAISE_PET", "OUT_LEAVE_INTERACTION", "OUT_LEAVE_AWARD", "COLLECT_END", "GAME_GUIDER_END"), PetEnum.AIState.Rest);
+        FsmState state = State(fsm, "HomeShow", "Judge");
+        state.AddAction<PetJudgeHomeShow>().maxTime = HomeShowMaxTime;
+        JudgeSick(fsm, State(fsm, "Judge", "Idle"));
+        AddIdle(fsm, "LEAVE_RAISE", "LEAVE_RAISE_PET", "OUT_LEAVE_INTERACTION", "OUT_LEAVE_AWARD", "COLLECT_END", "GAME_GUIDER_END").AddAction<RecoverPetLook>();
 
-        FsmState state = State(fsm, "Hide", null, "TO_HIDE");
+        state = State(fsm, "Hide", null, "TO_HIDE");
         SetAIState(state, PetEnum.AIState.None);
         state.AddAction<HidePetByScale>();
         SetProperty(State(fsm, "LeaveHide", "Idle", "LEAVE_HIDE"), owner, "Scale2Normal", (FsmBool)true);
@@ -147,9 +175,10 @@ public static class FSMHelper
         judge.toTrainPet = Transition(state, "BACK_TO_TRAIN", "Train");
         judge.toSceneTriggerMake = Transition(state, "BACK_TO_SCENE_TRIGGER", "SceneTrigger");
 
-        state = State(fsm, "RaiseReached", null, "WANT_TO_RAISE_PET", "REACHED_RAISE_PET");
+        state = State(fsm, "RunToRaise", "RaiseReached", "WANT_TO_RAISE_PET");
         SetAIState(state, PetEnum.AIState.Interacte);
-        state.AddAction<PetRunToRaiseReached>();
+        Move(fsm, state, PetMoveMgr.MoveType.RunToRaisePet);
+        State(fsm, "RaiseReached", null, "REACHED_RAISE_PET").AddAction<PetRunToRaiseReached>();
         RaiseReady(State(fsm, "FeedReady", null, "REACHED_FEED"), PetEnum.AIState.FoodOrWater);
         RaiseReady(State(fsm, "CleanReady", null, "WANT_TO_CLEAN"), PetEnum.AIState.Clean);
         RaiseReady(State(fsm, "PlayReady", null, "REACHED_PLAY"), PetEnum.AIState.Mood);
@@ -167,12 +196,15 @@ public static class FSMHelper
 
         state = State(fsm, "Train", null, "REACHED_OWNER");
         SetAIState(state, PetEnum.AIState.Interacte);
+        state.AddAction<RecoverPetLook>();
         state.AddAction<PetTrainReached>();
         SetAIState(State(fsm, "Award", null, "OUT_BREAK_TO_AWARD"), PetEnum.AIState.Interacte);
 
-        state = State(fsm, "Collect", null, "COLLECT_BEGIN");
+        state = State(fsm, "Collect", "Collected", "COLLECT_BEGIN");
         SetAIState(state, PetEnum.AIState.None);
-        state.AddAction<ToCollectTimeOutReached>();
+        Move(fsm, state, PetMoveMgr.MoveType.RunToCollectGuider).timeOutEvent = Transition(state, "COLLECT_TIME_OUT", "CollectTimeOut");
+        State(fsm, "CollectTimeOut", "Collected").AddAction<ToCollectTimeOutReached>();
+        State(fsm, "Collected", null, "COLLECT_REACHED");
 
         AddSceneTrigger(fsm);
 
@@ -180,39 +212,76 @@ public static class FSMHelper
     }
 
     /// <summary>
-    /// 好友家里的宠物 (PetData: 对方的或自己的): 开始时告知生病判断已做完; 对方的宠物被打到生病; 聚焦对方的宠物时让它来找我
+    /// 好友家里的宠物 (PetData: 对方的或自己的): 告知生病判断已做完, 然后待机或生病; 点地移动; 对方的宠物被打到生病;
+    /// 聚焦对方的宠物时它让我的宠物避开或靠近, 没生病时跑来找我; 场景触发
     /// </summary>
     static void BuildFriend(Fsm fsm, ClientPet owner)
     {
-        State(fsm, "Judge", "Idle").AddAction<FriendHeAfterJudgeSick>();
-        SetAIState(State(fsm, "Idle", null, "SET_MY_FREE", "OUT_BREAK_TO_FREE"), PetEnum.AIState.Rest);
+        FsmState state = State(fsm, "Judge", "Idle");
+        state.AddAction<FriendHeAfterJudgeSick>();
+        JudgeSick(fsm, state);
+        AddIdle(fsm, "SET_MY_FREE", "OUT_BREAK_TO_FREE");
 
-        AddSick(fsm);
+        AddSick(fsm).AddTransition("OUT_BREAK_TO_FIND_ME", "FocusSickHe");
+        State(fsm, "FocusSickHe", null).AddAction<BeforeFocusFriendHe>().isSick = true;
 
-        FsmState state = State(fsm, "FocusHe", "FindMeReached", "OUT_BREAK_TO_FIND_ME");
+        state = State(fsm, "FocusHe", "RunToFindMe", "OUT_BREAK_TO_FIND_ME");
         SetAIState(state, PetEnum.AIState.FindMeRest);
-        state.AddAction<BeforeFocusFriendHe>();
+        state.AddAction<BeforeFocusFriendHe>().isSick = false;
+        Move(fsm, State(fsm, "RunToFindMe", "FindMeReached"), PetMoveMgr.MoveType.RunToFindMe);
         SetProperty(State(fsm, "FindMeReached", null, "REACHED_FIND_ME"), owner, "FriendHeFindMeReached", (FsmBool)true);
+
+        state = State(fsm, "AwayOrClose", "Idle", "AWAY_OR_CLOSE_FRIEND_HE");
+        SetAIState(state, PetEnum.AIState.Move);
+        Move(fsm, state, PetMoveMgr.MoveType.AwayOrCloseFriendHe);
 
         AddSceneTrigger(fsm);
     }
 
     /// <summary>
-    /// 生病 (TO_SICK): 播生病动作, 点击宠物时请求治疗; 治好 (LEAVE_SICK): 站起来后告知已离开生病
+    /// 待机 (events 进入); 其中点地 (OUT_TO_CLICKED_MOVE) 时走过去再回来待机
     /// </summary>
-    static void AddSick(Fsm fsm)
+    static FsmState AddIdle(Fsm fsm, params string[] events)
     {
-        FsmState state = State(fsm, "Sick", null, "TO_SICK");
-        SetAIState(state, PetEnum.AIState.Sick);
-        SetActAniAsTrigger act = state.AddAction<SetActAniAsTrigger>();
-        act.enterID = PetEnum.ActID.Any2Sick;
-        state.AddAction<PetSickClick>();
+        FsmState idle = State(fsm, "Idle", null, events);
+        SetAIState(idle, PetEnum.AIState.Rest);
 
-        WaitEnterActState wait = State(fsm, "LeaveSick", "LeavedSick", "LEAVE_SICK").AddAction<WaitEnterActState>();
+        FsmState state = State(fsm, "ClickedMove", "Idle", "OUT_TO_CLICKED_MOVE");
+        SetAIState(state, PetEnum.AIState.ClickedMove);
+        Move(fsm, state, PetMoveMgr.MoveType.ClickedMove);
+        return idle;
+    }
+
+    /// <summary>
+    /// 宠物自己判断出生病 (AIState, 加上 FSM 时取自宠物) 时发 TO_SICK
+    /// </summary>
+    static void JudgeSick(Fsm fsm, FsmState state)
+    {
+        IntSwitch2 judge = state.AddAction<IntSwitch2>();
+        judge.intVariable = fsm.Variables.GetFsmInt("AIState");
+        judge.compareTo = new FsmInt[] { (int)PetEnum.AIState.Sick };
+        judge.sendEvent = new[] { new FsmEvent("TO_SICK") };
+    }
+
+    /// <summary>
+    /// 生病 (TO_SICK): 换上生病的样子、播生病动作, 点击宠物时请求治疗; 治好 (LEAVE_SICK): 恢复样子, 站起来后告知已离开生病
+    /// </summary>
+    static FsmState AddSick(Fsm fsm)
+    {
+        FsmState sick = State(fsm, "Sick", null, "TO_SICK");
+        SetAIState(sick, PetEnum.AIState.Sick);
+        sick.AddAction<PetDoSick>().enterSick = true;
+        sick.AddAction<SetActAniAsTrigger>().enterID = PetEnum.ActID.Any2Sick;
+        sick.AddAction<PetSickClick>();
+
+        FsmState state = State(fsm, "LeaveSick", "LeavedSick", "LEAVE_SICK");
+        state.AddAction<PetDoSick>().enterSick = false;
+        WaitEnterActState wait = state.AddAction<WaitEnterActState>();
         wait.enterID = PetEnum.ActID.Sick2Stand;
         wait.stateName = PetEnum.ActState.MoveTree;
         wait.maxTime = ActMaxTime;
         State(fsm, "LeavedSick", "Idle").AddAction<PetLeavedSick>();
+        return sick;
     }
 
     /// <summary>
@@ -266,6 +335,18 @@ public static class FSMHelper
         {
             new FsmProperty { TargetObject = new FsmObject { Value = owner }, PropertyName = property, Value = value, setProperty = true },
         };
+    }
+
+    /// <summary>
+    /// 让宠物按 moveType 移动 (PetMoveMgr), 到达 (MoveFinished) 或超时后完成
+    /// </summary>
+    static SetMoveAndWaitFinish Move(Fsm fsm, FsmState state, PetMoveMgr.MoveType moveType)
+    {
+        SetMoveAndWaitFinish move = state.AddAction<SetMoveAndWaitFinish>();
+        move.moveType = moveType;
+        move.value = fsm.Variables.GetFsmBool("MoveFinished");
+        move.maxTime = MoveMaxTime;
+        return move;
     }
 
     /// <summary>

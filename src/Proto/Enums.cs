@@ -60,12 +60,12 @@ namespace proto
 
     public enum TRAIN_ATTR
     {
-        TRAIN_ATTR_HP = 1,
-        TRAIN_ATTR_ATK_PHSIC = 2,
-        TRAIN_ATTR_ATK_MAGIC = 3,
-        TRAIN_ATTR_DEF_PHSIC = 4,
-        TRAIN_ATTR_DEF_MAGIC = 5,
-        TRAIN_ATTR_SPD = 6,
+        TRAIN_ATTR_HP = 101,
+        TRAIN_ATTR_ATK_PHSIC = 102,
+        TRAIN_ATTR_ATK_MAGIC = 103,
+        TRAIN_ATTR_DEF_PHSIC = 104,
+        TRAIN_ATTR_DEF_MAGIC = 105,
+        TRAIN_ATTR_SPD = 106,
         FRIENDSHIP = 7,
         HUNGER = 8,
         THRIST = 9,
@@ -87,12 +87,12 @@ namespace proto
 
     public enum FIGHT_ATTR
     {
-        FIGHT_ATTR_HP = 1,
-        FIGHT_ATTR_ATK_PHSIC = 2,
-        FIGHT_ATTR_ATK_MAGIC = 3,
-        FIGHT_ATTR_DEF_PHSIC = 4,
-        FIGHT_ATTR_DEF_MAGIC = 5,
-        FIGHT_ATTR_SPD = 6,
+        FIGHT_ATTR_HP = 101,
+        FIGHT_ATTR_ATK_PHSIC = 102,
+        FIGHT_ATTR_ATK_MAGIC = 103,
+        FIGHT_ATTR_DEF_PHSIC = 104,
+        FIGHT_ATTR_DEF_MAGIC = 105,
+        FIGHT_ATTR_SPD = 106,
         HIT_RATIO = 7,
         DODGE = 8,
         MONEY = 9,

@@ -68,7 +68,7 @@ namespace GameServer
 
         /// <summary>
         /// The account's copy of the data (made on its first request). An account named new... starts
-        /// as a new player: no nickname, no pet.
+        /// as a new player: no nickname, no pet; one named sick... has a sick pet for an hour.
         /// </summary>
         JsonObject Account(string account)
         {
@@ -84,6 +84,7 @@ namespace GameServer
                     s["@player"].AsObject().Remove("pet");
                     s["@pets"] = new JsonArray();
                 }
+                if (account.StartsWith("sick", StringComparison.Ordinal)) s["@sick_time"] = Now() + 3600;
                 accounts[account] = s;
                 return s;
             }

@@ -53,7 +53,7 @@ namespace UnityPlayer
         }
 
         /// <summary>Flow: a platform event, storing, picking and finding objects (the found one's layer set through a
-        /// property path), an int switch that changes its variable, a grid switch, a weighted random event, a bool
+        /// property path), the voice parameter read, an int switch that changes its variable, a grid switch, a weighted random event, a bool
         /// wait ending on its timeout, a time compare, and a break on the switched variable.</summary>
         static void FlowFsm(Fsm fsm, GameObject target)
         {
@@ -73,6 +73,7 @@ namespace UnityPlayer
             FindAndGetComponent find = state.AddAction<FindAndGetComponent>();
             find.objectName = target.name;
             find.storeComponent = fsm.Variables.Add("Found", new FsmObject { ObjectType = typeof(Transform) });
+            state.AddAction<StrToIntValue>().strVariable = fsm.Variables.Add("Voice", new FsmString());
             state.AddAction<SetPropertys>().targetProperty = new[]
             {
                 new FsmProperty { TargetObject = find.storeComponent, PropertyName = "gameObject.layer", Value = (FsmInt)target.layer, setProperty = true },
@@ -201,11 +202,15 @@ namespace UnityPlayer
             fsm.AddState("End");
         }
 
-        /// <summary>Sickness and friend visits: the hit settings, a sick pet waiting for a click on it (a click on the
-        /// home pet asks to cure it) until cured after 3 seconds, the cure told, then a friend's pet judged and focused.</summary>
+        /// <summary>Sickness and friend visits: the hit settings, the pet made sick (its sick look) and waiting for a
+        /// click on it (a click on the home pet asks to cure it) until cured after 3 seconds, the cure told, then the
+        /// sickness judged (on a friend's pet: whether it is in its sick animation) and the friend's pet focused (on a
+        /// friend's pet: with the friend camera).</summary>
         static void SicknessFsm(Fsm fsm, GameObject target)
         {
-            fsm.Variables.Add("PetData", (FsmInt)(int)PetEnum.PetType.HomePet);
+            ClientPet pet = PetOf(target);
+            PetEnum.PetType petType = pet is YardPet ? PetEnum.PetType.HomePet : pet is FriendPet ? PetEnum.PetType.FriendHe : PetEnum.PetType.None;
+            fsm.Variables.Add("PetData", (FsmInt)(int)petType);
             foreach (string name in new[] { "H_click1_id", "H_click1_state", "H_click1_score", "H_click1_id_2_click1_id", "H_click2_id", "H_click2_state",
                 "H_click2_score", "H_click2_id_2_click2_id", "H_click3_id", "H_click3_state", "H_click_to_id" })
                 fsm.Variables.Add(name, new FsmInt());
@@ -224,6 +229,9 @@ namespace UnityPlayer
             hit.back_eventName = "BACK_TO_STAND";
 
             FsmState state = State(fsm, "Sick", "CURED", "Leaved");
+            PetDoSick sick = state.AddAction<PetDoSick>();
+            sick.gameObject = Owner(pet);
+            sick.enterSick = true;
             state.AddAction<PetSickClick>();
             TimeValueCompare cured = state.AddAction<TimeValueCompare>();
             cured.floatVariable = fsm.Variables.Add("SickSince", (FsmFloat)Time.realtimeSinceStartup);
@@ -231,23 +239,42 @@ namespace UnityPlayer
             cured.everyFrame = true;
             cured.timeOverEvent = new FsmEvent("CURED");
 
-            State(fsm, "Leaved", FsmEvent.Finished.Name, "Friend").AddAction<PetLeavedSick>();
+            state = State(fsm, "Leaved", FsmEvent.Finished.Name, "Friend");
+            PetDoSick leave = state.AddAction<PetDoSick>();
+            leave.gameObject = Owner(pet);
+            leave.enterSick = false;
+            state.AddAction<PetLeavedSick>();
 
-            state = State(fsm, "Friend", "FOCUS", "End");
+            // The friend visit's actions look for a FriendPet on their target: given only a friend's pet.
+            FriendPet friendPet = pet as FriendPet;
+            state = State(fsm, "Friend", "IN_SICK", "FocusSick", "NOT_SICK", "Focus");
             state.AddAction<FriendHeAfterJudgeSick>();
-            BeforeFocusFriendHe focus = state.AddAction<BeforeFocusFriendHe>();
-            focus.isSick = true;
-            focus.sendEvent = new FsmEvent("FOCUS");
+            FriendHeIsInSickAnim inSick = state.AddAction<FriendHeIsInSickAnim>();
+            inSick.target = Owner(friendPet);
+            inSick.inSickAnim = new FsmEvent("IN_SICK");
+            inSick.notInSickAnim = new FsmEvent("NOT_SICK");
+
+            state = State(fsm, "Focus", FsmEvent.Finished.Name, "End");
+            state.AddAction<BeforeFocusFriendHe>().isSick = false;
+            SetFriendPetCamera camera = state.AddAction<SetFriendPetCamera>();
+            camera.pet = Owner(friendPet);
+            camera.target = Owner(UnityEngine.Object.FindObjectOfType<FreeCameraFriend>());
+            camera.cameraType = FreeCamera.CameraType.PetPlaySelf;
+
+            State(fsm, "FocusSick", FsmEvent.Finished.Name, "End").AddAction<BeforeFocusFriendHe>().isSick = true;
 
             fsm.AddState("End");
         }
 
-        /// <summary>Touch and interaction: AI state and colliders set, then touches judged (head: the home UI asked,
-        /// press and hold: the pet dragged) until 5 seconds pass without one.</summary>
+        /// <summary>Touch and interaction: AI state, colliders and the home show judged, then clicks on the pet judged while
+        /// the petted sound loops (head: the home UI asked and the pet looking at the click; body: the pet dragged while
+        /// the pointer is down) until 5 seconds pass without a touch; then the pet sent walking and back to rest.</summary>
         static void TouchFsm(Fsm fsm, GameObject target)
         {
-            foreach (string name in new[] { "AIState", "AIStateLast" }) fsm.Variables.Add(name, new FsmInt());
+            ClientPet pet = PetOf(target);
+            foreach (string name in new[] { "PetData", "AIState", "AIStateLast" }) fsm.Variables.Add(name, new FsmInt());
             foreach (string name in new[] { "ModuleEnterTime", "ModuleEnterTime1", "DragPetWorldY", "DragPetLocalY" }) fsm.Variables.Add(name, new FsmFloat());
+            fsm.GetFsmInt("PetData").Value = (int)PetEnum.PetType.HomePet;
             FsmInt refresh = fsm.Variables.Add("RefreshFlag", new FsmInt());
 
             FsmState state = State(fsm, "Idle", FsmEvent.Finished.Name, "Touch");
@@ -259,13 +286,17 @@ namespace UnityPlayer
             state.AddAction<AllColliderEnable>().enabledCollider = true;
             state.AddAction<StopClickEffect>();
             state.AddAction<PetSetGuideAct>().value = (int)PetEnum.ActID.Empty;
+            state.AddAction<PetJudgeHomeShow>().maxTime = 10f;
 
-            state = State(fsm, "Touch", "HEAD", "Head", "BODY", "Drag", "TIME_OUT", "Rest");
+            state = State(fsm, "Touch", "HEAD", "Head", "BODY", "Drag", "TIME_OUT", "Walk");
             state.AddAction<SetPetAIState>().state = PetEnum.AIState.Interacte;
             state.AddAction<RefreshInteractionTime>().UseFlag = refresh;
             PetInteractiveClickAndPressJudge judge = state.AddAction<PetInteractiveClickAndPressJudge>();
             judge.clickHead = new FsmEvent("HEAD");
             judge.clickBody = new FsmEvent("BODY");
+            PlayPetAudioLoop petted = state.AddAction<PlayPetAudioLoop>();
+            petted.target = Owner(pet);
+            petted.audioID = PetEnum.AudioID.StandChild1;
             TimeValueCompare timeOut = state.AddAction<TimeValueCompare>();
             timeOut.floatVariable = fsm.Variables.GetFsmFloat("ModuleEnterTime");
             timeOut.compareValue = 5f;
@@ -274,11 +305,22 @@ namespace UnityPlayer
 
             state = State(fsm, "Head", FsmEvent.Finished.Name, "Touch");
             state.AddAction<PetFSMClickUI>().val = PetEnum.FSMClickUI.Mood;
+            JudgeClickAction look = state.AddAction<JudgeClickAction>();
+            look.target = Owner(pet);
+            look.isRefuse = false;
             RefreshOnReturn(state, refresh);
 
             state = State(fsm, "Drag", "DROPPED", "Touch", FsmEvent.Finished.Name, "Touch");
-            state.AddAction<DragPet>().finishEvent = new FsmEvent("DROPPED");
+            DragPet drag = state.AddAction<DragPet>();
+            drag.target = Owner(pet);
+            drag.finishEvent = new FsmEvent("DROPPED");
             RefreshOnReturn(state, refresh);
+
+            state = State(fsm, "Walk", FsmEvent.Finished.Name, "Rest");
+            SetMoveAndWaitFinish walk = state.AddAction<SetMoveAndWaitFinish>();
+            walk.moveType = PetMoveMgr.MoveType.WalkRandom;
+            walk.value = fsm.Variables.Add("MoveFinished", new FsmBool());
+            walk.maxTime = 5f;
 
             State(fsm, "Rest").AddAction<SetPetAIState>().state = PetEnum.AIState.Rest;
         }
@@ -291,14 +333,25 @@ namespace UnityPlayer
             total.type = RefreshInteractionTime.RefreshType.Total;
         }
 
-        /// <summary>Camera, look, effects: a scene trigger made ready, an effect played on the pet each second (on
-        /// another object: a property set each second) for 3 seconds, then the pet's look reset.</summary>
+        /// <summary>Camera, look, effects: a scene trigger made ready and the home camera set to follow the pet, the pet
+        /// looking at the camera with an effect played on it each second (on another object: a property set each second)
+        /// for 3 seconds, then the pet's look reset and recovered.</summary>
         static void CameraFsm(Fsm fsm, GameObject target)
         {
-            State(fsm, "Ready", FsmEvent.Finished.Name, "Effect").AddAction<ReadySceneTrigger>();
+            fsm.Variables.Add("AIState", new FsmInt());
 
-            FsmState state = State(fsm, "Effect", "RESET", "Reset");
-            ClientPet pet = target.GetComponent<ClientPet>();
+            FsmState state = State(fsm, "Ready", FsmEvent.Finished.Name, "Effect");
+            state.AddAction<ReadySceneTrigger>();
+            SetPetCamera camera = state.AddAction<SetPetCamera>();
+            camera.target = Owner(UnityEngine.Object.FindObjectOfType<FreeCamera>());
+            camera.cameraType = FreeCamera.CameraType.PetPlaySelf;
+
+            ClientPet pet = PetOf(target);
+            state = State(fsm, "Effect", "RESET", "Reset");
+            SetPetLook look = state.AddAction<SetPetLook>();
+            look.target = Owner(pet);
+            look.lookType = LookType.Camera;
+            look.lookBoundaryMode = LookBoundaryMode.Keep;
             SetPetEffect effect = state.AddAction<SetPetEffect>();
             effect.targetProperty = pet != null
                 ? new FsmProperty { TargetObject = new FsmObject { Value = pet }, PropertyName = "PlayEffect", Value = (FsmString)"yun", setProperty = true }
@@ -310,9 +363,25 @@ namespace UnityPlayer
             reset.everyFrame = true;
             reset.timeOverEvent = new FsmEvent("RESET");
 
-            State(fsm, "Reset", FsmEvent.Finished.Name, "End").AddAction<SceneTriggerResetLook>();
+            state = State(fsm, "Reset", FsmEvent.Finished.Name, "End");
+            state.AddAction<SceneTriggerResetLook>();
+            state.AddAction<RecoverPetLook>().target = Owner(pet);
 
             fsm.AddState("End");
+        }
+
+        /// <summary>The pet script on the target, if it is a pet. (The pets' actions look for the home pet's script, then the
+        /// friend's; on a placeholder object the engine stand-in would add the one looked for, so they are given the pet only.)</summary>
+        static ClientPet PetOf(GameObject target)
+        {
+            ClientPet[] pets = target.GetComponents<ClientPet>();
+            return pets.Length > 0 ? pets[0] : null;
+        }
+
+        /// <summary>The object a component is on, as an action's target (none: no target, the action skips its work).</summary>
+        static FsmOwnerDefault Owner(Component component)
+        {
+            return new FsmOwnerDefault { GameObject = new FsmGameObject { Value = component != null ? component.gameObject : null } };
         }
 
         /// <summary>A state, with the events (event name, then the state it leads to) that lead out of it.</summary>

@@ -19,6 +19,8 @@ namespace UnityPlayer
         static readonly Dictionary<string, string[]> named = new Dictionary<string, string[]>
         {
             ["LoginScene"] = new[] { "PresetCanvas/UI_Panel_Logo" },
+            ["Farm"] = new[] { "CameraCtr" },
+            ["TrainDance"] = new[] { "dogParent", "Space/Square" },
         };
 
         /// <summary>The game's script of that name, or null when it is not in the build yet.</summary>

@@ -45,6 +45,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TextsResolveByIdWithTheirParametersFilledInOrder()
+        {
+            Run(DataBase.LoadData<LanguageVO>("json_bundle", "Language"));
+            GameConfig.LANGUAGE_SETTING = Assets.Script.Enum_Language.English;
+
+            Assert.Equal("Training room 2-5", ConvertDataMgr.GetTextByID("20", "2,5"));
+            Assert.Equal("Egg fragments: 7", ConvertDataMgr.GetTextByID("46", "7"));
+        }
+
+        [Fact]
         public void CommonButtonShowsItsTextAndRunsItsCallbackOnClick()
         {
             GameObject btn = Object.Instantiate(GameObject.Placeholder("UI_CommonBtn"));

@@ -28,7 +28,9 @@ namespace melbeVo
             switch (gameproxy().curBattleType)
             {
                 case Enum_BattleType.DoublePVP:
-                    _scene = UGUItools.createCompByName<BattleSceneForPVP>("BattleScene", null);
+                    BattleSceneForPVP _pvp = UGUItools.createCompByName<BattleSceneForPVP>("BattleScene", null);
+                    _pvp.InitData();
+                    _scene = _pvp;
                     break;
                 case Enum_BattleType.PVPChallenge:
                     _scene = UGUItools.createCompByName<BattleSceneForPVPChallenge>("BattleScene", null);

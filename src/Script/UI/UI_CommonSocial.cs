@@ -98,6 +98,9 @@ namespace melbeVo
             //基类构造时调用, 此时本类的构造还没执行
             _view = view as UI_CommonSocial;
             UGUIEventListener.Get(_view.backBtn, Enum_SoundEffect_UI.anniu.ToString()).onClick = OnClickBack;
+            //舞蹈广场里跳转训练舞蹈/组队舞蹈
+            UGUIEventListener.Get(_view.trainDanceBtn, Enum_SoundEffect_UI.anniu.ToString()).onClick = go => facade.DispatchEvent(new GameEvent(Event_Enum.Social_ToDanceModelByType.ToString(), Enum_PetOutType.TrainDance));
+            UGUIEventListener.Get(_view.teamDanceBtn, Enum_SoundEffect_UI.anniu.ToString()).onClick = go => facade.DispatchEvent(new GameEvent(Event_Enum.Social_ToDanceModelByType.ToString(), Enum_PetOutType.TeamDance));
             facade.AddEvent(Event_Enum.Social_AddAward.ToString(), EventAddAward);
             facade.AddEvent(Event_Enum.Social_ShowOrHideTips.ToString(), EventShowOrHideTips);
             facade.AddEvent(Event_Enum.Social_ShowDescTip.ToString(), EventShowDescTip);
@@ -181,11 +184,13 @@ namespace melbeVo
     }
 
     /// <summary>
-    /// 公共界面: 背景 (Bgimg), 标题, 体力, 返回, 说明 (Desc), 中间区域 (Center), 奖励目标 (Target)
+    /// 公共界面: 背景 (Bgimg), 标题, 体力, 返回, 说明 (Desc), 中间区域 (Center: 舞蹈时的训练/组队按钮), 奖励目标 (Target)
     /// </summary>
     public class UI_CommonSocial : ViewBasic
     {
         public GameObject backBtn;
+        public GameObject trainDanceBtn;
+        public GameObject teamDanceBtn;
         public GameObject desc;
         public GameObject center;
         public Transform target;
@@ -201,6 +206,10 @@ namespace melbeVo
             desc = transform.FindChild("Desc").gameObject;
             _descText = desc.transform.FindChild("Text").GetComponent<Text>();
             center = transform.FindChild("Center").gameObject;
+            trainDanceBtn = center.transform.FindChild("TrainDance").gameObject;
+            teamDanceBtn = center.transform.FindChild("TeamDance").gameObject;
+            UIHelper.TranslateStaticLable(center.transform, "536", "TrainDance/Text");
+            UIHelper.TranslateStaticLable(center.transform, "2098", "TeamDance/Text");
             target = transform.FindChild("Target");
             UIHelper.TranslateStaticLable(transform, "3009", string.Empty, "Top/Stamina/Text");
         }
@@ -211,6 +220,8 @@ namespace melbeVo
             _title.text = ConvertDataMgr.GetTextByID(walk ? "534" : "536");
             _descText.text = ConvertDataMgr.GetTextByID(walk ? "15007" : "15008");
             desc.SetActive(false);
+            trainDanceBtn.SetActive(!walk);
+            teamDanceBtn.SetActive(!walk);
             RefreshStamina();
             gameObject.SetActive(true);
         }

@@ -193,7 +193,7 @@ namespace melbeVo
                 if (item == null)
                 {
                     UI_FriendItem tempItem = UGUItools.CreateCompByPrefab(
-                        _itemPrefab.gameObject, _content.gameObject, false, false)
+                        _itemPrefab.gameObject, _content.gameObject, false, true)
                         .addCompTo<UI_FriendItem>();
                     item = tempItem;
                     item.InitData(new UI_FriendItem.FriendItemData{friend = friend, type = UI_FriendItem.FriendItemType.FriendList});
