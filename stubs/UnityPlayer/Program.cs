@@ -154,7 +154,12 @@ namespace UnityPlayer
                     }
                     break;
                 case "fsm":
-                    output.WriteLine("fsm: not yet (the example FSMs are not built yet)");
+                    {
+                        string[] parts = rest.Split(' ', 2);
+                        if (parts.Length != 2) { output.WriteLine("usage: fsm NAME PATH"); break; }
+                        Act(parts[1], go => ExampleFsms.Build(parts[0], go, output) != null ? "fsm " + parts[0] + " started"
+                            : "no FSM " + parts[0] + " (" + string.Join(", ", ExampleFsms.Names) + ")");
+                    }
                     break;
                 case "quit":
                     output.WriteLine("quit");

@@ -25,6 +25,11 @@ namespace Game.Tests
         /// <summary>What the login screen showed for a sign-in with an empty account, before the real one.</summary>
         public string EmptyAccountMessage { get; private set; }
 
+        /// <summary>The home screen as the sign-in left it: whether it came, the currency bar's name and gold.</summary>
+        public bool HomeReached { get; private set; }
+        public string HomeName { get; private set; }
+        public string HomeGold { get; private set; }
+
         public void Start()
         {
             if (server != null) return;
@@ -46,7 +51,10 @@ namespace Game.Tests
 
             Type("PresetCanvas/UI_Panel_Account/username", "alice");
             Click("PresetCanvas/UI_Panel_Account/Button_Enter");
-            WaitFor("Canvas/UI_Home", 20f);
+            HomeReached = WaitFor("Canvas/UI_Home", 20f) != null;
+            WaitFor("Canvas/MID/UI_Currency/PlayerIcon/Name", 5f);
+            HomeName = TextOf("Canvas/MID/UI_Currency/PlayerIcon/Name");
+            HomeGold = TextOf("Canvas/MID/UI_Currency/gold/Text");
         }
 
         /// <summary>Runs frames for that much game time, each lasting a little real time too, so the network can answer.</summary>

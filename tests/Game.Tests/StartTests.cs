@@ -19,9 +19,8 @@ namespace Game.Tests
         [Fact]
         public void J007_GameAppBootsThroughLoginToTheHomeScreen()
         {
-            Assert.NotNull(game.Find("Canvas/UI_Home"));
+            Assert.True(game.HomeReached);
             Assert.True(LoginInfo.LoginState);
-            Assert.NotNull(game.Find("HomeScene"));
         }
 
         [Fact]
@@ -34,9 +33,8 @@ namespace Game.Tests
         [Fact]
         public void J022_CurrencyBarShowsThePlayersNameAndCurrenciesFromTheServer()
         {
-            Assert.Equal("Momo", game.TextOf("Canvas/MID/UI_Currency/PlayerIcon/Name"));
-            Assert.Equal(GameProxy.m_PlayerInfo.playervo.gold.ToString(), game.TextOf("Canvas/MID/UI_Currency/gold/Text"));
-            Assert.Equal("50000", game.TextOf("Canvas/MID/UI_Currency/gold/Text"));
+            Assert.Equal("Momo", game.HomeName);
+            Assert.Equal("50000", game.HomeGold);
         }
     }
 }

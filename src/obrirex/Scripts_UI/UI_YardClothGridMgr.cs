@@ -80,6 +80,29 @@ namespace melbeVo
 			}
 		}
 
+		// 当前宠物的衣服，按星级排列；没有衣服时放一个空位
+		private IEnumerator IE_Refresh()
+		{
+			Clean();
+			yield return null;
+			List<EquipWithStar> equips = GetCurPetEquips();
+			for(int i = 0; i < equips.Count; i++)
+			{
+				UI_YardClothItem item = m_Data.prefab.CreateCompByPrefab(gameObject, false, true).addCompTo<UI_YardClothItem>();
+				item.InitData(new UI_YardClothItem.YardClothItemInitData(equips[i].eq, i, m_Data.scrollRect));
+				m_Items.Add(item);
+			}
+			if(equips.Count == 0)
+			{
+				m_Data.prefab1.CreateCompByPrefab(gameObject, false, true);
+			}
+			if(m_Reset && null != m_Data.scrollRect.verticalScrollbar)
+			{
+				OniTweenUpdate(1f);
+			}
+			StartCoroutine("IE_Clean");
+		}
+
 		private void Clean()
 		{
 			UIHelper.DestroyAllChildren(transform);

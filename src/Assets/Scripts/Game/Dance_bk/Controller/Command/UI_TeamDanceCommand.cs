@@ -34,6 +34,10 @@ namespace melbeVo
         protected override void OnDispose()
         {
 			facade.DispatchEvent(new GameEvent(Event_Enum.Social_ShowOrHideCenter.ToString(),new object[]{true}));
+			if (_uiTeamDance != null)
+			{
+				GameObject.Destroy(_uiTeamDance.gameObject);
+			}
         }
 
 		public override void OnCreate ()

@@ -59,6 +59,10 @@ namespace melbeVo
         protected override void OnDispose()
         {
             m_uiTrainDanceGO = null;
+            if (_uiTrainDance != null)
+            {
+                GameObject.Destroy(_uiTrainDance.gameObject);
+            }
         }
 
         private UI_TrainDanceProxy danceProxy()

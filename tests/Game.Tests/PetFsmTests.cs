@@ -1,0 +1,226 @@
+using System.Collections.Generic;
+using HutongGames.PlayMaker;
+using HutongGames.PlayMaker.Actions;
+using melbeVo;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The pet FSM jobs (J120-J125): FSMs of the project's actions on a pet object reach the state their actions lead to.</summary>
+    public class PetFsmTests
+    {
+        public PetFsmTests()
+        {
+            EngineLoop.Reset();
+        }
+
+        static int ActID(Animator anim)
+        {
+            return (int)anim.GetFloat("ActID");
+        }
+
+        [Fact]
+        public void J120_SwitchChoosesItsCaseAndAWaitEndsOnItsBoolOrItsTimeout()
+        {
+            GameObject pet = new GameObject("Pet");
+            PlayMakerFSM pm = pet.AddComponent<PlayMakerFSM>();
+            FsmInt choice = pm.Fsm.Variables.Add("Choice", (FsmInt)2);
+            FsmBool done = pm.Fsm.Variables.Add("Done", (FsmBool)false);
+            IntSwitch2 sw = pm.Fsm.AddState("Switch").AddTransition("ONE", "One").AddTransition("TWO", "Wait").AddAction<IntSwitch2>();
+            sw.intVariable = choice;
+            sw.compareTo = new FsmInt[] { 1, 2 };
+            sw.sendEvent = new[] { new FsmEvent("ONE"), new FsmEvent("TWO") };
+            WaitBool wait = pm.Fsm.AddState("Wait").AddTransition("FINISHED", "Done").AddAction<WaitBool>();
+            wait.m_Target = done;
+            wait.checkValue = true;
+            wait.maxTime = 2f;
+            pm.Fsm.AddState("One");
+            pm.Fsm.AddState("Done");
+
+            EngineLoop.RunFrames(5);
+            Assert.Equal("Wait", pm.ActiveStateName);
+            done.Value = true;
+            EngineLoop.RunFrames(1);
+            Assert.Equal("Done", pm.ActiveStateName);
+
+            EngineLoop.Reset();
+            pet = new GameObject("Pet");
+            pm = pet.AddComponent<PlayMakerFSM>();
+            wait = pm.Fsm.AddState("Wait").AddTransition("FINISHED", "Done").AddAction<WaitBool>();
+            wait.m_Target = pm.Fsm.Variables.Add("Done", (FsmBool)false);
+            wait.checkValue = true;
+            wait.maxTime = 2f;
+            pm.Fsm.AddState("Done");
+            EngineLoop.RunSeconds(1.9f);
+            Assert.Equal("Wait", pm.ActiveStateName);
+            EngineLoop.RunSeconds(0.3f);
+            Assert.Equal("Done", pm.ActiveStateName);
+        }
+
+        [Fact]
+        public void J121_AnimationWaitsFinishOnTheAnimatorsStateOrTimeOut()
+        {
+            GameObject pet = new GameObject("Pet");
+            Animator anim = pet.AddComponent<Animator>();
+            PlayMakerFSM pm = pet.AddComponent<PlayMakerFSM>();
+            WaitEnterActState enter = pm.Fsm.AddState("WaitEnter").AddTransition("ENTERED", "WaitFinish").AddTransition("TIMEOUT", "TimedOut").AddAction<WaitEnterActState>();
+            enter.enterID = PetEnum.ActID.Jump;
+            enter.stateName = PetEnum.ActState.Jump;
+            enter.maxTime = 5f;
+            enter.sendEvent = new FsmEvent("ENTERED");
+            enter.timeOutEvent = new FsmEvent("TIMEOUT");
+            WaitFinishActState finish = pm.Fsm.AddState("WaitFinish").AddTransition("FINISHED", "Done").AddAction<WaitFinishActState>();
+            finish.stateName = PetEnum.ActState.Jump;
+            finish.finishID = PetEnum.ActID.Move;
+            finish.maxTime = 5f;
+            pm.Fsm.AddState("Done");
+            pm.Fsm.AddState("TimedOut");
+
+            EngineLoop.RunFrames(2);
+            Assert.Equal("WaitEnter", pm.ActiveStateName);
+            Assert.Equal((int)PetEnum.ActID.Jump, ActID(anim));
+            anim.Play("Jump");
+            EngineLoop.RunFrames(1);
+            Assert.Equal("WaitFinish", pm.ActiveStateName);
+            EngineLoop.RunFrames(1);
+            anim.Play("MoveTree");
+            EngineLoop.RunFrames(1);
+            Assert.Equal("Done", pm.ActiveStateName);
+            Assert.Equal((int)PetEnum.ActID.Move, ActID(anim));
+        }
+
+        [Fact]
+        public void J122_ThePetsFsmRunsAFeedFromReadyToTheEndOfItsAnimation()
+        {
+            List<string> heard = new List<string>();
+            System.Func<object[], bool> ready = a => { heard.Add("ready"); return true; };
+            System.Func<object[], bool> play = a => { heard.Add("play"); return true; };
+            Facade.instance.AddEvent(Event_Enum.DoRaise_CurRaiseReady.ToString(), ready);
+            Facade.instance.AddEvent(Event_Enum.DoRaise_ToPlayRaiseAnim.ToString(), play);
+            GameObject pet = new GameObject("YardPet");
+            Animator anim = pet.AddComponent<Animator>();
+            PlayMakerFSM pm = FSMHelper.AddFSM(pet.transform, "FSMTemplate/template_InterAct_Full");
+
+            EngineLoop.RunFrames(1);
+            Assert.Equal("Idle", pm.ActiveStateName);
+            pm.SendEvent("REACHED_FEED");
+            EngineLoop.RunFrames(1);
+            Assert.Equal((int)PetEnum.AIState.FoodOrWater, pm.FsmVariables.GetFsmInt("AIState").Value);
+            pm.SendEvent("FEED");
+            EngineLoop.RunFrames(1);
+            anim.Play("EatDrink");
+            EngineLoop.RunFrames(1);
+            anim.Play("MoveTree");
+            EngineLoop.RunFrames(2);
+
+            Assert.Equal("RaiseEnd", pm.ActiveStateName);
+            Assert.Equal(new[] { "ready", "play" }, heard);
+            Facade.instance.RemoveEvent(Event_Enum.DoRaise_CurRaiseReady.ToString(), ready);
+            Facade.instance.RemoveEvent(Event_Enum.DoRaise_ToPlayRaiseAnim.ToString(), play);
+        }
+
+        [Fact]
+        public void J123_ASickPetAnswersAClickOnItselfOnlyAndLeavesSicknessOnItsAnimation()
+        {
+            int wantLeave = 0, leaved = 0;
+            System.Func<object[], bool> want = a => { wantLeave++; return true; };
+            System.Func<object[], bool> left = a => { leaved++; return true; };
+            Facade.instance.AddEvent(Event_Enum.Pet_WantLeaveSick.ToString(), want);
+            Facade.instance.AddEvent(Event_Enum.Pet_LeavedSick.ToString(), left);
+            GameObject pet = new GameObject("YardPet");
+            Animator anim = pet.AddComponent<Animator>();
+            PlayMakerFSM pm = FSMHelper.AddFSM(pet.transform, "FSMTemplate/template_InterAct_Full");
+            pm.FsmVariables.GetFsmInt("PetData").Value = 10;
+
+            EngineLoop.RunFrames(1);
+            pm.SendEvent("TO_SICK");
+            EngineLoop.RunFrames(4);
+            Assert.Equal("Sick", pm.ActiveStateName);
+            Facade.instance.DispatchEvent(new GameEvent(Event_Enum.Pet_FsmPetClick.ToString(), 11));
+            Assert.Equal(0, wantLeave);
+            Facade.instance.DispatchEvent(new GameEvent(Event_Enum.Pet_FsmPetClick.ToString(), 10));
+            Assert.Equal(1, wantLeave);
+
+            pm.SendEvent("LEAVE_SICK");
+            EngineLoop.RunFrames(1);
+            anim.Play("MoveTree");
+            EngineLoop.RunFrames(2);
+            Assert.Equal("Idle", pm.ActiveStateName);
+            Assert.Equal(1, leaved);
+            Facade.instance.RemoveEvent(Event_Enum.Pet_WantLeaveSick.ToString(), want);
+            Facade.instance.RemoveEvent(Event_Enum.Pet_LeavedSick.ToString(), left);
+        }
+
+        [Fact]
+        public void J124_InteractionTimesOutAfterThePlayerLetsGo()
+        {
+            GameObject pet = new GameObject("Pet");
+            PlayMakerFSM pm = pet.AddComponent<PlayMakerFSM>();
+            FsmInt aiState = pm.Fsm.Variables.Add("AIState", (FsmInt)0);
+            pm.Fsm.Variables.Add("AIStateLast", (FsmInt)0);
+            FsmFloat enterTime = pm.Fsm.Variables.Add("ModuleEnterTime", (FsmFloat)0f);
+            pm.Fsm.Variables.Add("ModuleEnterTime1", (FsmFloat)0f);
+            FsmState touch = pm.Fsm.AddState("Touch").AddTransition("TIME_OUT", "Rest");
+            touch.AddAction<SetPetAIState>().state = PetEnum.AIState.Interacte;
+            touch.AddAction<RefreshInteractionTime>();
+            TimeValueCompare compare = touch.AddAction<TimeValueCompare>();
+            compare.floatVariable = enterTime;
+            compare.compareValue = 5f;
+            compare.everyFrame = true;
+            compare.timeOverEvent = new FsmEvent("TIME_OUT");
+            pm.Fsm.AddState("Rest").AddAction<SetPetAIState>().state = PetEnum.AIState.Rest;
+
+            Input.SetMouse(Vector3.zero, true);
+            EngineLoop.RunSeconds(8f);
+            Assert.Equal("Touch", pm.ActiveStateName);
+            Input.SetMouse(Vector3.zero, false);
+            EngineLoop.RunSeconds(6.5f);
+
+            Assert.Equal("Rest", pm.ActiveStateName);
+            Assert.Equal((int)PetEnum.AIState.Rest, aiState.Value);
+        }
+
+        public class EffectTarget : MonoBehaviour
+        {
+            public readonly List<string> played = new List<string>();
+            public string PlayEffect { set { played.Add(value); } }
+        }
+
+        [Fact]
+        public void J125_SceneTriggerReadiesThePetPlaysItsEffectAndResetsItsLook()
+        {
+            int readied = 0, reset = 0;
+            System.Func<object[], bool> onReady = a => { readied++; return true; };
+            System.Func<object[], bool> onReset = a => { reset++; return true; };
+            Facade.instance.AddEvent(Event_Enum.SceneTrigger_Ready.ToString(), onReady);
+            Facade.instance.AddEvent(Event_Enum.SceneTrigger_ResetPetLook.ToString(), onReset);
+            GameObject pet = new GameObject("Pet");
+            EffectTarget target = pet.AddComponent<EffectTarget>();
+            PlayMakerFSM pm = pet.AddComponent<PlayMakerFSM>();
+            pm.Fsm.AddState("Ready").AddTransition("FINISHED", "Effect").AddAction<ReadySceneTrigger>();
+            FsmState effect = pm.Fsm.AddState("Effect").AddTransition("RESET", "Reset");
+            SetPetEffect play = effect.AddAction<SetPetEffect>();
+            play.targetProperty = new FsmProperty { TargetObject = new FsmObject { Value = target }, PropertyName = "PlayEffect", Value = (FsmString)"yun", setProperty = true };
+            play.playInterval = 1f;
+            TimeValueCompare over = effect.AddAction<TimeValueCompare>();
+            over.floatVariable = (FsmFloat)0f;
+            over.compareValue = 3f;
+            over.everyFrame = true;
+            over.timeOverEvent = new FsmEvent("RESET");
+            pm.Fsm.AddState("Reset").AddTransition("FINISHED", "End").AddAction<SceneTriggerResetLook>();
+            pm.Fsm.AddState("End");
+
+            EngineLoop.RunFrames(1);
+            Assert.Equal("Effect", pm.ActiveStateName);
+            EngineLoop.RunSeconds(3.2f);
+
+            Assert.Equal("End", pm.ActiveStateName);
+            Assert.Equal(1, readied);
+            Assert.Equal(1, reset);
+            Assert.True(target.played.Count >= 3);
+            Facade.instance.RemoveEvent(Event_Enum.SceneTrigger_Ready.ToString(), onReady);
+            Facade.instance.RemoveEvent(Event_Enum.SceneTrigger_ResetPetLook.ToString(), onReset);
+        }
+    }
+}
