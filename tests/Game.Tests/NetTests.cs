@@ -68,10 +68,14 @@ namespace Game.Tests
             long serverTime = 1700000000;
             Push(peer, proto.CMD_PLAYER.HEARTBEAT_RSP, 0, new proto.HEARTBEAT_RSP { time = serverTime });
             Push(peer, proto.CMD_PLAYER.SHOP_BUY_RSP, (ushort)proto.RET_PLAYER.ERR_GOLD_LESS, new proto.SHOP_BUY_RSP());
+            proto.SNS_CHAT_NOTICE chat = new proto.SNS_CHAT_NOTICE();
+            chat.list.Add(new proto.ChatData { type = proto.CHAT_TYPE.P2P, time = serverTime, text = "hello", player_id = 777, player_name = "Bo" });
+            Push(peer, proto.CMD_PLAYER.SNS_CHAT_NOTICE, 0, chat);
             System.Threading.Thread.Sleep(300);
             connection.ToUpdate();
             Assert.InRange(GameProxy.ServerTimestamp, serverTime, serverTime + 5);
             Assert.Equal(ConvertDataMgr.GetTextByID("125"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            Assert.Contains(GameProxy.pChatMgr.datas._data, f => f.friendId == 777);
             connection.Close2();
             game.WaitFor("Canvas/UI_Home", 10f);
             game.Wait(5f);
