@@ -68,6 +68,8 @@ namespace GameServer
                 case CMD_PLAYER.HEARTBEAT_REQ:
                     s["@red_dot"]["new_mail"] = List(s, "@mails").Any(m => !(bool)m["read"]);
                     rsp["time"] = Now();
+                    // the private messages friends sent while the player was away
+                    if (cmd == CMD_PLAYER.LOGIN_REQ) notices.Add(new Notice { name = "SNS_CHAT_NOTICE", set = new JsonObject { ["list"] = "@p2p" }, delay = 2000 });
                     break;
                 case CMD_PLAYER.SIGN_IN_REQ:
                     if (Num(s["@sign_in_id"]) != 0) GiveAll(s, s["@sign_in_reward"]);
@@ -623,8 +625,13 @@ namespace GameServer
                     break;
                 }
                 case CMD_PLAYER.SNS_FRIENDS_QUERY_REQ:
-                    rsp["friend"] = Entry(s, "@friends", Decode<SNS_FRIENDS_QUERY_REQ>(payload).player_id)?.DeepClone();
+                {
+                    uint id = Decode<SNS_FRIENDS_QUERY_REQ>(payload).player_id;
+                    JsonObject me = id == Num(player["id"]) ? (JsonObject)s["@sns"].DeepClone() : null;
+                    if (me != null) foreach (string k in new[] { "id", "nickname", "sex", "lev", "headurl", "signature", "birthday" }) me[k] = player[k]?.DeepClone();
+                    rsp["friend"] = me ?? Entry(s, "@friends", id)?.DeepClone();
                     break;
+                }
                 case CMD_PLAYER.SNS_FRIENDS_FILTER_REQ:
                 {
                     SNS_FRIENDS_FILTER_REQ r = Decode<SNS_FRIENDS_FILTER_REQ>(payload);

@@ -135,10 +135,14 @@ namespace UnityEngine
         public static void SetMouse(Vector3 position, bool pressed)
         {
             mousePosition = position;
+            // A release in the frame of its press is seen on the next frame, as a real click spans frames.
+            if (!pressed && held && down) { releaseNextFrame = true; return; }
             if (pressed && !held) down = true;
             if (!pressed && held) up = true;
             held = pressed;
         }
+
+        static bool releaseNextFrame;
 
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
 
@@ -146,6 +150,12 @@ namespace UnityEngine
         {
             down = up = false;
             keysDown.Clear();
+            if (releaseNextFrame)
+            {
+                releaseNextFrame = false;
+                up = true;
+                held = false;
+            }
         }
 
         public static bool GetMouseButton(int button) => button == 0 && held;

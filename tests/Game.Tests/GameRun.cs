@@ -30,9 +30,29 @@ namespace Game.Tests
         public string HomeName { get; private set; }
         public string HomeGold { get; private set; }
 
+        /// <summary>
+        /// Starts the game and signs in, once; on later calls, when an earlier test left the game
+        /// away from a bare home screen, goes back to the start screen the way the game itself does
+        /// (GameApp.ApplicationQuit) and signs in again.
+        /// </summary>
         public void Start()
         {
-            if (server != null) return;
+            if (server != null)
+            {
+                if (AtHome()) return;
+                GameApp.ApplicationQuit();
+                WaitFor("PresetCanvas/UI_Panel_Account/canClick", 20f);
+                if (Find("PresetCanvas/UI_Panel_Account/username") == null)
+                {
+                    Click("PresetCanvas/UI_Panel_Account/canClick");
+                }
+                Type("PresetCanvas/UI_Panel_Account/username", "alice");
+                Type("PresetCanvas/UI_Panel_Account/password", "secret");
+                Click("PresetCanvas/UI_Panel_Account/Button_Enter");
+                WaitFor("Canvas/UI_Home", 20f);
+                Wait(1f);
+                return;
+            }
             data = Directory.CreateTempSubdirectory("gametests-");
             string src = Resources.Root;
             Directory.SetCurrentDirectory(data.FullName);
@@ -55,6 +75,13 @@ namespace Game.Tests
             WaitFor("Canvas/MID/UI_Currency/PlayerIcon/Name", 5f);
             HomeName = TextOf("Canvas/MID/UI_Currency/PlayerIcon/Name");
             HomeGold = TextOf("Canvas/MID/UI_Currency/gold/Text");
+        }
+
+        /// <summary>The home scene with its screen up and no window open over it.</summary>
+        public bool AtHome()
+        {
+            return GameConfig.CurWasLoadedLevelName == "HomeScene" && Find("Canvas/UI_Home") != null
+                && !melbeVo.MediatorManager.hasWindowAreadyOpen && Find("MessageBoxCanvas_2d/Content") == null;
         }
 
         /// <summary>Runs frames for that much game time, each lasting a little real time too, so the network can answer.</summary>

@@ -141,7 +141,9 @@ namespace melbeVo
             }
             else
             {
-                HomeMediator.DoRegister();
+                //离开舞蹈广场或遛宠: 场景命令随之移除 (连同它们的界面)
+                facade.RemoveCmd(CommonDanceSceneCommond.NAME);
+                CommonDataMgr.BackHome();
             }
         }
 

@@ -283,7 +283,6 @@ namespace melbeVo
             _outInitId = 0;
             _id = transform.name;
             _vo = DataBase.GetData<HomeFunctionVO>(_id);
-            if (_id=="Trainer") System.Console.Error.WriteLine("DBG awake "+GetInstanceID()+" "+(transform.parent!=null?transform.parent.name:"-")+" "+System.Environment.StackTrace);
 
             if (_vo != null)
             {

@@ -1,0 +1,203 @@
+using melbeVo;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The dance square and its screens: map select, team dance, training, quiz ranking, dance ranking (J005, J089, J023, J101, J039, J024, J104, J083).</summary>
+    [Collection("Game")]
+    public class DanceTests : System.IDisposable
+    {
+        const string Map = "Canvas/UI_SelectMap/UI/bgMaskBtn/";
+        const string Train = "Canvas/UI_TrainDance/";
+        const string Team = "Canvas/UI_TeamDance/";
+        readonly GameRun game;
+
+        public DanceTests(GameRun game)
+        {
+            this.game = game;
+            game.Start();
+            game.Wait(1.2f);
+            if (game.Find("Canvas/UI_Home/BC/TrainDance") == null) game.Click("Canvas/UI_Home/BC");
+            game.Wait(0.5f);
+            game.Click("Canvas/UI_Home/BC/TrainDance");
+            Assert.NotNull(game.WaitFor(Map + "CenterScroll/Viewport/Content/map2", 20f));
+        }
+
+        public void Dispose()
+        {
+            if (game.Find(Map + "CloseBtn") != null) game.Click(Map + "CloseBtn");
+            if (game.Find(Team + "bottom/backBtn/backBtn") != null)
+            {
+                game.Wait(3.5f);
+                game.Click(Team + "bottom/backBtn/backBtn");
+                game.Wait(0.5f);
+                if (game.Find("MessageBoxCanvas_2d/OkBtn") != null) game.Click("MessageBoxCanvas_2d/OkBtn");
+            }
+            for (int i = 0; i < 3 && game.Find("Canvas/UI_Home") == null; i++)
+            {
+                game.Wait(3.5f);
+                game.Click("Canvas/UI_CommonSocial/Top/Back");
+                game.WaitFor("Canvas/UI_Home", 10f);
+            }
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 10f));
+        }
+
+        // Runs the game for that much real time too: the server stand-in sends its notices after real delays.
+        void WaitReal(int ms)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < ms) game.Wait(0.1f);
+        }
+
+        [Fact]
+        public void J005_DanceTrainingButtonOpensTheSquareWithThePetAndTheMapSelect()
+        {
+            Assert.NotNull(game.Find("dogParent/BattlePet_mine"));
+            Assert.NotNull(game.Find("Space/Square"));
+            Assert.Equal(ConvertDataMgr.GetTextByID("536"), game.TextOf("Canvas/UI_CommonSocial/Top/Title"));
+            game.Click(Map + "CloseBtn");
+            game.Wait(0.5f);
+            Assert.Null(game.Find("Canvas/UI_SelectMap"));
+            Assert.NotNull(game.Find("Canvas/UI_CommonSocial/Center/TrainDance"));
+        }
+
+        [Fact]
+        public void J089_MapSelectListsTheMapsAndTheServersCountAndAsksForAMapFirst()
+        {
+            Assert.Equal("Town square", game.TextOf(Map + "CenterScroll/Viewport/Content/map0/name"));
+            Assert.Equal("Star hall", game.TextOf(Map + "CenterScroll/Viewport/Content/map2/name"));
+            Assert.Equal(ConvertDataMgr.GetTextByID("1078", "2/5"), game.TextOf(Map + "count"));
+            game.Click(Map + "CreateTeamBtn");
+            Assert.Equal(ConvertDataMgr.GetTextByID("376"), game.TextOf("MessageBoxCanvas_2d/Content"));
+        }
+
+        // Creates a team on the first map; the server stand-in's mates join it after a moment.
+        void CreateTeam()
+        {
+            game.Click(Map + "CenterScroll/Viewport/Content/map0");
+            game.Click(Map + "CreateTeamBtn");
+            Assert.NotNull(game.WaitFor(Team + "top/mapName", 10f));
+            WaitReal(2500);
+        }
+
+        [Fact]
+        public void J023_CreatingATeamOnAMapLoadsTheTeamStageWithTheServersMates()
+        {
+            CreateTeam();
+            Assert.NotNull(game.Find("TeamDanceScene"));
+            Assert.NotNull(game.Find("Space/teamScene/map_square"));
+            Assert.NotNull(game.Find("dogParent/BattlePet_mine2"));
+            Assert.Equal(3, ((UI_TeamDanceProxy)Facade.instance.GetProxy(UI_TeamDanceCommand.NAME)).GetPetCtr().curPetNum);
+        }
+
+        [Fact]
+        public void J101_TeamScreenShowsTheMapAndStartRunsTheShowToItsResult()
+        {
+            CreateTeam();
+            Assert.Equal("Town square", game.TextOf(Team + "top/mapName"));
+            Assert.Equal(ConvertDataMgr.GetTextByID("193"), game.TextOf(Team + "bottom/btnGroup/quicklyJoinBtn/Text"));
+            game.Click(Team + "bottom/btnGroup/quicklyJoinBtn");
+            game.Wait(1f);
+            UI_TeamDanceProxy proxy = (UI_TeamDanceProxy)Facade.instance.GetProxy(UI_TeamDanceCommand.NAME);
+            Assert.True(proxy.isHadStart);
+            Assert.True(proxy.curIsWin);
+        }
+
+        [Fact]
+        public void J039_AWonShowListsTheDancersScoresInTheRanking()
+        {
+            CreateTeam();
+            game.Click(Team + "bottom/btnGroup/quicklyJoinBtn");
+            Assert.NotNull(game.WaitFor("Canvas/UI_DanceRank/UI/Panel/Grid", 5f));
+            game.Wait(2f);
+            Transform grid = game.Get("Canvas/UI_DanceRank/UI/Panel/Grid").transform;
+            Assert.Equal(3, grid.childCount);
+            Assert.Equal("Lily", grid.GetChild(1).Find("player/Name").GetComponent<Text>().text);
+            Assert.Equal("1500", grid.GetChild(1).Find("totalScore").GetComponent<Text>().text);
+            game.Wait(5f);
+            Assert.Null(game.Find("Canvas/UI_DanceRank"));
+        }
+
+        [Fact]
+        public void J024_TrainDanceButtonEntersTrainingAndBackLeavesIt()
+        {
+            game.Click(Map + "CloseBtn");
+            game.Click("Canvas/UI_CommonSocial/Center/TrainDance");
+            Assert.NotNull(game.WaitFor(Train + "top/room/lv", 10f));
+            Assert.Equal("Training room 1-1", game.TextOf(Train + "top/room/lv"));
+            game.Wait(5f);
+            game.Click("Canvas/UI_CommonSocial/Top/Back");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_TrainDance"));
+            Assert.False(Facade.instance.HasCmd(TrainDanceSceneCommond.NAME));
+            Assert.NotNull(game.Find("Canvas/UI_CommonSocial/Center/TrainDance"));
+        }
+
+        [Fact]
+        public void J104_ATrainingRoundEndsWithThePopularityAndRewardFromTheServer()
+        {
+            game.Click(Map + "CloseBtn");
+            game.Click("Canvas/UI_CommonSocial/Center/TrainDance");
+            UI_CommonSocialProxy social = (UI_CommonSocialProxy)Facade.instance.GetProxy(UI_CommonSocialCommand.NAME);
+            for (int i = 0; i < 60 && game.TextOf(Train + "top/room/value/purpleValue") != "60/100"; i++) game.Wait(1f);
+            Assert.Equal("60/100", game.TextOf(Train + "top/room/value/purpleValue"));
+            Assert.Contains(social.addUpRewards, d => d.amount == 100);
+        }
+
+        [Fact]
+        public void J083_TheQuizDuringTrainingEndsWithTheServersRanking()
+        {
+            game.Click(Map + "CloseBtn");
+            game.Click("Canvas/UI_CommonSocial/Center/TrainDance");
+            Assert.NotNull(game.WaitFor("Canvas/UI_QuestionRank/bg1/Grid", 600f));
+            Transform grid = game.Get("Canvas/UI_QuestionRank/bg1/Grid").transform;
+            Assert.Equal(3, grid.childCount);
+            Assert.Equal("Lily", grid.GetChild(0).Find("name").GetComponent<Text>().text);
+            Assert.Equal("200", grid.GetChild(2).Find("scorebg/Text").GetComponent<Text>().text);
+            Assert.Equal("Momo", game.TextOf("Canvas/UI_QuestionRank/bg1/self/type2_item/name"));
+        }
+
+        [Fact]
+        public void TeamButtonReopensTheMapSelectAndJoiningPutsThePlayerInTheServersTeamAsAMember()
+        {
+            game.Click(Map + "CloseBtn");
+            game.Click("Canvas/UI_CommonSocial/Center/TeamDance");
+            Assert.NotNull(game.WaitFor(Map + "JoinBtn", 5f));
+            game.Click(Map + "CenterScroll/Viewport/Content/map0");
+            game.Click(Map + "JoinBtn");
+            Assert.NotNull(game.WaitFor(Team + "top/mapName", 10f));
+            game.Wait(1f);
+            UI_TeamDanceProxy proxy = (UI_TeamDanceProxy)Facade.instance.GetProxy(UI_TeamDanceCommand.NAME);
+            Assert.True(proxy.IsInTeam);
+            Assert.False(proxy.GetPetCtr().isSelfIsHead);
+        }
+
+        [Fact]
+        public void AChatLineAnswersTheQuizOnlyWhileAQuestionIsOpen()
+        {
+            UI_CommonSocialProxy social = (UI_CommonSocialProxy)Facade.instance.GetProxy(UI_CommonSocialCommand.NAME);
+            System.Func<int> answerRewards = () => social.addUpRewards.FindAll(d => d.amount == 50).Count;
+            Facade.instance.DispatchEvent(new GameEvent(Event_Enum.MyChatMsg.ToString(), "the corgi"));
+            WaitReal(300);
+            Assert.Equal(0, answerRewards());
+
+            Facade.instance.DispatchEvent(new GameEvent(Event_Enum.TrainDance_StartQuestionRSP.ToString(), new proto.SNS_DANCE_QUIZ_START_NOTICE()));
+            Facade.instance.DispatchEvent(new GameEvent(Event_Enum.MyChatMsg.ToString(), "the corgi"));
+            Facade.instance.DispatchEvent(new GameEvent(Event_Enum.MyChatMsg.ToString(), "the corgi!"));
+            WaitReal(300);
+            Assert.Equal(1, answerRewards());
+        }
+
+        [Fact]
+        public void QuizRankingWithoutEntriesSaysSoInsteadOfOpening()
+        {
+            CommonDanceSceneProxy._rankingData = null;
+            UI_QuestionRankMediator.ShowQuestionRank(true);
+            game.Wait(0.5f);
+            Assert.Equal(ConvertDataMgr.GetTextByID("2120"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            Assert.Null(game.Find("Canvas/UI_QuestionRank"));
+        }
+    }
+}

@@ -1,0 +1,118 @@
+using Assets.Script;
+using melbeVo;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The farm: its scene and lands, its screen, the land controls, the unlock tips, the storehouse (J127, J006, J043, J044, J045, J097, J096).</summary>
+    [Collection("Game")]
+    public class FarmTests : System.IDisposable
+    {
+        const string Lands = "Space/Farm/Lands/";
+        readonly GameRun game;
+
+        public FarmTests(GameRun game)
+        {
+            this.game = game;
+            game.Start();
+            game.Wait(2f);
+            if (game.Find("Canvas/UI_Home/ML/MLCtr/MLList/Farm/Farm") == null) game.Click("Canvas/UI_Home/ML");
+            game.Wait(1f);
+            game.Click("Canvas/UI_Home/ML/MLCtr/MLList/Farm/Farm");
+            Assert.NotNull(game.WaitFor("Canvas/UI_FarmCtr", 20f));
+            game.Wait(2f);
+        }
+
+        public void Dispose()
+        {
+            game.Wait(1f);
+            game.Click("Canvas/UI_Farm/Home");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
+            game.Wait(1f);
+        }
+
+        // What the farm's 3D click (FarmClick: a ray from the camera through the pointer) hands on when it hits a land
+        // (in the farm scene the lands lie on a layer of their own: a hit on the Default layer is a click beside them).
+        void ClickLand(int n)
+        {
+            GameObject land = game.Get(Lands + "Land" + n);
+            land.layer = (int)Enum_Layer.ActThings;
+            FarmClick.Click3DInfo info = new FarmClick.Click3DInfo() { col = land.GetComponent<Collider>(), pos = land.transform.position };
+            Facade.instance.DispatchEvent(new GameEvent(Event_Enum.Farm_Click3DObj.ToString(), info));
+            game.Wait(0.5f);
+        }
+
+
+        [Fact]
+        public void J127_FarmButtonOpensTheFarmSceneWithTheServersLands()
+        {
+            Assert.NotNull(game.Find(Lands + "Land4/item/land_empty"));
+            Assert.NotNull(game.Find(Lands + "Land6/item/land_locked"));
+            Assert.NotNull(game.Find("FarmScene/FarmPet0"));
+            Assert.NotNull(game.Find("Canvas/UI_FarmCtr"));
+        }
+
+        [Fact]
+        public void J006_ClickingARipeLandTwiceHarvestsIt()
+        {
+            Assert.NotNull(game.Find(Lands + "Land1/item/crop_901_ok"));
+            ClickLand(1);
+            Assert.NotNull(game.Find("Canvas/UI_FarmCtr/ItemsBg"));
+            ClickLand(1);
+            Assert.NotNull(game.WaitFor(Lands + "Land1/item/land_empty", 10f));
+        }
+
+        [Fact]
+        public void J044_AnEmptyLandListsTheSeedsAndAGrowingOneSpeedsUp()
+        {
+            ClickLand(3);
+            Transform items = game.Get("Canvas/UI_FarmCtr/ItemsBg/Items").transform;
+            Assert.NotNull(items.Find("901"));
+            Assert.NotNull(items.Find("918"));
+
+            ClickLand(2);
+            Assert.Equal("6", game.TextOf("Canvas/UI_FarmCtr/Speed/costNum"));
+            game.Click("Canvas/UI_FarmCtr/Speed");
+            Assert.NotNull(game.WaitFor(Lands + "Land2/item/crop_904_ok", 10f));
+        }
+
+        [Fact]
+        public void J045_ALockedLandAsksToUnlockItAndBuyingOpensIt()
+        {
+            ClickLand(5);
+            Assert.NotNull(game.WaitFor("Canvas/UI_FarmTips/UI/tips1", 5f));
+            Assert.Equal("立即解锁？", game.TextOf("Canvas/UI_FarmTips/UI/tips1/word"));
+            game.Click("Canvas/UI_FarmTips/UI/tips1/Buy");
+            Assert.NotNull(game.WaitFor(Lands + "Land5/item/tree_empty", 10f));
+        }
+
+        [Fact]
+        public void J043_J097_PackageOpensTheStorehouseWithTheServersItems()
+        {
+            game.Click("Canvas/UI_Farm/Package");
+            game.Wait(1f);
+            Assert.Equal("4", game.TextOf("Canvas/UI_StoreHouse/UI/ScrollView/Viewport/Content/951/Progress"));
+            Assert.Equal("2", game.TextOf("Canvas/UI_StoreHouse/UI/ScrollView/Viewport/Content/700002/Progress"));
+            game.Click("Canvas/UI_StoreHouse/UI/BackBtn");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_StoreHouse/UI"));
+        }
+
+        [Fact]
+        public void J096_BuyingStorehouseSpaceRaisesTheCapacity()
+        {
+            game.Click("Canvas/UI_Farm/Package");
+            game.Wait(1f);
+            int capacity = int.Parse(game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText").Split('/')[1]);
+            game.Click("Canvas/UI_StoreHouse/UI/Plus");
+            game.Wait(1f);
+            Assert.Equal("30", game.TextOf("Canvas/UI_StoreHouseBuy/UI/BG/Buy/Num"));
+            game.Click("Canvas/UI_StoreHouseBuy/UI/BG/Buy");
+            for (int i = 0; i < 50 && !game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText").EndsWith("/" + (capacity + 10)); i++) game.Wait(0.2f);
+            Assert.EndsWith("/" + (capacity + 10), game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText"));
+            game.Click("Canvas/UI_StoreHouse/UI/BackBtn");
+        }
+    }
+}
+

@@ -1,0 +1,283 @@
+using System.Collections.Generic;
+using CoreGameLib;
+using melbeVo;
+using net.ib.dt.db.vo;
+using proto;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The pet screens: pet info and its tabs, clothes, titles, raise, feed, train, potions, trainer (issue 14).</summary>
+    [Collection("Game")]
+    public class PetTests
+    {
+        const string PetInfo = "Canvas/UI_PetInfo/UI/Title/";
+        const string Raise = "Canvas/UI_RaisePet/UI/";
+        readonly GameRun game;
+
+        public PetTests(GameRun game)
+        {
+            this.game = game;
+            game.Start();
+        }
+
+        // A home button (a menu's child is shown by clicking its menu first); home buttons take one click a second.
+        GameObject Home(string menu, string button, string opens)
+        {
+            game.Wait(1.1f);
+            if (menu != null && game.Find(button) == null)
+            {
+                game.Click(menu);
+                game.Wait(1.1f);
+            }
+            game.Click(button);
+            return game.WaitFor(opens, 10f);
+        }
+
+        GameObject OpenPetInfo(string tab, string opens)
+        {
+            Assert.NotNull(Home(null, "Canvas/UI_Home/ML/PetInfo/PetInfo", PetInfo + "Exit"));
+            if (tab != null) game.Click(PetInfo + "Btns/" + tab);
+            GameObject go = game.WaitFor(opens, 10f);
+            game.Wait(1f);
+            return go;
+        }
+
+        // A close button (close buttons take one click in half a second).
+        void Close(string button, string screen)
+        {
+            game.Wait(0.6f);
+            game.Click(button);
+            for (int i = 0; i < 50 && game.Find(screen) != null; i++) game.Wait(0.1f);
+            Assert.Null(game.Find(screen));
+        }
+
+        // The text at path under each child of list.
+        List<string> Texts(string list, string path)
+        {
+            List<string> texts = new List<string>();
+            foreach (Transform child in game.Get(list).transform)
+            {
+                Transform t = child.Find(path);
+                UnityEngine.UI.Text text = t != null && child.gameObject.activeSelf ? t.GetComponent<UnityEngine.UI.Text>() : null;
+                if (text != null) texts.Add(text.text);
+            }
+            return texts;
+        }
+
+        [Fact]
+        public void J074_PetInfoShowsTheActivePetAndSwitchesToAnother()
+        {
+            OpenPetInfo(null, "Canvas/UI_YardCloth/MC/Common/NameSex/Name");
+            Assert.Equal("Lv.12", game.TextOf("Canvas/UI_PetInfo/UI/Info/InfoPanel/Follow/LV/Val"));
+            Assert.Equal("Lucky", game.TextOf("Canvas/UI_YardCloth/MC/Common/NameSex/Name"));
+            Transform photos = game.Get("Canvas/UI_PetInfo/UI/Info/ScrollView/Viewport/Content").transform;
+            Assert.True(photos.childCount >= 3);
+
+            PointerInput.Click(photos.GetChild(1).gameObject);
+            game.Wait(1f);
+            Assert.Equal("Bobo", game.TextOf("Canvas/UI_YardCloth/MC/Common/NameSex/Name"));
+            PointerInput.Click(photos.GetChild(0).gameObject);
+            game.Wait(1f);
+            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+        }
+
+        [Fact]
+        public void J103_TrainTabShowsTheSixTrainedAttributesByTheirTags()
+        {
+            OpenPetInfo("Train", "Canvas/UI_Train/MC/Mid/potionBtn");
+            string grid = "Canvas/UI_Train/MC/Mid/UI_PropertyInfo/grid";
+            Assert.Equal(new[] { "Domineering", "Cool", "Clever", "Naughty", "Cute", "Gentle" }, Texts(grid, "tagName"));
+            Assert.Equal(new[] { "Lv.2", "Lv.3", "Lv.4", "Lv.2", "Lv.3", "Lv.4" }, Texts(grid, "Text"));
+            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+        }
+
+        [Fact]
+        public void J108_TrainingPotionsListTheHeldPotionsAndUsingOneSpendsIt()
+        {
+            OpenPetInfo("Train", "Canvas/UI_Train/MC/Mid/potionBtn");
+            game.Click("Canvas/UI_Train/MC/Mid/potionBtn");
+            string grid = "Canvas/DOWN/UI_TrainingPotion/UI/bg/CenterScroll/Grid";
+            Assert.NotNull(game.WaitFor(grid + "/type_item/useBtn", 10f));
+            List<string> before = Texts(grid, "num");
+            Assert.Equal(new[] { "Small training potion", "Training potion", "Big training potion" }, Texts(grid, "name"));
+
+            game.Click(grid + "/type_item/useBtn");
+            game.Wait(1f);
+            Assert.Equal((int.Parse(before[0]) - 1).ToString(), Texts(grid, "num")[0]);
+            Close("Canvas/DOWN/UI_TrainingPotion/UI/bg/Return", "Canvas/DOWN/UI_TrainingPotion");
+            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+        }
+
+        [Fact]
+        public void J141_FittingRoomListsTheClothesOfTheActivePet()
+        {
+            OpenPetInfo("FittingRoom", "Canvas/UI_YardCloth/MC/FittingRoom/UpgradeCloth");
+            game.Wait(1f);
+            List<string> names = Texts("Canvas/UI_YardCloth/Down/FittingRoom/ScrollView/Viewport/Content", "Info/Name");
+            Assert.Contains("Party hat", names);
+            Assert.Contains("Party vest", names);
+            Assert.True(names.Count > 1);
+            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+        }
+
+        [Fact]
+        public void J109_UpgradeClothRaisesTheSlotLevel()
+        {
+            OpenPetInfo("FittingRoom", "Canvas/UI_YardCloth/MC/FittingRoom/UpgradeCloth");
+            game.Click("Canvas/UI_YardCloth/MC/FittingRoom/UpgradeCloth");
+            string head = "Canvas/DOWN/UI_UpgradeCloth/UI/Head/";
+            Assert.NotNull(game.WaitFor(head + "Btn", 10f));
+            string before = game.TextOf(head + "Name");
+            Assert.StartsWith("Head Lv.", before);
+
+            game.Click(head + "Btn");
+            game.Wait(1f);
+            Assert.Equal("Head Lv." + (int.Parse(before.Substring(8)) + 1), game.TextOf(head + "Name"));
+            Close("Canvas/DOWN/UI_UpgradeCloth/UI/CloseBtn", "Canvas/DOWN/UI_UpgradeCloth");
+            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+        }
+
+        [Fact]
+        public void J075_TitlesListTheTitleTable()
+        {
+            OpenPetInfo(null, "Canvas/UI_YardCloth/MC/Info/PropertyPanel/Title/ChangeTitle");
+            Assert.Equal("Rising star", game.TextOf("Canvas/UI_YardCloth/MC/Info/PropertyPanel/Title/Text"));
+            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/Title/ChangeTitle");
+            string grid = "Canvas/DOWN/UI_PetTitle/UI/bg/CenterScroll/Viewport/Grid";
+            Assert.NotNull(game.WaitFor(grid + "/1", 10f));
+            Assert.Equal(new[] { "Rising star", "Crowd pleaser" }, Texts(grid, "name").GetRange(0, 2));
+            Close("Canvas/DOWN/UI_PetTitle/UI/bg/Return", "Canvas/DOWN/UI_PetTitle");
+            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+        }
+
+        [Fact]
+        public void J099_J068_TalentsListTheBagAndDrawingOneOpensAnEgg()
+        {
+            OpenPetInfo(null, "Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn");
+            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn");
+            string talent = "Canvas/DOWN/UI_Talent/UI/";
+            Assert.NotNull(game.WaitFor(talent + "egg/Btn", 10f));
+            game.Wait(1f);
+            Assert.Equal("Talent fragments: 8", game.TextOf(talent + "egg/Text"));
+            Assert.Equal(new[] { "30%", "45%", "20%", "60%" }, Texts(talent + "items/ScrollView/Viewport/Content", "NUM/Text").FindAll(t => t != ""));
+
+            game.Click(talent + "egg/Btn");
+            game.Click("MessageBoxCanvas_2d/OkBtn");
+            Assert.NotNull(game.WaitFor("Canvas/UI_OpenEgg/UI/Content/CloseBtn/CloseBtn", 10f));
+            Close("Canvas/UI_OpenEgg/UI/Content/CloseBtn/CloseBtn", "Canvas/UI_OpenEgg/UI");
+            Close(talent + "CloseBtn", "Canvas/DOWN/UI_Talent");
+            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+        }
+
+        GameObject OpenRaise()
+        {
+            return Home("Canvas/UI_Home/BC", "Canvas/UI_Home/BC/Raise", Raise + "Ctr/Train/Train");
+        }
+
+        [Fact]
+        public void J084_RaiseShowsTheActivePetsFeedValues()
+        {
+            Assert.NotNull(OpenRaise());
+            game.Wait(1f);
+            Assert.Equal("80%", game.TextOf(Raise + "Ctr/Food/Food/Num"));
+            Assert.Equal("70%", game.TextOf(Raise + "Ctr/Water/Water/Num"));
+            Assert.Equal("90%", game.TextOf(Raise + "Ctr/Mood/Mood/Num"));
+            Assert.Equal("60%", game.TextOf(Raise + "Ctr/Clean/Clean/Num"));
+            Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+        }
+
+        [Fact]
+        public void J040_DoRaiseListsTheFoodsHeldAndAFoodShowsWhatItGives()
+        {
+            Assert.NotNull(OpenRaise());
+            game.Click(Raise + "Ctr/Food/Food");
+            string content = "Canvas/UI_DoRaise/UI/Bottom/Scroll/Viewport/Content";
+            Assert.NotNull(game.WaitFor(content + "/Food0/Item", 10f));
+            Assert.True(int.Parse(game.TextOf(content + "/Food0/Item/HaveNum")) > 0);
+            Assert.True(int.Parse(game.TextOf(content + "/Food1/Item/HaveNum")) > 0);
+            Assert.Equal("80%", game.TextOf("Canvas/UI_DoRaise/UI/TR/Attr/Food/Num"));
+
+            game.Click(content + "/Food0/Item");
+            Assert.Equal("+10", game.TextOf(content + "/Food0/Item/Tip/val"));
+            game.Wait(1f);
+            Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
+            Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+        }
+
+        [Fact]
+        public void J131_AutoFeedListsThePetsAndFoodsAndSavesTheChoice()
+        {
+            Assert.NotNull(OpenRaise());
+            game.Click(Raise + "AutoFeedSet");
+            Assert.NotNull(game.WaitFor("Canvas/UI_AutoFeed/UI/OkBtn", 10f));
+            game.Wait(1f);
+            Assert.Equal(3, game.Get("Canvas/UI_AutoFeed/UI/PetScroll/Viewport/Grid").transform.childCount);
+            Assert.Equal(5, Texts("Canvas/UI_AutoFeed/UI/ItemGrid", "Num").FindAll(t => int.Parse(t) > 0).Count);
+
+            game.Click("Canvas/UI_AutoFeed/UI/OkBtn");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_AutoFeed/UI"));
+            Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+        }
+
+        [Fact]
+        public void J105_TrainPetShowsTheTrainingTaskFromTheServer()
+        {
+            Assert.NotNull(OpenRaise());
+            game.Click(Raise + "Ctr/Train/Train");
+            Assert.NotNull(game.WaitFor("Canvas/UI_TrainPet/UI/Task/curTask/tex", 10f));
+            game.Wait(1f);
+            Assert.Equal("Domineering", game.TextOf("Canvas/UI_TrainPet/UI/Task/curTask/tex"));
+            Close("Canvas/UI_TrainPet/UI/CloseBtn", "Canvas/UI_TrainPet/UI");
+            Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+        }
+
+        [Fact]
+        public void J107_J106_TrainerRankingListsTheServersRankingAndStartShowsTheNextStage()
+        {
+            string rank = "Canvas/UI_TrainerRank/UI/";
+            Assert.NotNull(Home(null, "Canvas/UI_Home/MR/MRList/Trainer/Trainer", rank + "Bottom/start/btn"));
+            game.Wait(1f);
+            Assert.Equal(new[] { "Lily", "Tom", "Coco" }, Texts(rank + "center1/bg/bg1/Scroll/Viewport/Grid", "name"));
+            Assert.Equal("1200", game.TextOf(rank + "center1/bg/bg1/self/type2_item/scorebg/Text"));
+
+            game.Click(rank + "Bottom/start/btn");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Trainer/UI/center/GoBtn", 10f));
+            Assert.Equal("2 star Apprentice trainer", game.TextOf("Canvas/UI_Trainer/UI/center/Content/Name/Name"));
+            Close("Canvas/UI_Trainer/UI/BG/CloseBtn", "Canvas/UI_Trainer/UI");
+            Close(rank + "top/Return", "Canvas/UI_TrainerRank/UI");
+        }
+        [Fact]
+        public void FeedAttributesAndTrainTagsAreTheIdsOfTheirConfigRows()
+        {
+            foreach (FEED_ATTR a in new[] { FEED_ATTR.FEED_ATTR_FOOD, FEED_ATTR.FEED_ATTR_WATER, FEED_ATTR.FEED_ATTR_MOOD, FEED_ATTR.FEED_ATTR_CLEAN })
+                Assert.NotNull(DataBase.GetData<ConsumpitonAttributeVO>(((int)a).ToString()));
+            Assert.Equal((int)FEED_ATTR.FEED_ATTR_FOOD, DataBase.GetData<FeedVO>("100001").relationId);
+            Assert.Equal((int)FEED_ATTR.FEED_ATTR_WATER, DataBase.GetData<FeedVO>("100004").relationId);
+
+            // the trained attributes are the pet's tags: Res rows of the tag kind, the talents' fight attributes
+            for (TRAIN_ATTR a = TRAIN_ATTR.TRAIN_ATTR_HP; a <= TRAIN_ATTR.TRAIN_ATTR_SPD; a++)
+                Assert.Equal(100, DataBase.GetData<ResVO>(((int)a).ToString()).enumType);
+            Assert.Equal((int)FIGHT_ATTR.FIGHT_ATTR_HP, DataBase.GetData<TalentVO>("900001").fight_id);
+            Assert.Equal(FIGHT_ATTR.FIGHT_ATTR_ATK_PHSIC, UIHelper.String2FightAttr(DataBase.GetData<PetAttrVO>("3000019").attributePool).list[1].type);
+        }
+
+        [Fact]
+        public void TalentsOfAPetUnderLevelTwelveStayClosed()
+        {
+            OpenPetInfo(null, "Canvas/UI_YardCloth/MC/Common/NameSex/Name");
+            PointerInput.Click(game.Get("Canvas/UI_PetInfo/UI/Info/ScrollView/Viewport/Content").transform.GetChild(1).gameObject);
+            game.Wait(1f);
+            Assert.Equal("Bobo", game.TextOf("Canvas/UI_YardCloth/MC/Common/NameSex/Name"));
+            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn");
+            game.Wait(2f);
+            Assert.Null(game.Find("Canvas/DOWN/UI_Talent"));
+            PointerInput.Click(game.Get("Canvas/UI_PetInfo/UI/Info/ScrollView/Viewport/Content").transform.GetChild(0).gameObject);
+            game.Wait(1f);
+            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+        }
+    }
+}

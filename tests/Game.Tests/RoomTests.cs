@@ -1,0 +1,89 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The room (reached from the farm): its scene and furniture, the furniture list, the house atlas (J128, J014, J088, J058).</summary>
+    [Collection("Game")]
+    public class RoomTests : System.IDisposable
+    {
+        const string Furnitures = "Space/HouseNode0/HousePrefab/Furnitures";
+        const string List = "Canvas/UI_RoomCtr/UI/ScrollView/Viewport/Content/";
+        readonly GameRun game;
+
+        public RoomTests(GameRun game)
+        {
+            this.game = game;
+            game.Start();
+            game.Wait(2f);
+            if (game.Find("Canvas/UI_Home/ML/MLCtr/MLList/Farm/Farm") == null) game.Click("Canvas/UI_Home/ML");
+            game.Wait(1f);
+            game.Click("Canvas/UI_Home/ML/MLCtr/MLList/Farm/Farm");
+            Assert.NotNull(game.WaitFor("Canvas/UI_FarmCtr", 20f));
+            game.Wait(1f);
+            game.Click("Canvas/UI_Farm/Room");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Room/UI/Back", 20f));
+            game.Wait(2f);
+        }
+
+        public void Dispose()
+        {
+            game.Wait(1f);
+            game.Click("Canvas/UI_Room/UI/Back");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
+            game.Wait(1f);
+        }
+
+        int Count(string path, string name)
+        {
+            int n = 0;
+            foreach (Transform t in game.Get(path).transform) if (t.name == name) n++;
+            return n;
+        }
+
+        [Fact]
+        public void J128_RoomButtonOnTheFarmOpensTheRoomWithTheServersLayoutAndGrade()
+        {
+            Assert.Equal("4.5 (12)", game.TextOf("Canvas/UI_Room/UI/Evaluate/Text"));
+            Assert.NotNull(game.Find(Furnitures + "/1500005/furn_sofa"));
+            Assert.NotNull(game.Find(Furnitures + "/1500002/furn_toy_box"));
+            Assert.NotNull(game.Find("Space/pets/RoomPet0"));
+        }
+
+        [Fact]
+        public void J014_J088_DecorateListsTheFurnitureAndPuttingOneOnPlacesIt()
+        {
+            game.Click("Canvas/UI_Room/UI/Decorate");
+            game.Wait(1f);
+            Assert.Equal("Dog bed", game.TextOf(List + "1500001/name"));
+            Assert.Equal("Sofa", game.TextOf(List + "1500005/name"));
+            int placed = Count(Furnitures, "1500001");
+
+            game.Click(List + "1500001");
+            game.Wait(1f);
+            Assert.Equal(placed + 1, Count(Furnitures, "1500001"));
+            game.Click("Canvas/UI_RoomCtr/UI/tip2/Yes");
+            for (int i = 0; i < 50 && game.TextOf(List + "1500001/word") != "库存：0"; i++) game.Wait(0.2f);
+            Assert.Equal("库存：0", game.TextOf(List + "1500001/word"));
+            Assert.Equal("<color=green>" + (placed + 1) + "</color>/3", game.TextOf(List + "1500001/num"));
+
+            game.Click("Canvas/UI_RoomCtr/UI/CloseBtn");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_RoomCtr/UI"));
+        }
+
+        [Fact]
+        public void J058_AtlasListsTheServersMenu()
+        {
+            game.Click("Canvas/UI_Room/UI/Atlas");
+            game.Wait(1f);
+            string item = "Canvas/UI_HouseAtlas/UI/Content/Content/Item/";
+            Assert.Equal("Furniture atlas", game.TextOf(item + "Name"));
+            Assert.Equal("Furniture score: 40", game.TextOf(item + "score"));
+            Assert.Equal("Collected 5 / 8", game.TextOf(item + "progress/des"));
+            game.Click("Canvas/UI_HouseAtlas/UI/Title/TL/Exit");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_HouseAtlas/UI"));
+        }
+    }
+}

@@ -1,0 +1,162 @@
+using System.Linq;
+using CoreGameLib;
+using melbeVo;
+using net.ib.dt.db.vo;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The stage map and what opens from it: atlas, chapter box, stage details, the PVE battle (J019, J093, J072, J095, J001).</summary>
+    [Collection("Game")]
+    public class StageTests
+    {
+        readonly GameRun game;
+
+        public StageTests(GameRun game)
+        {
+            this.game = game;
+            game.Start();
+        }
+
+        // Home's bottom menu, Battle: the stage map, its stage points placed.
+        void OpenStages()
+        {
+            if (game.Find("Canvas/UI_Home/BC/Battle") == null)
+            {
+                game.Click("Canvas/UI_Home/BC");
+                game.Wait(1f);
+            }
+            game.Click("Canvas/UI_Home/BC/Battle");
+            Assert.NotNull(game.WaitFor("Canvas/StageScene/chapter_1/UI_StagePointItem", 15f));
+            game.Wait(1f);
+        }
+
+        void BackHome()
+        {
+            game.Click("Canvas/UI_Stage/top/BackHome/BackHome");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
+            game.Wait(1f);
+        }
+
+        // A tap on a stage point: the engine sends the collider's OnMouseUpAsButton.
+        void TapFirstStage()
+        {
+            game.Get("Canvas/StageScene/chapter_1/UI_StagePointItem").GetComponent<UI_StagePointItem>().OnMouseUpAsButton();
+            Assert.NotNull(game.WaitFor("Canvas/UI_Stageselect/UI/Bottom/jixu/jixu", 10f));
+        }
+
+        static int Stages(int difficulty)
+        {
+            return DataBase.GetDataDictionary<StageVO>().Values.Count(v => v.chapterId == 1 && v.difficultyLevel == difficulty);
+        }
+
+        int Points()
+        {
+            return game.Get("Canvas/StageScene/chapter_1").transform.Cast<Transform>().Count(t => t.name == "UI_StagePointItem" && t.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void J019_StageMapShowsTheChaptersStagesAndTheServersTickets()
+        {
+            OpenStages();
+            Assert.Equal(Stages(1), Points());
+            Assert.Equal(ConvertDataMgr.GetTextByID("1218", "5"), game.TextOf("Canvas/UI_Stage/top/ticket/ticketNum"));
+
+            // The button switches to the other difficulty: the elite stages of the chapter.
+            game.Click("Canvas/UI_Stage/bottom/DiffcultSelect/ordinaryBtn");
+            game.Wait(1f);
+            Assert.Equal(Enum_StageDiffcult.elite, StageProxy.CurStageType);
+            Assert.Equal(Stages(2), Points());
+            Assert.NotNull(game.Find("Canvas/UI_Stage/bottom/DiffcultSelect/eliteBtn"));
+            game.Click("Canvas/UI_Stage/bottom/DiffcultSelect/eliteBtn");
+            game.Wait(1f);
+            Assert.Equal(Enum_StageDiffcult.ordinary, StageProxy.CurStageType);
+            BackHome();
+        }
+
+        [Fact]
+        public void J093_AtlasListsTheChaptersAndTheirStarProgress()
+        {
+            OpenStages();
+            game.Click("Canvas/UI_Stage/bottom/stageAtlas/atlasBtn");
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_StageAtlas/UI/bg/Scroll/Viewport/Grid/Item", 5f));
+            Transform grid = game.Get("Canvas/DOWN/UI_StageAtlas/UI/bg/Scroll/Viewport/Grid").transform;
+            Assert.True(grid.childCount > 1);
+            Assert.Equal("0/6", grid.GetChild(1).Find("bottom/chipCount").GetComponent<UnityEngine.UI.Text>().text);
+
+            game.Click("Canvas/DOWN/UI_StageAtlas/UI/top/Return");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/DOWN/UI_StageAtlas/UI"));
+            BackHome();
+        }
+
+        [Fact]
+        public void J072_ChapterBoxShowsItsRewardsAndFetchesThem()
+        {
+            OpenStages();
+            game.Click("Canvas/UI_Stage/bottom/rewardBtn");
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_PassStagePanel/bg/getBtn", 5f));
+            Assert.Equal(2, game.Get("Canvas/DOWN/UI_PassStagePanel/bg/rewards").transform.childCount);
+            string title = game.TextOf("Canvas/DOWN/UI_PassStagePanel/bg/title");
+
+            game.Click("Canvas/DOWN/UI_PassStagePanel/bg/getBtn");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/DOWN/UI_PassStagePanel/bg/getBtn"));
+            // Fetched: the panel moves on to the next chapter box, not reached yet.
+            Assert.NotEqual(title, game.TextOf("Canvas/DOWN/UI_PassStagePanel/bg/title"));
+            Assert.Equal(ConvertDataMgr.GetTextByID("1216"), game.TextOf("Canvas/DOWN/UI_PassStagePanel/bg/state"));
+            game.Click("Canvas/DOWN/UI_PassStagePanel/bg/closeBtn");
+            BackHome();
+        }
+
+        [Fact]
+        public void J095_StageDetailsShowTheStageAndItsTargets()
+        {
+            OpenStages();
+            TapFirstStage();
+            Assert.Equal(ConvertDataMgr.GetTextByID(DataBase.GetData<StageVO>("1001").name), game.TextOf("Canvas/UI_Stageselect/UI/Top/stageName"));
+            Assert.Equal(3, game.Get("Canvas/UI_Stageselect/UI/target/targetScroll/grid").transform.childCount);
+
+            game.Click("Canvas/UI_Stageselect/UI/Top/close/close");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_Stageselect/UI"));
+            BackHome();
+        }
+
+        [Fact]
+        public void StageMap_ALockedStageOpensNoDetailsButSaysSo()
+        {
+            OpenStages();
+            Transform last = game.Get("Canvas/StageScene/chapter_1").transform.Cast<Transform>().Last(t => t.name == "UI_StagePointItem");
+            UI_StagePointItem item = last.GetComponent<UI_StagePointItem>();
+            Assert.False(item.stageItemData.isOped);
+            item.OnMouseUpAsButton();
+            game.Wait(1f);
+            Assert.Equal(ConvertDataMgr.GetTextByID("1"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            Assert.Null(game.Find("Canvas/UI_Stageselect/UI"));
+            game.Wait(2f);
+            BackHome();
+        }
+
+        [Fact]
+        public void J001_GoStartsThePveBattleAndLeavingReturnsToTheStages()
+        {
+            OpenStages();
+            TapFirstStage();
+            game.Click("Canvas/UI_Stageselect/UI/Bottom/jixu/jixu");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Battle/topScore/Pause", 20f));
+            Assert.NotNull(game.Find("BattleScene"));
+
+            Assert.NotNull(game.WaitFor("Canvas/UI_BattleTargetTips/bg/Scroll/Grid", 10f));
+            game.Wait(2f);
+
+            game.Click("Canvas/UI_Battle/topScore/Pause");
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_LeaveBattle/bg/leaveBtn", 5f));
+            game.Click("Canvas/DOWN/UI_LeaveBattle/bg/leaveBtn");
+            Assert.NotNull(game.WaitFor("Canvas/StageScene/chapter_1/UI_StagePointItem", 20f));
+            game.Wait(1f);
+            BackHome();
+        }
+    }
+}
