@@ -116,6 +116,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             T[] found = GetComponentsInChildren<T>(includeInactive);
+            if (found.Length == 0 && placeholder) return GetComponent<T>();
             return found.Length > 0 ? found[0] : default(T);
         }
 

@@ -36,6 +36,11 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName, object value)
         {
             MethodInfo m = Lifecycle.Find(GetType(), methodName);
+            if (m == null)
+            {
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                return Coroutine.Start(this, null, methodName);
+            }
             object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
             return Coroutine.Start(this, (IEnumerator)m.Invoke(this, args), methodName);
         }

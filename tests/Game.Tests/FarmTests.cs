@@ -113,6 +113,16 @@ namespace Game.Tests
             Assert.EndsWith("/" + (capacity + 10), game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText"));
             game.Click("Canvas/UI_StoreHouse/UI/BackBtn");
         }
+
+        [Fact]
+        public void FarmControlRules_MinesCountAsOneLandTypeAndSeedsFollowTheLandType()
+        {
+            UI_FarmCtrProxy.MarkOneCtr(FarmProxy.FarmLandType.MineIron, UI_FarmCtrProxy.FarmCtrType.Get);
+            Assert.True(UI_FarmCtrProxy.GetGridTypeEqual(FarmProxy.FarmLandType.MineCrystal));
+            Assert.False(UI_FarmCtrProxy.GetGridTypeEqual(FarmProxy.FarmLandType.Plant));
+            Assert.Equal(new[] { "904", "905" }, UI_FarmCtrProxy.GetFarmItemsByType(FarmProxy.FarmLandType.Tree).ConvertAll(vo => vo.id).ToArray());
+            Assert.Equal("5", UI_FarmCtrProxy.GetFarmVOByType(FarmProxy.FarmLandType.Tree).id);
+        }
     }
 }
 

@@ -1,0 +1,164 @@
+using Assets.Script;
+using melbeVo;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The arena and its screens: modes, matching, arena rank, PVP challenge; the leader board (J027, J065, J130, J138, J010).</summary>
+    [Collection("Game")]
+    public class ArenaTests
+    {
+        readonly GameRun game;
+
+        public ArenaTests(GameRun game)
+        {
+            this.game = game;
+            game.Start();
+        }
+
+        // Home's right menu (unfolded first when it is folded), then one of its buttons, until the screen is there.
+        void OpenFromMenu(string name, string opened)
+        {
+            string button = "Canvas/UI_Home/MR/MRList/" + name + "/" + name;
+            for (int i = 0; i < 3 && game.Find(opened) == null; i++)
+            {
+                if (game.Find(button) == null)
+                {
+                    game.Click("Canvas/UI_Home/MR");
+                    game.WaitFor(button, 2f);
+                }
+                game.Click(button);
+                game.WaitFor(opened, 10f);
+            }
+            Assert.NotNull(game.Find(opened));
+        }
+
+        void OpenArena()
+        {
+            OpenFromMenu("Arena", "Canvas/UI_Arena/UI/top/Return/Return");
+            game.Wait(1f);
+        }
+
+        void CloseArena()
+        {
+            game.Click("Canvas/UI_Arena/UI/top/Return/Return");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_Arena"));
+        }
+
+        void OpenMatch()
+        {
+            OpenArena();
+            game.Click("Canvas/UI_Arena/UI/center/Arena/StartRace");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Match/UI/first/Return", 10f));
+            game.Wait(1f);
+        }
+
+        void CloseMatch()
+        {
+            game.Click("Canvas/UI_Match/UI/first/Return");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_Match"));
+            CloseArena();
+        }
+
+        [Fact]
+        public void J027_ArenaOffersItsModesAndTheJoyModeIsNotOpenYet()
+        {
+            OpenArena();
+            foreach (string mode in new[] { "Arena", "Selection", "Joy" })
+                Assert.NotNull(game.Find("Canvas/UI_Arena/UI/center/" + mode + "/StartRace"));
+
+            game.Click("Canvas/UI_Arena/UI/center/Joy/StartRace");
+            Assert.Equal(ConvertDataMgr.GetTextByID("33"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            game.Wait(3f);
+            CloseArena();
+        }
+
+        [Fact]
+        public void J065_MatchScreenShowsTheServersCupsAndMatches()
+        {
+            OpenMatch();
+            Assert.Equal("12/30", game.TextOf("Canvas/UI_Match/UI/first/goldCupBox/goldcup/addNum"));
+            Assert.Contains("5 / 5", game.TextOf("Canvas/UI_Match/UI/other/Bottom/recover/recoverPoint"));
+
+            // 12 of 30 cups: the cup chest cannot be opened yet.
+            game.Click("Canvas/UI_Match/UI/first/goldCupBox");
+            Assert.Equal(ConvertDataMgr.GetTextByID("224"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            game.Wait(1f);
+            CloseMatch();
+        }
+
+        [Fact]
+        public void J130_ArenaRankShowsThePlayersGradeAndRecord()
+        {
+            OpenMatch();
+            game.Click("Canvas/UI_Match/UI/first/part1");
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_ArenaRank/bg/closeBtn", 5f));
+            Assert.Equal("Momo", game.TextOf("Canvas/DOWN/UI_ArenaRank/bg/name"));
+            Assert.Equal("1350", game.TextOf("Canvas/DOWN/UI_ArenaRank/bg/medal"));
+            Assert.Equal("18", game.TextOf("Canvas/DOWN/UI_ArenaRank/bg/rank"));
+            Assert.Equal("64%", game.TextOf("Canvas/DOWN/UI_ArenaRank/bg/rate"));
+            Assert.Equal(2, game.Get("Canvas/DOWN/UI_ArenaRank/bg/rewards").transform.childCount);
+
+            game.Click("Canvas/DOWN/UI_ArenaRank/bg/closeBtn");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/DOWN/UI_ArenaRank/bg"));
+            CloseMatch();
+        }
+
+        [Fact]
+        public void J138_ChallengeShowsItsLayersAndTheServersRanking()
+        {
+            OpenArena();
+            game.Click("Canvas/UI_Arena/UI/center/Selection/StartRace");
+            Assert.NotNull(game.WaitFor("Canvas/UI_PVPChallenge/bg/closeBtn", 10f));
+            game.Wait(1f);
+            Transform content = game.Get("Canvas/UI_PVPChallenge/bg/rank/Scroll/Viewport/Content").transform;
+            Assert.True(content.childCount > 1);
+            Assert.Equal("Lily", content.GetChild(0).Find("name").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("9", game.TextOf("Canvas/UI_PVPChallenge/bg/rank/self/rank"));
+            Assert.True(game.Get("Canvas/UI_PVPChallenge/bg/layers").transform.childCount > 1);
+
+            PointerInput.Click(game.Get("Canvas/UI_PVPChallenge/bg/rank/friendToggle"));
+            game.Wait(1f);
+            Assert.Equal(Enum_ChallengeRankType.Friend, ((UI_PVPChallengeProxy)Facade.instance.GetProxy(UI_PVPChallengeCommand.NAME)).CurSelectRankType);
+
+            game.Click("Canvas/UI_PVPChallenge/bg/closeBtn");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_PVPChallenge/bg"));
+            CloseArena();
+        }
+
+        [Fact]
+        public void J003_J132_ChallengeBattleEndsOnItsOverButtonWithTheResultScreen()
+        {
+            OpenArena();
+            game.Click("Canvas/UI_Arena/UI/center/Selection/StartRace");
+            Assert.NotNull(game.WaitFor("Canvas/UI_PVPChallenge/bg/startBtn", 10f));
+            game.Wait(1f);
+            game.Click("Canvas/UI_PVPChallenge/bg/startBtn");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Battle/StoryGuideTips/over", 20f));
+            Assert.Equal(Enum_BattleType.PVPChallenge, ((GameProxy)Facade.instance.GetProxy(GameCommand.NAME)).curBattleType);
+            Assert.NotNull(game.WaitFor("BattleScene/BattlePet_mine", 10f));
+            game.Wait(8f);
+
+            game.Click("Canvas/UI_Battle/StoryGuideTips/over");
+            Assert.NotNull(game.WaitFor("Canvas/UI_BattleResultForPVE/bg/Bottom/Box", 20f));
+            game.Wait(2f);
+            // The reward box: opened, then put away for the buttons.
+            game.Click("Canvas/UI_BattleResultForPVE/bg/Bottom/Box");
+            game.Wait(2f);
+            game.Click("Canvas/UI_BattleResultForPVE/bg/Bottom/Box");
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/PVEFail/PVEFail/backHome/backHomeNormal", 5f));
+            Assert.NotNull(game.Find("Canvas/UI_BattleResultForPVE/bg/friendList/UI_PassFriend"));
+
+            game.Click("Canvas/DOWN/PVEFail/PVEFail/backHome/backHomeNormal");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Arena/UI/top/Return/Return", 20f));
+            game.Wait(1f);
+            CloseArena();
+        }
+    }
+}

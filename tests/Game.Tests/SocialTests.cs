@@ -1,0 +1,319 @@
+using System.Collections.Generic;
+using melbeVo;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Friends, visits, messages and mail, reached from the home screen's own buttons.</summary>
+    [Collection("Game")]
+    public class SocialTests
+    {
+        const string Friends = "Canvas/UI_Friend/UI/Friend/";
+        const string Info = "Canvas/DOWN/UI_FriendInfo/UI/Main/";
+        readonly GameRun game;
+
+        public SocialTests(GameRun game)
+        {
+            this.game = game;
+            game.Start();
+        }
+
+        /// <summary>Presses a button of the home screen's right-hand menu, unfolding the menu first when it is folded (it folds itself after a while).</summary>
+        void Home(string button)
+        {
+            string path = "Canvas/UI_Home/MR/MRList/" + button + "/" + button;
+            game.WaitFor("Canvas/UI_Home/MR", 5f);
+            game.Wait(1.1f);
+            for (int i = 0; i < 4 && game.Find(path) == null; i++)
+            {
+                game.Click("Canvas/UI_Home/MR");
+                game.WaitFor(path, 1f);
+            }
+            game.Click(path);
+            game.Wait(1f);
+        }
+
+        /// <summary>The texts of child at each entry of a list's content.</summary>
+        List<string> Column(string content, string child)
+        {
+            List<string> texts = new List<string>();
+            foreach (Transform item in game.Get(content).transform)
+            {
+                Transform t = item.Find(child);
+                if (item.gameObject.activeSelf && t != null) texts.Add(t.GetComponent<Text>().text);
+            }
+            return texts;
+        }
+
+        void CloseMessage()
+        {
+            if (game.Find("MessageBoxCanvas_2d/OkBtn") != null) game.Click("MessageBoxCanvas_2d/OkBtn");
+        }
+
+        void OpenFriendInfo()
+        {
+            Home("Friend");
+            game.Wait(1f);
+            game.Click(Friends + "ScrollView/Viewport/Content/ItemPrefab");
+            Assert.NotNull(game.WaitFor(Info + "NameText", 5f));
+        }
+
+        void CloseFriends()
+        {
+            if (game.Find(Info + "CloseBtn") != null) game.Click(Info + "CloseBtn");
+            game.Click("Canvas/UI_Friend/UI/Title/TL/Exit");
+            game.Wait(2f);
+            Assert.Null(game.Find("Canvas/UI_Friend"));
+        }
+
+        void VisitLily(bool petMenu = true)
+        {
+            OpenFriendInfo();
+            game.Click(Info + "VisitFriend");
+            Assert.NotNull(game.WaitFor("Canvas/UI_VisitFriend/Head/PlayerIcon/Name", 60f));
+            if (petMenu) Assert.NotNull(game.WaitFor("Canvas/UI_FriendSub/UI/Hit", 60f));
+            game.Wait(1f);
+        }
+
+        void BackHome()
+        {
+            game.Click("Canvas/UI_VisitFriend/BackHome/BackHome");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home/MR", 15f));
+            game.Wait(1f);
+        }
+
+        [Fact]
+        public void J047_FriendsListShowsTheServersFriendsAndClosesByExit()
+        {
+            Home("Friend");
+            game.Wait(1f);
+            Assert.Equal("5/50", game.TextOf(Friends + "Info/Num"));
+            List<string> names = Column(Friends + "ScrollView/Viewport/Content", "Name");
+            Assert.Equal(5, names.Count);
+            Assert.Contains("Lily</color>", names[0]);
+            Assert.Contains(names, n => n.Contains(">Tom<"));
+            CloseFriends();
+        }
+
+        [Fact]
+        public void J049_FriendInfoShowsTheFriendAndUnfollowAndFollowReachTheServer()
+        {
+            OpenFriendInfo();
+            Assert.Equal("Lily", game.TextOf(Info + "NameText"));
+            Assert.Equal("ID:20001", game.TextOf(Info + "ID/Val"));
+            Assert.Equal("5", game.TextOf(Info + "Fans/Num"));
+            game.Click(Info + "UnLikeFriend");
+            game.Wait(1f);
+            Assert.Equal("4", game.TextOf(Info + "Fans/Num"));
+            Assert.Null(game.Find(Info + "UnLikeFriend"));
+            game.Click(Info + "LikeFriend");
+            game.Wait(1f);
+            Assert.Equal("5", game.TextOf(Info + "Fans/Num"));
+            Assert.NotNull(game.Find(Info + "UnLikeFriend"));
+            CloseFriends();
+        }
+
+        [Fact]
+        public void J086_RecommendedFriendsListsPlayersAndSwitchAsksAgain()
+        {
+            Home("Friend");
+            game.Click(Friends + "MoreBtn");
+            const string list = "Canvas/UI_RecommendFriend/UI/";
+            Assert.NotNull(game.WaitFor(list + "Content/ItemPrefab", 5f));
+            List<string> names = Column(list + "Content", "Name");
+            Assert.True(names.Count > 1);
+            game.Click(list + "SwitchBtn");
+            game.Wait(1f);
+            Assert.Equal(names.Count, Column(list + "Content", "Name").Count);
+            game.Click(list + "bg/Return");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_RecommendFriend"));
+            CloseFriends();
+        }
+
+        [Fact]
+        public void J111_J116_J117_VisitFriendLoadsTheirHomeWithTheirNameAndLoveAndBackHomeReturns()
+        {
+            VisitLily(false);
+            Assert.Equal("Lily", game.TextOf("Canvas/UI_VisitFriend/Head/PlayerIcon/Name"));
+            Assert.Equal("15", game.TextOf("Canvas/UI_VisitFriend/Head/PlayerIcon/Num"));
+            Assert.Equal("25", game.TextOf("Canvas/UI_VisitFriend/Head/Love/Num"));
+            Assert.Equal("Hi, I am Lily", game.TextOf("Canvas/UI_VisitFriend/Head/Msg/Text"));
+            BackHome();
+            Assert.Null(game.Find("Canvas/UI_VisitFriend"));
+        }
+
+        [Fact]
+        public void J048_PetMenuInAFriendsHomeOpensPranksAndTheirMessageBoard()
+        {
+            VisitLily();
+            game.Click("Canvas/UI_FriendSub/UI/Hit");
+            Assert.NotNull(game.WaitFor("Canvas/UI_FriendHit/UI/Tips/Pro", 5f));
+            Assert.Equal("0/10", game.TextOf("Canvas/UI_FriendHit/UI/Tips/Pro"));
+            Assert.Null(game.Find("Canvas/UI_FriendSub/UI"));
+            game.Click("Canvas/UI_FriendHit/UI/CloseBtn");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_FriendHit"));
+            game.Click("Canvas/UI_FriendSub/UI/Message");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Email/UI/message/ScrollView/Viewport/Content/ItemLeft(Clone)", 5f));
+            Assert.Contains("Nice dog", Column("Canvas/UI_Email/UI/message/ScrollView/Viewport/Content", "Text"));
+            game.Click("Canvas/UI_Email/UI/bg/Return");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_Email"));
+            game.Click("Canvas/UI_FriendSub/Mask");
+            BackHome();
+        }
+
+        [Fact]
+        public void J050_OtherFriendsListsTheFriendsFriendsAndClosesByItsMask()
+        {
+            VisitLily(false);
+            game.Click("Canvas/UI_VisitFriend/Friends/Friends");
+            const string list = "Canvas/UI_FriendOther/UI/ScrollView/Viewport/Content";
+            Assert.NotNull(game.WaitFor(list + "/0", 5f));
+            List<string> names = Column(list, "Name");
+            Assert.Contains("Max", names);
+            Assert.DoesNotContain("Lily", names);
+            game.Click("Canvas/UI_FriendOther/Mask");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_FriendOther"));
+            BackHome();
+        }
+
+        [Fact]
+        public void J041_MailShowsMessagesAndTheMailTabListsTheServersMails()
+        {
+            Home("Mail");
+            const string board = "Canvas/UI_Email/UI/message/ScrollView/Viewport/Content";
+            Assert.NotNull(game.WaitFor(board + "/ItemLeft(Clone)", 5f));
+            Assert.Contains("Your garden is lovely!", Column(board, "Text"));
+            game.Click("Canvas/UI_Email/UI/bg/Return");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_Email"));
+        }
+        [Fact]
+        public void J046_FindFriendByNameAndByIdListsTheServersMatches()
+        {
+            Home("Friend");
+            game.Click(Friends + "InviteBtn");
+            const string find = "Canvas/UI_FindFriend/UI/";
+            Assert.NotNull(game.WaitFor(find + "NameBtn", 5f));
+            game.Type(find + "NameField", "Co");
+            game.Click(find + "NameBtn");
+            game.Wait(1f);
+            Assert.Equal(new[] { "ID:20003" }, Column(find + "Content", "ID"));
+            game.Type(find + "IDField", "20002");
+            game.Click(find + "IDBtn");
+            game.Wait(1f);
+            Assert.Equal(new[] { "ID:20002" }, Column(find + "Content", "ID"));
+            game.Click(find + "bg/Return");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_FindFriend"));
+            CloseFriends();
+        }
+
+        [Fact]
+        public void J079_ChatFromFriendInfoOpensTheChatWithThatFriend()
+        {
+            OpenFriendInfo();
+            game.Click(Info + "Chat");
+            const string chat = "Canvas/DOWN/UI_PrivateChatDetail/UI/";
+            Assert.NotNull(game.WaitFor(chat + "playerName", 5f));
+            Assert.Equal("Lily", game.TextOf(chat + "playerName"));
+            Assert.NotNull(game.Find(chat + "message/Down/InputField"));
+            game.Click(chat + "CloseBtn");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/DOWN/UI_PrivateChatDetail"));
+            CloseFriends();
+        }
+
+        [Fact]
+        public void J076_J140_PlayerInfoShowsMyCountsAndRenameReachesTheServer()
+        {
+            const string me = "Canvas/UP/UI_PlayerInfo/UI/Main/";
+            const string name = "Canvas/UP/UI_SetName/UI/";
+            game.Click("Canvas/MID/UI_Currency/PlayerIcon/Headbg");
+            Assert.NotNull(game.WaitFor(me + "Follower/Num", 5f));
+            game.Wait(1f);
+            Assert.Equal("8", game.TextOf(me + "Follower/Num"));
+            Assert.Equal("5", game.TextOf(me + "Following/Num"));
+            Assert.Equal("ID:" + GameProxy.m_PlayerInfo.playervo.id, game.TextOf(me + "ID/Val"));
+            foreach (string nickname in new[] { "Mimi", "Momo" })
+            {
+                game.Click(me + "ChangeName");
+                Assert.NotNull(game.WaitFor(name + "OkBtn", 5f));
+                game.Type(name + "InputField", nickname);
+                game.Click(name + "OkBtn");
+                game.Wait(1f);
+                Assert.Null(game.Find("Canvas/UP/UI_SetName"));
+                Assert.Equal(nickname, game.TextOf(me + "NameText"));
+                Assert.Equal(nickname, game.TextOf("Canvas/MID/UI_Currency/PlayerIcon/Name"));
+            }
+            game.Click(me + "CloseBtn");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UP/UI_PlayerInfo"));
+        }
+        [Fact]
+        public void SetNameRefusesEmptyShortAndLongNamesWithoutAskingTheServer()
+        {
+            const string me = "Canvas/UP/UI_PlayerInfo/UI/Main/";
+            const string name = "Canvas/UP/UI_SetName/UI/";
+            game.Click("Canvas/MID/UI_Currency/PlayerIcon/Headbg");
+            Assert.NotNull(game.WaitFor(me + "ChangeName", 5f));
+            game.Wait(1f);
+            game.Click(me + "ChangeName");
+            Assert.NotNull(game.WaitFor(name + "OkBtn", 5f));
+            foreach (string[] c in new[] { new[] { "", "591" }, new[] { "Bo", "592" }, new[] { "Bobobobobo", "592" } })
+            {
+                game.Type(name + "InputField", c[0]);
+                game.Click(name + "OkBtn");
+                Assert.Equal(ConvertDataMgr.GetTextByID(c[1]), game.TextOf("MessageBoxCanvas_2d/Content"));
+                CloseMessage();
+            }
+            game.Wait(1f);
+            Assert.Equal("Momo", GameProxy.m_PlayerInfo.playervo.nickname);
+            game.Click(name + "CloseBtn");
+            game.Click(me + "CloseBtn");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UP/UI_PlayerInfo"));
+        }
+
+        [Fact]
+        public void VisitingAPlayerYouDoNotFollowIsRefusedUntilYouFollowThem()
+        {
+            OpenFriendInfo();
+            game.Click(Info + "UnLikeFriend");
+            game.Wait(1f);
+            game.Click(Info + "VisitFriend");
+            Assert.Equal(ConvertDataMgr.GetTextByID("799"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            CloseMessage();
+            game.Wait(2f);
+            Assert.Null(game.Find("Canvas/UI_VisitFriend"));
+            game.Click(Info + "LikeFriend");
+            game.Wait(1f);
+            Assert.NotNull(game.Find(Info + "UnLikeFriend"));
+            CloseFriends();
+        }
+
+        [Fact]
+        public void FriendsSortNearbyFirstThenOnlineThenByFollowStateThenInteractive()
+        {
+            proto.Friend Make(uint id, proto.FRIEND_STATE state, bool online, bool interactive)
+            {
+                return new proto.Friend { id = id, state = state, online = online, interactive = interactive };
+            }
+            List<proto.Friend> list = new List<proto.Friend>
+            {
+                Make(1, proto.FRIEND_STATE.FRIEND_STATE_FOLLOW, false, true),
+                Make(2, proto.FRIEND_STATE.FRIEND_STATE_FOLLOW, true, false),
+                Make(3, proto.FRIEND_STATE.FRIEND_STATE_FOLLOW_EACH_OTHER, true, false),
+                Make(4, proto.FRIEND_STATE.FRIEND_STATE_FOLLOW, true, true),
+                Make(5, proto.FRIEND_STATE.LBS, false, false),
+            };
+            list.Sort(UI_Friend.FriendSortCmp);
+            Assert.Equal(new uint[] { 5, 3, 4, 2, 1 }, list.ConvertAll(f => f.id).ToArray());
+        }
+    }
+}
