@@ -44,6 +44,7 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(name, true);
             go.placeholder = true;
+            Prefabs.AddLists(go);
             return go;
         }
 
