@@ -919,6 +919,7 @@ namespace proto
     {
         [ProtoMember(1)] public List<int> index_list = new List<int>();
         [ProtoMember(2)] public List<Res> res_list = new List<Res>();
+        [ProtoMember(3)] public Player diff_player;
     }
 
     [ProtoContract]

@@ -514,12 +514,18 @@ namespace GameServer
                     break;
                 }
                 case CMD_PLAYER.SNS_ENTER_ROOM_REQ:
-                    rsp["id"] = Decode<SNS_ENTER_ROOM_REQ>(payload).id;
+                {
+                    // room 0 asks for any room: the data file's one
+                    uint room = Decode<SNS_ENTER_ROOM_REQ>(payload).id;
+                    if (room != 0) rsp["id"] = room;
                     notices.Add(new Notice { name = "SNS_CHAT_NOTICE", set = new JsonObject { ["list"] = "@chat" } });
                     break;
+                }
                 case CMD_PLAYER.SNS_CHAT_REQ:
                 {
                     SNS_CHAT_REQ r = Decode<SNS_CHAT_REQ>(payload);
+                    // a private message goes to its friend (another player), not back to the sender's room
+                    if (r.data?.type == CHAT_TYPE.P2P) break;
                     JsonObject chat = (JsonObject)JsonSerializer.SerializeToNode(r.data ?? new ChatData(), options);
                     chat["time"] = Now();
                     chat["player_id"] = player["id"].DeepClone();

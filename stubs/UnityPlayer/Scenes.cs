@@ -21,6 +21,9 @@ namespace UnityPlayer
             ["LoginScene"] = new[] { "PresetCanvas/UI_Panel_Logo" },
             ["Farm"] = new[] { "CameraCtr" },
             ["TrainDance"] = new[] { "dogParent", "Space/Square" },
+            // The story's six pets, standing (Pets1) and in the car (Pets2), one model under each place.
+            ["Story2"] = new[] { "Space/Story/Pets1/p1/pet", "Space/Story/Pets1/p2/pet", "Space/Story/Pets1/p3/pet", "Space/Story/Pets1/p4/pet", "Space/Story/Pets1/p5/pet", "Space/Story/Pets1/p6/pet",
+                "Space/Story/Pets2/car/p1/pet", "Space/Story/Pets2/car/p2/pet", "Space/Story/Pets2/car/p3/pet", "Space/Story/Pets2/car/p4/pet", "Space/Story/Pets2/car/p5/pet", "Space/Story/Pets2/car/p6/pet" },
         };
 
         /// <summary>The game's script of that name, or null when it is not in the build yet.</summary>

@@ -1,5 +1,6 @@
 using Assets.Script;
 using melbeVo;
+using CoreGameLib;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -92,6 +93,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J078_MatchRulesListTheGradesOfThePvpTable()
+        {
+            OpenMatch();
+            game.Click("Canvas/UI_Match/UI/first/tips");
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_PopTipForMatch/UI/BG/CloseBtn", 5f));
+            Assert.Equal(ConvertDataMgr.GetTextByID("2001"), game.TextOf("Canvas/DOWN/UI_PopTipForMatch/UI/BG/Title"));
+            Transform grades = game.Get("Canvas/DOWN/UI_PopTipForMatch/UI/BG/GameObject").transform;
+            Assert.Equal(DataBase.GetDataDictionary<PvpVO>().Count, grades.childCount);
+            Assert.Equal(ConvertDataMgr.GetTextByID(DataBase.GetData<PvpVO>("1").name9.ToString()), grades.GetChild(0).Find("tex1").GetComponent<UnityEngine.UI.Text>().text);
+
+            game.Click("Canvas/DOWN/UI_PopTipForMatch/UI/BG/CloseBtn");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/DOWN/UI_PopTipForMatch/UI"));
+            CloseMatch();
+        }
+
+        [Fact]
         public void J130_ArenaRankShowsThePlayersGradeAndRecord()
         {
             OpenMatch();
@@ -130,6 +148,43 @@ namespace Game.Tests
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_PVPChallenge/bg"));
             CloseArena();
+        }
+
+        // Home's Rank: the leader board's tabs from the Leaderboard table, the player's own row.
+        Transform OpenLeaderBoard()
+        {
+            OpenFromMenu("Rank", "Canvas/UI_Leaderboard/bg/closeBtn");
+            Transform toggles = game.Get("Canvas/UI_Leaderboard/bg/toggles").transform;
+            Assert.Equal(DataBase.GetDataDictionary<LeaderboardVO>().Count, toggles.childCount);
+            Assert.Equal(GameProxy.m_PlayerInfo.playervo.nickname, game.TextOf("Canvas/UI_Leaderboard/bg/self/name"));
+            return toggles;
+        }
+
+        [Fact]
+        public void J010_LeaderBoardSwitchesTabsAndOpensAgainAfterASceneChange()
+        {
+            Transform toggles = OpenLeaderBoard();
+            Assert.Equal("10000", game.TextOf("Canvas/UI_Leaderboard/bg/self/value"));
+            toggles.GetChild(1).GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+            game.Wait(0.5f);
+            Assert.Equal("20000", game.TextOf("Canvas/UI_Leaderboard/bg/self/value"));
+            Assert.Null(game.Find("Canvas/UI_Leaderboard/bg/self/pet"));
+            game.Click("Canvas/UI_Leaderboard/bg/closeBtn");
+            Assert.Null(game.Find("Canvas/UI_Leaderboard"));
+
+            // To the stage map and back: the board opens again, on its first tab.
+            if (game.Find("Canvas/UI_Home/BC/Battle") == null) game.Click("Canvas/UI_Home/BC");
+            game.Click("Canvas/UI_Home/BC/Battle");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Stage/top/BackHome/BackHome", 15f));
+            game.Wait(1f);
+            game.Click("Canvas/UI_Stage/top/BackHome/BackHome");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
+            game.Wait(1f);
+            OpenLeaderBoard();
+            Assert.Equal("10000", game.TextOf("Canvas/UI_Leaderboard/bg/self/value"));
+            game.Click("Canvas/UI_Leaderboard/bg/closeBtn");
+            Assert.Null(game.Find("Canvas/UI_Leaderboard"));
+            game.Wait(4f);
         }
 
         [Fact]

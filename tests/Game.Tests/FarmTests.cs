@@ -100,6 +100,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J097_GivingUpAStoredItemLowersItsCountAndTheUsedSpace()
+        {
+            game.Click("Canvas/UI_Farm/Package");
+            game.Wait(1f);
+            const string Item = "Canvas/UI_StoreHouse/UI/ScrollView/Viewport/Content/100003/";
+            int count = int.Parse(game.TextOf(Item + "Progress"));
+            int used = int.Parse(game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText").Split('/')[0]);
+            game.Click(Item.TrimEnd('/'));
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_ItemGiveUp/UI/ButtonOK", 5f));
+            game.Wait(1f);
+            Assert.Equal("Fish snack", game.TextOf("Canvas/DOWN/UI_ItemGiveUp/UI/Name"));
+            Assert.Equal("1/" + count, game.TextOf("Canvas/DOWN/UI_ItemGiveUp/UI/Num"));
+            game.Click("Canvas/DOWN/UI_ItemGiveUp/UI/ButtonOK");
+            for (int i = 0; i < 50 && game.TextOf(Item + "Progress") == count.ToString(); i++) game.Wait(0.2f);
+            Assert.Equal((count - 1).ToString(), game.TextOf(Item + "Progress"));
+            Assert.StartsWith((used - 1) + "/", game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText"));
+            game.Click("Canvas/UI_StoreHouse/UI/BackBtn");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_StoreHouse/UI"));
+        }
+
+        [Fact]
         public void J096_BuyingStorehouseSpaceRaisesTheCapacity()
         {
             game.Click("Canvas/UI_Farm/Package");

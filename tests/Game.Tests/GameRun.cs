@@ -40,6 +40,8 @@ namespace Game.Tests
             if (server != null)
             {
                 if (AtHome()) return;
+                // The quit stops all timers, the one that lets the next scene load after a scene load too.
+                for (int i = 0; i < 50 && !melbeVo.BundleKit.canloadNextScene; i++) Wait(0.1f);
                 GameApp.ApplicationQuit();
                 WaitFor("PresetCanvas/UI_Panel_Account/canClick", 20f);
                 if (Find("PresetCanvas/UI_Panel_Account/username") == null)

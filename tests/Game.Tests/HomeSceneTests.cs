@@ -56,6 +56,44 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J016_TappingTheDoorThroughTheCameraOpensItsMenu()
+        {
+            // Scene items lie on the ActThings layer; the camera looks straight at the door.
+            GameObject door = game.Get("Space/Landscape/SceneItems/Door");
+            door.layer = (int)Assets.Script.Enum_Layer.ActThings;
+            Vector3 at = door.transform.position;
+            door.transform.position = new Vector3(0f, 3f, 0f);
+            Camera.main.transform.position = new Vector3(0f, 3f, -10f);
+            Camera.main.transform.LookAt(door.transform.position);
+            game.Wait(1f);
+
+            Tap(door.transform.position);
+            game.Wait(2f);
+            Assert.NotNull(game.Find("Canvas/UI_ClickDoor/UI/CloseBtn"));
+            game.Click("Canvas/UI_ClickDoor/UI/CloseBtn");
+            game.Wait(1f);
+            door.transform.position = at;
+            Assert.Null(game.Find("Canvas/UI_ClickDoor"));
+        }
+
+        [Fact]
+        public void J067_ATapsTouchEffectGoesAfterItsSecond()
+        {
+            Transform node = game.Get("Canvas/UP/UI_MouseEffect/touchScreenEffectNode").transform;
+            int touches = node.childCount;
+            Tap(Camera.main.transform.position + Camera.main.transform.forward * 5f);
+            Assert.Equal(touches + 1, node.childCount);
+            game.Wait(1.5f);
+            Assert.Equal(touches, node.childCount);
+        }
+
+        [Fact]
+        public void J018_TheHeartbeatsSceneOutputBringsTheGarbageIntoTheYard()
+        {
+            Assert.NotNull(game.WaitFor("TriggerParent/7/ItemNode/item_garbage/Goods", 12f));
+        }
+
+        [Fact]
         public void J017_J018_TheYardHoldsOneTriggerPerConfigRowAndOnlyItsItemOpensIt()
         {
             Assert.Equal(DataBase.GetDataDictionary<SceneTriggerVO>().Count, game.Get("TriggerParent").transform.childCount);

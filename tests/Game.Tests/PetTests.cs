@@ -215,7 +215,8 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor("Canvas/UI_AutoFeed/UI/OkBtn", 10f));
             game.Wait(1f);
             Assert.Equal(3, game.Get("Canvas/UI_AutoFeed/UI/PetScroll/Viewport/Grid").transform.childCount);
-            Assert.Equal(5, Texts("Canvas/UI_AutoFeed/UI/ItemGrid", "Num").FindAll(t => int.Parse(t) > 0).Count);
+            // the five foods of the stand-in's bag, and any a test before gained (a sign-in reward, a purchase)
+            Assert.True(Texts("Canvas/UI_AutoFeed/UI/ItemGrid", "Num").FindAll(t => int.Parse(t) > 0).Count >= 5);
 
             game.Click("Canvas/UI_AutoFeed/UI/OkBtn");
             game.Wait(1f);
@@ -247,6 +248,7 @@ namespace Game.Tests
             game.Click(rank + "Bottom/start/btn");
             Assert.NotNull(game.WaitFor("Canvas/UI_Trainer/UI/center/GoBtn", 10f));
             Assert.Equal("2 star Apprentice trainer", game.TextOf("Canvas/UI_Trainer/UI/center/Content/Name/Name"));
+            Assert.Equal(new[] { "Player level 12 / 10", "Pet level 3 / 2", "Cards owned 5 / 0", "Trainer power 2 / 1" }, Texts("Canvas/UI_Trainer/UI/center/Target/Grid", "num"));
             Close("Canvas/UI_Trainer/UI/BG/CloseBtn", "Canvas/UI_Trainer/UI");
             Close(rank + "top/Return", "Canvas/UI_TrainerRank/UI");
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using melbeVo;
 using UnityEngine;
 using UnityEngine.UI;
@@ -6,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Friends, visits, messages and mail, reached from the home screen's own buttons.</summary>
+    /// <summary>Friends, visits, messages and mail, and the social screens opened along the way (team invite, pass friends, pop tip, social bar, sick note, friend duel), reached from the home screen's own buttons.</summary>
     [Collection("Game")]
     public class SocialTests
     {
@@ -314,6 +315,194 @@ namespace Game.Tests
             };
             list.Sort(UI_Friend.FriendSortCmp);
             Assert.Equal(new uint[] { 5, 3, 4, 2, 1 }, list.ConvertAll(f => f.id).ToArray());
+        }
+
+        // A button of the home screen's bottom menu, unfolding the menu first.
+        void Bottom(string button)
+        {
+            game.WaitFor("Canvas/UI_Home/BC", 5f);
+            game.Wait(1.2f);
+            if (game.Find("Canvas/UI_Home/BC/" + button) == null) game.Click("Canvas/UI_Home/BC");
+            game.Wait(0.5f);
+            game.Click("Canvas/UI_Home/BC/" + button);
+        }
+
+        // Runs the game for that much real time too: the server stand-in sends some notices after real delays.
+        void WaitReal(int ms)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < ms) game.Wait(0.1f);
+        }
+
+        void WaitMessageGone()
+        {
+            for (int i = 0; i < 100 && game.Find("MessageBoxCanvas_2d/Content") != null; i++) game.Wait(0.1f);
+        }
+
+        [Fact]
+        public void J102_TeamInviteListsTheOnlineFriendsAndInvitingTheChosenOneStartsItsCountdown()
+        {
+            const string map = "Canvas/UI_SelectMap/UI/bgMaskBtn/";
+            const string team = "Canvas/UI_TeamDance/";
+            const string invite = "Canvas/UI_TeamInvite/UI/bgMaskBtn/";
+            Bottom("TrainDance");
+            Assert.NotNull(game.WaitFor(map + "CenterScroll/Viewport/Content/map0", 20f));
+            game.Click(map + "CenterScroll/Viewport/Content/map0");
+            game.Click(map + "CreateTeamBtn");
+            Assert.NotNull(game.WaitFor(team + "bottom/btnGroup/createTeamBtn", 10f));
+            WaitReal(2500);
+            Assert.Equal(ConvertDataMgr.GetTextByID("194"), game.TextOf(team + "bottom/btnGroup/createTeamBtn/Text"));
+            game.Click(team + "bottom/btnGroup/createTeamBtn");
+            Assert.NotNull(game.WaitFor(invite + "CenterScroll/Grid/type2_item", 5f));
+            Assert.Equal(new[] { "Lily", "Coco", "Max" }, Column(invite + "CenterScroll/Grid", "name"));
+
+            game.Click(invite + "friendInviteBtn");
+            Assert.Equal(ConvertDataMgr.GetTextByID("2015"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            Transform max = game.Get(invite + "CenterScroll/Grid").transform.GetChild(2);
+            UnityEngine.EventSystems.PointerInput.Click(max.gameObject);
+            game.Wait(0.2f);
+            Assert.True(max.Find("selectbg").gameObject.activeSelf);
+            game.Click(invite + "friendInviteBtn");
+            max = game.Get(invite + "CenterScroll/Grid").transform.GetChild(2);
+            Assert.True(max.Find("countDown").gameObject.activeSelf);
+            Assert.Equal(ConvertDataMgr.GetTextByID("1312", "60"), max.Find("countDown/Label").GetComponent<Text>().text);
+
+            game.Click(invite + "CloseBtn");
+            Assert.Null(game.Find("Canvas/UI_TeamInvite"));
+            WaitMessageGone();
+            game.Wait(3.5f);
+            game.Click(team + "bottom/backBtn/backBtn");
+            game.Wait(0.5f);
+            CloseMessage();
+            for (int i = 0; i < 3 && game.Find("Canvas/UI_Home") == null; i++)
+            {
+                game.Wait(3.5f);
+                game.Click("Canvas/UI_CommonSocial/Top/Back");
+                game.WaitFor("Canvas/UI_Home", 10f);
+            }
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 10f));
+        }
+
+        [Fact]
+        public void J134_DanceSquaresSocialBarShowsTheStaminaAndTheModesAndBackLeavesForHome()
+        {
+            Bottom("TrainDance");
+            Assert.NotNull(game.WaitFor("Canvas/UI_SelectMap/UI/bgMaskBtn/CloseBtn", 20f));
+            game.Click("Canvas/UI_SelectMap/UI/bgMaskBtn/CloseBtn");
+            const string bar = "Canvas/UI_CommonSocial/";
+            Assert.Equal(GameProxy.m_PlayerInfo.playervo.sp.ToString(), game.TextOf(bar + "Top/Stamina/Val"));
+            Assert.Equal(ConvertDataMgr.GetTextByID("536"), game.TextOf(bar + "Center/TrainDance/Text"));
+            Assert.Equal(ConvertDataMgr.GetTextByID("2098"), game.TextOf(bar + "Center/TeamDance/Text"));
+            Assert.Null(game.Find(bar + "Desc"));
+            game.Wait(1f);
+            game.Click(bar + "Top/Back");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home/MR", 20f));
+            Assert.False(Facade.instance.HasCmd(CommonDanceSceneCommond.NAME));
+            Assert.Null(game.Find("Canvas/UI_CommonSocial"));
+        }
+
+        [Fact]
+        public void J071_ABossStagePlayedBeforeListsThePassFriendsWithMyScore()
+        {
+            game.WaitFor("Canvas/UI_Home/BC", 5f);
+            game.Wait(1.2f);
+            if (game.Find("Canvas/UI_Home/BC/Battle") == null) game.Click("Canvas/UI_Home/BC");
+            game.Wait(1f);
+            game.Click("Canvas/UI_Home/BC/Battle");
+            Assert.NotNull(game.WaitFor("Canvas/StageScene/chapter_1/UI_StagePointItem", 15f));
+            game.Wait(1f);
+            game.Get("Canvas/StageScene/chapter_1").GetComponentsInChildren<UI_StagePointItem>()
+                .First(p => p.GetStageData() != null && p.GetStageData().stageID == 1003).OnMouseUpAsButton();
+            Assert.NotNull(game.WaitFor("Canvas/UI_Stageselect/UI/Bottom/jixu/jixu", 10f));
+            game.Wait(1f);
+            UI_PassFriendPanel panel = game.Get("Canvas/UI_Stageselect/UI/passFriendParent").GetComponentsInChildren<UI_PassFriendPanel>().Single();
+            Assert.Equal(ConvertDataMgr.GetTextByID("217"), panel.transform.Find("Text").GetComponent<Text>().text);
+            Transform list = panel.transform.Find("list");
+            Assert.Equal(1, list.childCount);
+            Transform me = list.GetChild(0);
+            Assert.Equal(GameProxy.m_PlayerInfo.playervo.nickname, me.Find("name/Text").GetComponent<Text>().text);
+            Assert.Equal("1800", me.Find("score/Text").GetComponent<Text>().text);
+            Assert.Equal(new[] { true, false, false }, new[] { 0, 1, 2 }.Select(i => me.Find("leftParent").GetChild(i).gameObject.activeSelf).ToArray());
+
+            game.Click("Canvas/UI_Stageselect/UI/Top/close/close");
+            game.Wait(1f);
+            game.Click("Canvas/UI_Stage/top/BackHome/BackHome");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
+            game.Wait(1f);
+        }
+
+        [Fact]
+        public void J077_TalentHelpOpensThePopTipWithItsTextsAndCloseShutsIt()
+        {
+            const string talent = "Canvas/DOWN/UI_Talent/UI/";
+            const string pet = "Canvas/UI_PetInfo/UI/Title/Exit";
+            game.Wait(1.1f);
+            game.Click("Canvas/UI_Home/ML/PetInfo/PetInfo");
+            Assert.NotNull(game.WaitFor("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn", 10f));
+            game.Wait(1f);
+            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn");
+            Assert.NotNull(game.WaitFor(talent + "Help", 10f));
+            game.Wait(1f);
+            game.Click(talent + "Help");
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_PopTip/UI/BG/Title", 5f));
+            Assert.Equal(ConvertDataMgr.GetTextByID("118"), game.TextOf("Canvas/DOWN/UI_PopTip/UI/BG/Title"));
+            Assert.Equal(ConvertDataMgr.GetTextByID("119"), game.TextOf("Canvas/DOWN/UI_PopTip/UI/BG/Content"));
+            game.Click("Canvas/DOWN/UI_PopTip/UI/BG/CloseBtn");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/DOWN/UI_PopTip"));
+            Assert.False(Facade.instance.HasCmd(UI_PopTipCommand.NAME));
+
+            game.Wait(0.6f);
+            game.Click(talent + "CloseBtn");
+            game.Wait(1f);
+            game.Click(pet);
+            game.Wait(2f);
+            Assert.Null(game.Find("Canvas/UI_PetInfo"));
+        }
+
+        [Fact]
+        public void J136_SickNoteShowsTheTimeLeftAndCloseLeavesThePetSick()
+        {
+            System.IO.MemoryStream sick = new System.IO.MemoryStream();
+            ProtoBuf.Serializer.Serialize(sick, new proto.SNS_HOME_HEI_QUERY_SICK_RSP { cd_time = GameProxy.ServerTimestamp + 3600 });
+            new melbeVo.Net.S2C_SNS_HOME_HEI_QUERY_SICK_RSP().execute((int)proto.CMD_PLAYER.SNS_HOME_HEI_QUERY_SICK_RSP, 0, sick.ToArray());
+            game.Wait(1f);
+            Facade.instance.DispatchEvent(new GameEvent(Event_Enum.Pet_FsmPetClick.ToString(), PetEnum.PetType.HomePet));
+            Assert.NotNull(game.WaitFor("Canvas/UI_HeiNote/UI/Time", 3f));
+            Assert.Equal(ConvertDataMgr.GetTextByID("15005", UIHelper.TimeFormat(HomeScene.SickTime - GameProxy.ServerTimestamp)), game.TextOf("Canvas/UI_HeiNote/UI/Time"));
+            Assert.Equal(ConvertDataMgr.GetTextByID("15004"), game.TextOf("Canvas/UI_HeiNote/UI/CureBtn/Text"));
+            game.Click("Canvas/UI_HeiNote/UI/CloseBtn");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_HeiNote"));
+            Assert.True(HomeScene.IsPetSick);
+
+            // the server stand-in's pet is well: asking again makes it so here too
+            new C2S_SNS_HOME_HEI_QUERY_SICK_REQ().execute();
+            game.Wait(1f);
+            Assert.False(HomeScene.IsPetSick);
+            game.Wait(2f);
+        }
+
+        [Fact]
+        public void J135_FriendDuelListsTheFriendsAndChallengeSendsTheDuel()
+        {
+            // nothing in the game opens it yet (the friend card's duel button says "coming soon"): its own entry
+            CommonDataMgr.ToFriendWar();
+            const string duel = "Canvas/UI_FriendWar/UI/";
+            Assert.NotNull(game.WaitFor(duel + "ScrollView/Viewport/Content/ItemPrefab", 5f));
+            Assert.Equal(ConvertDataMgr.GetTextByID("15009"), game.TextOf(duel + "Title"));
+            List<proto.Friend> friends = ((UI_FriendWarProxy)Facade.instance.GetProxy(UI_FriendWarCommand.NAME)).friends;
+            List<string> names = Column(duel + "ScrollView/Viewport/Content", "Name");
+            Assert.Equal(friends.ConvertAll(f => f.nickname), names);
+            Assert.Equal(new[] { "Coco", "Lily", "Max", "Tom" }, names.OrderBy(n => n));
+            game.Click(duel + "ScrollView/Viewport/Content/ItemPrefab/ChallengeBtn");
+            Assert.Equal(ConvertDataMgr.GetTextByID("15011"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            PChat_OneChat wait = GameProxy.pChatMgr.datas._data.Find(x => x.friendId == friends[0].id).chats.Last();
+            Assert.Equal(PChat_OneChat.ChatType.ChallengeWait, wait.chatType);
+            game.Click(duel + "CloseBtn");
+            game.Wait(0.5f);
+            Assert.Null(game.Find("Canvas/UI_FriendWar"));
+            WaitMessageGone();
         }
     }
 }

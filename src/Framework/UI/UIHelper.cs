@@ -73,7 +73,7 @@ namespace melbeVo
         }
 
         /// <summary>
-        /// 把 prefab 复制到 parent 下 (prefab 为空时新建空对象). drawOrder: 缩放倍数; togglev: 激活复制品;
+        /// 把 prefab 复制到 parent 下 (prefab 为空时新建空对象). drawOrder: 缩放倍数; 复制品总是激活 (传 togglev false 的调用方先藏起模板, 也要看见复制品);
         /// localScale: 缩放从一算起 (否则从预制体的缩放算起); localPos: 位置归零; isParentDestroy: 先删掉 parent 原有的子节点
         /// </summary>
         public static GameObject CloneGo()
@@ -108,10 +108,7 @@ namespace melbeVo
             {
                 go.transform.localPosition = Vector3.zero;
             }
-            if (togglev)
-            {
-                go.SetActive(true);
-            }
+            go.SetActive(true);
             return go;
         }
 

@@ -121,6 +121,15 @@ public class UI_LeaderBoard : ViewBasic
         }
     }
 
+    // 界面随画布一起被清掉时 (切场景, 重新登录) 命令连同 mediator 一并移除, 下次打开重新加载
+    protected override void GameOnDestroy()
+    {
+        if (mediator != null)
+        {
+            facade.RemoveCmd(LeaderBoardCommand.NAME);
+        }
+    }
+
     private static void fillItem(Transform item, LeaderBoardItemDataUI data)
     {
         item.FindChild("rank").GetComponent<Text>().text = data.isInRank ? data.rankID.ToString() : "-";

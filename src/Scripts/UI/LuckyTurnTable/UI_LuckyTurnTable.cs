@@ -71,7 +71,7 @@ namespace melbeVo
         }
 
         /// <summary>
-        /// 播放转动: 高亮转两圈后依次停在每个抽中的格子上, 然后发奖并解锁关闭
+        /// 播放转动: 高亮转两圈后依次停在每个抽中的格子上, 然后更新玩家数据并发奖, 解锁关闭
         /// </summary>
         public void PlayRun(LOTTERY_RUN_RSP rsp)
         {
@@ -98,6 +98,7 @@ namespace melbeVo
             }
             this._running = false;
             locked_Close = false;
+            facade.DispatchEvent(new GameEvent(Event_Enum.Game_ProcessDiffPlayer.ToString(), rsp.diff_player));
             CommonDataMgr.GetNormalReward(new GetRewardData()
             {
                 drop_list = ConvertDataMgr.Res2DropData(rsp.res_list),

@@ -59,7 +59,7 @@ namespace melbeVo
 		
 		protected override void OnDispose()
 		{	
-
+			if(null != _view) GameObject.Destroy(_view.gameObject);
 		}
 		
 	}

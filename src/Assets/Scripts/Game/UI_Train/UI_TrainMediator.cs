@@ -59,7 +59,7 @@ public class UI_TrainMediator : MediatorBasic
 
     private bool SwitchPet(object[] args)
     {
-
+        if (_view == null) return true;
         proxy.UpdateCurTrainPet();
         _view.InitData(UI_TrainProxy.GetCurTrainPet());
         return true;

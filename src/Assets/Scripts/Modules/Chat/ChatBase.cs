@@ -8,7 +8,7 @@ using melbeVo;
 public abstract class ChatBase : ViewBasic
 {
     /// <summary>
-    /// 敏感词过滤: 词表 (以 '|' 分隔) 设好后, FilterFn 把文字中的敏感词换成 '*'
+    /// 敏感词过滤: 设好后 FilterFn 把文字中词表 (以 '|' 分隔) 的敏感词换成 '*', 词表空时原样返回 (私聊界面只经 FilterFn 显示文字)
     /// </summary>
     public static class WordFilter
     {
@@ -18,7 +18,8 @@ public abstract class ChatBase : ViewBasic
 
         public static void setWordsFilter(string words)
         {
-            FilterFn = string.IsNullOrEmpty(words) ? null : new Func<string, string>(Filter);
+            FilterFn = Filter;
+            SetKeyWords(string.IsNullOrEmpty(words) ? new string[0] : words.Split('|'));
         }
 
         public static void SetKeyWords(string[] keyWords)

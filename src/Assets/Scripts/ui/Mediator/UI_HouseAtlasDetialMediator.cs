@@ -64,6 +64,7 @@ public class UI_HouseAtlasDetialMediator : MediatorBasic
         _atlasCateProxy().UpdateAtla(UI_HouseAtlasDetialProxy.itemData);
 
         _view.InitData(UI_HouseAtlasDetialProxy.itemData);
+        UI_HouseAtlasLevelUpMediator.showLevelUp(UI_HouseAtlasDetialProxy.itemData);
         return true;
     }
 

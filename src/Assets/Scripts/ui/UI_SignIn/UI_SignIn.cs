@@ -48,6 +48,7 @@ public class UI_SignIn : UI_CommonAni
             {
                 facade.DispatchEvent(new GameEvent(Event_Enum.UIHome_ShowOrHideUIHomeDelay.ToString(), UI_HomeNodeAni.NodeAniShowType.All, true));
                 facade.RemoveCmd(UI_SignInCommand.NAME);
+                Destroy(gameObject);
             });
         }
     }

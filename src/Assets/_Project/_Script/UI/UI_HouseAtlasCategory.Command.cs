@@ -44,7 +44,7 @@ public class UI_HouseAtlasCategoryCommand : CommandBasic
 
                 facade.DispatchEvent(new GameEvent(Event_Enum.HouseCate_ShowByType.ToString()));
 
-            });
+            }, false);
             
         }
         else

@@ -487,7 +487,7 @@ namespace melbeVo
             _replaceBtn.GetChild(x => UIHelper.FillCommonBtn(x, new UIHelper.FillCommonBtnData()
             {
                 text = ConvertDataMgr.GetTextByID("393"), iconID = "16",
-                num = (5*(TUIVisitFriendProxy.rob_counter + 1)).ToString(),
+                num = TUIVisitFriendProxy == null ? string.Empty : (5*(TUIVisitFriendProxy.rob_counter + 1)).ToString(),
                 clickEvent = delegate(GameObject go)
                 {
                     if (_data.type != UI_WorkProxy.UIWorkType.Friend || TUIVisitFriendProxy.home.treasury_opered)

@@ -2,7 +2,7 @@ using UnityEngine;
 using melbeVo;
 
 /// <summary>
-/// 连击场景: 离开时 (BackFromBattle) 记下返回的界面并移除场景命令
+/// 连击场景: 离开时 (BackFromBattle) 记下返回的界面, 移除场景命令并回到家园
 /// </summary>
 public class ComboSceneMediator : MediatorBasic
 {
@@ -34,6 +34,9 @@ public class ComboSceneMediator : MediatorBasic
 		GameProxy _game = (GameProxy)facade.GetProxy(GameCommand.NAME);
 		_game.me.m_backToData = new BackToData(_state, ConvertDataMgr.GetArgsByBackState(_state));
 		facade.RemoveCmd(ComboSceneCommand.NAME);
+		facade.RegisterCmd(typeof(HomeCommand), HomeCommand.NAME);
+		SceneVO sceneVO = _game.myScene[0];
+		BundleKit.CreateScene(typeof(HomeCommand), sceneVO.bundle, sceneVO.scene, CMD_Enum.HomeScene);
 		return true;
 	}
 }

@@ -247,7 +247,7 @@ namespace melbeVo{
 		private void ShowResultScoreList(){
 			falseOther ();
 
-			_uiComboResultScore = _aboutScore.gameObject.addCompTo<UI_ComboResultScore> ();
+			_uiComboResultScore = _aboutScore.gameObject.addCompTo<UI_ComboResultScore> (null, false, true);
 			_uiComboResultScore.InitData (resultData);
 			if (isFirst) {
 				UIHelper.SetActive (true, _aboutScore.gameObject);

@@ -146,7 +146,7 @@ namespace melbeVo
                     break;
                 case UI_CombineProxy.CombineType.Furniture:
                     txt0.text = string.Format("家具评分：{0}", _data.GetScore().ToString());
-                    Vector3 tsize = UIHelper.String2Vector3(_data._furnVO.size);
+                    Vector3 tsize = UIHelper.String2Vector3(_data._furnVO.size, '|');
                     txt1.text = string.Format("家具大小：{0}x{1}x{2}", (int)tsize.x, (int)tsize.y, (int)tsize.z);
                     txt3.text = UI_RoomCtrProxy.FurnType2Name((UI_RoomCtrProxy.FurnType)_data._furnVO.type);
                     UIHelper.SetActive(false, _clothBG);

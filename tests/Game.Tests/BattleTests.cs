@@ -1,0 +1,113 @@
+using System.Linq;
+using CoreGameLib;
+using melbeVo;
+using net.ib.dt.db.vo;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>What the battles rest on and open: card-combo help, the stage dialog, the story of a player without a pet (J054, J094, J020, J021, J098).</summary>
+    [Collection("Game")]
+    public class BattleTests
+    {
+        readonly GameRun game;
+
+        public BattleTests(GameRun game)
+        {
+            this.game = game;
+            game.Start();
+        }
+
+        [Fact]
+        public void J054_HelpForShowsExplainsTheCardCombosFromTheCombinationTable()
+        {
+            if (game.Find("Canvas/UI_Home/ML/MLCtr/MLList/Help/Help") == null) game.Click("Canvas/UI_Home/ML");
+            game.Click("Canvas/UI_Home/ML/MLCtr/MLList/Help/Help");
+            Transform types = game.WaitFor("Canvas/UI_HelpPanel/UI/bg/CenterScroll/Grid", 5f).transform;
+            game.Wait(0.5f);
+            // The second type, "Shows": its tips list the card-combo help.
+            PointerInput.Click(types.GetChild(1).gameObject);
+            Transform tips = game.WaitFor("Canvas/UI_HelpDetialPanel/UI/bg/bottom/UI_GetTipPanel/UI/bg/CenterScroll/Grid", 5f).transform;
+            game.Wait(0.5f);
+            Transform combos = tips.Cast<Transform>().First(t => t.Find("name").GetComponent<Text>().text == ConvertDataMgr.GetTextByID("3761"));
+            PointerInput.Click(combos.Find("goBtn").gameObject);
+            Transform grid = game.WaitFor("Canvas/UI_HelpDescribePanel/UI/bg/CenterScroll/Viewport/Grid", 5f).transform;
+            game.Wait(0.5f);
+            Assert.Equal(DataBase.GetDataDictionary<CombinationTipVO>().Values.Count(v => v.type == 1), grid.childCount);
+            Assert.Equal(ConvertDataMgr.GetTextByID(DataBase.GetData<CombinationTipVO>("1").desc), grid.GetChild(0).Find("tips").GetComponent<Text>().text);
+
+            game.Click("Canvas/UI_HelpDescribePanel/UI/bg/Close/Close");
+            Assert.Null(game.Find("Canvas/UI_HelpDescribePanel"));
+            game.Click("Canvas/UI_HelpDetialPanel/UI/bg/Return");
+            game.Wait(0.5f);
+            game.Click("Canvas/UI_HelpPanel/UI/bg/Return");
+            game.Wait(0.5f);
+            Assert.True(game.AtHome());
+        }
+
+        [Fact]
+        public void J094_AStagesFirstGoPlaysItsStartDialogFromTheStagePlotTable()
+        {
+            if (game.Find("Canvas/UI_Home/BC/Battle") == null) game.Click("Canvas/UI_Home/BC");
+            game.Click("Canvas/UI_Home/BC/Battle");
+            Assert.NotNull(game.WaitFor("Canvas/StageScene/chapter_1/UI_StagePointItem", 15f));
+            game.Wait(1f);
+            UI_StagePointItem stage = game.Get("Canvas/StageScene/chapter_1").GetComponentsInChildren<UI_StagePointItem>().First(p => p.stageItemData.stageID == 1004);
+            stage.OnMouseUpAsButton();
+            Assert.NotNull(game.WaitFor("Canvas/UI_Stageselect/UI/Bottom/jixu/jixu", 10f));
+            game.Click("Canvas/UI_Stageselect/UI/Bottom/jixu/jixu");
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_StageDialog/UI/StageDialog/Dialog/Text", 5f));
+            game.Wait(0.5f);
+            Assert.Equal(ConvertDataMgr.GetTextByID(DataBase.GetData<StagePlotVO>("5").tipText), game.TextOf("Canvas/DOWN/UI_StageDialog/UI/StageDialog/Dialog/Text"));
+            game.Wait(2.5f);
+            game.Click("Canvas/DOWN/UI_StageDialog/Mask");
+            game.Wait(1f);
+            // One line only: the next tap ends the dialog (its command released) and the stage waits for the next Go.
+            Assert.False(Facade.instance.HasCmd(UI_StageDialogCommand.NAME));
+            Assert.Null(game.Find("Canvas/UI_Stageselect/UI"));
+
+            game.Click("Canvas/UI_Stage/top/BackHome/BackHome");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
+            game.Wait(1f);
+        }
+
+        [Fact]
+        public void J020_J021_J098_TheStoryOffersItsPetsAndThePetChosenAndNamedGoesHome()
+        {
+            // What the sign-in does for an account without a pet (the sign-in itself locks after the first one).
+            game.Wait(5f);
+            ((LoginSceneProxy)Facade.instance.GetProxy(LoginSceneCommand.NAME)).ToGoStoryScene();
+            Assert.NotNull(game.WaitFor("Canvas/UI_Story2/Over", 20f));
+            Assert.NotNull(game.Find("Story2Scene"));
+            Assert.Equal(ConvertDataMgr.GetTextByID("2066"), game.TextOf("Canvas/UI_Story2/Over/Text"));
+
+            // Skip: the pets to choose from; a tap on one chooses it and fills in its name.
+            game.Click("Canvas/UI_Story2/Over");
+            Transform pets = game.WaitFor("Canvas/UI_Story2/Select/Pets", 10f).transform;
+            game.Wait(1f);
+            Story2Proxy story = (Story2Proxy)Facade.instance.GetProxy(Story2Command.NAME);
+            Transform[] heads = pets.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
+            Assert.Equal(story._petConfig.Count, heads.Length);
+            proto.Pet mine = GameProxy.m_PlayerInfo.playervo.pet;
+            int idx = story._petConfig.FindIndex(c => c.petID == mine.id);
+            PointerInput.Click(heads[idx].gameObject);
+            game.Wait(1f);
+            Assert.Equal(idx, story._curPetIdx);
+            Assert.Equal(ConvertDataMgr.CheckPetName(mine.id, string.Empty), game.Get("Canvas/UI_Story2/SetName/InName").GetComponent<InputField>().text);
+
+            // The player's own pet, under its own name: the server keeps it, the home scene follows.
+            string name = mine.name;
+            game.Type("Canvas/UI_Story2/SetName/InName", name);
+            game.Click("Canvas/UI_Story2/SetName/OK");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
+            game.Wait(3f);
+            Assert.Equal(mine.id, GameProxy.m_PlayerInfo.playervo.pet.id);
+            Assert.Equal(name, GameProxy.m_PlayerInfo.playervo.pet.name);
+            Assert.Null(game.Find("Story2Scene"));
+            Assert.True(game.AtHome());
+        }
+    }
+}

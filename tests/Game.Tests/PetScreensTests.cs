@@ -1,0 +1,273 @@
+using System.Collections.Generic;
+using System.Linq;
+using CoreGameLib;
+using melbeVo;
+using net.ib.dt.db.vo;
+using proto;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The pet screens reached from home: the pet model, cards, work and its notes, making and buying in the room, the outfit change before a stage, the trainer's check (issue 14).</summary>
+    [Collection("Game")]
+    public class PetScreensTests
+    {
+        const string PetInfo = "Canvas/UI_PetInfo/UI/Title/";
+        const string Model = "Canvas/UI_YardCloth/MC/Common/3D/Pet/UI_YardCloth_Pet/";
+        const string Work = "Canvas/UI_Work/UI/";
+        readonly GameRun game;
+
+        public PetScreensTests(GameRun game)
+        {
+            this.game = game;
+            game.Start();
+        }
+
+        // A button of home's left menu (its list is shown by clicking the menu first); home buttons take one click a second.
+        GameObject HomeMenu(string button, string opens)
+        {
+            game.Wait(1.1f);
+            if (game.Find("Canvas/UI_Home/ML/MLCtr/MLList/" + button) == null)
+            {
+                game.Click("Canvas/UI_Home/ML");
+                game.Wait(1.1f);
+            }
+            game.Click("Canvas/UI_Home/ML/MLCtr/MLList/" + button);
+            return game.WaitFor(opens, 20f);
+        }
+
+        void Close(string button, string screen)
+        {
+            game.Wait(0.6f);
+            game.Click(button);
+            for (int i = 0; i < 50 && game.Find(screen) != null; i++) game.Wait(0.1f);
+            Assert.Null(game.Find(screen));
+        }
+
+        // The text at path under each active child of list.
+        List<string> Texts(string list, string path)
+        {
+            List<string> texts = new List<string>();
+            foreach (Transform child in game.Get(list).transform)
+            {
+                Transform t = child.Find(path);
+                UnityEngine.UI.Text text = t != null && child.gameObject.activeSelf ? t.GetComponent<UnityEngine.UI.Text>() : null;
+                if (text != null) texts.Add(text.text);
+            }
+            return texts;
+        }
+
+        // Clicks the pet info's photo of the pet with that name.
+        void Photo(string name)
+        {
+            foreach (Transform photo in game.Get("Canvas/UI_PetInfo/UI/Info/ScrollView/Viewport/Content").transform)
+            {
+                UI_PetInfoPetHead head = photo.GetComponent<UI_PetInfoPetHead>();
+                if (head != null && head.m_Data.info.Name == name) PointerInput.Click(photo.gameObject);
+            }
+            game.Wait(1f);
+        }
+
+        [Fact]
+        public void J013_PetInfoShowsTheActivePetsModelEachTimeAndAnotherPetsOnSwitching()
+        {
+            for (int i = 0; i < 2; i++)
+            {
+                game.Wait(1.1f);
+                game.Click("Canvas/UI_Home/ML/PetInfo/PetInfo");
+                Assert.NotNull(game.WaitFor(Model + "Bip001", 10f));
+                game.Wait(1f);
+                if (i == 0) Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            }
+            string name = "Canvas/UI_YardCloth/MC/Common/NameSex/Name";
+            Assert.Equal("Lucky", game.TextOf(name));
+            GameObject lucky = game.Get(Model + "Bip001");
+            Photo("Bobo");
+            Assert.Equal("Bobo", game.TextOf(name));
+            Assert.NotNull(game.WaitFor(Model + "Bip001", 10f));
+            Assert.NotSame(lucky, game.Get(Model + "Bip001"));
+            Assert.Single(game.Get(Model.TrimEnd('/')).transform.parent.Cast<Transform>());
+            Photo("Lucky");
+            Assert.Equal("Lucky", game.TextOf(name));
+            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+        }
+
+        [Fact]
+        public void J025_CardsShowThePetsStarCountsAndUpgradingACardRaisesItsLevel()
+        {
+            string action = "Canvas/UI_MyAction/danceParent/";
+            Assert.NotNull(HomeMenu("Action/Action", action + "Detial/petDetial/totalLv"));
+            game.Wait(1f);
+            Assert.Equal("Total level: 6", game.TextOf(action + "Detial/petDetial/totalLv"));
+            Assert.Equal(new[] { "Green:1/1", "Blue:1/1", "Purple:1/1" }, Texts(action + "Detial/petDetial/aboutStar", "greenCard"));
+
+            game.Click(action + "cardBottom/ForPage/outScroll/Content/200001");
+            Assert.Equal("2/2", game.TextOf(action + "Detial/actionDetial/update/tiao/Text"));
+            game.Click(action + "Detial/actionDetial/updateBtn");
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_Actionupdate/UI/AboutScore/score", 10f));
+            game.Wait(1f);
+            Assert.StartsWith("Lv.2", game.TextOf(action + "Detial/actionDetial/actionName"));
+            Close("Canvas/DOWN/UI_Actionupdate", "Canvas/DOWN/UI_Actionupdate");
+            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+        }
+
+        // The farm's Work button: the farm scene's screen leads to the work screen.
+        void OpenWork()
+        {
+            Assert.NotNull(HomeMenu("Farm/Farm", "Canvas/UI_Farm/Work"));
+            game.Wait(2f);
+            game.Click("Canvas/UI_Farm/Work");
+            Assert.NotNull(game.WaitFor(Work + "NoteBtn", 10f));
+            game.Wait(1f);
+        }
+
+        void CloseWork()
+        {
+            Close(Work + "bg/Return", "Canvas/UI_Work/UI");
+            game.Wait(1f);
+            game.Click("Canvas/UI_Farm/Home");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
+            game.Wait(1f);
+        }
+
+        [Fact]
+        public void J114_WorkListsThePetsAndHelpersAndCollectingEmptiesTheTreasury()
+        {
+            OpenWork();
+            Assert.Equal(new[] { "Lucky", "Bobo" }, Texts(Work + "Pet/ScrollView/Viewport/Content", "itemParent/Name").FindAll(t => t != ""));
+            Assert.Equal(2, Texts(Work + "Friend/Content", "itemParent/Lev").FindAll(t => t != "").Count);
+            Assert.Equal("1200", game.TextOf(Work + "Gold/Num"));
+
+            game.Click(Work + "GetBtn");
+            game.Wait(1f);
+            Assert.Equal("0", game.TextOf(Work + "Gold/Num"));
+            Assert.Null(game.Find(Work + "GetBtn"));
+            CloseWork();
+        }
+
+        [Fact]
+        public void J115_WorkNotesListTheServersVisitLog()
+        {
+            OpenWork();
+            game.Click(Work + "NoteBtn");
+            string content = "Canvas/UI_WorkNote/UI/ScrollView/Viewport/Content";
+            Assert.NotNull(game.WaitFor(content + "/ItemPrefab", 10f));
+            game.Wait(1f);
+            List<string> notes = Texts(content, "des");
+            Assert.Equal(3, notes.Count);
+            Assert.Contains(notes, n => n.Contains("Lily") && n.Contains("120"));
+            Close("Canvas/UI_WorkNote/UI/DownBtn", "Canvas/UI_WorkNote/UI");
+            CloseWork();
+        }
+
+        [Fact]
+        public void J035_J034_MakingFromTheAtlasBuysTheMissingMaterialsThenMakesTheFurniture()
+        {
+            Assert.NotNull(HomeMenu("Farm/Farm", "Canvas/UI_Farm/Room"));
+            game.Wait(2f);
+            game.Click("Canvas/UI_Farm/Room");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Room/UI/Atlas", 20f));
+            game.Wait(2f);
+            game.Click("Canvas/UI_Room/UI/Atlas");
+            game.Wait(1f);
+            game.Click("Canvas/UI_HouseAtlas/UI/Content/Content/Item");
+            Assert.NotNull(game.WaitFor("Canvas/UI_HouseAtlasCategory/UI/Content/Content/2500005", 10f));
+            game.Wait(1f);
+
+            // the sofa needs 5 furniture paper (3 held): making it first offers the 2 missing ones
+            game.Click("Canvas/UI_HouseAtlasCategory/UI/Content/Content/2500005");
+            string tips = "Canvas/UI_Combine/UI/Tips/";
+            Assert.NotNull(game.WaitFor(tips + "DownBtn", 10f));
+            game.Wait(1f);
+            Assert.Equal("Sofa", game.TextOf(tips + "name"));
+            Assert.Equal("<color=#d92213>3</color>/5", Texts(tips + "ScrollView/Viewport/Content", "Progress")[0]);
+            game.Click(tips + "DownBtn");
+            Assert.NotNull(game.WaitFor("Canvas/UI_CombineBuy/UI/diamondBtn", 10f));
+            game.Wait(1f);
+            Assert.Equal("2", game.TextOf("Canvas/UI_CombineBuy/UI/diamondBtn/Num"));
+            game.Click("Canvas/UI_CombineBuy/UI/diamondBtn");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_CombineBuy/UI"));
+            Assert.Equal("<color=green>5</color>/5", Texts(tips + "ScrollView/Viewport/Content", "Progress")[0]);
+
+            string sofa = "Canvas/UI_Combine/UI/ScrollView/Viewport/Content/1500005/notEmpty/word";
+            Assert.Equal("已拥有：0", game.TextOf(sofa));
+            game.Click(tips + "DownBtn");
+            game.Wait(1f);
+            Assert.Equal("已拥有：1", game.TextOf(sofa));
+
+            Close("Canvas/UI_Combine/UI/CloseBtn", "Canvas/UI_Combine/UI");
+            game.Wait(1f);
+            game.Click("Canvas/UI_Room/UI/Back");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
+            game.Wait(1f);
+        }
+
+        [Fact]
+        public void J028_TheStagesOutfitChangeActivatesTheNextPetAndComesRoundAgain()
+        {
+            game.Wait(1.1f);
+            if (game.Find("Canvas/UI_Home/BC/Battle") == null)
+            {
+                game.Click("Canvas/UI_Home/BC");
+                game.Wait(1.1f);
+            }
+            game.Click("Canvas/UI_Home/BC/Battle");
+            Assert.NotNull(game.WaitFor("Canvas/StageScene/chapter_1/UI_StagePointItem", 15f));
+            game.Wait(1f);
+            game.Get("Canvas/StageScene/chapter_1/UI_StagePointItem").GetComponent<UI_StagePointItem>().OnMouseUpAsButton();
+            string ui = "Canvas/UI_Stageselect/UI/";
+            Assert.NotNull(game.WaitFor(ui + "Bottom/change/canUse", 10f));
+            game.Wait(1f);
+            Assert.Equal("Power: 320", game.TextOf(ui + "Center/aboutDogLeft/power"));
+
+            // the pets by power, the active one skipped: Bobo, Kiki, then Lucky again
+            List<string> powers = new List<string>();
+            for (int i = 0; i < 3; i++)
+            {
+                game.Click(ui + "Bottom/change");
+                game.Wait(1f);
+                powers.Add(game.TextOf(ui + "Center/aboutDogLeft/power"));
+            }
+            Assert.Equal(new[] { "Power: 210", "Power: 150", "Power: 320" }, powers);
+            Assert.Equal(300001u, GameProxy.m_PlayerInfo.playervo.pet.id);
+
+            game.Click(ui + "Top/close/close");
+            game.Wait(1f);
+            game.Click("Canvas/UI_Stage/top/BackHome/BackHome");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
+            game.Wait(1f);
+        }
+
+        // The trainer's check: each held value against the stage's condition row; the trainer-power row (4) alone opens the trainer branch.
+        static TrainerAssessDataUI TrainerCheck(params int[] values)
+        {
+            TRAINER_CHECK_RSP rsp = new TRAINER_CHECK_RSP();
+            for (int i = 0; i < values.Length; i++) rsp.having.Add(new TRAINER_CHECK_RSP.ENTRY { type = (uint)(i + 1), val = values[i] });
+            UI_TrainerProxy proxy = new UI_TrainerProxy("TrainerCheck");
+            proxy.InitTrainerData(rsp);
+            return proxy._trainerData;
+        }
+
+        [Fact]
+        public void TrainerCheck_AllConditionsMetAllowsTheStageAndTheTrainerRowDecidesWhereAShortfallLeads()
+        {
+            UI_TrainerProxy.comboVO = DataBase.GetData<ComboVO>("2"); // condition 1^10|2^2|4^1
+            TrainerAssessDataUI ok = TrainerCheck(12, 3, 5, 2);
+            Assert.True(ok.isOK);
+            Assert.Equal("Player level 12 / 10", ok.itemList[0].tex);
+
+            TrainerAssessDataUI trainerShort = TrainerCheck(12, 3, 5, 0);
+            Assert.False(trainerShort.isOK);
+            Assert.False(trainerShort.isTrainerOK);
+            Assert.True(trainerShort.isOtherOK);
+
+            TrainerAssessDataUI levelShort = TrainerCheck(5, 3, 5, 1);
+            Assert.False(levelShort.isOK);
+            Assert.True(levelShort.isTrainerOK);
+            Assert.False(levelShort.isOtherOK);
+        }
+    }
+}

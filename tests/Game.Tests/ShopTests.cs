@@ -1,0 +1,256 @@
+using melbeVo;
+using proto;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Shop, stamina buy box, recharge, VIP cards, lucky wheel, sign-in, tasks, daily tasks and orders, reached from the home screen (J091, J133, J085, J110, J137, J092, J100, J038, J069, J070).</summary>
+    [Collection("Game")]
+    public class ShopTests
+    {
+        const string SignIn = "Canvas/UI_SignIn/UI/bg/";
+        const string Shop = "Canvas/UI_Shop/UI/";
+        const string Detail = "Canvas/DOWN/UI_PropDetial1Panel/UI/bg/Content/";
+        const string Recharge = "Canvas/UP/UI_Recharge/UI/";
+        const string Orders = "Canvas/DOWN/UI_OrderMission/UI/";
+        readonly GameRun game;
+
+        public ShopTests(GameRun game)
+        {
+            this.game = game;
+            game.Start();
+        }
+
+        static Player Me { get { return GameProxy.m_PlayerInfo.playervo; } }
+
+        /// <summary>Presses a button of the home screen's right-hand menu, unfolding the menu first when it is folded.</summary>
+        void Menu(string side, string button, string opened)
+        {
+            string path = "Canvas/UI_Home/" + side + "/" + (side == "ML" ? "MLCtr/MLList/" : "MRList/") + button + "/" + button;
+            game.WaitFor("Canvas/UI_Home/" + side, 5f);
+            for (int i = 0; i < 4 && game.Find(path) == null; i++)
+            {
+                game.Click("Canvas/UI_Home/" + side);
+                game.WaitFor(path, 1f);
+            }
+            game.Click(path);
+            Assert.NotNull(game.WaitFor(opened, 10f));
+            game.Wait(1f);
+        }
+
+        void Close(string button, string screen)
+        {
+            game.Click(button);
+            game.Wait(1f);
+            Assert.Null(game.Find(screen));
+        }
+
+        [Fact]
+        public void J092_SignInShowsTheWeekAndSigningTodayGivesItsRewardAndMarksTheDay()
+        {
+            // The screen comes with the home screen after a sign-in while today is not signed yet.
+            Assert.NotNull(game.WaitFor(SignIn + "Return", 5f));
+            Assert.Equal(3u, GameProxy.m_PlayerInfo.signInID);
+            for (int day = 1; day <= 7; day++)
+                Assert.Equal("Day " + day, game.TextOf(SignIn + "CenterScroll/Grid/" + day + "/bg/day"));
+            Assert.Equal("800", game.TextOf(SignIn + "CenterScroll/Grid/3/bg/reward/GotNum"));
+            Assert.NotNull(game.Find(SignIn + "CenterScroll/Grid/3/bg/today"));
+            Assert.NotNull(game.Find(SignIn + "CenterScroll/Grid/2/bg/before"));
+
+            int gold = Me.gold;
+            game.Click(SignIn + "CenterScroll/Grid/3");
+            game.Wait(2f);
+            Assert.Equal(gold + 800, Me.gold);
+            Assert.Equal(0u, GameProxy.m_PlayerInfo.signInID);
+            Assert.Null(game.Find(SignIn + "CenterScroll/Grid/3/bg/today"));
+            Assert.NotNull(game.Find(SignIn + "CenterScroll/Grid/3/bg/before"));
+
+            // A later day cannot be signed yet.
+            game.Click(SignIn + "CenterScroll/Grid/5");
+            Assert.Equal(ConvertDataMgr.GetTextByID("1230"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            game.Wait(3f);
+            Close(SignIn + "Return", "Canvas/UI_SignIn");
+        }
+
+        [Fact]
+        public void J091_ShopListsItsGoodsAndBuyingOnePaysItsPriceForTheItem()
+        {
+            Menu("MR", "Shop", Shop + "Title/TL/Exit/Exit");
+            string grid = Shop + "newFeedShop/feedShop/Scroll/Viewport/Grid/";
+            Assert.Equal("100", game.TextOf(grid + "90039/BuyBtn/num"));
+            Assert.Equal("150", game.TextOf(grid + "90032/BuyBtn/num"));
+            Assert.Equal("Silver box", game.TextOf(Shop + "newFeedShop/boxShop/Grid/UI_ShopItem/bg/name2"));
+
+            game.Click(grid + "90039/BuyBtn");
+            Assert.NotNull(game.WaitFor(Detail + "btnGrid/BuyOne", 5f));
+            Assert.Equal("Moon cake", game.TextOf(Detail + "Name"));
+            int gold = Me.gold;
+            game.Click(Detail + "btnGrid/BuyOne");
+            game.Wait(2f);
+            Assert.Equal(gold - 100, Me.gold);
+            Assert.Equal(ConvertDataMgr.GetTextByID("133"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            Assert.Null(game.Find(Detail + "btnGrid/BuyOne"));
+            game.Wait(3f);
+            Close(Shop + "Title/TL/Exit/Exit", "Canvas/UI_Shop");
+        }
+
+        [Fact]
+        public void J091_ABoxShowsTheCardGradesItHoldsAndBuyingItOpensTheBoxForDiamonds()
+        {
+            Menu("MR", "Shop", Shop + "Title/TL/Exit/Exit");
+            game.Click(Shop + "newFeedShop/boxShop/Grid/UI_ShopItem/bg/buyBtn");
+            string box = "Canvas/DOWN/UI_ShopBoxDetial/UI/bg/";
+            Assert.NotNull(game.WaitFor(box + "buyBtn", 5f));
+            Assert.Equal("Silver box", game.TextOf(box + "boxName"));
+            Transform grades = game.Get(box + "center/center_top/Grid").transform;
+            Assert.Equal(2, grades.childCount);
+            Assert.Equal("x2", grades.GetChild(0).Find("bg/num").GetComponent<UnityEngine.UI.Text>().text);
+
+            int diamond = Me.diamond;
+            game.Click(box + "buyBtn");
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_ShopReward/UI/AboutBox/bgBtn", 5f));
+            game.Wait(4f); // the box comes in before it can be opened
+            Assert.Equal(diamond - 100, Me.diamond);
+            game.Click("Canvas/DOWN/UI_ShopReward/UI/AboutBox/bgBtn");
+            game.Wait(3f);
+            Assert.Null(game.Find("Canvas/DOWN/UI_ShopReward/UI"));
+            Close(box + "close/close", box);
+            Close(Shop + "Title/TL/Exit/Exit", "Canvas/UI_Shop");
+        }
+
+        [Fact]
+        public void J133_TheStaminaBuyBoxSpendsDiamondsForStamina()
+        {
+            string box = "Canvas/UP/UI_CommonBuyBox/UI/Bg/";
+            game.Click("Canvas/MID/UI_Currency/power/SP");
+            Assert.NotNull(game.WaitFor(box + "YesBtn/YesBtn", 5f));
+            Assert.Contains("5 Diamonds", game.TextOf(box + "Image/content"));
+            int sp = Me.sp, diamond = Me.diamond;
+            game.Click(box + "YesBtn/YesBtn");
+            game.Wait(2f);
+            Assert.Equal(sp + 1, Me.sp);
+            Assert.Equal(diamond - 5, Me.diamond);
+            Assert.Null(game.Find(box + "YesBtn/YesBtn"));
+        }
+
+        [Fact]
+        public void J085_RechargeListsDiamondPacksAndBuyingOneWithRealMoneyDoesNotPay()
+        {
+            game.Click("Canvas/MID/UI_Currency/zuanshi/DIAMOND");
+            string pack = Recharge + "Shop/DiamondScrollView/Viewport/Content/ItemPrefab/";
+            Assert.NotNull(game.WaitFor(pack + "BuyBtn", 5f));
+            Assert.Equal(4, game.Get(Recharge + "Shop/DiamondScrollView/Viewport/Content").transform.childCount);
+            Assert.Equal("60 diamonds", game.TextOf(pack + "money"));
+            int diamond = Me.diamond;
+            game.Click(pack + "BuyBtn");
+            game.Wait(3f);
+            Assert.Equal(diamond, Me.diamond);
+            Close(Recharge + "Title/TL/Exit", "Canvas/UP/UI_Recharge");
+        }
+
+        [Fact]
+        public void J085_TheGoldTabTradesDiamondsForGold()
+        {
+            game.Click("Canvas/MID/UI_Currency/gold/GOLD");
+            string pack = Recharge + "Shop/GoldScrollView/Viewport/Content/ItemPrefab/";
+            Assert.NotNull(game.WaitFor(pack + "BuyBtn", 5f));
+            Assert.Equal("10", game.TextOf(pack + "BuyBtn/Num"));
+            int gold = Me.gold, diamond = Me.diamond;
+            game.Click(pack + "BuyBtn");
+            game.Wait(2f);
+            Assert.Equal(diamond - 10, Me.diamond);
+            Assert.Equal(gold + 1000, Me.gold);
+            Close(Recharge + "Title/TL/Exit", "Canvas/UP/UI_Recharge");
+        }
+
+        [Fact]
+        public void J110_VipShowsTheCardsDaysLeftAndBuyingACardDoesNotPay()
+        {
+            Menu("MR", "Vip", "Canvas/UI_Vip/UI/Title/TL/Exit");
+            Assert.Equal("30 days left", game.TextOf("Canvas/UI_Vip/UI/Grid/homeItem1/time"));
+            Assert.NotNull(game.Find("Canvas/UI_Vip/UI/Grid/homeItem1/BtnGreen"));
+            Assert.Null(game.Find("Canvas/UI_Vip/UI/Grid/homeItem2/time"));
+            game.Click("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple");
+            game.Wait(2f);
+            Assert.False(GameProxy.m_PlayerInfo.IsVip(VIP_CARD_TYPE.VIP_CARD_TYPE_HALF_YEAR));
+            Assert.NotNull(game.Find("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple"));
+            Close("Canvas/UI_Vip/UI/Title/TL/Exit", "Canvas/UI_Vip");
+        }
+
+        [Fact]
+        public void J137_TheLuckyWheelShowsItsPrizesAndASpinGivesThePrizeItStopsOn()
+        {
+            Menu("MR", "Gacha", "Canvas/UP/UI_LuckyTurnTable/UI/bg/RunBtn");
+            Transform grid = game.Get("Canvas/UP/UI_LuckyTurnTable/UI/bg/Grid").transform;
+            Assert.Equal(8, grid.childCount);
+            Assert.Equal("500", grid.GetChild(0).Find("num").GetComponent<UnityEngine.UI.Text>().text);
+            int gold = Me.gold;
+            // The server's wheel stops on its slots in turn: the run's first spin on the first, 500 gold.
+            game.Click("Canvas/UP/UI_LuckyTurnTable/UI/bg/RunBtn");
+            game.Wait(4f);
+            Assert.True(grid.GetChild(0).Find("select").gameObject.activeSelf);
+            // The answer brings the server's gold, which holds the prize (and whatever else the server gave since the last answer).
+            Assert.True(Me.gold >= gold + 500, Me.gold + " < " + gold + " + 500");
+            Close("Canvas/UP/UI_LuckyTurnTable/UI/bg/Close", "Canvas/UP/UI_LuckyTurnTable");
+        }
+
+        [Fact]
+        public void J100_TasksListTheMissionsAndAFinishedOneGivesItsReward()
+        {
+            Menu("ML", "Task", "Canvas/DOWN/UI_Task/UI/top/Return");
+            string list = "Canvas/DOWN/UI_Task/UI/bg/center/Scroll/Viewport/Content/";
+            Assert.Equal("Feed your pet 3 times", game.TextOf(list + "2001/taskContent"));
+            Assert.Equal("1/3", game.TextOf(list + "2001/progressbg/Text"));
+            Assert.Equal("x300", game.TextOf(list + "2001/right/GotNum"));
+            Assert.NotNull(game.Find(list + "2004"));
+            int gold = Me.gold;
+            game.Click(list + "2001");
+            game.Wait(2f);
+            // The server stand-in answers every claimed mission with the same reward list, 500 gold.
+            Assert.Equal(gold + 500, Me.gold);
+            Assert.Null(game.Find(list + "2001"));
+            Close("Canvas/DOWN/UI_Task/UI/top/Return", "Canvas/DOWN/UI_Task/UI");
+        }
+
+        [Fact]
+        public void J038_DailyTasksShowActivityBoxesAndClaimingATaskAddsItsActivity()
+        {
+            Menu("MR", "DailyTask", "Canvas/UI_DailyTask/UI/top/Return");
+            string ui = "Canvas/UI_DailyTask/UI/bg/";
+            string task = ui + "center2/Scroll/Viewport/Content/3000/";
+            Assert.Equal("60", game.TextOf(ui + "center1/title/activeNum"));
+            Assert.Equal(ConvertDataMgr.GetTextByID("1155"), game.TextOf(ui + "center1/Scroll/Viewport/Grid/0/CanvasGO/num"));
+            Assert.Equal("80", game.TextOf(ui + "center1/Scroll/Viewport/Grid/2/CanvasGO/num"));
+            Assert.NotNull(game.Find(ui + "center1/Scroll/Viewport/Grid/1/canOpeneffect"));
+            Assert.Null(game.Find(ui + "center1/Scroll/Viewport/Grid/2/canOpeneffect"));
+            Assert.Equal("Daily sign-in", game.TextOf(task + "Image/name"));
+            Assert.Equal(ConvertDataMgr.GetTextByID("1211"), game.TextOf(task + "taskBtn/name"));
+            int gold = Me.gold;
+            game.Click(task + "taskBtn");
+            game.Wait(2f);
+            Assert.Equal(gold + 500, Me.gold); // the stand-in's reward for a claimed mission
+            Assert.Equal(ConvertDataMgr.GetTextByID("1214"), game.TextOf(task + "taskBtn/name"));
+            Close("Canvas/UI_DailyTask/UI/top/Return", "Canvas/UI_DailyTask/UI");
+        }
+
+        [Fact]
+        public void J069_J070_OrdersShowTheClientsOrderAndSendingADoneOneGivesItsReward()
+        {
+            Menu("MR", "OrderMission", Orders + "BG/CloseBtn");
+            game.Click(Orders + "TitleBtn/OrderMission");
+            Assert.NotNull(game.WaitFor(Orders + "OrderMission/OrderContent/work/Name", 5f));
+            Assert.Equal("Client: Lily", game.TextOf(Orders + "OrderMission/OrderContent/work/Name"));
+            Assert.Equal("300", game.TextOf(Orders + "OrderMission/OrderContent/work/Out0/num"));
+
+            game.Click(Orders + "OrderMission/Head/Head1/HeadPrefab");
+            Assert.Equal("Client: Tom", game.TextOf(Orders + "OrderMission/OrderContent/work/Name"));
+            int gold = Me.gold;
+            game.Click(Orders + "OrderMission/Ctr/work/Send");
+            game.Wait(2f);
+            Assert.Equal(gold + 400, Me.gold);
+            Assert.Null(game.Find(Orders + "OrderMission/Head/Head1/HeadPrefab/Flag/ok"));
+            Close(Orders + "BG/CloseBtn", Orders + "BG");
+        }
+    }
+}
