@@ -75,8 +75,17 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
 
-        // A renderer of art the project does not hold has one blank material, named for its object.
-        Material[] Shared { get { return shared ?? (shared = new[] { new Material { name = gameObject.name } }); } }
+        // A renderer of art the project does not hold has blank materials (one, but where Prefabs names more), named for its object.
+        Material[] Shared
+        {
+            get
+            {
+                if (shared != null) return shared;
+                shared = new Material[Prefabs.MaterialCount(transform)];
+                for (int i = 0; i < shared.Length; i++) shared[i] = new Material { name = gameObject.name };
+                return shared;
+            }
+        }
 
         public Material sharedMaterial { get { return Shared.Length > 0 ? Shared[0] : null; } }
         public Material[] sharedMaterials
