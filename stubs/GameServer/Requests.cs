@@ -135,6 +135,15 @@ namespace GameServer
                     uint id = Decode<FEED_USE_REQ>(payload).item_id;
                     Give(s, id, -1);
                     GiveAll(s, s["FEED_USE_RSP"]?["reward_list"]);
+                    // the fed attribute rises by the food's gain (to 100 at most), the pet's exp by the points gained times the food's exp
+                    JsonNode gain = s["FeedGain"]?[id.ToString()];
+                    JsonNode fed = (ActivePet(s)?["feed_attr"]?["attrs"] as JsonArray)?.FirstOrDefault(a => gain != null && Value<FEED_ATTR>(a["type"]) == Value<FEED_ATTR>(gain["type"]));
+                    if (fed != null)
+                    {
+                        long added = Math.Min(100, Num(fed["val"]) + Num(gain["val"])) - Num(fed["val"]);
+                        fed["val"] = Num(fed["val"]) + added;
+                        ActivePet(s)["exp"] = Num(ActivePet(s)["exp"]) + added * Num(gain["exp"]);
+                    }
                     rsp["item"] = Item(s, id);
                     break;
                 }
@@ -381,6 +390,9 @@ namespace GameServer
                     JsonObject atlas = Entry(s, "@atlas", Decode<ATLAS_UPGRADE_REQ>(payload).id);
                     if (atlas != null) atlas["lev"] = Num(atlas["lev"]) + 1;
                     rsp["atlas"] = atlas?.DeepClone();
+                    // a furniture level adds to the trainer's power
+                    player["trainer_power"] = Num(player["trainer_power"]) + Num(s["@atlas_level_power"]);
+                    rsp["diff_player"] = new JsonObject { ["trainer_power"] = player["trainer_power"].DeepClone() };
                     break;
                 }
                 case CMD_PLAYER.ATLAS_MARK_VIEWED_REQ:

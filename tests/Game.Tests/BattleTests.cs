@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>What the battles rest on and open: card-combo help, the stage dialog, the story of a player without a pet (J054, J094, J020, J021, J098).</summary>
+    /// <summary>What the battles rest on and open: card-combo help, the stage dialog, the trainer's combo scene and its screens, a new account's story, the score tip of a furniture level-up (J054, J094, J004, J036, J037, J020, J021, J098, J139).</summary>
     [Collection("Game")]
     public class BattleTests
     {
@@ -75,6 +75,56 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J004_J036_J037_TrainerChallengePlaysTheComboSceneToItsResultAndBack()
+        {
+            // (a scene change is taken only once the last one has settled, some seconds after its load)
+            game.Wait(5f);
+            for (int i = 0; i < 3 && game.Find("Canvas/UI_TrainerRank/UI/Bottom/start/btn") == null; i++)
+            {
+                if (game.Find("Canvas/UI_Home/MR/MRList/Trainer/Trainer") == null) game.Click("Canvas/UI_Home/MR");
+                game.Click("Canvas/UI_Home/MR/MRList/Trainer/Trainer");
+                game.WaitFor("Canvas/UI_TrainerRank/UI/Bottom/start/btn", 10f);
+            }
+            Assert.NotNull(game.Find("Canvas/UI_TrainerRank/UI/Bottom/start/btn"));
+            // Start takes the next stage once the server's ranking is in.
+            for (int i = 0; i < 3 && game.Find("Canvas/UI_Trainer/UI/center/GoBtn") == null; i++)
+            {
+                game.Wait(1f);
+                game.Click("Canvas/UI_TrainerRank/UI/Bottom/start/btn");
+                game.WaitFor("Canvas/UI_Trainer/UI/center/GoBtn", 5f);
+            }
+            Assert.NotNull(game.Find("Canvas/UI_Trainer/UI/center/GoBtn"));
+            game.Click("Canvas/UI_Trainer/UI/center/GoBtn");
+
+            // The combo scene with its screen: the stage's target from the Combo table.
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_Combo/top/other/Tips/Text", 20f));
+            Assert.NotNull(game.Find("ComboScene"));
+            Assert.Equal(ConvertDataMgr.GetTextByID("1266", ComboSceneProxy.curComboVO.finishScore1.ToString()), game.TextOf("Canvas/DOWN/UI_Combo/top/other/Tips/Text"));
+
+            // Time up: the result, its stars and score, then its score list and the way back.
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_ComboResult/mask", 120f));
+            game.Wait(3f);
+            string score = game.TextOf("Canvas/DOWN/UI_Combo/top/scorebg/score");
+            Assert.Equal(score, game.TextOf("Canvas/DOWN/UI_ComboResult/Basic/score"));
+            for (int i = 0; i < 5 && game.Find("Canvas/DOWN/UI_ComboResult/bg/PVEFail/backHome/backHomeNormal") == null; i++)
+            {
+                game.Click("Canvas/DOWN/UI_ComboResult/mask");
+                game.Wait(2f);
+            }
+            Assert.Equal(score, game.TextOf("Canvas/DOWN/UI_ComboResult/bg/score/bg/petScore/num"));
+            // Back with a star: home, and the trainer's screen again, closed by its own Return.
+            game.Click("Canvas/DOWN/UI_ComboResult/bg/PVEFail/backHome/backHomeNormal");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
+            Assert.NotNull(game.WaitFor("Canvas/UI_TrainerRank/UI/top/Return", 10f));
+            game.Wait(1f);
+            game.Click("Canvas/UI_TrainerRank/UI/top/Return");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_TrainerRank"));
+            Assert.False(Facade.instance.HasCmd(UI_TrainerRankCommand.NAME));
+            Assert.True(game.AtHome());
+        }
+
+        [Fact]
         public void J020_J021_J098_TheStoryOffersItsPetsAndThePetChosenAndNamedGoesHome()
         {
             // What the sign-in does for an account without a pet (the sign-in itself locks after the first one).
@@ -107,6 +157,54 @@ namespace Game.Tests
             Assert.Equal(mine.id, GameProxy.m_PlayerInfo.playervo.pet.id);
             Assert.Equal(name, GameProxy.m_PlayerInfo.playervo.pet.name);
             Assert.Null(game.Find("Story2Scene"));
+            Assert.True(game.AtHome());
+        }
+
+        [Fact]
+        public void J139_AFurnitureLevelUpShowsTheTrainersPowerRisingInTheScoreTip()
+        {
+            // Home, Farm, the room's atlas, its items, one item's detail.
+            game.Wait(2f);
+            if (game.Find("Canvas/UI_Home/ML/MLCtr/MLList/Farm/Farm") == null) game.Click("Canvas/UI_Home/ML");
+            game.Wait(1f);
+            game.Click("Canvas/UI_Home/ML/MLCtr/MLList/Farm/Farm");
+            Assert.NotNull(game.WaitFor("Canvas/UI_FarmCtr", 20f));
+            game.Wait(1f);
+            game.Click("Canvas/UI_Farm/Room");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Room/UI/Back", 20f));
+            game.Wait(2f);
+            game.Click("Canvas/UI_Room/UI/Atlas");
+            game.Wait(1f);
+            game.Click("Canvas/UI_HouseAtlas/UI/Content/Content/Item");
+            // (the third tab: the furniture of type 3)
+            Assert.NotNull(game.WaitFor("Canvas/UI_HouseAtlasCategory/UI/Content/center1/ScrollLess/Viewport/Content/3", 5f));
+            PointerInput.Click(game.Get("Canvas/UI_HouseAtlasCategory/UI/Content/center1/ScrollLess/Viewport/Content/3"));
+            game.Wait(1f);
+            game.Click("Canvas/UI_HouseAtlasCategory/UI/Content/Content/2500003");
+            game.Wait(1f);
+
+            // The level-up raises the trainer's power on the server: the tip rolls from the old power to the new.
+            int power = GameProxy.m_PlayerInfo.playervo.trainer_power;
+            game.Click("Canvas/UI_HouseAtlasDetial/UI/Content/btnParent/upLevelBtn");
+            Assert.NotNull(game.WaitFor("Canvas/UP/UI_ScoreTip/bg/score", 5f));
+            Assert.Equal(ConvertDataMgr.GetTextByID("1204"), game.TextOf("Canvas/UP/UI_ScoreTip/bg/name"));
+            game.Wait(1.2f);
+            Assert.Equal(power + 20, GameProxy.m_PlayerInfo.playervo.trainer_power);
+            Assert.Equal((power + 20).ToString(), game.TextOf("Canvas/UP/UI_ScoreTip/bg/score"));
+            game.Wait(1.5f);
+            Assert.Null(game.Find("Canvas/UP/UI_ScoreTip"));
+
+            game.Click("Canvas/UI_HouseAtlasUP/Mask");
+            game.Wait(1f);
+            game.Click("Canvas/UI_HouseAtlasDetial/Mask");
+            game.Wait(1f);
+            game.Click("Canvas/UI_HouseAtlasCategory/UI/Title/TL/Exit");
+            game.Wait(1f);
+            game.Click("Canvas/UI_HouseAtlas/UI/Title/TL/Exit");
+            game.Wait(1f);
+            game.Click("Canvas/UI_Room/UI/Back");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
+            game.Wait(1f);
             Assert.True(game.AtHome());
         }
     }

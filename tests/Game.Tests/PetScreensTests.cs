@@ -241,6 +241,72 @@ namespace Game.Tests
             game.Wait(1f);
         }
 
+        // The stage select's outfit change, pressed until that pet is the active one; home again after.
+        void ChangePet(uint pet)
+        {
+            game.Wait(1.1f);
+            if (game.Find("Canvas/UI_Home/BC/Battle") == null)
+            {
+                game.Click("Canvas/UI_Home/BC");
+                game.Wait(1.1f);
+            }
+            game.Click("Canvas/UI_Home/BC/Battle");
+            Assert.NotNull(game.WaitFor("Canvas/StageScene/chapter_1/UI_StagePointItem", 15f));
+            game.Wait(1f);
+            game.Get("Canvas/StageScene/chapter_1/UI_StagePointItem").GetComponent<UI_StagePointItem>().OnMouseUpAsButton();
+            string ui = "Canvas/UI_Stageselect/UI/";
+            Assert.NotNull(game.WaitFor(ui + "Bottom/change/canUse", 10f));
+            for (int i = 0; i < 3 && GameProxy.m_PlayerInfo.playervo.pet.id != pet; i++)
+            {
+                game.Wait(1f);
+                game.Click(ui + "Bottom/change");
+                game.Wait(1f);
+            }
+            Assert.Equal(pet, GameProxy.m_PlayerInfo.playervo.pet.id);
+            game.Wait(1f);
+            game.Click(ui + "Top/close/close");
+            game.Wait(1f);
+            game.Click("Canvas/UI_Stage/top/BackHome/BackHome");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
+            game.Wait(2f);
+        }
+
+        [Fact]
+        public void J073_DraggingAFoodOntoThePetFloatsItsExpAboveThePetAndRaisesHunger()
+        {
+            ChangePet(300002); // Bobo: the feed changes her hunger, not the first pet's
+            game.Wait(1.1f);
+            if (game.Find("Canvas/UI_Home/BC/Raise") == null)
+            {
+                game.Click("Canvas/UI_Home/BC");
+                game.Wait(1.1f);
+            }
+            game.Click("Canvas/UI_Home/BC/Raise");
+            Assert.NotNull(game.WaitFor("Canvas/UI_RaisePet/UI/Ctr/Food/Food", 10f));
+            game.Wait(1f);
+            game.Click("Canvas/UI_RaisePet/UI/Ctr/Food/Food");
+            string food = "Canvas/UI_DoRaise/UI/Bottom/Scroll/Viewport/Content/Food0/Item";
+            Assert.NotNull(game.WaitFor(food + "/Img/Icon", 10f));
+            game.Wait(2f);
+            Assert.Equal("50%", game.TextOf("Canvas/UI_DoRaise/UI/TR/Attr/Food/Num"));
+            int held = int.Parse(game.TextOf(food + "/HaveNum"));
+
+            // dragged up onto the pet: the server takes the food, and once the pet has eaten the exp floats up
+            Assert.True(PointerInput.Drag(game.Get(food), new Vector2(0, 400)));
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_DoRaise/UI/CloseBtn"));
+            Assert.NotNull(game.WaitFor("Canvas/UI_PetAddExp/exp/num", 15f));
+            Assert.NotNull(game.WaitFor("Canvas/UI_DoRaise/UI/CloseBtn", 15f));
+            game.Wait(2f);
+            Assert.Equal((held - 1).ToString(), game.TextOf(food + "/HaveNum"));
+            Assert.Equal("60%", game.TextOf("Canvas/UI_DoRaise/UI/TR/Attr/Food/Num"));
+            Assert.Null(game.Find("Canvas/UI_PetAddExp/exp"));
+
+            Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
+            Close("Canvas/UI_RaisePet/UI/ExitRaise", "Canvas/UI_RaisePet/UI");
+            ChangePet(300001);
+        }
+
         // The trainer's check: each held value against the stage's condition row; the trainer-power row (4) alone opens the trainer branch.
         static TrainerAssessDataUI TrainerCheck(params int[] values)
         {

@@ -313,6 +313,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J052_AClaimedTaskShowsItsRewardCardWithTheServersAmountAndTheScreenClosesForTheNextReward()
+        {
+            const string card = "Canvas/DOWN/UI_GetReward/UI/content/cardScroll/Grid/UI_BattleResultCardItem/num";
+            string list = "Canvas/DOWN/UI_Task/UI/bg/center/Scroll/Viewport/Content/";
+            game.Wait(1.1f);
+            if (game.Find("Canvas/UI_Home/ML/MLCtr/MLList/Task/Task") == null) game.Click("Canvas/UI_Home/ML");
+            game.Wait(1.1f);
+            game.Click("Canvas/UI_Home/ML/MLCtr/MLList/Task/Task");
+            Assert.NotNull(game.WaitFor(list + "2002", 10f));
+            game.Wait(1f);
+            // no earlier reward is still waiting: this one opens at once
+            Assert.False(Facade.instance.HasCmd(UI_GetRewardCommand.NAME));
+            game.Click(list + "2002");
+            // the server stand-in answers a claimed mission with its reward list, 500 gold
+            Assert.NotNull(game.WaitFor(card, 3f));
+            Assert.Equal("x500", game.TextOf(card));
+            for (int i = 0; i < 20 && Facade.instance.HasCmd(UI_GetRewardCommand.NAME); i++) game.Wait(0.5f);
+            Assert.False(Facade.instance.HasCmd(UI_GetRewardCommand.NAME));
+            Assert.Null(game.Find("Canvas/DOWN/UI_GetReward"));
+            Assert.Empty(CommonDataMgr.rewardQueue);
+            game.Click("Canvas/DOWN/UI_Task/UI/top/Return");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/DOWN/UI_Task/UI"));
+        }
+
+        [Fact]
         public void J082_AClothOfTheShopOpensThePropsPanelWithItsSuitAndBuyingItPaysItsDiamonds()
         {
             const string panel = "Canvas/DOWN/UI_PropDetialPanel/UI/Content/";

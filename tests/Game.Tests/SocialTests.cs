@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using melbeVo;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -165,6 +166,32 @@ namespace Game.Tests
             Assert.Null(game.Find("Canvas/UI_Email"));
             game.Click("Canvas/UI_FriendSub/Mask");
             BackHome();
+        }
+
+        [Fact]
+        public void J042_AFriendsRoomIsRatedFromItsEvaluateBoxAndShowsTheServersNewRating()
+        {
+            VisitLily(false);
+            game.Click("Canvas/UI_VisitFriend/FriendRoom/FriendRoom");
+            Assert.NotNull(game.WaitFor("Canvas/UI_RoomFriend/UI/Evaluate", 30f));
+            game.Wait(2f);
+            Assert.Equal("4.5 (12)", game.TextOf("Canvas/UI_RoomFriend/UI/Evaluate/Text"));
+            game.Click("Canvas/UI_RoomFriend/UI/Evaluate");
+            game.Wait(2f);
+            game.Click("Canvas/UI_EvaluateStar");
+            game.Wait(2f);
+            const string main = "Canvas/UI_EvaluateStar/UI/Star/UI/Main/";
+            Assert.Equal("4.50", game.TextOf(main + "curScoreTip/Text"));
+            Assert.Equal(5, game.Get(main + "otherGrid").transform.childCount);
+            PointerInput.Click(game.Get(main + "otherGrid").transform.GetChild(3).gameObject);
+            game.Click(main + "goBtn");
+            game.Wait(3f);
+            if (game.Find(main + "CloseBtn") != null) game.Click(main + "CloseBtn");
+            game.Wait(1f);
+            Assert.EndsWith("(13)", game.TextOf("Canvas/UI_RoomFriend/UI/Evaluate/Text"));
+            game.Click("Canvas/UI_RoomFriend/UI/Back");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home/MR", 30f));
+            game.Wait(5f);
         }
 
         [Fact]

@@ -106,6 +106,10 @@ namespace Game.Tests
             // Fetched: the panel moves on to the next chapter box, not reached yet.
             Assert.NotEqual(title, game.TextOf("Canvas/DOWN/UI_PassStagePanel/bg/title"));
             Assert.Equal(ConvertDataMgr.GetTextByID("1216"), game.TextOf("Canvas/DOWN/UI_PassStagePanel/bg/state"));
+            // the chapter's reward screen waits for its own button (left open, it would hold up every later reward)
+            game.Click("Canvas/DOWN/UI_DanceReward/UI/content/cardScroll/checkBtn");
+            game.Wait(1f);
+            Assert.False(Facade.instance.HasCmd(UI_GetRewardCommand.NAME));
             game.Click("Canvas/DOWN/UI_PassStagePanel/bg/closeBtn");
             BackHome();
         }

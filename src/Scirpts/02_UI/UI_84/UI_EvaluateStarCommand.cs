@@ -31,6 +31,6 @@ public class UI_EvaluateStarCommand : CommandBasic
             mediator = new UI_EvaluateStarMediator(view, NAME);
 
             UIHelper.SetActive(true, view.gameObject);
-        });
+        }, false);
     }
 }
