@@ -80,6 +80,26 @@ namespace Game.Tests
         }
 
         /// <summary>The home scene with its screen up and no window open over it.</summary>
+        /// <summary>From home, the farm by the left menu's Farm button.</summary>
+        public void OpenFarm()
+        {
+            Wait(2f);
+            if (Find("Canvas/UI_Home/ML/MLCtr/MLList/Farm/Farm") == null) Click("Canvas/UI_Home/ML");
+            Wait(1f);
+            Click("Canvas/UI_Home/ML/MLCtr/MLList/Farm/Farm");
+            Assert.NotNull(WaitFor("Canvas/UI_FarmCtr", 20f));
+            Wait(1f);
+        }
+
+        /// <summary>From home, the room by the farm's Room button.</summary>
+        public void OpenRoom()
+        {
+            OpenFarm();
+            Click("Canvas/UI_Farm/Room");
+            Assert.NotNull(WaitFor("Canvas/UI_Room/UI/Back", 20f));
+            Wait(2f);
+        }
+
         public bool AtHome()
         {
             return GameConfig.CurWasLoadedLevelName == "HomeScene" && Find("Canvas/UI_Home") != null

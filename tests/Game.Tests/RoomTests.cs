@@ -17,15 +17,7 @@ namespace Game.Tests
         {
             this.game = game;
             game.Start();
-            game.Wait(2f);
-            if (game.Find("Canvas/UI_Home/ML/MLCtr/MLList/Farm/Farm") == null) game.Click("Canvas/UI_Home/ML");
-            game.Wait(1f);
-            game.Click("Canvas/UI_Home/ML/MLCtr/MLList/Farm/Farm");
-            Assert.NotNull(game.WaitFor("Canvas/UI_FarmCtr", 20f));
-            game.Wait(1f);
-            game.Click("Canvas/UI_Farm/Room");
-            Assert.NotNull(game.WaitFor("Canvas/UI_Room/UI/Back", 20f));
-            game.Wait(2f);
+            game.OpenRoom();
         }
 
         public void Dispose()
