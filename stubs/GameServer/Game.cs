@@ -30,11 +30,12 @@ namespace GameServer
             .Where(t => t.Namespace == "proto" && !t.IsNested && t.IsClass).ToDictionary(t => t.Name);
         static readonly string data = Text("data.json");
         // Config tables of the client that the server shares: goods and their prices, gold for
-        // diamonds, the growing time of crops, the slot (type) of clothes.
+        // diamonds, the growing time of crops, the slot (type) of clothes, the exp of a pet's levels.
         static readonly JsonArray shop = (JsonArray)JsonNode.Parse(Text("Shop.json"));
         static readonly JsonArray buyGold = (JsonArray)JsonNode.Parse(Text("BuyGold.json"));
         static readonly JsonArray farmItems = (JsonArray)JsonNode.Parse(Text("FarmItem.json"));
         static readonly JsonArray cloth = (JsonArray)JsonNode.Parse(Text("Cloth.json"));
+        static readonly JsonArray petLevels = (JsonArray)JsonNode.Parse(Text("PetLevel.json"));
         // Responses whose type is named after their request's type, not the command.
         static readonly Dictionary<int, string> irregular = new Dictionary<int, string>
         {

@@ -142,7 +142,7 @@ namespace GameServer
                     {
                         long added = Math.Min(100, Num(fed["val"]) + Num(gain["val"])) - Num(fed["val"]);
                         fed["val"] = Num(fed["val"]) + added;
-                        ActivePet(s)["exp"] = Num(ActivePet(s)["exp"]) + added * Num(gain["exp"]);
+                        AddPetExp(ActivePet(s), added * Num(gain["exp"]));
                     }
                     rsp["item"] = Item(s, id);
                     break;
@@ -150,7 +150,7 @@ namespace GameServer
                 case CMD_PLAYER.TOUCH_PET_REQ:
                 {
                     JsonObject pet = ActivePet(s);
-                    if (pet != null) pet["exp"] = Num(pet["exp"]) + Decode<TOUCH_PET_REQ>(payload).pet_exp;
+                    if (pet != null) AddPetExp(pet, Decode<TOUCH_PET_REQ>(payload).pet_exp);
                     break;
                 }
                 case CMD_PLAYER.ACTIVE_PET_REQ:
@@ -496,7 +496,6 @@ namespace GameServer
                     {
                         JsonObject finish = (JsonObject)Resolve(s, "@arena_finish");
                         foreach (KeyValuePair<string, JsonNode> kv in Scores(s)) finish[kv.Key] = kv.Value?.DeepClone();
-                        GiveAll(s, finish["reward_list"]);
                         notices.Add(Sync(s, "FINISH", finish, 1000));
                     }
                     break;
@@ -740,6 +739,18 @@ namespace GameServer
                     rsp["evaluate_grade"] = nest["evaluate_grade"].DeepClone();
                     break;
                 }
+            }
+        }
+
+        // The pet's exp rises by add; each time it reaches its level's exp (PetLevel.json), the pet is a level higher.
+        static void AddPetExp(JsonObject pet, long add)
+        {
+            pet["exp"] = Num(pet["exp"]) + add;
+            JsonNode level;
+            while ((level = petLevels.FirstOrDefault(l => Num(l["id"]) == Num(pet["lev"]))) != null && Num(pet["exp"]) >= Num(level["levelExp"]))
+            {
+                pet["exp"] = Num(pet["exp"]) - Num(level["levelExp"]);
+                pet["lev"] = Num(pet["lev"]) + 1;
             }
         }
 

@@ -16,6 +16,7 @@ namespace UnityEngine
             ["UI_DailyTask"] = new Dictionary<string, string[]> { ["UI/bg/center1/Scroll/Viewport/Grid"] = Rows(4) },
             ["UI_MyAction"] = new Dictionary<string, string[]> { ["danceParent/Detial/petDetial/aboutStar"] = Rows(5) },
             ["UI_PassFriend"] = new Dictionary<string, string[]> { ["itemGO/leftParent"] = Rows(3) },
+            ["UI_Battle"] = new Dictionary<string, string[]> { ["BattleSkillTab/BattleSkillCtr/flyPoint"] = Rows(8) },
             ["UI_ChatRoom"] = new Dictionary<string, string[]> { ["Tab"] = new[] { "tabLeft", "tabMid", "tabRight" } },
         };
 

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The arena and its screens: modes, matching, arena rank, PVP challenge; the leader board (J027, J065, J130, J138, J010).</summary>
+    /// <summary>The arena and its screens: modes, matching and the PVP battle, arena rank, PVP challenge; the leader board (J027, J065, J002, J130, J138, J010).</summary>
     [Collection("Game")]
     public class ArenaTests
     {
@@ -211,6 +211,36 @@ namespace Game.Tests
             Assert.NotNull(game.Find("Canvas/UI_BattleResultForPVE/bg/friendList/UI_PassFriend"));
 
             game.Click("Canvas/DOWN/PVEFail/PVEFail/backHome/backHomeNormal");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Arena/UI/top/Return/Return", 20f));
+            game.Wait(1f);
+            CloseArena();
+        }
+
+        [Fact]
+        public void J002_J132_MatchedPvpBattlePlaysTheServersRoundsThenShowsTheScoresAndResult()
+        {
+            OpenMatch();
+            game.Click("Canvas/UI_Match/UI/other/Bottom/MatchBtn");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Battle/topScore/DoubleScoreCtr/Scoresbar1/EnemyHead/name", 60f));
+            Assert.Equal(Enum_BattleType.DoublePVP, ((GameProxy)Facade.instance.GetProxy(GameCommand.NAME)).curBattleType);
+            // The dealt cards: one for each open card slot.
+            Assert.NotNull(game.WaitFor("Canvas/UI_Battle/BattleSkillTab/BattleSkillCtr/toSelfCard/ToMySelf/toSelfGrid/Card3/skillItem", 20f));
+            string oppo = "Canvas/UI_Battle/topScore/DoubleScoreCtr/Scoresbar1/EnemyHead/name";
+            for (int i = 0; i < 100 && game.TextOf(oppo) == ""; i++) game.Wait(0.5f);
+            Assert.Equal("Coco", game.TextOf(oppo));
+
+            // Three rounds (the server's prepare and perform phases, the client's score), then the result.
+            Assert.NotNull(game.WaitFor("Canvas/UI_BattleResultScore/bg", 4000f));
+            Assert.Equal(4, game.Get("Canvas/UI_BattleResultScore/bg/Scroll/Grid").transform.childCount);
+            Assert.Equal("+50", game.TextOf("Canvas/UI_BattleResultForPVP/bg/medal/addNum"));
+            Assert.Equal("1400", game.TextOf("Canvas/UI_BattleResultForPVP/bg/medal/Num"));
+            game.Click("Canvas/UI_BattleResultScore/bg");
+            Assert.NotNull(game.WaitFor("Canvas/UI_BattleResultForPVP/bg/PVPWin/pvpOkBtn", 30f));
+            // The matched opponent's level and grade.
+            Assert.Equal("Lv.20", game.TextOf("Canvas/UI_BattleResultForPVP/bg/second/third/frontDetial/enemy/UI_MatchItem/playerLV").Trim());
+            Assert.Equal(ConvertDataMgr.GetTextByID("1329", ConvertDataMgr.GetTextByID(DataBase.GetData<PvpVO>("3").name9.ToString())), game.TextOf("Canvas/UI_BattleResultForPVP/bg/second/title/Text"));
+
+            game.Click("Canvas/UI_BattleResultForPVP/bg/PVPWin/pvpOkBtn");
             Assert.NotNull(game.WaitFor("Canvas/UI_Arena/UI/top/Return/Return", 20f));
             game.Wait(1f);
             CloseArena();

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The pet screens reached from home: the pet model, cards, work and its notes, making and buying in the room, the outfit change before a stage, the trainer's check (issue 14).</summary>
+    /// <summary>The pet screens reached from home: the pet model, cards, work and its notes, making and buying in the room, the outfit change before a stage, the trainer's check, feeding and the level-up (issue 14).</summary>
     [Collection("Game")]
     public class PetScreensTests
     {
@@ -242,6 +242,37 @@ namespace Game.Tests
         }
 
         // The stage select's outfit change, pressed until that pet is the active one; home again after.
+        [Fact]
+        public void J064_FeedingPastTheLevelsExpRaisesThePetsLevelWithTheLevelUpScreen()
+        {
+            ChangePet(300003); // Kiki: 280 of the 300 exp of her level 3
+            game.Wait(1.1f);
+            if (game.Find("Canvas/UI_Home/BC/Raise") == null)
+            {
+                game.Click("Canvas/UI_Home/BC");
+                game.Wait(1.1f);
+            }
+            game.Click("Canvas/UI_Home/BC/Raise");
+            Assert.NotNull(game.WaitFor("Canvas/UI_RaisePet/UI/Ctr/Food/Food", 10f));
+            game.Wait(1f);
+            game.Click("Canvas/UI_RaisePet/UI/Ctr/Food/Food");
+            string food = "Canvas/UI_DoRaise/UI/Bottom/Scroll/Viewport/Content/Food0/Item";
+            Assert.NotNull(game.WaitFor(food + "/Img/Icon", 10f));
+            game.Wait(2f);
+
+            Assert.True(PointerInput.Drag(game.Get(food), new Vector2(0, 400)));
+            Assert.NotNull(game.WaitFor("Canvas/UP/UI_LevUp/UI/Mid/Pet/Attr", 30f));
+            Assert.Equal(4, GameProxy.m_PlayerInfo.playervo.pet.lev);
+            Assert.Equal(30, GameProxy.m_PlayerInfo.playervo.pet.exp);
+            for (int i = 0; i < 100 && game.Find("Canvas/UP/UI_LevUp") != null; i++) game.Wait(0.2f);
+            Assert.Null(game.Find("Canvas/UP/UI_LevUp"));
+
+            Assert.NotNull(game.WaitFor("Canvas/UI_DoRaise/UI/CloseBtn", 15f));
+            Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
+            Close("Canvas/UI_RaisePet/UI/ExitRaise", "Canvas/UI_RaisePet/UI");
+            ChangePet(300001);
+        }
+
         void ChangePet(uint pet)
         {
             game.Wait(1.1f);

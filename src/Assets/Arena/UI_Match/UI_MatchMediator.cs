@@ -1,7 +1,7 @@
 namespace melbeVo
 {
     /// <summary>
-    /// 斗舞匹配: 匹配成功 (MatchOk) 后进入斗舞的战斗场景
+    /// 斗舞匹配: 匹配成功 (MatchOk) 后记下对手, 进入斗舞的战斗场景
     /// </summary>
     public class UI_MatchMediator : MediatorBasic
     {
@@ -30,6 +30,14 @@ namespace melbeVo
 
         private bool MatchOk(object[] args)
         {
+            proto.ARENA_BATTLE_SYNC_NOTICE.FIGHTER _oppo = (proto.ARENA_BATTLE_SYNC_NOTICE.FIGHTER)args[0];
+            gameproxy().enemyPetBattleData = new PetBasicAttribateData();
+            gameproxy().enemyPetBattleData.accountName = _oppo.nickname;
+            gameproxy().enemyPetBattleData.avatarIcon = _oppo.headurl;
+            gameproxy().enemyPetBattleData.medal = _oppo.score;
+            gameproxy().enemyPetBattleData.grade = _oppo.grade;
+            gameproxy().enemyPetBattleData.sex = _oppo.sex;
+            gameproxy().enemyPetBattleData.lev = _oppo.lev;
             StageItemData _stage = gameproxy().curSelectStageItemData;
             string _scene_id = _stage != null ? _stage.stageVoData.sceneId.ToString() : arenaSceneID();
             CommonDataMgr.RegisterBattle(_scene_id);

@@ -3,7 +3,8 @@ using UnityEngine;
 namespace melbeVo
 {
     /// <summary>
-    /// 战斗结算: 战斗场景执行它后, 结算数据备好时 (ShowCalculate) 打开 PVP 或 PVE 的结算界面
+    /// 战斗结算: 战斗场景执行它后, 结算数据备好时 (ShowCalculate) 打开 PVP 或 PVE 的结算界面;
+    /// 结算界面要显示得分详情时 (BattleResult_ShowScoreList) 打开它, 点击后关闭并通知结算界面 (BattleResult_HideScoreList)
     /// </summary>
     public class UI_BattleResultCommand : CommandBasic
     {
@@ -14,18 +15,26 @@ namespace melbeVo
 
         private ViewBasic _view;
 
+        private UI_BattleResultScore _score;
+
         public override void OnCreate()
         {
             proxy = new UI_BattleResultProxy(NAME);
             facade.AddEvent(Event_Enum.ShowCalculate.ToString(), ShowCalculate);
+            facade.AddEvent(Event_Enum.BattleResult_ShowScoreList.ToString(), ShowScoreList);
         }
 
         protected override void OnDispose()
         {
             facade.RemoveEvent(Event_Enum.ShowCalculate.ToString(), ShowCalculate);
+            facade.RemoveEvent(Event_Enum.BattleResult_ShowScoreList.ToString(), ShowScoreList);
             if (_view != null)
             {
                 Object.Destroy(_view.gameObject);
+            }
+            if (_score != null)
+            {
+                Object.Destroy(_score.gameObject);
             }
         }
 
@@ -60,6 +69,25 @@ namespace melbeVo
                 }
             }, false);
             return true;
+        }
+
+        private bool ShowScoreList(object[] args)
+        {
+            BattleResultScoreData _data = ((BattleProxy)facade.GetProxy(BattleCommand.NAME)).battleResultData.resultScoreData;
+            CommonDataMgr.createPrefab(GameConfig.CANVAS.gameObject, Enum_Bundle.ui_bundle.ToString(), "UI_BattleResultScore", (GameObject x) =>
+            {
+                _score = UGUItools.addCompTo<UI_BattleResultScore>(x, null);
+                _score.InitData(_data);
+                UIHelper.OnClick(HideScoreList, x.transform.FindChild("bg").gameObject);
+            }, false);
+            return true;
+        }
+
+        private void HideScoreList(GameObject go)
+        {
+            Object.Destroy(_score.gameObject);
+            _score = null;
+            facade.DispatchEvent(new GameEvent(Event_Enum.BattleResult_HideScoreList.ToString()));
         }
     }
 }
