@@ -1,6 +1,7 @@
 // Stand-in for Unity's Animator and Animation (the engine is not part of this project): no clips or
 // state machines are held here, so an Animator keeps its parameters and the state last played,
-// whose normalized time advances on the frames as a clip of one second would.
+// whose normalized time advances on the frames as a clip of one second would. Of the pets' animator
+// controller only the moves that the code waits for are kept: the state a value of "ActID" takes it to.
 using System.Collections.Generic;
 using System.Text;
 
@@ -22,6 +23,9 @@ namespace UnityEngine
     {
         const float ClipLength = 1f;
         static readonly List<Animator> animators = new List<Animator>();
+        static readonly int actID = StringToHash("ActID");
+        // ActID value -> state: Stand2HomeShow -> HomeShow, Move -> MoveTree.
+        static readonly Dictionary<int, string> actStates = new Dictionary<int, string> { [9] = "HomeShow", [50] = "MoveTree" };
 
         readonly Dictionary<int, float> parameters = new Dictionary<int, float>();
         AnimatorStateInfo state;
@@ -48,8 +52,12 @@ namespace UnityEngine
         /// <summary>True once the animator has been active.</summary>
         public bool isInitialized { get { return awoken; } }
 
-        public void SetInteger(string name, int value) { parameters[StringToHash(name)] = value; }
-        public void SetInteger(int id, int value) { parameters[id] = value; }
+        public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
+        public void SetInteger(int id, int value)
+        {
+            parameters[id] = value;
+            if (id == actID && actStates.TryGetValue(value, out string stateName)) Play(stateName);
+        }
         public void SetFloat(string name, float value) { parameters[StringToHash(name)] = value; }
         public float GetFloat(string name) { return parameters.TryGetValue(StringToHash(name), out float v) ? v : 0f; }
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }

@@ -125,7 +125,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J020_J021_J098_TheStoryOffersItsPetsAndThePetChosenAndNamedGoesHome()
+        public void J020_J021_J051_J098_TheStoryOffersItsPetsAndThePetChosenAndNamedGoesHome()
         {
             // What the sign-in does for an account without a pet (the sign-in itself locks after the first one).
             game.Wait(5f);
@@ -153,10 +153,17 @@ namespace Game.Tests
             game.Type("Canvas/UI_Story2/SetName/InName", name);
             game.Click("Canvas/UI_Story2/SetName/OK");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
+            // The pet comes home: its home show ends in its own line on the get-pet screen, which then closes.
+            Assert.NotNull(game.WaitFor("Canvas/UP/UI_GetPet/Mask/PetDialog", 15f));
+            string line = ConvertDataMgr.GetTextByID(DataBase.GetData<PetShowVO>(mine.id.ToString()).dialog);
+            Assert.False(string.IsNullOrEmpty(line));
+            Assert.Equal(line, game.TextOf("Canvas/UP/UI_GetPet/Mask/PetDialog/Image/Text"));
             game.Wait(3f);
             Assert.Equal(mine.id, GameProxy.m_PlayerInfo.playervo.pet.id);
             Assert.Equal(name, GameProxy.m_PlayerInfo.playervo.pet.name);
             Assert.Null(game.Find("Story2Scene"));
+            Assert.Null(game.Find("Canvas/UP/UI_GetPet"));
+            Assert.False(Facade.instance.HasCmd(UI_GetPetCommand.NAME));
             Assert.True(game.AtHome());
         }
 
