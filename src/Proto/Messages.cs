@@ -776,6 +776,8 @@ namespace proto
         [ProtoMember(2)] public List<Equip> equip_list = new List<Equip>();
         [ProtoMember(3)] public List<uint> theme_list = new List<uint>();
         [ProtoMember(4)] public Player diff_player;
+        [ProtoMember(5)] public int pet_ticket;
+        [ProtoMember(6)] public List<Pet> pet_list = new List<Pet>();
     }
 
     [ProtoContract]

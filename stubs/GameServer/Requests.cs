@@ -300,6 +300,14 @@ namespace GameServer
                     rsp["res_list"] = new JsonArray(new JsonObject { ["id"] = resId, ["amount"] = amount });
                     if (resId / 100000 == 4) rsp["equip_list"] = new JsonArray(new JsonObject { ["id"] = resId, ["viewed"] = false });
                     if (resId / 100000 == 8) rsp["theme_list"] = new JsonArray(resId);
+                    if (resId / 100000 == 3)
+                    {
+                        JsonObject pets = (JsonObject)s["QUERY_PETS_RSP"];
+                        long bought = Num(pets["pet_ticket"]) + 1;
+                        pets["pet_ticket"] = bought;
+                        rsp["pet_ticket"] = bought;
+                        rsp["pet_list"] = "@pets";
+                    }
                     break;
                 }
                 case CMD_PLAYER.ORDER_MISSION_COMMIT_REQ:

@@ -223,15 +223,16 @@ namespace Game.Tests
             game.Wait(1f);
             Assert.Equal("Power: 320", game.TextOf(ui + "Center/aboutDogLeft/power"));
 
-            // the pets by power, the active one skipped: Bobo, Kiki, then Lucky again
+            // the pets by power, the active one skipped: Bobo, Kiki (then a pet bought since, if any), then Lucky again
             List<string> powers = new List<string>();
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < 4 && (i == 0 || GameProxy.m_PlayerInfo.playervo.pet.id != 300001); i++)
             {
                 game.Click(ui + "Bottom/change");
                 game.Wait(1f);
                 powers.Add(game.TextOf(ui + "Center/aboutDogLeft/power"));
             }
-            Assert.Equal(new[] { "Power: 210", "Power: 150", "Power: 320" }, powers);
+            Assert.Equal(new[] { "Power: 210", "Power: 150" }, powers.Take(2));
+            Assert.Equal("Power: 320", powers.Last());
             Assert.Equal(300001u, GameProxy.m_PlayerInfo.playervo.pet.id);
 
             game.Click(ui + "Top/close/close");
@@ -270,6 +271,37 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor("Canvas/UI_DoRaise/UI/CloseBtn", 15f));
             Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
             Close("Canvas/UI_RaisePet/UI/ExitRaise", "Canvas/UI_RaisePet/UI");
+            ChangePet(300001);
+        }
+
+        [Fact]
+        public void J074_J051_BuyingALockedPetNamesItAndBringsItHomeOnTheGetPetScreen()
+        {
+            game.Wait(1.1f);
+            game.Click("Canvas/UI_Home/ML/PetInfo/PetInfo");
+            Assert.NotNull(game.WaitFor(PetInfo + "Exit", 10f));
+            game.Wait(1f);
+            // A pet not adopted yet: the times one was bought, its price in diamonds.
+            Photo(ConvertDataMgr.CheckPetName(300004, string.Empty));
+            string locked = "Canvas/UI_PetInfo/UI/Info/InfoPanel/Locked/";
+            Assert.Equal(ConvertDataMgr.GetTextByID("288"), game.TextOf(locked + "title"));
+            Assert.Equal(ConvertDataMgr.GetTextByID("289", "1"), game.TextOf(locked + "title1"));
+            Assert.Equal("600", game.TextOf(locked + "diamondBtn/Num"));
+            int diamonds = GameProxy.m_PlayerInfo.playervo.diamond;
+            game.Click(locked + "diamondBtn");
+
+            // Bought: the new pet is named, the pet info closes and the get-pet screen brings the pet home with its line.
+            Assert.NotNull(game.WaitFor("Canvas/UP/UI_SetName/UI/OkBtn", 10f));
+            game.Type("Canvas/UP/UI_SetName/UI/InputField", "Poppy");
+            game.Click("Canvas/UP/UI_SetName/UI/OkBtn");
+            Assert.NotNull(game.WaitFor("Canvas/UP/UI_GetPet/Mask/PetDialog", 20f));
+            Assert.Equal(ConvertDataMgr.GetTextByID(DataBase.GetData<PetShowVO>("300004").dialog), game.TextOf("Canvas/UP/UI_GetPet/Mask/PetDialog/Image/Text"));
+            Assert.Null(game.Find("Canvas/UI_PetInfo"));
+            for (int i = 0; i < 50 && game.Find("Canvas/UP/UI_GetPet") != null; i++) game.Wait(0.2f);
+            Assert.Null(game.Find("Canvas/UP/UI_GetPet"));
+            Assert.Equal(300004u, GameProxy.m_PlayerInfo.playervo.pet.id);
+            Assert.Equal("Poppy", GameProxy.m_PlayerInfo.playervo.pet.name);
+            Assert.Equal(diamonds - 600, GameProxy.m_PlayerInfo.playervo.diamond);
             ChangePet(300001);
         }
 

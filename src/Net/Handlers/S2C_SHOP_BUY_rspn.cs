@@ -15,6 +15,10 @@ namespace melbeVo.Net
             GameProxy.m_PlayerInfo.RefreshThemeList(rsp.theme_list);
             facade.DispatchEvent(new GameEvent(Event_Enum.Game_ProcessDiffPlayer.ToString(), rsp.diff_player));
             facade.DispatchEvent(new GameEvent(Event_Enum.Shop_Buy_rsp.ToString(), rsp));
+            if (rsp.pet_list.Count > 0)
+            {
+                facade.DispatchEvent(new GameEvent(Event_Enum.Pet_Buy_rsp.ToString(), rsp.pet_ticket, rsp.pet_list));
+            }
         }
     }
 }
