@@ -177,6 +177,28 @@ namespace Game.Tests
             return text != null ? text.text : null;
         }
 
+        /// <summary>A close button (close buttons take one click in half a second); the screen is gone after.</summary>
+        public void Close(string button, string screen)
+        {
+            Wait(0.6f);
+            Click(button);
+            for (int i = 0; i < 50 && Find(screen) != null; i++) Wait(0.1f);
+            Assert.Null(Find(screen));
+        }
+
+        /// <summary>The text at path under each active child of list.</summary>
+        public List<string> Texts(string list, string path)
+        {
+            List<string> texts = new List<string>();
+            foreach (Transform child in Get(list).transform)
+            {
+                Transform t = child.Find(path);
+                Text text = t != null && child.gameObject.activeSelf ? t.GetComponent<Text>() : null;
+                if (text != null) texts.Add(text.text);
+            }
+            return texts;
+        }
+
         public void Dispose()
         {
             if (server == null) return;

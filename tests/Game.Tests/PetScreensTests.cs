@@ -38,27 +38,6 @@ namespace Game.Tests
             return game.WaitFor(opens, 20f);
         }
 
-        void Close(string button, string screen)
-        {
-            game.Wait(0.6f);
-            game.Click(button);
-            for (int i = 0; i < 50 && game.Find(screen) != null; i++) game.Wait(0.1f);
-            Assert.Null(game.Find(screen));
-        }
-
-        // The text at path under each active child of list.
-        List<string> Texts(string list, string path)
-        {
-            List<string> texts = new List<string>();
-            foreach (Transform child in game.Get(list).transform)
-            {
-                Transform t = child.Find(path);
-                UnityEngine.UI.Text text = t != null && child.gameObject.activeSelf ? t.GetComponent<UnityEngine.UI.Text>() : null;
-                if (text != null) texts.Add(text.text);
-            }
-            return texts;
-        }
-
         // Clicks the pet info's photo of the pet with that name.
         void Photo(string name)
         {
@@ -79,7 +58,7 @@ namespace Game.Tests
                 game.Click("Canvas/UI_Home/ML/PetInfo/PetInfo");
                 Assert.NotNull(game.WaitFor(Model + "Bip001", 10f));
                 game.Wait(1f);
-                if (i == 0) Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+                if (i == 0) game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
             }
             string name = "Canvas/UI_YardCloth/MC/Common/NameSex/Name";
             Assert.Equal("Lucky", game.TextOf(name));
@@ -91,7 +70,7 @@ namespace Game.Tests
             Assert.Single(game.Get(Model.TrimEnd('/')).transform.parent.Cast<Transform>());
             Photo("Lucky");
             Assert.Equal("Lucky", game.TextOf(name));
-            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
@@ -101,7 +80,7 @@ namespace Game.Tests
             Assert.NotNull(HomeMenu("Action/Action", action + "Detial/petDetial/totalLv"));
             game.Wait(1f);
             Assert.Equal("Total level: 6", game.TextOf(action + "Detial/petDetial/totalLv"));
-            Assert.Equal(new[] { "Green:1/1", "Blue:1/1", "Purple:1/1" }, Texts(action + "Detial/petDetial/aboutStar", "greenCard"));
+            Assert.Equal(new[] { "Green:1/1", "Blue:1/1", "Purple:1/1" }, game.Texts(action + "Detial/petDetial/aboutStar", "greenCard"));
 
             game.Click(action + "cardBottom/ForPage/outScroll/Content/200001");
             Assert.Equal("2/2", game.TextOf(action + "Detial/actionDetial/update/tiao/Text"));
@@ -109,8 +88,8 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_Actionupdate/UI/AboutScore/score", 10f));
             game.Wait(1f);
             Assert.StartsWith("Lv.2", game.TextOf(action + "Detial/actionDetial/actionName"));
-            Close("Canvas/DOWN/UI_Actionupdate", "Canvas/DOWN/UI_Actionupdate");
-            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close("Canvas/DOWN/UI_Actionupdate", "Canvas/DOWN/UI_Actionupdate");
+            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
 
         // The farm's Work button: the farm scene's screen leads to the work screen.
@@ -125,7 +104,7 @@ namespace Game.Tests
 
         void CloseWork()
         {
-            Close(Work + "bg/Return", "Canvas/UI_Work/UI");
+            game.Close(Work + "bg/Return", "Canvas/UI_Work/UI");
             game.Wait(1f);
             game.Click("Canvas/UI_Farm/Home");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
@@ -136,8 +115,8 @@ namespace Game.Tests
         public void J114_WorkListsThePetsAndHelpersAndCollectingEmptiesTheTreasury()
         {
             OpenWork();
-            Assert.Equal(new[] { "Lucky", "Bobo" }, Texts(Work + "Pet/ScrollView/Viewport/Content", "itemParent/Name").FindAll(t => t != ""));
-            Assert.Equal(2, Texts(Work + "Friend/Content", "itemParent/Lev").FindAll(t => t != "").Count);
+            Assert.Equal(new[] { "Lucky", "Bobo" }, game.Texts(Work + "Pet/ScrollView/Viewport/Content", "itemParent/Name").FindAll(t => t != ""));
+            Assert.Equal(2, game.Texts(Work + "Friend/Content", "itemParent/Lev").FindAll(t => t != "").Count);
             Assert.Equal("1200", game.TextOf(Work + "Gold/Num"));
 
             game.Click(Work + "GetBtn");
@@ -155,10 +134,10 @@ namespace Game.Tests
             string content = "Canvas/UI_WorkNote/UI/ScrollView/Viewport/Content";
             Assert.NotNull(game.WaitFor(content + "/ItemPrefab", 10f));
             game.Wait(1f);
-            List<string> notes = Texts(content, "des");
+            List<string> notes = game.Texts(content, "des");
             Assert.Equal(3, notes.Count);
             Assert.Contains(notes, n => n.Contains("Lily") && n.Contains("120"));
-            Close("Canvas/UI_WorkNote/UI/DownBtn", "Canvas/UI_WorkNote/UI");
+            game.Close("Canvas/UI_WorkNote/UI/DownBtn", "Canvas/UI_WorkNote/UI");
             CloseWork();
         }
 
@@ -182,7 +161,7 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor(tips + "DownBtn", 10f));
             game.Wait(1f);
             Assert.Equal("Sofa", game.TextOf(tips + "name"));
-            Assert.Equal("<color=#d92213>3</color>/5", Texts(tips + "ScrollView/Viewport/Content", "Progress")[0]);
+            Assert.Equal("<color=#d92213>3</color>/5", game.Texts(tips + "ScrollView/Viewport/Content", "Progress")[0]);
             game.Click(tips + "DownBtn");
             Assert.NotNull(game.WaitFor("Canvas/UI_CombineBuy/UI/diamondBtn", 10f));
             game.Wait(1f);
@@ -190,7 +169,7 @@ namespace Game.Tests
             game.Click("Canvas/UI_CombineBuy/UI/diamondBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_CombineBuy/UI"));
-            Assert.Equal("<color=green>5</color>/5", Texts(tips + "ScrollView/Viewport/Content", "Progress")[0]);
+            Assert.Equal("<color=green>5</color>/5", game.Texts(tips + "ScrollView/Viewport/Content", "Progress")[0]);
 
             string sofa = "Canvas/UI_Combine/UI/ScrollView/Viewport/Content/1500005/notEmpty/word";
             Assert.Equal("已拥有：0", game.TextOf(sofa));
@@ -198,7 +177,7 @@ namespace Game.Tests
             game.Wait(1f);
             Assert.Equal("已拥有：1", game.TextOf(sofa));
 
-            Close("Canvas/UI_Combine/UI/CloseBtn", "Canvas/UI_Combine/UI");
+            game.Close("Canvas/UI_Combine/UI/CloseBtn", "Canvas/UI_Combine/UI");
             game.Wait(1f);
             game.Click("Canvas/UI_Room/UI/Back");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
@@ -208,18 +187,7 @@ namespace Game.Tests
         [Fact]
         public void J028_TheStagesOutfitChangeActivatesTheNextPetAndComesRoundAgain()
         {
-            game.Wait(1.1f);
-            if (game.Find("Canvas/UI_Home/BC/Battle") == null)
-            {
-                game.Click("Canvas/UI_Home/BC");
-                game.Wait(1.1f);
-            }
-            game.Click("Canvas/UI_Home/BC/Battle");
-            Assert.NotNull(game.WaitFor("Canvas/StageScene/chapter_1/UI_StagePointItem", 15f));
-            game.Wait(1f);
-            game.Get("Canvas/StageScene/chapter_1/UI_StagePointItem").GetComponent<UI_StagePointItem>().OnMouseUpAsButton();
-            string ui = "Canvas/UI_Stageselect/UI/";
-            Assert.NotNull(game.WaitFor(ui + "Bottom/change/canUse", 10f));
+            string ui = OpenStageSelect();
             game.Wait(1f);
             Assert.Equal("Power: 320", game.TextOf(ui + "Center/aboutDogLeft/power"));
 
@@ -235,31 +203,15 @@ namespace Game.Tests
             Assert.Equal("Power: 320", powers.Last());
             Assert.Equal(300001u, GameProxy.m_PlayerInfo.playervo.pet.id);
 
-            game.Click(ui + "Top/close/close");
-            game.Wait(1f);
-            game.Click("Canvas/UI_Stage/top/BackHome/BackHome");
-            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
+            CloseStageSelect(ui);
             game.Wait(1f);
         }
 
-        // The stage select's outfit change, pressed until that pet is the active one; home again after.
         [Fact]
         public void J064_FeedingPastTheLevelsExpRaisesThePetsLevelWithTheLevelUpScreen()
         {
             ChangePet(300003); // Kiki: 280 of the 300 exp of her level 3
-            game.Wait(1.1f);
-            if (game.Find("Canvas/UI_Home/BC/Raise") == null)
-            {
-                game.Click("Canvas/UI_Home/BC");
-                game.Wait(1.1f);
-            }
-            game.Click("Canvas/UI_Home/BC/Raise");
-            Assert.NotNull(game.WaitFor("Canvas/UI_RaisePet/UI/Ctr/Food/Food", 10f));
-            game.Wait(1f);
-            game.Click("Canvas/UI_RaisePet/UI/Ctr/Food/Food");
-            string food = "Canvas/UI_DoRaise/UI/Bottom/Scroll/Viewport/Content/Food0/Item";
-            Assert.NotNull(game.WaitFor(food + "/Img/Icon", 10f));
-            game.Wait(2f);
+            string food = OpenFood();
 
             Assert.True(PointerInput.Drag(game.Get(food), new Vector2(0, 400)));
             Assert.NotNull(game.WaitFor("Canvas/UP/UI_LevUp/UI/Mid/Pet/Attr", 30f));
@@ -269,8 +221,8 @@ namespace Game.Tests
             Assert.Null(game.Find("Canvas/UP/UI_LevUp"));
 
             Assert.NotNull(game.WaitFor("Canvas/UI_DoRaise/UI/CloseBtn", 15f));
-            Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
-            Close("Canvas/UI_RaisePet/UI/ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
+            game.Close("Canvas/UI_RaisePet/UI/ExitRaise", "Canvas/UI_RaisePet/UI");
             ChangePet(300001);
         }
 
@@ -305,7 +257,8 @@ namespace Game.Tests
             ChangePet(300001);
         }
 
-        void ChangePet(uint pet)
+        // The first stage's select screen, from home's bottom menu (home buttons take one click a second).
+        string OpenStageSelect()
         {
             game.Wait(1.1f);
             if (game.Find("Canvas/UI_Home/BC/Battle") == null)
@@ -319,25 +272,20 @@ namespace Game.Tests
             game.Get("Canvas/StageScene/chapter_1/UI_StagePointItem").GetComponent<UI_StagePointItem>().OnMouseUpAsButton();
             string ui = "Canvas/UI_Stageselect/UI/";
             Assert.NotNull(game.WaitFor(ui + "Bottom/change/canUse", 10f));
-            for (int i = 0; i < 3 && GameProxy.m_PlayerInfo.playervo.pet.id != pet; i++)
-            {
-                game.Wait(1f);
-                game.Click(ui + "Bottom/change");
-                game.Wait(1f);
-            }
-            Assert.Equal(pet, GameProxy.m_PlayerInfo.playervo.pet.id);
-            game.Wait(1f);
+            return ui;
+        }
+
+        void CloseStageSelect(string ui)
+        {
             game.Click(ui + "Top/close/close");
             game.Wait(1f);
             game.Click("Canvas/UI_Stage/top/BackHome/BackHome");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
-            game.Wait(2f);
         }
 
-        [Fact]
-        public void J073_DraggingAFoodOntoThePetFloatsItsExpAboveThePetAndRaisesHunger()
+        // The raise screen's food, from home's bottom menu: the first food's item.
+        string OpenFood()
         {
-            ChangePet(300002); // Bobo: the feed changes her hunger, not the first pet's
             game.Wait(1.1f);
             if (game.Find("Canvas/UI_Home/BC/Raise") == null)
             {
@@ -351,6 +299,30 @@ namespace Game.Tests
             string food = "Canvas/UI_DoRaise/UI/Bottom/Scroll/Viewport/Content/Food0/Item";
             Assert.NotNull(game.WaitFor(food + "/Img/Icon", 10f));
             game.Wait(2f);
+            return food;
+        }
+
+        // The stage select's outfit change, pressed until that pet is the active one; home again after.
+        void ChangePet(uint pet)
+        {
+            string ui = OpenStageSelect();
+            for (int i = 0; i < 3 && GameProxy.m_PlayerInfo.playervo.pet.id != pet; i++)
+            {
+                game.Wait(1f);
+                game.Click(ui + "Bottom/change");
+                game.Wait(1f);
+            }
+            Assert.Equal(pet, GameProxy.m_PlayerInfo.playervo.pet.id);
+            game.Wait(1f);
+            CloseStageSelect(ui);
+            game.Wait(2f);
+        }
+
+        [Fact]
+        public void J073_DraggingAFoodOntoThePetFloatsItsExpAboveThePetAndRaisesHunger()
+        {
+            ChangePet(300002); // Bobo: the feed changes her hunger, not the first pet's
+            string food = OpenFood();
             Assert.Equal("50%", game.TextOf("Canvas/UI_DoRaise/UI/TR/Attr/Food/Num"));
             int held = int.Parse(game.TextOf(food + "/HaveNum"));
 
@@ -365,8 +337,8 @@ namespace Game.Tests
             Assert.Equal("60%", game.TextOf("Canvas/UI_DoRaise/UI/TR/Attr/Food/Num"));
             Assert.Null(game.Find("Canvas/UI_PetAddExp/exp"));
 
-            Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
-            Close("Canvas/UI_RaisePet/UI/ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
+            game.Close("Canvas/UI_RaisePet/UI/ExitRaise", "Canvas/UI_RaisePet/UI");
             ChangePet(300001);
         }
 

@@ -45,28 +45,6 @@ namespace Game.Tests
             return go;
         }
 
-        // A close button (close buttons take one click in half a second).
-        void Close(string button, string screen)
-        {
-            game.Wait(0.6f);
-            game.Click(button);
-            for (int i = 0; i < 50 && game.Find(screen) != null; i++) game.Wait(0.1f);
-            Assert.Null(game.Find(screen));
-        }
-
-        // The text at path under each child of list.
-        List<string> Texts(string list, string path)
-        {
-            List<string> texts = new List<string>();
-            foreach (Transform child in game.Get(list).transform)
-            {
-                Transform t = child.Find(path);
-                UnityEngine.UI.Text text = t != null && child.gameObject.activeSelf ? t.GetComponent<UnityEngine.UI.Text>() : null;
-                if (text != null) texts.Add(text.text);
-            }
-            return texts;
-        }
-
         [Fact]
         public void J074_PetInfoShowsTheActivePetAndSwitchesToAnother()
         {
@@ -81,7 +59,7 @@ namespace Game.Tests
             Assert.Equal("Bobo", game.TextOf("Canvas/UI_YardCloth/MC/Common/NameSex/Name"));
             PointerInput.Click(photos.GetChild(0).gameObject);
             game.Wait(1f);
-            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
@@ -89,9 +67,9 @@ namespace Game.Tests
         {
             OpenPetInfo("Train", "Canvas/UI_Train/MC/Mid/potionBtn");
             string grid = "Canvas/UI_Train/MC/Mid/UI_PropertyInfo/grid";
-            Assert.Equal(new[] { "Domineering", "Cool", "Clever", "Naughty", "Cute", "Gentle" }, Texts(grid, "tagName"));
-            Assert.Equal(new[] { "Lv.2", "Lv.3", "Lv.4", "Lv.2", "Lv.3", "Lv.4" }, Texts(grid, "Text"));
-            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            Assert.Equal(new[] { "Domineering", "Cool", "Clever", "Naughty", "Cute", "Gentle" }, game.Texts(grid, "tagName"));
+            Assert.Equal(new[] { "Lv.2", "Lv.3", "Lv.4", "Lv.2", "Lv.3", "Lv.4" }, game.Texts(grid, "Text"));
+            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
@@ -101,14 +79,14 @@ namespace Game.Tests
             game.Click("Canvas/UI_Train/MC/Mid/potionBtn");
             string grid = "Canvas/DOWN/UI_TrainingPotion/UI/bg/CenterScroll/Grid";
             Assert.NotNull(game.WaitFor(grid + "/type_item/useBtn", 10f));
-            List<string> before = Texts(grid, "num");
-            Assert.Equal(new[] { "Small training potion", "Training potion", "Big training potion" }, Texts(grid, "name"));
+            List<string> before = game.Texts(grid, "num");
+            Assert.Equal(new[] { "Small training potion", "Training potion", "Big training potion" }, game.Texts(grid, "name"));
 
             game.Click(grid + "/type_item/useBtn");
             game.Wait(1f);
-            Assert.Equal((int.Parse(before[0]) - 1).ToString(), Texts(grid, "num")[0]);
-            Close("Canvas/DOWN/UI_TrainingPotion/UI/bg/Return", "Canvas/DOWN/UI_TrainingPotion");
-            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            Assert.Equal((int.Parse(before[0]) - 1).ToString(), game.Texts(grid, "num")[0]);
+            game.Close("Canvas/DOWN/UI_TrainingPotion/UI/bg/Return", "Canvas/DOWN/UI_TrainingPotion");
+            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
@@ -116,11 +94,11 @@ namespace Game.Tests
         {
             OpenPetInfo("FittingRoom", "Canvas/UI_YardCloth/MC/FittingRoom/UpgradeCloth");
             game.Wait(1f);
-            List<string> names = Texts("Canvas/UI_YardCloth/Down/FittingRoom/ScrollView/Viewport/Content", "Info/Name");
+            List<string> names = game.Texts("Canvas/UI_YardCloth/Down/FittingRoom/ScrollView/Viewport/Content", "Info/Name");
             Assert.Contains("Party hat", names);
             Assert.Contains("Party vest", names);
             Assert.True(names.Count > 1);
-            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
@@ -136,8 +114,8 @@ namespace Game.Tests
             game.Click(head + "Btn");
             game.Wait(1f);
             Assert.Equal("Head Lv." + (int.Parse(before.Substring(8)) + 1), game.TextOf(head + "Name"));
-            Close("Canvas/DOWN/UI_UpgradeCloth/UI/CloseBtn", "Canvas/DOWN/UI_UpgradeCloth");
-            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close("Canvas/DOWN/UI_UpgradeCloth/UI/CloseBtn", "Canvas/DOWN/UI_UpgradeCloth");
+            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
@@ -148,9 +126,9 @@ namespace Game.Tests
             game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/Title/ChangeTitle");
             string grid = "Canvas/DOWN/UI_PetTitle/UI/bg/CenterScroll/Viewport/Grid";
             Assert.NotNull(game.WaitFor(grid + "/1", 10f));
-            Assert.Equal(new[] { "Rising star", "Crowd pleaser" }, Texts(grid, "name").GetRange(0, 2));
-            Close("Canvas/DOWN/UI_PetTitle/UI/bg/Return", "Canvas/DOWN/UI_PetTitle");
-            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            Assert.Equal(new[] { "Rising star", "Crowd pleaser" }, game.Texts(grid, "name").GetRange(0, 2));
+            game.Close("Canvas/DOWN/UI_PetTitle/UI/bg/Return", "Canvas/DOWN/UI_PetTitle");
+            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
@@ -162,14 +140,14 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor(talent + "egg/Btn", 10f));
             game.Wait(1f);
             Assert.Equal("Talent fragments: 8", game.TextOf(talent + "egg/Text"));
-            Assert.Equal(new[] { "30%", "45%", "20%", "60%" }, Texts(talent + "items/ScrollView/Viewport/Content", "NUM/Text").FindAll(t => t != ""));
+            Assert.Equal(new[] { "30%", "45%", "20%", "60%" }, game.Texts(talent + "items/ScrollView/Viewport/Content", "NUM/Text").FindAll(t => t != ""));
 
             game.Click(talent + "egg/Btn");
             game.Click("MessageBoxCanvas_2d/OkBtn");
             Assert.NotNull(game.WaitFor("Canvas/UI_OpenEgg/UI/Content/CloseBtn/CloseBtn", 10f));
-            Close("Canvas/UI_OpenEgg/UI/Content/CloseBtn/CloseBtn", "Canvas/UI_OpenEgg/UI");
-            Close(talent + "CloseBtn", "Canvas/DOWN/UI_Talent");
-            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close("Canvas/UI_OpenEgg/UI/Content/CloseBtn/CloseBtn", "Canvas/UI_OpenEgg/UI");
+            game.Close(talent + "CloseBtn", "Canvas/DOWN/UI_Talent");
+            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
 
         GameObject OpenRaise()
@@ -186,7 +164,7 @@ namespace Game.Tests
             Assert.Equal("70%", game.TextOf(Raise + "Ctr/Water/Water/Num"));
             Assert.Equal("90%", game.TextOf(Raise + "Ctr/Mood/Mood/Num"));
             Assert.Equal("60%", game.TextOf(Raise + "Ctr/Clean/Clean/Num"));
-            Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
         }
 
         [Fact]
@@ -203,8 +181,8 @@ namespace Game.Tests
             game.Click(content + "/Food0/Item");
             Assert.Equal("+10", game.TextOf(content + "/Food0/Item/Tip/val"));
             game.Wait(1f);
-            Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
-            Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
+            game.Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
         }
 
         [Fact]
@@ -216,12 +194,12 @@ namespace Game.Tests
             game.Wait(1f);
             Assert.Equal(3, game.Get("Canvas/UI_AutoFeed/UI/PetScroll/Viewport/Grid").transform.childCount);
             // the five foods of the stand-in's bag, and any a test before gained (a sign-in reward, a purchase)
-            Assert.True(Texts("Canvas/UI_AutoFeed/UI/ItemGrid", "Num").FindAll(t => int.Parse(t) > 0).Count >= 5);
+            Assert.True(game.Texts("Canvas/UI_AutoFeed/UI/ItemGrid", "Num").FindAll(t => int.Parse(t) > 0).Count >= 5);
 
             game.Click("Canvas/UI_AutoFeed/UI/OkBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_AutoFeed/UI"));
-            Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
         }
 
         [Fact]
@@ -232,8 +210,8 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor("Canvas/UI_TrainPet/UI/Task/curTask/tex", 10f));
             game.Wait(1f);
             Assert.Equal("Domineering", game.TextOf("Canvas/UI_TrainPet/UI/Task/curTask/tex"));
-            Close("Canvas/UI_TrainPet/UI/CloseBtn", "Canvas/UI_TrainPet/UI");
-            Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close("Canvas/UI_TrainPet/UI/CloseBtn", "Canvas/UI_TrainPet/UI");
+            game.Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
         }
 
         [Fact]
@@ -242,15 +220,15 @@ namespace Game.Tests
             string rank = "Canvas/UI_TrainerRank/UI/";
             Assert.NotNull(Home(null, "Canvas/UI_Home/MR/MRList/Trainer/Trainer", rank + "Bottom/start/btn"));
             game.Wait(1f);
-            Assert.Equal(new[] { "Lily", "Tom", "Coco" }, Texts(rank + "center1/bg/bg1/Scroll/Viewport/Grid", "name"));
+            Assert.Equal(new[] { "Lily", "Tom", "Coco" }, game.Texts(rank + "center1/bg/bg1/Scroll/Viewport/Grid", "name"));
             Assert.Equal("1200", game.TextOf(rank + "center1/bg/bg1/self/type2_item/scorebg/Text"));
 
             game.Click(rank + "Bottom/start/btn");
             Assert.NotNull(game.WaitFor("Canvas/UI_Trainer/UI/center/GoBtn", 10f));
             Assert.Equal("2 star Apprentice trainer", game.TextOf("Canvas/UI_Trainer/UI/center/Content/Name/Name"));
-            Assert.Equal(new[] { "Player level 12 / 10", "Pet level 3 / 2", "Cards owned 5 / 0", "Trainer power 2 / 1" }, Texts("Canvas/UI_Trainer/UI/center/Target/Grid", "num"));
-            Close("Canvas/UI_Trainer/UI/BG/CloseBtn", "Canvas/UI_Trainer/UI");
-            Close(rank + "top/Return", "Canvas/UI_TrainerRank/UI");
+            Assert.Equal(new[] { "Player level 12 / 10", "Pet level 3 / 2", "Cards owned 5 / 0", "Trainer power 2 / 1" }, game.Texts("Canvas/UI_Trainer/UI/center/Target/Grid", "num"));
+            game.Close("Canvas/UI_Trainer/UI/BG/CloseBtn", "Canvas/UI_Trainer/UI");
+            game.Close(rank + "top/Return", "Canvas/UI_TrainerRank/UI");
         }
         [Fact]
         public void FeedAttributesAndTrainTagsAreTheIdsOfTheirConfigRows()
@@ -279,7 +257,7 @@ namespace Game.Tests
             Assert.Null(game.Find("Canvas/DOWN/UI_Talent"));
             PointerInput.Click(game.Get("Canvas/UI_PetInfo/UI/Info/ScrollView/Viewport/Content").transform.GetChild(0).gameObject);
             game.Wait(1f);
-            Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
     }
 }
