@@ -156,6 +156,7 @@ namespace UnityEngine
                 up = true;
                 held = false;
             }
+            EventSystems.PointerInput.FrameEnded();
         }
 
         public static bool GetMouseButton(int button) => button == 0 && held;

@@ -16,11 +16,11 @@ using UnityEngine.UI;
 
 namespace UnityPlayer
 {
-    static class Program
+    public static class Program
     {
         const string Usage =
-            "commands: dump [PATH] | click PATH | type PATH TEXT | toggle PATH | drag PATH DX DY | wait SECONDS | fsm NAME PATH | quit\n" +
-            "PATH: object names from a root, e.g. PresetCanvas/UI_Panel_Account/username";
+            "commands: dump [PATH] | click PATH | press PATH SECONDS | type PATH TEXT | toggle PATH | drag PATH DX DY | drag PATH to PATH | wait SECONDS | fsm NAME PATH | quit\n" +
+            "PATH: object names from a root, e.g. PresetCanvas/UI_Panel_Account/username; NAME#2, NAME#3... the 2nd, 3rd... of siblings that share a name";
 
         // Frames run after each command, so that the game reacts to it.
         const int FramesAfterCommand = 3;
@@ -62,9 +62,8 @@ namespace UnityPlayer
                 while (!quitting && (line = Console.In.ReadLine()) != null)
                 {
                     if (line.Trim().Length == 0) continue;
-                    Run(line.Trim());
+                    Run(line.Trim(), output);
                     output.Flush();
-                    if (!quitting) Frames(FramesAfterCommand);
                 }
                 if (!quitting) Application.Quit();
             }
@@ -87,7 +86,16 @@ namespace UnityPlayer
             }
         }
 
-        static void Run(string line)
+        /// <summary>Runs one command line, its answer written to output, then the frames the pointer's gesture takes and a few more, so that the game reacts to it.</summary>
+        public static void Run(string line, TextWriter output)
+        {
+            Program.output = output;
+            Command(line);
+            while (PointerInput.Busy && !quitting) Frames(1);
+            Frames(FramesAfterCommand);
+        }
+
+        static void Command(string line)
         {
             string[] words = line.Split(' ', 2);
             string command = words[0];
@@ -97,7 +105,8 @@ namespace UnityPlayer
                 case "dump":
                     if (rest.Length == 0)
                     {
-                        foreach (GameObject root in Roots()) Dump(root, root.name);
+                        List<GameObject> roots = Roots();
+                        foreach (GameObject root in roots) Dump(root, Name(roots, root));
                     }
                     else
                     {
@@ -128,17 +137,39 @@ namespace UnityPlayer
                         return "toggle " + (toggle.isOn ? "on" : "off");
                     });
                     break;
-                case "drag":
+                case "press":
                     {
-                        string[] parts = rest.Split(' ');
-                        float dx, dy;
-                        if (parts.Length != 3 || !float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)
-                            || !float.TryParse(parts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out dy))
+                        // The path is all but the last word (names may hold spaces).
+                        int space = rest.LastIndexOf(' ');
+                        float seconds;
+                        if (space < 0 || !float.TryParse(rest.Substring(space + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) || seconds < 0f)
                         {
-                            output.WriteLine("usage: drag PATH DX DY");
+                            output.WriteLine("usage: press PATH SECONDS");
                             break;
                         }
-                        Act(parts[0], go => PointerInput.Drag(go, new Vector2(dx, dy)) ? "dragged" : "nothing to drag");
+                        Act(rest.Substring(0, space), go => PointerInput.Press(go, seconds) ? "pressed" : "nothing to press");
+                    }
+                    break;
+                case "drag":
+                    {
+                        int to = rest.IndexOf(" to ", StringComparison.Ordinal);
+                        if (to > 0)
+                        {
+                            GameObject over = Lookup(rest.Substring(to + 4));
+                            Act(rest.Substring(0, to), go => over == null ? rest.Substring(to + 4) + ": not found"
+                                : PointerInput.DragTo(go, over) ? "dragged" : "nothing to drag");
+                            break;
+                        }
+                        // The path is all but the last two words (names may hold spaces).
+                        string[] parts = rest.Split(' ');
+                        float dx, dy;
+                        if (parts.Length < 3 || !float.TryParse(parts[parts.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)
+                            || !float.TryParse(parts[parts.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy))
+                        {
+                            output.WriteLine("usage: drag PATH DX DY | drag PATH to PATH");
+                            break;
+                        }
+                        Act(string.Join(" ", parts, 0, parts.Length - 2), go => PointerInput.Drag(go, new Vector2(dx, dy)) ? "dragged" : "nothing to drag");
                     }
                     break;
                 case "wait":
@@ -188,24 +219,42 @@ namespace UnityPlayer
             return roots;
         }
 
-        /// <summary>The active object at a path of names from a root (nothing is made on the way).</summary>
-        static GameObject Lookup(string path)
+        /// <summary>
+        /// The active object at a path of names from a root (nothing is made on the way); a name
+        /// NAME#N is the N-th of the active siblings named NAME. A root name without #N is looked
+        /// for under every root of that name.
+        /// </summary>
+        public static GameObject Lookup(string path)
         {
             string[] names = path.Split('/');
-            foreach (GameObject root in Roots())
+            List<GameObject> roots = Roots();
+            foreach (GameObject root in roots)
             {
-                if (root.name != names[0]) continue;
+                if (names[0] != root.name && names[0] != Name(roots, root)) continue;
                 Transform t = root.transform;
                 for (int i = 1; i < names.Length && t != null; i++)
                 {
-                    Transform next = null;
+                    List<GameObject> children = new List<GameObject>();
                     foreach (Transform child in t)
-                        if (child.name == names[i] && child.gameObject.activeSelf) { next = child; break; }
-                    t = next;
+                        if (child.gameObject.activeSelf) children.Add(child.gameObject);
+                    GameObject next = children.Find(c => Name(children, c) == names[i]);
+                    t = next != null ? next.transform : null;
                 }
                 if (t != null) return t.gameObject;
             }
             return null;
+        }
+
+        /// <summary>An object's name in a path: NAME, or NAME#N for the N-th (N > 1) of the objects of that name among its siblings.</summary>
+        static string Name(List<GameObject> siblings, GameObject go)
+        {
+            int n = 0;
+            foreach (GameObject s in siblings)
+            {
+                if (s.name == go.name) n++;
+                if (s == go) break;
+            }
+            return n > 1 ? go.name + "#" + n : go.name;
         }
 
         /// <summary>Prints an active object and its active children: path, marks, text.</summary>
@@ -222,8 +271,10 @@ namespace UnityPlayer
                 else if (c is Text text && text.text.Length > 0) line.Append(" \"" + text.text.Replace("\n", "\\n") + "\"");
             }
             output.WriteLine(line);
+            List<GameObject> children = new List<GameObject>();
             foreach (Transform child in go.transform)
-                if (child.gameObject.activeSelf) Dump(child.gameObject, path + "/" + child.name);
+                if (child.gameObject.activeSelf) children.Add(child.gameObject);
+            foreach (GameObject child in children) Dump(child, path + "/" + Name(children, child));
         }
     }
 }

@@ -39,8 +39,7 @@ namespace Game.Tests
             Assert.Equal(DataBase.GetDataDictionary<CombinationTipVO>().Values.Count(v => v.type == 1), grid.childCount);
             Assert.Equal(ConvertDataMgr.GetTextByID(DataBase.GetData<CombinationTipVO>("1").desc), grid.GetChild(0).Find("tips").GetComponent<Text>().text);
 
-            game.Click("Canvas/UI_HelpDescribePanel/UI/bg/Close/Close");
-            Assert.Null(game.Find("Canvas/UI_HelpDescribePanel"));
+            game.Close("Canvas/UI_HelpDescribePanel/UI/bg/Close/Close", "Canvas/UI_HelpDescribePanel");
             game.Click("Canvas/UI_HelpDetialPanel/UI/bg/Return");
             game.Wait(0.5f);
             game.Click("Canvas/UI_HelpPanel/UI/bg/Return");

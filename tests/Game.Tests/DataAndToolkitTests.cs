@@ -62,6 +62,7 @@ namespace Game.Tests
             btn.FillCommonBtn(new UIHelper.FillCommonBtnData { text = "OK", clickEvent = go => clicks++ });
 
             PointerInput.Click(btn);
+            EngineLoop.RunFrames(2);
 
             Assert.Equal("OK", btn.transform.Find("Text").GetComponent<Text>().text);
             Assert.Equal(1, clicks);

@@ -196,6 +196,7 @@ namespace Game.Tests
             game.Click(giveUp + "ButtonOK");
             for (int i = 0; i < 50 && game.TextOf(item + "/Progress") == count.ToString(); i++) game.Wait(0.2f);
             Assert.Equal("1", game.TextOf(item + "/Progress"));
+            game.Wait(0.5f);
             Assert.Null(game.Find("Canvas/DOWN/UI_ItemGiveUp"));
             game.Click("Canvas/UI_StoreHouse/UI/BackBtn");
             game.Wait(1f);

@@ -75,9 +75,9 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>
-        /// The UI graphics under the pointer, the topmost first. The pointer is on the object of the last
-        /// PointerInput click or drag until the end of the frame that follows it (eventData's position is
-        /// not looked at); there, it is over the raycast-target graphics of that object and of its
+        /// The UI graphics under the pointer, the topmost first. The pointer is on the object that a PointerInput
+        /// gesture pressed (or the one a drag ends over), from the press until the end of the frame after
+        /// the release (eventData's position is not looked at); there, it is over the raycast-target graphics of that object and of its
         /// parents whose canvas has a GraphicRaycaster, as in Unity.
         /// </summary>
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
@@ -106,54 +106,99 @@ namespace UnityEngine.EventSystems
     }
 
     /// <summary>
-    /// The player's pointer over the UI: a click, a drag or typing on an object, sending its events
-    /// (and the mouse button's) as Unity's event system does for the mouse. An event goes to the
-    /// enabled components of the object that handle it, or of its nearest parent that has one.
+    /// The player's pointer, as a mouse on the device: a click, a held press, a drag or typing on an
+    /// object. A gesture spans frames, as Unity delivers it: the press is seen by the frame after it,
+    /// each move and the release by later frames. On a UI object, its events go to the enabled
+    /// components of the object that handle them, or of its nearest parent that has some. On an
+    /// object of the 3D scene the pointer stands at the object's screen point; as for any press, the
+    /// collider that the main camera sees under the pointer gets OnMouseDown, then OnMouseUp and
+    /// OnMouseUpAsButton (when it is still under the pointer), as Unity sends them.
     /// </summary>
     public static class PointerInput
     {
-        // Where the pointer is: the object of the last click or drag, until the end of the next frame.
+        // The object under the pointer (for the UI raycast), from the press until the end of the frame after the release.
         internal static GameObject pointerObject;
-        static int pressFrame;
+        static readonly Queue<Action> steps = new Queue<Action>();
+        // The frame at whose end the last step was taken (the frame after it sees that step).
+        static int stepFrame = -1;
+        static bool released = true;
+        // The gesture under way: its event data, the object of its drag handler, the collider's object that got OnMouseDown.
+        static PointerEventData data;
+        static GameObject dragged, mouseDown;
 
-        static PointerInput()
+        /// <summary>Frames a drag moves over; it then rests a frame at its end before the release.</summary>
+        const int DragFrames = 10;
+
+        /// <summary>Whether a gesture is still under way (frames must run for it to end).</summary>
+        public static bool Busy { get { return steps.Count > 0; } }
+
+        /// <summary>At the end of each frame: the next step of the gesture, seen by the next frame.</summary>
+        internal static void FrameEnded()
         {
-            EngineLoop.FrameEnded += () => { if (Time.frameCount > pressFrame) pointerObject = null; };
+            if (steps.Count > 0) Next();
+            else if (released && stepFrame < Time.frameCount) pointerObject = null;
         }
 
-        /// <summary>Presses and releases the mouse on an object: pointer down, up, and click when the same object takes both. Whether a click handler took it.</summary>
-        public static bool Click(GameObject target)
+        static void Next()
+        {
+            stepFrame = Time.frameCount;
+            try { steps.Dequeue()(); }
+            catch (Exception e) { EngineLoop.Report(e); }
+        }
+
+        // Queues the steps of a gesture, one a frame; the first is taken at once when no step was taken for the coming frame.
+        static void Gesture(List<Action> gesture)
+        {
+            bool now = steps.Count == 0 && stepFrame != Time.frameCount;
+            foreach (Action a in gesture) steps.Enqueue(a);
+            if (now) Next();
+        }
+
+        static int Frames(float seconds) { return Math.Max(1, (int)Math.Round(seconds / EngineLoop.FrameStep)); }
+
+        /// <summary>Presses the pointer on an object and releases it on the next frame: pointer down, up, and click when the object that took the press is still under it. Whether it will be taken: by a click handler (UI), or by the object's collider (3D).</summary>
+        public static bool Click(GameObject target) { return Press(target, 0f); }
+
+        /// <summary>A click whose press is held for that many seconds (at least a frame) before the release.</summary>
+        public static bool Press(GameObject target, float seconds)
         {
             if (target == null || !target.activeInHierarchy) return false;
-            PointerEventData data = Press(target);
-            GameObject clicked = Handler<IPointerClickHandler>(target);
-            Release(data);
-            if (clicked == null || data.pointerPress != clicked) return false;
-            Execute<IPointerClickHandler>(clicked, false, h => h.OnPointerClick(data));
-            return true;
+            Vector2 at = ScreenPoint(target.transform);
+            List<Action> gesture = new List<Action> { () => Down(target, at) };
+            for (int i = 1; i < Frames(seconds); i++) gesture.Add(() => { });
+            gesture.Add(Up);
+            Gesture(gesture);
+            return Takes(target, at);
         }
 
-        /// <summary>Presses on an object, moves by (dx, dy) screen pixels and releases: begin drag, drag, end drag, no click. Whether a drag handler took it.</summary>
+        /// <summary>Presses on an object and moves the pointer by (dx, dy) screen pixels over frames, the button held, then releases: begin drag, drags, end drag, no click. Whether a drag handler (UI) or the object's collider (3D) takes it.</summary>
         public static bool Drag(GameObject target, Vector2 delta)
         {
             if (target == null || !target.activeInHierarchy) return false;
-            PointerEventData data = Press(target);
-            GameObject dragged = Handler<IDragHandler>(target);
-            if (dragged != null)
+            Vector2 from = ScreenPoint(target.transform);
+            return Drag(target, from, from + delta, null);
+        }
+
+        /// <summary>A drag from an object that ends over another one (a UI slot, or an object of the 3D scene), released there.</summary>
+        public static bool DragTo(GameObject target, GameObject over)
+        {
+            if (target == null || !target.activeInHierarchy || over == null || !over.activeInHierarchy) return false;
+            return Drag(target, ScreenPoint(target.transform), ScreenPoint(over.transform), over);
+        }
+
+        static bool Drag(GameObject target, Vector2 from, Vector2 to, GameObject over)
+        {
+            List<Action> gesture = new List<Action> { () => Down(target, from) };
+            for (int i = 1; i <= DragFrames; i++)
             {
-                Execute<IBeginDragHandler>(dragged, false, h => h.OnBeginDrag(data));
-                if (data.pointerPress != null && data.pointerPress != dragged)
-                {
-                    Execute<IPointerUpHandler>(data.pointerPress, false, h => h.OnPointerUp(data));
-                    data.pointerPress = null;
-                }
+                Vector2 at = from + (to - from) * ((float)i / DragFrames);
+                bool last = i == DragFrames;
+                gesture.Add(() => Move(at, last ? over : null));
             }
-            data.delta = delta;
-            data.position += delta;
-            if (dragged != null) Execute<IDragHandler>(dragged, false, h => h.OnDrag(data));
-            Release(data);
-            if (dragged != null) Execute<IEndDragHandler>(dragged, false, h => h.OnEndDrag(data));
-            return dragged != null;
+            gesture.Add(() => { });
+            gesture.Add(Up);
+            Gesture(gesture);
+            return RootCanvas(target.transform) != null ? Handler<IDragHandler>(target) != null : Takes(target, from);
         }
 
         /// <summary>Clicks into an input field (the object or its nearest parent with one) and types a text in place of its own: its value changes, then its edit ends. Whether there was an interactable field.</summary>
@@ -163,34 +208,92 @@ namespace UnityEngine.EventSystems
             if (go == null) return false;
             InputField field = Find<InputField>(go);
             if (!field.IsInteractable()) return false;
-            Click(go);
-            try
+            Vector2 at = ScreenPoint(go.transform);
+            Gesture(new List<Action>
             {
-                field.text = text;
-                field.onEndEdit.Invoke(field.text);
-            }
-            catch (Exception e) { EngineLoop.Report(e); }
+                () => Down(go, at), Up,
+                () =>
+                {
+                    field.text = text;
+                    field.onEndEdit.Invoke(field.text);
+                },
+            });
             return true;
         }
 
-        static PointerEventData Press(GameObject target)
+        // Whether a press at a point reaches the object: its click handler (UI), or its collider, seen there by the main camera (3D).
+        static bool Takes(GameObject target, Vector2 at)
         {
-            EventSystem es = EventSystem.current;
-            Vector2 at = ScreenPoint(target.transform);
-            pointerObject = target;
-            pressFrame = Time.frameCount;
-            Input.SetMouse(at, true);
-            PointerEventData data = new PointerEventData(es) { position = at, pressPosition = at };
-            data.pointerCurrentRaycast = new RaycastResult { gameObject = target };
-            if (Handler<Selectable>(target) != es.currentSelectedGameObject) es.SetSelectedGameObject(null);
-            data.pointerPress = Execute<IPointerDownHandler>(target, true, h => h.OnPointerDown(data)) ?? Handler<IPointerClickHandler>(target);
-            return data;
+            if (RootCanvas(target.transform) != null) return Handler<IPointerClickHandler>(target) != null;
+            GameObject hit = MouseHit(at);
+            return hit != null && (hit.transform.IsChildOf(target.transform) || target.transform.IsChildOf(hit.transform));
         }
 
-        static void Release(PointerEventData data)
+        static void Down(GameObject target, Vector2 at)
         {
+            EventSystem es = EventSystem.current;
+            pointerObject = target;
+            released = false;
+            dragged = null;
+            Input.SetMouse(at, true);
+            data = new PointerEventData(es) { position = at, pressPosition = at };
+            data.pointerCurrentRaycast = new RaycastResult { gameObject = target };
+            mouseDown = MouseHit(at);
+            SendMouse(mouseDown, "OnMouseDown");
+            if (Handler<Selectable>(target) != es.currentSelectedGameObject) es.SetSelectedGameObject(null);
+            data.pointerPress = Execute<IPointerDownHandler>(target, true, h => h.OnPointerDown(data)) ?? Handler<IPointerClickHandler>(target);
+        }
+
+        // The pointer moves, the button held; the first move begins the drag of the pressed object's drag handler.
+        static void Move(Vector2 at, GameObject over)
+        {
+            GameObject target = data.pointerCurrentRaycast.gameObject;
+            if (dragged == null && (dragged = Handler<IDragHandler>(target)) != null)
+            {
+                Execute<IBeginDragHandler>(dragged, false, h => h.OnBeginDrag(data));
+                if (data.pointerPress != null && data.pointerPress != dragged)
+                {
+                    Execute<IPointerUpHandler>(data.pointerPress, false, h => h.OnPointerUp(data));
+                    data.pointerPress = null;
+                }
+            }
+            data.delta = at - data.position;
+            data.position = at;
+            Input.SetMouse(at, true);
+            if (over != null) pointerObject = over;
+            if (dragged != null) Execute<IDragHandler>(dragged, false, h => h.OnDrag(data));
+        }
+
+        static void Up()
+        {
+            released = true;
             Input.SetMouse(data.position, false);
             if (data.pointerPress != null) Execute<IPointerUpHandler>(data.pointerPress, false, h => h.OnPointerUp(data));
+            GameObject clicked = dragged == null ? Handler<IPointerClickHandler>(pointerObject) : null;
+            if (clicked != null && data.pointerPress == clicked) Execute<IPointerClickHandler>(clicked, false, h => h.OnPointerClick(data));
+            if (dragged != null) Execute<IEndDragHandler>(dragged, false, h => h.OnEndDrag(data));
+            if (mouseDown == null) return;
+            GameObject go = mouseDown;
+            mouseDown = null;
+            SendMouse(go, "OnMouseUp");
+            if (MouseHit(data.position) == go) SendMouse(go, "OnMouseUpAsButton");
+        }
+
+        // The object of the collider that the main camera sees at a screen point, or null.
+        static GameObject MouseHit(Vector2 at)
+        {
+            Camera cam = Camera.main;
+            RaycastHit hit;
+            if (cam == null || !Physics.Raycast(cam.ScreenPointToRay(at), out hit, cam.farClipPlane, cam.cullingMask & Physics.DefaultRaycastLayers)) return null;
+            return hit.collider.gameObject;
+        }
+
+        // A mouse message to the scripts of a collider's object, as Unity sends it.
+        static void SendMouse(GameObject go, string message)
+        {
+            if (go == null) return;
+            foreach (Component c in go.components.ToArray())
+                if (c is MonoBehaviour mb && !mb.destroyed) Lifecycle.Send(mb, message);
         }
 
         /// <summary>The first component of a kind on an object (none is added to a placeholder here).</summary>
