@@ -1,7 +1,9 @@
-// Stand-in for what the game's prefabs hold in their lists (the prefab files are not part of this
-// project): per prefab, the nodes whose children the game's code walks by index or count, and how
-// many blank children each holds, as the prefab's authored rows, cells or slots (or their names, where
-// the code finds them by name after walking them).
+// Stand-in for what the game's prefabs hold in their lists and colliders (the prefab files are not
+// part of this project): per prefab, the nodes whose children the game's code walks by index or count,
+// and how many blank children each holds, as the prefab's authored rows, cells or slots (or their
+// names, where the code finds them by name after walking them); and the colliders the code's
+// raycasts and tag checks look for.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,6 +21,47 @@ namespace UnityEngine
             ["UI_Battle"] = new Dictionary<string, string[]> { ["BattleSkillTab/BattleSkillCtr/flyPoint"] = Rows(8) },
             ["UI_ChatRoom"] = new Dictionary<string, string[]> { ["Tab"] = new[] { "tabLeft", "tabMid", "tabRight" } },
         };
+
+        // Colliders a prefab holds where the code raycasts for them or reads their tag: per prefab (a name
+        // ending in "_": every prefab whose name starts so), its colliders, each on an object at a path
+        // ("": the prefab itself) -> the collider. A pet model: its head and body, which PetInteractiveClickAndPressJudge
+        // tells apart by tag (the pet's layer is given to the whole model by its code); the sphere that
+        // ColliderEnable switches and the character controller that ClientPet adds to a model without
+        // one, both inside the body (a placeholder would get them at their default size, covering the
+        // pet). The garbage's goods, a scene trigger (ActThings). A stage point of the stage map, tapped
+        // for its OnMouseUpAsButton.
+        static readonly Dictionary<string, Part[]> colliders = new Dictionary<string, Part[]>
+        {
+            ["pet_"] = new[]
+            {
+                new Part("", typeof(SphereCollider), new Vector3(0f, 0.1f, 0f), 0.2f),
+                new Part("", typeof(CharacterController), new Vector3(0f, 0.15f, 0f), 0.3f),
+                new Part("Bip001/Bip001 Head", typeof(BoxCollider), new Vector3(0f, 0.4f, 0.18f), 0.16f, null, "PetHead"),
+                new Part("Bip001/Bip001 Spine", typeof(BoxCollider), new Vector3(0f, 0.15f, 0f), 0.3f, null, "PetBody"),
+            },
+            ["item_garbage"] = new[] { new Part("Goods", typeof(BoxCollider), new Vector3(0f, 0.4f, 0f), 0.8f, "ActThings") },
+            ["UI_StagePointItem"] = new[] { new Part("", typeof(BoxCollider), Vector3.zero, 3f) },
+        };
+
+        /// <summary>A collider of a prefab: its kind, its centre in its object, its size (a box's side, a sphere's diameter, a character controller's height), its object's layer and tag (kept when null).</summary>
+        sealed class Part
+        {
+            internal readonly string path;
+            internal readonly Type kind;
+            internal readonly Vector3 center;
+            internal readonly float size;
+            internal readonly string layer, tag;
+
+            internal Part(string path, Type kind, Vector3 center, float size, string layer = null, string tag = null)
+            {
+                this.path = path;
+                this.kind = kind;
+                this.center = center;
+                this.size = size;
+                this.layer = layer;
+                this.tag = tag;
+            }
+        }
 
         // Renderers (parent/name) whose mesh has more than one material: the room's two walls with their floors.
         static readonly Dictionary<string, int> materials = new Dictionary<string, int>
@@ -41,9 +84,36 @@ namespace UnityEngine
             return names;
         }
 
-        /// <summary>Gives a new placeholder prefab the list children its prefab holds.</summary>
+        /// <summary>Gives a new placeholder prefab the list children and the colliders its prefab holds.</summary>
         internal static void AddLists(GameObject prefab)
         {
+            foreach (KeyValuePair<string, Part[]> model in colliders)
+            {
+                if (prefab.name == null || !(prefab.name == model.Key || model.Key.EndsWith("_") && prefab.name.StartsWith(model.Key))) continue;
+                foreach (Part part in model.Value)
+                {
+                    GameObject go = prefab.transform.Find(part.path).gameObject;
+                    if (part.layer != null) go.layer = LayerMask.NameToLayer(part.layer);
+                    if (part.tag != null) go.tag = part.tag;
+                    Component c = go.AddComponent(part.kind);
+                    if (c is BoxCollider box)
+                    {
+                        box.center = part.center;
+                        box.size = Vector3.one * part.size;
+                    }
+                    else if (c is SphereCollider sphere)
+                    {
+                        sphere.center = part.center;
+                        sphere.radius = part.size / 2f;
+                    }
+                    else if (c is CharacterController cc)
+                    {
+                        cc.center = part.center;
+                        cc.height = part.size;
+                        cc.radius = part.size / 3f;
+                    }
+                }
+            }
             if (prefab.name == null || !lists.TryGetValue(prefab.name, out Dictionary<string, string[]> nodes)) return;
             foreach (KeyValuePair<string, string[]> node in nodes)
             {

@@ -26,6 +26,73 @@ namespace UnityPlayer
                 "Space/Story/Pets2/car/p1/pet", "Space/Story/Pets2/car/p2/pet", "Space/Story/Pets2/car/p3/pet", "Space/Story/Pets2/car/p4/pet", "Space/Story/Pets2/car/p5/pet", "Space/Story/Pets2/car/p6/pet" },
         };
 
+        // Per scene, where its main camera stands and how it is turned (Euler angles): the yard seen
+        // from above its front, the stage map from straight above (its code moves the camera over it).
+        static readonly Dictionary<string, Vector3[]> cameras = new Dictionary<string, Vector3[]>
+        {
+            ["HomeScene"] = new[] { new Vector3(0f, 6f, -9f), new Vector3(35f, 0f, 0f) },
+            ["Mainscene_001"] = new[] { new Vector3(0f, 6f, -9f), new Vector3(35f, 0f, 0f) },
+            ["StageScene"] = new[] { Vector3.zero, new Vector3(90f, 0f, 0f) },
+        };
+
+        /// <summary>An object of a scene that its code taps or raycasts: its place, its box collider (size, and its centre from the place), the layer its code's raycast masks and checks look for.</summary>
+        sealed class Spot
+        {
+            public string path, layer;
+            public Vector3 at, size, center;
+
+            public Spot(string path, float x, float y, float z, float sx, float sy, float sz, string layer, float cz = 0f)
+            {
+                this.path = path;
+                at = new Vector3(x, y, z);
+                size = new Vector3(sx, sy, sz);
+                center = new Vector3(0f, 0f, cz);
+                this.layer = layer;
+            }
+        }
+
+        // The yard (the home scene, and a friend's, which is the same yard): its floor (a tap there
+        // walks the pet, its tap point in front of the pets' paths), the scene items at their config
+        // places (SceneTrigger's itemPos), on the layers SceneClickAndEffectScene tells apart.
+        static readonly Spot[] yard =
+        {
+            new Spot("Space/Landscape/YardSceneCollider/floor", 0f, -0.1f, -5f, 16f, 0.2f, 11f, "Floor", 4.5f),
+            new Spot("Space/Landscape/SceneItems/Mailbox", -3f, 0.4f, 3f, 0.8f, 0.8f, 0.8f, "ActThings"),
+            new Spot("Space/Landscape/SceneItems/Door", -2f, 0.4f, 3f, 0.8f, 0.8f, 0.8f, "ActThings"),
+            new Spot("Space/Landscape/SceneItems/FoodBowl", -1f, 0.4f, 3f, 0.8f, 0.8f, 0.8f, "ActThings"),
+            new Spot("Space/Landscape/SceneItems/WaterBowl", 0f, 0.4f, 3f, 0.8f, 0.8f, 0.8f, "ActThings"),
+            new Spot("Space/Landscape/SceneItems/ToyBasket", 1f, 0.4f, 3f, 0.8f, 0.8f, 0.8f, "ActThings"),
+            new Spot("Space/Landscape/SceneItems/BathTub", 2f, 0.4f, 3f, 0.8f, 0.8f, 0.8f, "ActThings"),
+        };
+
+        // Per scene, the objects its code taps or raycasts.
+        static readonly Dictionary<string, Spot[]> spots = new Dictionary<string, Spot[]>
+        {
+            ["HomeScene"] = yard,
+            ["Mainscene_001"] = yard,
+        };
+
+        // Per scene, lists of points its code walks (p0, p1... until one is missing), by path: the
+        // yard's paths that the pets and animals walk between, and the corners of the floor that a
+        // tap may walk the pet to.
+        static readonly Dictionary<string, Dictionary<string, Vector3[]>> points = new Dictionary<string, Dictionary<string, Vector3[]>>
+        {
+            ["HomeScene"] = YardPoints(),
+            ["Mainscene_001"] = YardPoints(),
+        };
+
+        static Dictionary<string, Vector3[]> YardPoints()
+        {
+            Vector3[] paths = new Vector3[12];
+            for (int i = 0; i < paths.Length; i++) paths[i] = new Vector3(-4.5f + 3f * (i % 4), 0f, -3f + 2f * (i / 4));
+            return new Dictionary<string, Vector3[]>
+            {
+                ["Space/Landscape/Points"] = paths,
+                ["Space/Landscape/AnimalPoints"] = paths,
+                ["Space/Landscape/ClickPoints"] = new[] { new Vector3(-7f, 0f, -6f), new Vector3(7f, 0f, -6f), new Vector3(7f, 0f, 4f), new Vector3(-7f, 0f, 4f) },
+            };
+        }
+
         /// <summary>The game's script of that name, or null when it is not in the build yet.</summary>
         public static Type Script(string name)
         {
@@ -79,8 +146,41 @@ namespace UnityPlayer
         /// <summary>A scene loaded (from a bundle): its "Space" root, its main camera, and what its code finds by name.</summary>
         public static void Loaded(Scene scene, LoadSceneMode mode)
         {
-            Placeholder("Space", "Space");
-            Placeholder("Main Camera", "MainCamera").AddComponent<Camera>();
+            GameObject space = Placeholder("Space", "Space");
+            GameObject camera = Placeholder("Main Camera", "MainCamera");
+            camera.AddComponent<Camera>();
+            if (cameras.TryGetValue(scene.name, out Vector3[] view))
+            {
+                camera.transform.position = view[0];
+                camera.transform.eulerAngles = view[1];
+            }
+            if (points.TryGetValue(scene.name, out Dictionary<string, Vector3[]> lists))
+            {
+                foreach (KeyValuePair<string, Vector3[]> list in lists)
+                {
+                    int slash = list.Key.LastIndexOf('/');
+                    Transform node = new GameObject(list.Key.Substring(slash + 1)).transform;
+                    node.SetParent(space.transform.Find(list.Key.Substring(6, slash - 6)), false);
+                    for (int i = 0; i < list.Value.Length; i++)
+                    {
+                        Transform p = new GameObject("p" + i).transform;
+                        p.SetParent(node, false);
+                        p.position = list.Value[i];
+                    }
+                }
+            }
+            if (spots.TryGetValue(scene.name, out Spot[] placed))
+            {
+                foreach (Spot spot in placed)
+                {
+                    Transform t = space.transform.Find(spot.path.Substring(6));
+                    t.position = spot.at;
+                    t.gameObject.layer = LayerMask.NameToLayer(spot.layer);
+                    BoxCollider box = t.gameObject.AddComponent<BoxCollider>();
+                    box.size = spot.size;
+                    box.center = spot.center;
+                }
+            }
             string[] paths;
             if (!named.TryGetValue(scene.name, out paths)) return;
             foreach (string path in paths)

@@ -338,9 +338,11 @@ namespace UnityEngine.EventSystems
             return null;
         }
 
-        // A UI object's root canvas covers the screen; an object under no canvas is seen by the main camera.
+        // A UI object's root canvas covers the screen; an object under no canvas, or one with a collider
+        // and no graphic (an object of the 3D scene that a canvas holds), is seen by the main camera.
         static RectTransform RootCanvas(Transform t)
         {
+            if (Find<Collider>(t.gameObject) != null && Find<Graphic>(t.gameObject) == null) return null;
             RectTransform root = null;
             for (; t != null; t = t.parent)
                 if (Find<Canvas>(t.gameObject) != null) root = (RectTransform)t;
@@ -352,8 +354,11 @@ namespace UnityEngine.EventSystems
             RectTransform root = RootCanvas(t);
             if (root == null)
             {
+                // The middle of the object's collider, where it has one.
+                Collider col = Find<Collider>(t.gameObject);
+                Vector3 at = col != null ? col.WorldBounds.center : t.position;
                 Camera cam = Camera.main;
-                return cam != null ? (Vector2)cam.WorldToScreenPoint(t.position) : (Vector2)t.position;
+                return cam != null ? (Vector2)cam.WorldToScreenPoint(at) : (Vector2)at;
             }
             Rect r = root.rect;
             Vector3 p = root.InverseTransformPoint(t.position);
