@@ -36,7 +36,7 @@ namespace UnityEngine
             {
                 new Part("", typeof(SphereCollider), new Vector3(0f, 0.1f, 0f), 0.2f),
                 new Part("", typeof(CharacterController), new Vector3(0f, 0.15f, 0f), 0.3f),
-                new Part("Bip001/Bip001 Head", typeof(BoxCollider), new Vector3(0f, 0.4f, 0.18f), 0.16f, null, "PetHead"),
+                new Part("Bip001/Bip001 Head", typeof(BoxCollider), new Vector3(0f, 0.5f, 0.1f), 0.16f, null, "PetHead"),
                 new Part("Bip001/Bip001 Spine", typeof(BoxCollider), new Vector3(0f, 0.15f, 0f), 0.3f, null, "PetBody"),
             },
             ["item_garbage"] = new[] { new Part("Goods", typeof(BoxCollider), new Vector3(0f, 0.4f, 0f), 0.8f, "ActThings") },

@@ -26,37 +26,40 @@ namespace UnityPlayer
                 "Space/Story/Pets2/car/p1/pet", "Space/Story/Pets2/car/p2/pet", "Space/Story/Pets2/car/p3/pet", "Space/Story/Pets2/car/p4/pet", "Space/Story/Pets2/car/p5/pet", "Space/Story/Pets2/car/p6/pet" },
         };
 
-        // Per scene, where its main camera stands and how it is turned (Euler angles): the yard seen
-        // from above its front, the stage map from straight above (its code moves the camera over it).
+        // Per scene, its main camera where it is not a root of its own: the room's, which RoomCamera moves.
+        static readonly Dictionary<string, string> cameraPaths = new Dictionary<string, string> { ["Room"] = "Space/MainCamera" };
+
+        // Per scene, where its main camera stands and how it is turned (Euler angles): the yard and the
+        // room seen from above their front, the stage map from straight above (its code moves the camera over it).
         static readonly Dictionary<string, Vector3[]> cameras = new Dictionary<string, Vector3[]>
         {
             ["HomeScene"] = new[] { new Vector3(0f, 6f, -9f), new Vector3(35f, 0f, 0f) },
             ["Mainscene_001"] = new[] { new Vector3(0f, 6f, -9f), new Vector3(35f, 0f, 0f) },
+            ["Room"] = new[] { new Vector3(0f, 4f, -14f), new Vector3(15f, 0f, 0f) },
             ["StageScene"] = new[] { Vector3.zero, new Vector3(90f, 0f, 0f) },
         };
 
-        /// <summary>An object of a scene that its code taps or raycasts: its place, its box collider (size, and its centre from the place), the layer its code's raycast masks and checks look for.</summary>
+        /// <summary>An object of a scene that its code taps or raycasts: its place, the size of its box collider, the layer its code's raycast masks and checks look for.</summary>
         sealed class Spot
         {
             public string path, layer;
-            public Vector3 at, size, center;
+            public Vector3 at, size;
 
-            public Spot(string path, float x, float y, float z, float sx, float sy, float sz, string layer, float cz = 0f)
+            public Spot(string path, float x, float y, float z, float sx, float sy, float sz, string layer)
             {
                 this.path = path;
                 at = new Vector3(x, y, z);
                 size = new Vector3(sx, sy, sz);
-                center = new Vector3(0f, 0f, cz);
                 this.layer = layer;
             }
         }
 
         // The yard (the home scene, and a friend's, which is the same yard): its floor (a tap there
-        // walks the pet, its tap point in front of the pets' paths), the scene items at their config
+        // walks the pet; its middle is in front of the pets' paths), the scene items at their config
         // places (SceneTrigger's itemPos), on the layers SceneClickAndEffectScene tells apart.
         static readonly Spot[] yard =
         {
-            new Spot("Space/Landscape/YardSceneCollider/floor", 0f, -0.1f, -5f, 16f, 0.2f, 11f, "Floor", 4.5f),
+            new Spot("Space/Landscape/YardSceneCollider/floor", 0f, -0.1f, -0.5f, 16f, 0.2f, 11f, "Floor"),
             new Spot("Space/Landscape/SceneItems/Mailbox", -3f, 0.4f, 3f, 0.8f, 0.8f, 0.8f, "ActThings"),
             new Spot("Space/Landscape/SceneItems/Door", -2f, 0.4f, 3f, 0.8f, 0.8f, 0.8f, "ActThings"),
             new Spot("Space/Landscape/SceneItems/FoodBowl", -1f, 0.4f, 3f, 0.8f, 0.8f, 0.8f, "ActThings"),
@@ -65,16 +68,29 @@ namespace UnityPlayer
             new Spot("Space/Landscape/SceneItems/BathTub", 2f, 0.4f, 3f, 0.8f, 0.8f, 0.8f, "ActThings"),
         };
 
+        // The farm's six lands in a row before its camera, on the layer that FarmScene tells from a tap
+        // beside them (Default) and UI_FarmPlantItemDrag looks for under a dragged seed (Furniture).
+        static readonly Spot[] farm =
+        {
+            new Spot("Space/Farm/Lands/Land1", -5f, -2f, 10f, 1.6f, 0.4f, 1.6f, "Furniture"),
+            new Spot("Space/Farm/Lands/Land2", -3f, -2f, 10f, 1.6f, 0.4f, 1.6f, "Furniture"),
+            new Spot("Space/Farm/Lands/Land3", -1f, -2f, 10f, 1.6f, 0.4f, 1.6f, "Furniture"),
+            new Spot("Space/Farm/Lands/Land4", 1f, -2f, 10f, 1.6f, 0.4f, 1.6f, "Furniture"),
+            new Spot("Space/Farm/Lands/Land5", 3f, -2f, 10f, 1.6f, 0.4f, 1.6f, "Furniture"),
+            new Spot("Space/Farm/Lands/Land6", 5f, -2f, 10f, 1.6f, 0.4f, 1.6f, "Furniture"),
+        };
+
         // Per scene, the objects its code taps or raycasts.
         static readonly Dictionary<string, Spot[]> spots = new Dictionary<string, Spot[]>
         {
             ["HomeScene"] = yard,
             ["Mainscene_001"] = yard,
+            ["Farm"] = farm,
         };
 
         // Per scene, lists of points its code walks (p0, p1... until one is missing), by path: the
-        // yard's paths that the pets and animals walk between, and the corners of the floor that a
-        // tap may walk the pet to.
+        // yard's paths that the pets walk between, those of the animals behind the scene items, and
+        // the corners of the floor that a tap may walk the pet to.
         static readonly Dictionary<string, Dictionary<string, Vector3[]>> points = new Dictionary<string, Dictionary<string, Vector3[]>>
         {
             ["HomeScene"] = YardPoints(),
@@ -84,11 +100,11 @@ namespace UnityPlayer
         static Dictionary<string, Vector3[]> YardPoints()
         {
             Vector3[] paths = new Vector3[12];
-            for (int i = 0; i < paths.Length; i++) paths[i] = new Vector3(-4.5f + 3f * (i % 4), 0f, -3f + 2f * (i / 4));
+            for (int i = 0; i < paths.Length; i++) paths[i] = new Vector3(-4.5f + 3f * (i % 4), 0f, 0.5f + i / 4);
             return new Dictionary<string, Vector3[]>
             {
                 ["Space/Landscape/Points"] = paths,
-                ["Space/Landscape/AnimalPoints"] = paths,
+                ["Space/Landscape/AnimalPoints"] = new[] { new Vector3(-5f, 0f, 4.5f), new Vector3(-3f, 0f, 4.5f), new Vector3(-1f, 0f, 4.5f), new Vector3(1f, 0f, 4.5f), new Vector3(3f, 0f, 4.5f), new Vector3(5f, 0f, 4.5f) },
                 ["Space/Landscape/ClickPoints"] = new[] { new Vector3(-7f, 0f, -6f), new Vector3(7f, 0f, -6f), new Vector3(7f, 0f, 4f), new Vector3(-7f, 0f, 4f) },
             };
         }
@@ -143,11 +159,13 @@ namespace UnityPlayer
             foreach (GameObject go in roots) go.SetActive(true);
         }
 
-        /// <summary>A scene loaded (from a bundle): its "Space" root, its main camera, and what its code finds by name.</summary>
+        /// <summary>A scene loaded (from a bundle): its "Space" root, its main camera, what its code taps and the points it walks, and what its code finds by name.</summary>
         public static void Loaded(Scene scene, LoadSceneMode mode)
         {
             GameObject space = Placeholder("Space", "Space");
-            GameObject camera = Placeholder("Main Camera", "MainCamera");
+            GameObject camera = cameraPaths.TryGetValue(scene.name, out string cameraPath) ? space.transform.Find(cameraPath.Substring(6)).gameObject
+                : Placeholder("Main Camera", "MainCamera");
+            camera.tag = "MainCamera";
             camera.AddComponent<Camera>();
             if (cameras.TryGetValue(scene.name, out Vector3[] view))
             {
@@ -176,9 +194,7 @@ namespace UnityPlayer
                     Transform t = space.transform.Find(spot.path.Substring(6));
                     t.position = spot.at;
                     t.gameObject.layer = LayerMask.NameToLayer(spot.layer);
-                    BoxCollider box = t.gameObject.AddComponent<BoxCollider>();
-                    box.size = spot.size;
-                    box.center = spot.center;
+                    t.gameObject.AddComponent<BoxCollider>().size = spot.size;
                 }
             }
             string[] paths;

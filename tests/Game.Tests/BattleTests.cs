@@ -54,8 +54,9 @@ namespace Game.Tests
             game.Click("Canvas/UI_Home/BC/Battle");
             Assert.NotNull(game.WaitFor("Canvas/StageScene/chapter_1/UI_StagePointItem", 15f));
             game.Wait(1f);
-            UI_StagePointItem stage = game.Get("Canvas/StageScene/chapter_1").GetComponentsInChildren<UI_StagePointItem>().First(p => p.stageItemData.stageID == 1004);
-            stage.OnMouseUpAsButton();
+            // The fourth stage point is stage 1004.
+            Assert.Equal(1004, game.Get("Canvas/StageScene/chapter_1/UI_StagePointItem#4").GetComponent<UI_StagePointItem>().stageItemData.stageID);
+            game.Run("click Canvas/StageScene/chapter_1/UI_StagePointItem#4");
             Assert.NotNull(game.WaitFor("Canvas/UI_Stageselect/UI/Bottom/jixu/jixu", 10f));
             game.Click("Canvas/UI_Stageselect/UI/Bottom/jixu/jixu");
             Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_StageDialog/UI/StageDialog/Dialog/Text", 5f));

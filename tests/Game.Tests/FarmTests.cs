@@ -1,4 +1,3 @@
-using Assets.Script;
 using melbeVo;
 using UnityEngine;
 using Xunit;
@@ -28,17 +27,11 @@ namespace Game.Tests
             game.Wait(1f);
         }
 
-        // What the farm's 3D click (FarmClick: a ray from the camera through the pointer) hands on when it hits a land
-        // (in the farm scene the lands lie on a layer of their own: a hit on the Default layer is a click beside them).
+        // A tap on a land of the farm scene, as the player gives it.
         void ClickLand(int n)
         {
-            GameObject land = game.Get(Lands + "Land" + n);
-            land.layer = (int)Enum_Layer.ActThings;
-            FarmClick.Click3DInfo info = new FarmClick.Click3DInfo() { col = land.GetComponent<Collider>(), pos = land.transform.position };
-            Facade.instance.DispatchEvent(new GameEvent(Event_Enum.Farm_Click3DObj.ToString(), info));
-            game.Wait(0.5f);
+            game.Run("click " + Lands + "Land" + n, "wait 0.5");
         }
-
 
         [Fact]
         public void J127_FarmButtonOpensTheFarmSceneWithTheServersLands()
@@ -60,12 +53,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J044_AnEmptyLandListsTheSeedsAndAGrowingOneSpeedsUp()
+        public void J044_AnEmptyLandListsTheSeedsASeedDraggedOntoItIsSownAndAGrowingOneSpeedsUp()
         {
             ClickLand(3);
             Transform items = game.Get("Canvas/UI_FarmCtr/ItemsBg/Items").transform;
             Assert.NotNull(items.Find("901"));
             Assert.NotNull(items.Find("918"));
+            game.Run("drag Canvas/UI_FarmCtr/ItemsBg/Items/901 to " + Lands + "Land3");
+            Assert.NotNull(game.WaitFor(Lands + "Land3/item/crop_901_ready", 10f));
 
             ClickLand(2);
             Assert.Equal("6", game.TextOf("Canvas/UI_FarmCtr/Speed/costNum"));

@@ -131,24 +131,49 @@ namespace Game.Tests
             return go;
         }
 
-        /// <summary>The active object at a path of names from a root ("Canvas/UI_Home/ML"), or null.</summary>
+        /// <summary>The active object at a path as the player takes it ("Canvas/UI_Home/ML", NAME#2 for the second of siblings named NAME), or null.</summary>
         public GameObject Find(string path)
         {
-            string[] names = path.Split('/');
-            foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
+            return UnityPlayer.Program.Lookup(path);
+        }
+
+        /// <summary>Runs command lines of the player (the README's form) through its own interpreter, with the frames each takes; what it printed.</summary>
+        public string Run(params string[] lines)
+        {
+            StringWriter output = new StringWriter();
+            foreach (string line in lines) UnityPlayer.Program.Run(line, output);
+            return output.ToString();
+        }
+
+        /// <summary>
+        /// A run of the player of its own (stubs/UnityPlayer in a process of its own, with its own server
+        /// stand-in), signed in as an account the way the README shows, then fed these command lines; what
+        /// it printed for them (but "waited" lines). For an account other than the shared run's (one named "sick..." has a sick pet).
+        /// </summary>
+        public static string[] Player(string account, params string[] lines)
+        {
+            System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "UnityPlayer.dll") + "\"")
             {
-                if (root.name != names[0] || root.transform.parent != null || !root.activeInHierarchy) continue;
-                Transform t = root.transform;
-                for (int i = 1; i < names.Length && t != null; i++)
-                {
-                    Transform next = null;
-                    foreach (Transform child in t)
-                        if (child.name == names[i] && child.gameObject.activeSelf) { next = child; break; }
-                    t = next;
-                }
-                if (t != null) return t.gameObject;
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            using (System.Diagnostics.Process player = System.Diagnostics.Process.Start(start))
+            {
+                player.ErrorDataReceived += (sender, e) => { };
+                player.BeginErrorReadLine();
+                List<string> input = new List<string> { "wait 3", "click PresetCanvas/UI_Panel_Account/canClick",
+                    "type PresetCanvas/UI_Panel_Account/username " + account, "type PresetCanvas/UI_Panel_Account/password secret",
+                    "click PresetCanvas/UI_Panel_Account/Button_Enter", "wait 10" };
+                input.AddRange(lines);
+                input.Add("quit");
+                foreach (string line in input) player.StandardInput.WriteLine(line);
+                player.StandardInput.Close();
+                List<string> output = new List<string>(player.StandardOutput.ReadToEnd().Split('\n'));
+                Assert.True(player.WaitForExit(120000), "the player did not quit");
+                output.RemoveRange(0, output.FindIndex(l => l.StartsWith("waited 10s")) + 1);
+                return output.FindAll(l => !l.StartsWith("waited ")).ToArray();
             }
-            return null;
         }
 
         public GameObject Get(string path)

@@ -1,14 +1,12 @@
-using System.IO;
+using System.Linq;
 using Assets.Script;
 using melbeVo;
-using melbeVo.Net;
-using proto;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The home screen's menus, the home scene and its pet, sickness, the notice board, the welcome movie (J055, J008, J009, J012, J119).</summary>
+    /// <summary>The home screen's menus, the home scene and its pet, sickness, the notice board, the welcome movie (J055, J008, J009, J123, J136, J012, J119).</summary>
     [Collection("Game")]
     public class HomeTests
     {
@@ -69,27 +67,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J009_ASickPetIsBornSickAndClickingItOpensTheCureWhichTheServerClears()
+        public void J009_J123_J136_ASickPetTappedShowsItsSickNoteAndItsCureMakesItWell()
         {
-            MemoryStream sick = new MemoryStream();
-            ProtoBuf.Serializer.Serialize(sick, new SNS_HOME_HEI_QUERY_SICK_RSP { cd_time = GameProxy.ServerTimestamp + 3600 });
-            new S2C_SNS_HOME_HEI_QUERY_SICK_RSP().execute((int)CMD_PLAYER.SNS_HOME_HEI_QUERY_SICK_RSP, 0, sick.ToArray());
-            game.Wait(1f);
-            Assert.True(HomeScene.IsPetSick);
-            Assert.Equal(PetEnum.AIState.Sick, game.Get("Space/Pets/YardPet").GetComponent<YardPet>().LowAttrState());
-
-            // what the home scene's click sends when its ray hits the pet: the sick pet asks for the cure
-            Facade.instance.DispatchEvent(new GameEvent(Event_Enum.Pet_FsmPetClick.ToString(), PetEnum.PetType.HomePet));
-            Assert.NotNull(game.WaitFor("Canvas/UI_HeiNote/UI/CureBtn", 3f));
-            game.Click("Canvas/UI_HeiNote/UI/CureBtn");
-            game.Wait(1f);
-            Assert.False(HomeScene.IsPetSick);
-            Assert.Null(game.Find("Canvas/UI_HeiNote"));
-
-            new C2S_SNS_HOME_HEI_QUERY_SICK_REQ().execute();
-            game.Wait(1f);
-            Assert.Equal(0L, HomeScene.SickTime);
-            Assert.NotEqual(PetEnum.AIState.Sick, game.Get("Space/Pets/YardPet").GetComponent<YardPet>().LowAttrState());
+            // An account whose pet was pranked sick by a friend: a tap beside the pet does not ask for the
+            // cure; one on the pet shows the time left; closing leaves it sick, curing makes it well.
+            string[] run = GameRun.Player("sickbob",
+                "click Space/Landscape/YardSceneCollider/floor", "wait 1", "dump Canvas/UI_HeiNote",
+                "click Space/Pets/YardPet", "wait 1", "dump Canvas/UI_HeiNote/UI/Time", "dump Canvas/UI_HeiNote/UI/CureBtn/Text",
+                "click Canvas/UI_HeiNote/UI/CloseBtn", "wait 1", "click Space/Pets/YardPet", "wait 1", "dump Canvas/UI_HeiNote/UI/Time",
+                "click Canvas/UI_HeiNote/UI/CureBtn", "wait 2", "dump Canvas/UI_HeiNote",
+                "click Space/Pets/YardPet", "wait 1", "dump Canvas/UI_HeiNote");
+            Assert.Equal("Canvas/UI_HeiNote: not found", run[1]);
+            Assert.Matches("^Canvas/UI_HeiNote/UI/Time \"Recovers in 00:5\\d:\\d\\d\"$", run[3]);
+            Assert.Equal("Canvas/UI_HeiNote/UI/CureBtn/Text \"Cure\"", run[4]);
+            Assert.StartsWith("Canvas/UI_HeiNote/UI/Time ", run[7]);
+            Assert.Equal(new[] { "Canvas/UI_HeiNote: not found", "Space/Pets/YardPet: clicked", "Canvas/UI_HeiNote: not found" }, run.Skip(9).Take(3));
         }
 
         [Fact]

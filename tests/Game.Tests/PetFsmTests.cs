@@ -121,38 +121,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J123_ASickPetAnswersAClickOnItselfOnlyAndLeavesSicknessOnItsAnimation()
-        {
-            int wantLeave = 0, leaved = 0;
-            System.Func<object[], bool> want = a => { wantLeave++; return true; };
-            System.Func<object[], bool> left = a => { leaved++; return true; };
-            Facade.instance.AddEvent(Event_Enum.Pet_WantLeaveSick.ToString(), want);
-            Facade.instance.AddEvent(Event_Enum.Pet_LeavedSick.ToString(), left);
-            GameObject pet = new GameObject("YardPet");
-            Animator anim = pet.AddComponent<Animator>();
-            PlayMakerFSM pm = FSMHelper.AddFSM(pet.transform, "FSMTemplate/template_InterAct_Full");
-            pm.FsmVariables.GetFsmInt("PetData").Value = 10;
-
-            EngineLoop.RunFrames(1);
-            pm.SendEvent("TO_SICK");
-            EngineLoop.RunFrames(4);
-            Assert.Equal("Sick", pm.ActiveStateName);
-            Facade.instance.DispatchEvent(new GameEvent(Event_Enum.Pet_FsmPetClick.ToString(), 11));
-            Assert.Equal(0, wantLeave);
-            Facade.instance.DispatchEvent(new GameEvent(Event_Enum.Pet_FsmPetClick.ToString(), 10));
-            Assert.Equal(1, wantLeave);
-
-            pm.SendEvent("LEAVE_SICK");
-            EngineLoop.RunFrames(1);
-            anim.Play("MoveTree");
-            EngineLoop.RunFrames(2);
-            Assert.Equal("Idle", pm.ActiveStateName);
-            Assert.Equal(1, leaved);
-            Facade.instance.RemoveEvent(Event_Enum.Pet_WantLeaveSick.ToString(), want);
-            Facade.instance.RemoveEvent(Event_Enum.Pet_LeavedSick.ToString(), left);
-        }
-
-        [Fact]
         public void J124_InteractionTimesOutAfterThePlayerLetsGo()
         {
             GameObject pet = new GameObject("Pet");

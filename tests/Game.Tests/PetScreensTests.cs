@@ -269,7 +269,7 @@ namespace Game.Tests
             game.Click("Canvas/UI_Home/BC/Battle");
             Assert.NotNull(game.WaitFor("Canvas/StageScene/chapter_1/UI_StagePointItem", 15f));
             game.Wait(1f);
-            game.Get("Canvas/StageScene/chapter_1/UI_StagePointItem").GetComponent<UI_StagePointItem>().OnMouseUpAsButton();
+            game.Run("click Canvas/StageScene/chapter_1/UI_StagePointItem");
             string ui = "Canvas/UI_Stageselect/UI/";
             Assert.NotNull(game.WaitFor(ui + "Bottom/change/canUse", 10f));
             return ui;

@@ -120,8 +120,7 @@ namespace Game.Tests
             GameObject goods = game.WaitFor("TriggerParent/7/ItemNode/item_garbage/Goods", 20f);
             Assert.NotNull(goods);
             int gold = GameProxy.m_PlayerInfo.playervo.gold;
-            // what the home scene's 3D click hands on when its ray hits the garbage
-            Facade.instance.DispatchEvent(new GameEvent(Event_Enum.SceneTrigger_Clicked.ToString(), new RaycastHit() { collider = goods.GetComponent<Collider>(), point = goods.transform.position }));
+            game.Run("click TriggerParent/7/ItemNode/item_garbage/Goods");
             Assert.NotNull(game.WaitFor("Canvas/UP/UI_CollectAct/AwardNode", 3f));
             Assert.Equal(gold + 200, GameProxy.m_PlayerInfo.playervo.gold);
             // The pet's animator controller (art) plays the collect act on its ActID, then goes back to walking.

@@ -1,5 +1,3 @@
-using Assets.Script;
-using melbeVo;
 using UnityEngine;
 using Xunit;
 
@@ -73,11 +71,8 @@ namespace Game.Tests
             game.Wait(1f);
             string stock = game.TextOf(List + "1500001/word");
             int placed = Count(Furnitures, "1500001");
-            // What the room's 3D click (FarmClick: a ray from the camera through the pointer) hands on when it hits a placed furniture.
-            BoxCollider col = game.Get(Furnitures + "/1500001").GetComponent<BoxCollider>();
-            Facade.instance.DispatchEvent(new GameEvent(Event_Enum.Farm_Click3DObj.ToString(), new FarmClick.Click3DInfo() { col = col, pos = col.transform.position }));
-            game.Wait(0.5f);
-            game.Click("Canvas/UI_RoomCtr/UI/tip2/Recycle");
+            // A tap on the placed furniture selects it.
+            game.Run("click " + Furnitures + "/1500001", "wait 0.5", "click Canvas/UI_RoomCtr/UI/tip2/Recycle");
             for (int i = 0; i < 50 && game.TextOf(List + "1500001/word") == stock; i++) game.Wait(0.2f);
             Assert.Equal(placed - 1, Count(Furnitures, "1500001"));
             Assert.Equal("库存：" + (int.Parse(stock.Substring(3)) + 1), game.TextOf(List + "1500001/word"));

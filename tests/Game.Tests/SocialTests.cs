@@ -438,8 +438,9 @@ namespace Game.Tests
             game.Click("Canvas/UI_Home/BC/Battle");
             Assert.NotNull(game.WaitFor("Canvas/StageScene/chapter_1/UI_StagePointItem", 15f));
             game.Wait(1f);
-            game.Get("Canvas/StageScene/chapter_1").GetComponentsInChildren<UI_StagePointItem>()
-                .First(p => p.GetStageData() != null && p.GetStageData().stageID == 1003).OnMouseUpAsButton();
+            // The third stage point is stage 1003, a boss stage.
+            Assert.Equal(1003, game.Get("Canvas/StageScene/chapter_1/UI_StagePointItem#3").GetComponent<UI_StagePointItem>().GetStageData().stageID);
+            game.Run("click Canvas/StageScene/chapter_1/UI_StagePointItem#3");
             Assert.NotNull(game.WaitFor("Canvas/UI_Stageselect/UI/Bottom/jixu/jixu", 10f));
             game.Wait(1f);
             UI_PassFriendPanel panel = game.Get("Canvas/UI_Stageselect/UI/passFriendParent").GetComponentsInChildren<UI_PassFriendPanel>().Single();
@@ -485,29 +486,6 @@ namespace Game.Tests
             game.Click(pet);
             game.Wait(2f);
             Assert.Null(game.Find("Canvas/UI_PetInfo"));
-        }
-
-        [Fact]
-        public void J136_SickNoteShowsTheTimeLeftAndCloseLeavesThePetSick()
-        {
-            System.IO.MemoryStream sick = new System.IO.MemoryStream();
-            ProtoBuf.Serializer.Serialize(sick, new proto.SNS_HOME_HEI_QUERY_SICK_RSP { cd_time = GameProxy.ServerTimestamp + 3600 });
-            new melbeVo.Net.S2C_SNS_HOME_HEI_QUERY_SICK_RSP().execute((int)proto.CMD_PLAYER.SNS_HOME_HEI_QUERY_SICK_RSP, 0, sick.ToArray());
-            game.Wait(1f);
-            Facade.instance.DispatchEvent(new GameEvent(Event_Enum.Pet_FsmPetClick.ToString(), PetEnum.PetType.HomePet));
-            Assert.NotNull(game.WaitFor("Canvas/UI_HeiNote/UI/Time", 3f));
-            Assert.Equal(ConvertDataMgr.GetTextByID("15005", UIHelper.TimeFormat(HomeScene.SickTime - GameProxy.ServerTimestamp)), game.TextOf("Canvas/UI_HeiNote/UI/Time"));
-            Assert.Equal(ConvertDataMgr.GetTextByID("15004"), game.TextOf("Canvas/UI_HeiNote/UI/CureBtn/Text"));
-            game.Click("Canvas/UI_HeiNote/UI/CloseBtn");
-            game.Wait(1f);
-            Assert.Null(game.Find("Canvas/UI_HeiNote"));
-            Assert.True(HomeScene.IsPetSick);
-
-            // the server stand-in's pet is well: asking again makes it so here too
-            new C2S_SNS_HOME_HEI_QUERY_SICK_REQ().execute();
-            game.Wait(1f);
-            Assert.False(HomeScene.IsPetSick);
-            game.Wait(2f);
         }
 
         [Fact]

@@ -39,10 +39,10 @@ namespace Game.Tests
             game.Wait(1f);
         }
 
-        // A tap on a stage point: the engine sends the collider's OnMouseUpAsButton.
+        // A tap on the first stage point of the map.
         void TapFirstStage()
         {
-            game.Get("Canvas/StageScene/chapter_1/UI_StagePointItem").GetComponent<UI_StagePointItem>().OnMouseUpAsButton();
+            game.Run("click Canvas/StageScene/chapter_1/UI_StagePointItem");
             Assert.NotNull(game.WaitFor("Canvas/UI_Stageselect/UI/Bottom/jixu/jixu", 10f));
         }
 
@@ -132,11 +132,9 @@ namespace Game.Tests
         public void StageMap_ALockedStageOpensNoDetailsButSaysSo()
         {
             OpenStages();
-            Transform last = game.Get("Canvas/StageScene/chapter_1").transform.Cast<Transform>().Last(t => t.name == "UI_StagePointItem");
-            UI_StagePointItem item = last.GetComponent<UI_StagePointItem>();
-            Assert.False(item.stageItemData.isOped);
-            item.OnMouseUpAsButton();
-            game.Wait(1f);
+            string last = "Canvas/StageScene/chapter_1/UI_StagePointItem#" + Points();
+            Assert.False(game.Get(last).GetComponent<UI_StagePointItem>().stageItemData.isOped);
+            game.Run("click " + last, "wait 1");
             Assert.Equal(ConvertDataMgr.GetTextByID("1"), game.TextOf("MessageBoxCanvas_2d/Content"));
             Assert.Null(game.Find("Canvas/UI_Stageselect/UI"));
             game.Wait(2f);

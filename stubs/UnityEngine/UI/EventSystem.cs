@@ -171,7 +171,7 @@ namespace UnityEngine.EventSystems
             return Takes(target, at);
         }
 
-        /// <summary>Presses on an object and moves the pointer by (dx, dy) screen pixels over frames, the button held, then releases: begin drag, drags, end drag, no click. Whether a drag handler (UI) or the object's collider (3D) takes it.</summary>
+        /// <summary>Presses on an object and moves the pointer by (dx, dy) screen pixels over frames, the button held, then releases: begin drag, drags, end drag, no click. Whether a drag or press handler (UI) or the object's collider (3D) takes it.</summary>
         public static bool Drag(GameObject target, Vector2 delta)
         {
             if (target == null || !target.activeInHierarchy) return false;
@@ -198,7 +198,8 @@ namespace UnityEngine.EventSystems
             gesture.Add(() => { });
             gesture.Add(Up);
             Gesture(gesture);
-            return RootCanvas(target.transform) != null ? Handler<IDragHandler>(target) != null : Takes(target, from);
+            if (RootCanvas(target.transform) == null) return Takes(target, from);
+            return Handler<IDragHandler>(target) != null || Handler<IPointerDownHandler>(target) != null;
         }
 
         /// <summary>Clicks into an input field (the object or its nearest parent with one) and types a text in place of its own: its value changes, then its edit ends. Whether there was an interactable field.</summary>
