@@ -121,32 +121,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J124_InteractionTimesOutAfterThePlayerLetsGo()
+        public void J124_TheHomePetAnswersTapsOnItsHeadAndBodyAndTimesOutAfterThePlayerLetsGo()
         {
-            GameObject pet = new GameObject("Pet");
-            PlayMakerFSM pm = pet.AddComponent<PlayMakerFSM>();
-            FsmInt aiState = pm.Fsm.Variables.Add("AIState", (FsmInt)0);
-            pm.Fsm.Variables.Add("AIStateLast", (FsmInt)0);
-            FsmFloat enterTime = pm.Fsm.Variables.Add("ModuleEnterTime", (FsmFloat)0f);
-            pm.Fsm.Variables.Add("ModuleEnterTime1", (FsmFloat)0f);
-            FsmState touch = pm.Fsm.AddState("Touch").AddTransition("TIME_OUT", "Rest");
-            touch.AddAction<SetPetAIState>().state = PetEnum.AIState.Interacte;
-            touch.AddAction<RefreshInteractionTime>();
-            TimeValueCompare compare = touch.AddAction<TimeValueCompare>();
-            compare.floatVariable = enterTime;
-            compare.compareValue = 5f;
-            compare.everyFrame = true;
-            compare.timeOverEvent = new FsmEvent("TIME_OUT");
-            pm.Fsm.AddState("Rest").AddAction<SetPetAIState>().state = PetEnum.AIState.Rest;
-
-            Input.SetMouse(Vector3.zero, true);
-            EngineLoop.RunSeconds(8f);
-            Assert.Equal("Touch", pm.ActiveStateName);
-            Input.SetMouse(Vector3.zero, false);
-            EngineLoop.RunSeconds(6.5f);
-
-            Assert.Equal("Rest", pm.ActiveStateName);
-            Assert.Equal((int)PetEnum.AIState.Rest, aiState.Value);
+            // A run of the player: the touch FSM on the home pet, a tap on its head, one on its body, then a
+            // press held on it for 8 s (more than the 5 s time-out) and the time-out only once it is let go.
+            List<string> run = new List<string>(GameRun.Player("alice", "fsm touch Space/Pets/YardPet", "wait 2",
+                "click Space/Pets/YardPet/Bip001/Bip001 Head", "wait 1", "click Space/Pets/YardPet/Bip001/Bip001 Spine", "wait 1",
+                "press Space/Pets/YardPet 8", "wait 3", "dump Space/Pets/YardPet/Bip001", "wait 3"));
+            int head = run.IndexOf("Space/Pets/YardPet/Bip001/Bip001 Head: clicked"), body = run.IndexOf("Space/Pets/YardPet/Bip001/Bip001 Spine: clicked");
+            int letGo = run.IndexOf("Space/Pets/YardPet/Bip001");
+            Assert.StartsWith("fsm touch: event HEAD", run[head + 1]);
+            Assert.StartsWith("fsm touch: event BODY", run[body + 1]);
+            int timeOut = run.FindIndex(l => l.StartsWith("fsm touch: event TIME_OUT"));
+            Assert.True(timeOut > letGo, string.Join("\n", run));
+            Assert.StartsWith("fsm touch: state Walk", run[timeOut + 1]);
         }
 
         public class EffectTarget : MonoBehaviour

@@ -155,6 +155,13 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor("Canvas/UI_FriendHit/UI/Tips/Pro", 5f));
             Assert.Equal("0/10", game.TextOf("Canvas/UI_FriendHit/UI/Tips/Pro"));
             Assert.Null(game.Find("Canvas/UI_FriendSub/UI"));
+            // While pranking, a tap on the friend's pet is a click for its FSM.
+            List<object> clicks = new List<object>();
+            System.Func<object[], bool> click = a => { clicks.Add(a[0]); return true; };
+            Facade.instance.AddEvent(Event_Enum.Pet_FsmPetClick.ToString(), click);
+            game.Run("click Space/Pets/FriendPetHe", "wait 1");
+            Facade.instance.RemoveEvent(Event_Enum.Pet_FsmPetClick.ToString(), click);
+            Assert.Equal(new object[] { PetEnum.PetType.FriendHe }, clicks);
             game.Click("Canvas/UI_FriendHit/UI/CloseBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_FriendHit"));
@@ -164,6 +171,12 @@ namespace Game.Tests
             game.Click("Canvas/UI_Email/UI/bg/Return");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_Email"));
+            game.Click("Canvas/UI_FriendSub/Mask");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_FriendSub/UI"));
+            // Out of the prank, a tap on the friend's pet brings its menu back.
+            game.Run("click Space/Pets/FriendPetHe", "wait 1");
+            Assert.NotNull(game.Find("Canvas/UI_FriendSub/UI/Hit"));
             game.Click("Canvas/UI_FriendSub/Mask");
             BackHome();
         }

@@ -122,6 +122,7 @@ namespace melbeVo
             base.BeforeHide(flag);
             UI_GameGuider.CheckUIGameGuider("10063");
             facade.DispatchEvent(new GameEvent(Event_Enum.UIFriendSub_ShowOrHideFriendSub.ToString(), new object[] { true }));
+            TVisitFriendProxy.SwitchPetLayer(Enum_Layer.pet1);
             _canClick = false;
         }
 
@@ -133,6 +134,7 @@ namespace melbeVo
 
         protected override bool BeforeShow(int flag)
         {
+            TVisitFriendProxy.SwitchPetLayer(Enum_Layer.pet2);
             FillData();
             return base.BeforeShow(flag);
         }
