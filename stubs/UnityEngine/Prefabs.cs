@@ -1,8 +1,8 @@
 // Stand-in for what the game's prefabs hold in their lists and colliders (the prefab files are not
 // part of this project): per prefab, the nodes whose children the game's code walks by index or count,
 // and how many blank children each holds, as the prefab's authored rows, cells or slots (or their
-// names, where the code finds them by name after walking them); and the colliders the code's
-// raycasts and tag checks look for.
+// names, where the code finds them by name after walking them); the colliders the code's raycasts
+// and tag checks look for; and the buttons whose selection the code reads.
 using System;
 using System.Collections.Generic;
 
@@ -63,6 +63,21 @@ namespace UnityEngine
             }
         }
 
+        // Nodes of a prefab that are buttons of its own, where the code reads the selected object's name
+        // (a pressed button is selected): the fitting room's "hide all" keeps a piece's buttons open when
+        // the press selected one of them.
+        static readonly Dictionary<string, string[]> buttons = new Dictionary<string, string[]>
+        {
+            ["UI_YardCloth"] = new[]
+            {
+                "Down/FittingRoom/ClothPrefab/Btn/Use", "Down/FittingRoom/ClothPrefab/Btn/Info",
+                "MC/FittingRoom/Clothes/Cloth0", "MC/FittingRoom/Clothes/Cloth1", "MC/FittingRoom/Clothes/Cloth2",
+                "MC/FittingRoom/Clothes/Cloth0/Cloth/Btn1/GetOff1", "MC/FittingRoom/Clothes/Cloth0/Cloth/Btn1/Info1",
+                "MC/FittingRoom/Clothes/Cloth1/Cloth/Btn1/GetOff1", "MC/FittingRoom/Clothes/Cloth1/Cloth/Btn1/Info1",
+                "MC/FittingRoom/Clothes/Cloth2/Cloth/Btn1/GetOff1", "MC/FittingRoom/Clothes/Cloth2/Cloth/Btn1/Info1",
+            },
+        };
+
         // Renderers (parent/name) whose mesh has more than one material: the room's two walls with their floors.
         static readonly Dictionary<string, int> materials = new Dictionary<string, int>
         {
@@ -84,7 +99,7 @@ namespace UnityEngine
             return names;
         }
 
-        /// <summary>Gives a new placeholder prefab the list children and the colliders its prefab holds.</summary>
+        /// <summary>Gives a new placeholder prefab the list children, colliders and buttons its prefab holds.</summary>
         internal static void AddLists(GameObject prefab)
         {
             foreach (KeyValuePair<string, Part[]> model in colliders)
@@ -114,6 +129,8 @@ namespace UnityEngine
                     }
                 }
             }
+            if (prefab.name != null && buttons.TryGetValue(prefab.name, out string[] selectables))
+                foreach (string path in selectables) prefab.transform.Find(path).gameObject.AddComponent<UI.Selectable>();
             if (prefab.name == null || !lists.TryGetValue(prefab.name, out Dictionary<string, string[]> nodes)) return;
             foreach (KeyValuePair<string, string[]> node in nodes)
             {

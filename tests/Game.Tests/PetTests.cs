@@ -89,15 +89,40 @@ namespace Game.Tests
             game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
 
-        [Fact]
-        public void J141_FittingRoomListsTheClothesOfTheActivePet()
+        // The player's path of a piece in the fitting room's list whose child at path is active (and, with a text, shows it): pieces share their object's name.
+        string Piece(string path, string text = null)
         {
+            const string list = "Canvas/UI_YardCloth/Down/FittingRoom/ScrollView/Viewport/Content";
+            int n = 0;
+            foreach (Transform t in game.Get(list).transform)
+            {
+                if (!t.gameObject.activeSelf) continue;
+                string piece = list + "/ClothPrefab" + (++n > 1 ? "#" + n : "");
+                if (game.Find(piece + "/" + path) != null && (text == null || game.TextOf(piece + "/" + path) == text)) return piece;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void J141_FittingRoomListsTheActivePetsClothesAndAPieceIsWornAndTakenOff()
+        {
+            const string slots = "Canvas/UI_YardCloth/MC/FittingRoom/Clothes/";
             OpenPetInfo("FittingRoom", "Canvas/UI_YardCloth/MC/FittingRoom/UpgradeCloth");
             game.Wait(1f);
             List<string> names = game.Texts("Canvas/UI_YardCloth/Down/FittingRoom/ScrollView/Viewport/Content", "Info/Name");
             Assert.Contains("Party hat", names);
-            Assert.Contains("Party vest", names);
-            Assert.True(names.Count > 1);
+            Assert.Contains("Star glasses", names);
+            string score = game.TextOf("Canvas/UI_YardCloth/MC/FittingRoom/Score/Score2");
+
+            // A piece's press opens its buttons (the press on them keeps them open); trying it on wears it.
+            game.Run("click " + Piece("Info/Name", "Star glasses"), "wait 1");
+            game.Run("click " + Piece("Btn/Use") + "/Btn/Use", "wait 2");
+            Assert.NotNull(game.Find(slots + "Cloth1/Cloth/ClothParent/cloth_star_glasses"));
+            Assert.NotEqual(score, game.TextOf("Canvas/UI_YardCloth/MC/FittingRoom/Score/Score2"));
+            // A worn piece's press opens its own buttons; taking it off empties its slot.
+            game.Run("click " + slots + "Cloth1", "wait 1", "click " + slots + "Cloth1/Cloth/Btn1/GetOff1", "wait 2");
+            Assert.Null(game.Find(slots + "Cloth1/Cloth"));
+            Assert.Equal(score, game.TextOf("Canvas/UI_YardCloth/MC/FittingRoom/Score/Score2"));
             game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
 
