@@ -140,7 +140,7 @@ namespace Game.Tests
             Assert.Equal("9", game.TextOf("Canvas/UI_PVPChallenge/bg/rank/self/rank"));
             Assert.True(game.Get("Canvas/UI_PVPChallenge/bg/layers").transform.childCount > 1);
 
-            PointerInput.Click(game.Get("Canvas/UI_PVPChallenge/bg/rank/friendToggle"));
+            game.Click("Canvas/UI_PVPChallenge/bg/rank/friendToggle");
             game.Wait(1f);
             Assert.Equal(Enum_ChallengeRankType.Friend, ((UI_PVPChallengeProxy)Facade.instance.GetProxy(UI_PVPChallengeCommand.NAME)).CurSelectRankType);
 
@@ -165,8 +165,7 @@ namespace Game.Tests
         {
             Transform toggles = OpenLeaderBoard();
             Assert.Equal("10000", game.TextOf("Canvas/UI_Leaderboard/bg/self/value"));
-            toggles.GetChild(1).GetComponent<UnityEngine.UI.Toggle>().isOn = true;
-            game.Wait(0.5f);
+            game.Run("toggle " + game.Child("Canvas/UI_Leaderboard/bg/toggles", t => t.GetSiblingIndex() == 1), "wait 0.5");
             Assert.Equal("20000", game.TextOf("Canvas/UI_Leaderboard/bg/self/value"));
             Assert.Null(game.Find("Canvas/UI_Leaderboard/bg/self/pet"));
             game.Click("Canvas/UI_Leaderboard/bg/closeBtn");

@@ -29,11 +29,11 @@ namespace Game.Tests
             Transform types = game.WaitFor("Canvas/UI_HelpPanel/UI/bg/CenterScroll/Grid", 5f).transform;
             game.Wait(0.5f);
             // The second type, "Shows": its tips list the card-combo help.
-            PointerInput.Click(types.GetChild(1).gameObject);
+            game.Run("click " + game.Child("Canvas/UI_HelpPanel/UI/bg/CenterScroll/Grid", t => t == types.GetChild(1)));
             Transform tips = game.WaitFor("Canvas/UI_HelpDetialPanel/UI/bg/bottom/UI_GetTipPanel/UI/bg/CenterScroll/Grid", 5f).transform;
             game.Wait(0.5f);
             Transform combos = tips.Cast<Transform>().First(t => t.Find("name").GetComponent<Text>().text == ConvertDataMgr.GetTextByID("3761"));
-            PointerInput.Click(combos.Find("goBtn").gameObject);
+            game.Run("click " + game.Child("Canvas/UI_HelpDetialPanel/UI/bg/bottom/UI_GetTipPanel/UI/bg/CenterScroll/Grid", t => t == combos) + "/goBtn");
             Transform grid = game.WaitFor("Canvas/UI_HelpDescribePanel/UI/bg/CenterScroll/Viewport/Grid", 5f).transform;
             game.Wait(0.5f);
             Assert.Equal(DataBase.GetDataDictionary<CombinationTipVO>().Values.Count(v => v.type == 1), grid.childCount);
@@ -143,8 +143,7 @@ namespace Game.Tests
             Assert.Equal(story._petConfig.Count, heads.Length);
             proto.Pet mine = GameProxy.m_PlayerInfo.playervo.pet;
             int idx = story._petConfig.FindIndex(c => c.petID == mine.id);
-            PointerInput.Click(heads[idx].gameObject);
-            game.Wait(1f);
+            game.Run("click " + game.Child("Canvas/UI_Story2/Select/Pets", t => t == heads[idx]), "wait 1");
             Assert.Equal(idx, story._curPetIdx);
             Assert.Equal(ConvertDataMgr.CheckPetName(mine.id, string.Empty), game.Get("Canvas/UI_Story2/SetName/InName").GetComponent<InputField>().text);
 
@@ -177,8 +176,7 @@ namespace Game.Tests
             game.Click("Canvas/UI_HouseAtlas/UI/Content/Content/Item");
             // (the third tab: the furniture of type 3)
             Assert.NotNull(game.WaitFor("Canvas/UI_HouseAtlasCategory/UI/Content/center1/ScrollLess/Viewport/Content/3", 5f));
-            PointerInput.Click(game.Get("Canvas/UI_HouseAtlasCategory/UI/Content/center1/ScrollLess/Viewport/Content/3"));
-            game.Wait(1f);
+            game.Run("click Canvas/UI_HouseAtlasCategory/UI/Content/center1/ScrollLess/Viewport/Content/3", "wait 1");
             game.Click("Canvas/UI_HouseAtlasCategory/UI/Content/Content/2500003");
             game.Wait(1f);
 

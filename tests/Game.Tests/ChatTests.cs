@@ -101,8 +101,7 @@ namespace Game.Tests
             string park = ConvertDataMgr.GetTextByID("168");
             Assert.Equal(new[] { park + 1, park + 2, park + 3 }, names);
             Assert.Equal(new[] { ConvertDataMgr.GetTextByID("165"), ConvertDataMgr.GetTextByID("164"), ConvertDataMgr.GetTextByID("164") }, states);
-            UnityEngine.EventSystems.PointerInput.Click(game.Get(rooms).transform.GetChild(1).gameObject);
-            game.Wait(1f);
+            game.Run("click " + game.Child(rooms, item => item.Find("Name").GetComponent<Text>().text == park + 2), "wait 1");
             Assert.Null(game.Find(Room + "UI_Chat_ChannelList"));
             Assert.Equal(2u, UI_ChatProxy.proxy.myroomData.id);
             game.Click("Canvas/UI_CommonSocial/Top/Back");

@@ -137,6 +137,26 @@ namespace Game.Tests
             return UnityPlayer.Program.Lookup(path);
         }
 
+        /// <summary>The player's path of the first active child of a list that matches (NAME#N where siblings share its name), or null.</summary>
+        public string Child(string list, Func<Transform, bool> match)
+        {
+            Dictionary<string, int> seen = new Dictionary<string, int>();
+            foreach (Transform t in Get(list).transform)
+            {
+                if (!t.gameObject.activeSelf) continue;
+                seen[t.name] = seen.TryGetValue(t.name, out int n) ? n + 1 : 1;
+                if (match(t)) return list + "/" + t.name + (seen[t.name] > 1 ? "#" + seen[t.name] : "");
+            }
+            return null;
+        }
+
+        /// <summary>The player's path of the pet info's photo of the pet with that name.</summary>
+        public string Photo(string name)
+        {
+            return Child("Canvas/UI_PetInfo/UI/Info/ScrollView/Viewport/Content", photo =>
+                photo.GetComponent<melbeVo.UI_PetInfoPetHead>() != null && photo.GetComponent<melbeVo.UI_PetInfoPetHead>().m_Data.info.Name == name);
+        }
+
         /// <summary>Runs command lines of the player (the README's form) through its own interpreter, with the frames each takes; what it printed.</summary>
         public string Run(params string[] lines)
         {

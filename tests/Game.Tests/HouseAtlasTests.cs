@@ -41,7 +41,7 @@ namespace Game.Tests
             Assert.Equal("Dog bed", game.TextOf(Cate + "Content/2500001/name"));
             Assert.Equal("Sofa", game.TextOf(Cate + "Content/2500005/name"));
 
-            PointerInput.Click(game.Get(Cate + "center1/ScrollLess/Viewport/Content/1"));
+            game.Click(Cate + "center1/ScrollLess/Viewport/Content/1");
             game.Wait(1f);
             Assert.Equal("Toy box", game.TextOf(Cate + "Content/2500002/name"));
             Assert.Equal("+2", game.TextOf(Cate + "Content/2500002/lev"));

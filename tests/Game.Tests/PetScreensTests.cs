@@ -38,17 +38,6 @@ namespace Game.Tests
             return game.WaitFor(opens, 20f);
         }
 
-        // Clicks the pet info's photo of the pet with that name.
-        void Photo(string name)
-        {
-            foreach (Transform photo in game.Get("Canvas/UI_PetInfo/UI/Info/ScrollView/Viewport/Content").transform)
-            {
-                UI_PetInfoPetHead head = photo.GetComponent<UI_PetInfoPetHead>();
-                if (head != null && head.m_Data.info.Name == name) PointerInput.Click(photo.gameObject);
-            }
-            game.Wait(1f);
-        }
-
         [Fact]
         public void J013_PetInfoShowsTheActivePetsModelEachTimeAndAnotherPetsOnSwitching()
         {
@@ -63,12 +52,12 @@ namespace Game.Tests
             string name = "Canvas/UI_YardCloth/MC/Common/NameSex/Name";
             Assert.Equal("Lucky", game.TextOf(name));
             GameObject lucky = game.Get(Model + "Bip001");
-            Photo("Bobo");
+            game.Run("click " + game.Photo("Bobo"), "wait 1");
             Assert.Equal("Bobo", game.TextOf(name));
             Assert.NotNull(game.WaitFor(Model + "Bip001", 10f));
             Assert.NotSame(lucky, game.Get(Model + "Bip001"));
             Assert.Single(game.Get(Model.TrimEnd('/')).transform.parent.Cast<Transform>());
-            Photo("Lucky");
+            game.Run("click " + game.Photo("Lucky"), "wait 1");
             Assert.Equal("Lucky", game.TextOf(name));
             game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
@@ -234,7 +223,7 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor(PetInfo + "Exit", 10f));
             game.Wait(1f);
             // A pet not adopted yet: the times one was bought, its price in diamonds.
-            Photo(ConvertDataMgr.CheckPetName(300004, string.Empty));
+            game.Run("click " + game.Photo(ConvertDataMgr.CheckPetName(300004, string.Empty)), "wait 1");
             string locked = "Canvas/UI_PetInfo/UI/Info/InfoPanel/Locked/";
             Assert.Equal(ConvertDataMgr.GetTextByID("288"), game.TextOf(locked + "title"));
             Assert.Equal(ConvertDataMgr.GetTextByID("289", "1"), game.TextOf(locked + "title1"));

@@ -4,7 +4,7 @@ using melbeVo;
 using net.ib.dt.db.vo;
 using proto;
 using UnityEngine;
-using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -46,19 +46,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J074_PetInfoShowsTheActivePetAndSwitchesToAnother()
+        public void J074_PetInfoListsThePetsAndShowsTheOneTapped()
         {
             OpenPetInfo(null, "Canvas/UI_YardCloth/MC/Common/NameSex/Name");
-            Assert.Equal("Lv.12", game.TextOf("Canvas/UI_PetInfo/UI/Info/InfoPanel/Follow/LV/Val"));
-            Assert.Equal("Lucky", game.TextOf("Canvas/UI_YardCloth/MC/Common/NameSex/Name"));
-            Transform photos = game.Get("Canvas/UI_PetInfo/UI/Info/ScrollView/Viewport/Content").transform;
-            Assert.True(photos.childCount >= 3);
-
-            PointerInput.Click(photos.GetChild(1).gameObject);
-            game.Wait(1f);
+            Assert.NotNull(game.Find("Canvas/UI_PetInfo/UI/Info/ScrollView/Viewport/Content/BustPhotoPrefab(Clone)#3"));
+            game.Run("click " + game.Photo("Bobo"), "wait 1");
             Assert.Equal("Bobo", game.TextOf("Canvas/UI_YardCloth/MC/Common/NameSex/Name"));
-            PointerInput.Click(photos.GetChild(0).gameObject);
-            game.Wait(1f);
+            game.Run("click " + game.Photo("Lucky"), "wait 1");
+            Assert.Equal("Lucky", game.TextOf("Canvas/UI_YardCloth/MC/Common/NameSex/Name"));
+            Assert.Equal("Lv.12", game.TextOf("Canvas/UI_PetInfo/UI/Info/InfoPanel/Follow/LV/Val"));
             game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
 
@@ -89,20 +85,6 @@ namespace Game.Tests
             game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
 
-        // The player's path of a piece in the fitting room's list whose child at path is active (and, with a text, shows it): pieces share their object's name.
-        string Piece(string path, string text = null)
-        {
-            const string list = "Canvas/UI_YardCloth/Down/FittingRoom/ScrollView/Viewport/Content";
-            int n = 0;
-            foreach (Transform t in game.Get(list).transform)
-            {
-                if (!t.gameObject.activeSelf) continue;
-                string piece = list + "/ClothPrefab" + (++n > 1 ? "#" + n : "");
-                if (game.Find(piece + "/" + path) != null && (text == null || game.TextOf(piece + "/" + path) == text)) return piece;
-            }
-            return null;
-        }
-
         [Fact]
         public void J141_FittingRoomListsTheActivePetsClothesAndAPieceIsWornAndTakenOff()
         {
@@ -115,14 +97,17 @@ namespace Game.Tests
             string score = game.TextOf("Canvas/UI_YardCloth/MC/FittingRoom/Score/Score2");
 
             // A piece's press opens its buttons (the press on them keeps them open); trying it on wears it.
-            game.Run("click " + Piece("Info/Name", "Star glasses"), "wait 1");
-            game.Run("click " + Piece("Btn/Use") + "/Btn/Use", "wait 2");
+            const string list = "Canvas/UI_YardCloth/Down/FittingRoom/ScrollView/Viewport/Content";
+            game.Run("click " + game.Child(list, t => t.Find("Info/Name").GetComponent<Text>().text == "Star glasses"), "wait 1");
+            game.Run("click " + game.Child(list, t => t.Find("Btn").gameObject.activeSelf) + "/Btn/Use", "wait 2");
             Assert.NotNull(game.Find(slots + "Cloth1/Cloth/ClothParent/cloth_star_glasses"));
             Assert.NotEqual(score, game.TextOf("Canvas/UI_YardCloth/MC/FittingRoom/Score/Score2"));
             // A worn piece's press opens its own buttons; taking it off empties its slot.
             game.Run("click " + slots + "Cloth1", "wait 1", "click " + slots + "Cloth1/Cloth/Btn1/GetOff1", "wait 2");
             Assert.Null(game.Find(slots + "Cloth1/Cloth"));
             Assert.Equal(score, game.TextOf("Canvas/UI_YardCloth/MC/FittingRoom/Score/Score2"));
+            // (the pet info opens again on the tab it was left on)
+            game.Run("click " + PetInfo + "Btns/Info", "wait 1");
             game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
 
@@ -274,14 +259,12 @@ namespace Game.Tests
         public void TalentsOfAPetUnderLevelTwelveStayClosed()
         {
             OpenPetInfo(null, "Canvas/UI_YardCloth/MC/Common/NameSex/Name");
-            PointerInput.Click(game.Get("Canvas/UI_PetInfo/UI/Info/ScrollView/Viewport/Content").transform.GetChild(1).gameObject);
-            game.Wait(1f);
+            game.Run("click " + game.Photo("Bobo"), "wait 1");
             Assert.Equal("Bobo", game.TextOf("Canvas/UI_YardCloth/MC/Common/NameSex/Name"));
             game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn");
             game.Wait(2f);
             Assert.Null(game.Find("Canvas/DOWN/UI_Talent"));
-            PointerInput.Click(game.Get("Canvas/UI_PetInfo/UI/Info/ScrollView/Viewport/Content").transform.GetChild(0).gameObject);
-            game.Wait(1f);
+            game.Run("click " + game.Photo("Lucky"), "wait 1");
             game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
     }

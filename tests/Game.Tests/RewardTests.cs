@@ -100,8 +100,7 @@ namespace Game.Tests
             game.Click("Canvas/UI_Home/ML/MLCtr/MLList/Help/Help");
             Transform grid = game.WaitFor("Canvas/UI_HelpPanel/UI/bg/CenterScroll/Grid", 3f).transform;
             Assert.Equal(3, grid.childCount);
-            PointerInput.Click(grid.GetChild(0).gameObject);
-            game.Wait(1f);
+            game.Run("click " + game.Child("Canvas/UI_HelpPanel/UI/bg/CenterScroll/Grid", t => t == grid.GetChild(0)), "wait 1");
             Assert.Equal(ConvertDataMgr.GetTextByID(DataBase.GetData<HelpVO>("1").desc1), game.TextOf("Canvas/UI_HelpDetialPanel/UI/bg/center/name"));
             Transform tips = game.Get("Canvas/UI_HelpDetialPanel/UI/bg/bottom/UI_GetTipPanel/UI/bg/CenterScroll/Grid").transform;
             Assert.True(tips.childCount > 1);

@@ -196,7 +196,7 @@ namespace Game.Tests
             const string main = "Canvas/UI_EvaluateStar/UI/Star/UI/Main/";
             Assert.Equal("4.50", game.TextOf(main + "curScoreTip/Text"));
             Assert.Equal(5, game.Get(main + "otherGrid").transform.childCount);
-            PointerInput.Click(game.Get(main + "otherGrid").transform.GetChild(3).gameObject);
+            game.Run("click " + game.Child(main + "otherGrid", t => t.GetSiblingIndex() == 3));
             game.Click(main + "goBtn");
             game.Wait(3f);
             if (game.Find(main + "CloseBtn") != null) game.Click(main + "CloseBtn");
@@ -399,8 +399,7 @@ namespace Game.Tests
             game.Click(invite + "friendInviteBtn");
             Assert.Equal(ConvertDataMgr.GetTextByID("2015"), game.TextOf("MessageBoxCanvas_2d/Content"));
             Transform max = game.Get(invite + "CenterScroll/Grid").transform.GetChild(2);
-            UnityEngine.EventSystems.PointerInput.Click(max.gameObject);
-            game.Wait(0.2f);
+            game.Run("click " + game.Child(invite + "CenterScroll/Grid", t => t == max));
             Assert.True(max.Find("selectbg").gameObject.activeSelf);
             game.Click(invite + "friendInviteBtn");
             max = game.Get(invite + "CenterScroll/Grid").transform.GetChild(2);
