@@ -291,7 +291,8 @@ namespace Game.Tests
             try
             {
                 Facade.instance.DispatchEvent(new GameEvent(Event_Enum.UIHome_StartCollectGuider.ToString(), true));
-                game.Wait(2f);
+                // (the pet runs there from where it walks in the yard)
+                for (int i = 0; i < 50 && checks.Count == 0; i++) game.Wait(0.1f);
                 Transform pet = game.Get("Space/Pets/YardPet").transform;
                 CollectGuiderVO first = DataBase.GetData<CollectGuiderVO>("1000");
                 Assert.True(Vector3.Distance(UIHelper.String2Vector3(first.petPos, '|'), pet.position) < 0.2f, pet.position.ToString());
@@ -299,7 +300,7 @@ namespace Game.Tests
 
                 // what a feeding trigger sends at its end: on to the next point, then past the last one the guide ends
                 Facade.instance.DispatchEvent(new GameEvent(Event_Enum.CollectGuider_DoNext.ToString()));
-                game.Wait(2f);
+                for (int i = 0; i < 50 && checks.Count == 1; i++) game.Wait(0.1f);
                 CollectGuiderVO next = DataBase.GetData<CollectGuiderVO>(first.nextID);
                 Assert.True(Vector3.Distance(UIHelper.String2Vector3(next.petPos, '|'), pet.position) < 0.2f, pet.position.ToString());
                 Assert.Equal(next.uiGuiderMsgID, checks[1]);
