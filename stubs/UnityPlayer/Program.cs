@@ -86,12 +86,17 @@ namespace UnityPlayer
             }
         }
 
-        /// <summary>Runs one command line, its answer written to output, then the frames the pointer's gesture takes and a few more, so that the game reacts to it.</summary>
+        /// <summary>
+        /// Runs one command line, its answer written to output, then the frames its click, typing or
+        /// drag takes (a held press goes on under the commands after it) and a few more, so that the
+        /// game reacts to it.
+        /// </summary>
         public static void Run(string line, TextWriter output)
         {
             Program.output = output;
             Command(line);
-            while (PointerInput.Busy && !quitting) Frames(1);
+            if (Array.IndexOf(new[] { "click", "type", "toggle", "drag" }, line.Split(' ')[0]) >= 0)
+                while (PointerInput.Busy && !quitting) Frames(1);
             Frames(FramesAfterCommand);
         }
 

@@ -2,7 +2,6 @@ using Assets.Script;
 using melbeVo;
 using CoreGameLib;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Game.Tests

@@ -152,9 +152,16 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J112_VoiceButtonReleasedAtOnceSaysTheRecordingIsTooShort()
+        public void J112_VoiceButtonHeldCountsDownItsTwentySecondsAndOneReleasedAtOnceIsTooShort()
         {
             OpenMail();
+            // Held: the recording icon counts down from 20 s and goes at its end, the button still held.
+            game.Run("press " + Board + "Down/VoiceButton 25", "wait 2");
+            Assert.Equal(string.Format(ConvertDataMgr.GetTextByID("902"), 18), game.TextOf("HighestCanvas/UI_Voice/Text"));
+            game.Run("wait 19");
+            Assert.Null(game.Find("HighestCanvas/UI_Voice"));
+            game.Run("wait 5");
+            Assert.Null(game.Find("MessageBoxCanvas_2d/Content"));
             game.Click(Board + "Down/VoiceButton");
             Assert.Equal(ConvertDataMgr.GetTextByID("1250"), game.TextOf("MessageBoxCanvas_2d/Content"));
             CloseMail();

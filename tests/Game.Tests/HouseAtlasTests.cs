@@ -1,4 +1,3 @@
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Game.Tests

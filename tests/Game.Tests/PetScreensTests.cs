@@ -5,7 +5,6 @@ using melbeVo;
 using net.ib.dt.db.vo;
 using proto;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Game.Tests
@@ -202,7 +201,7 @@ namespace Game.Tests
             ChangePet(300003); // Kiki: 280 of the 300 exp of her level 3
             string food = OpenFood();
 
-            Assert.True(PointerInput.Drag(game.Get(food), new Vector2(0, 400)));
+            Assert.Equal(food + ": dragged", game.Run("drag " + food + " 0 400").Trim());
             Assert.NotNull(game.WaitFor("Canvas/UP/UI_LevUp/UI/Mid/Pet/Attr", 30f));
             Assert.Equal(4, GameProxy.m_PlayerInfo.playervo.pet.lev);
             Assert.Equal(30, GameProxy.m_PlayerInfo.playervo.pet.exp);
@@ -316,7 +315,7 @@ namespace Game.Tests
             int held = int.Parse(game.TextOf(food + "/HaveNum"));
 
             // dragged up onto the pet: the server takes the food, and once the pet has eaten the exp floats up
-            Assert.True(PointerInput.Drag(game.Get(food), new Vector2(0, 400)));
+            Assert.Equal(food + ": dragged", game.Run("drag " + food + " 0 400").Trim());
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_DoRaise/UI/CloseBtn"));
             Assert.NotNull(game.WaitFor("Canvas/UI_PetAddExp/exp/num", 15f));

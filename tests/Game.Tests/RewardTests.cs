@@ -3,7 +3,6 @@ using CoreGameLib;
 using melbeVo;
 using net.ib.dt.db.vo;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Game.Tests

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using melbeVo;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
