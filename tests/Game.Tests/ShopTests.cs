@@ -138,10 +138,11 @@ namespace Game.Tests
         public void J085_RechargeListsDiamondPacksAndBuyingOneWithRealMoneyDoesNotPay()
         {
             game.Click("Canvas/MID/UI_Currency/zuanshi/DIAMOND");
-            string pack = Recharge + "Shop/DiamondScrollView/Viewport/Content/ItemPrefab/";
+            // The third of the packs (they share their object's name).
+            string pack = Recharge + "Shop/DiamondScrollView/Viewport/Content/ItemPrefab#3/";
             Assert.NotNull(game.WaitFor(pack + "BuyBtn", 5f));
             Assert.Equal(4, game.Get(Recharge + "Shop/DiamondScrollView/Viewport/Content").transform.childCount);
-            Assert.Equal("60 diamonds", game.TextOf(pack + "money"));
+            Assert.Equal("680 diamonds", game.TextOf(pack + "money"));
             int diamond = Me.diamond;
             game.Click(pack + "BuyBtn");
             game.Wait(3f);
