@@ -189,8 +189,11 @@ namespace Game.Tests
                 input.Add("quit");
                 foreach (string line in input) player.StandardInput.WriteLine(line);
                 player.StandardInput.Close();
-                List<string> output = new List<string>(player.StandardOutput.ReadToEnd().Split('\n'));
-                Assert.True(player.WaitForExit(120000), "the player did not quit");
+                System.Threading.Tasks.Task<string> read = player.StandardOutput.ReadToEndAsync();
+                bool quit = player.WaitForExit(120000);
+                if (!quit) player.Kill(true);
+                Assert.True(quit, "the player did not quit");
+                List<string> output = new List<string>(read.Result.Split('\n'));
                 output.RemoveRange(0, output.FindIndex(l => l.StartsWith("waited 10s")) + 1);
                 return output.FindAll(l => !l.StartsWith("waited ")).ToArray();
             }

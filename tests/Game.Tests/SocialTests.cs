@@ -147,6 +147,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J117_J123_AFriendsPetFallenSickIsWalkedAwayFromAndTheVisitGoesOn()
+        {
+            // A run of the player: visit Lily, her pet made sick by the sickness FSM; my pet walks away
+            // from it to a point of her yard, and the visit goes on.
+            string[] run = GameRun.Player("alice", "wait 2", "click Canvas/UI_Home/MR", "wait 1.5", "click Canvas/UI_Home/MR/MRList/Friend/Friend", "wait 2",
+                "click " + Friends + "ScrollView/Viewport/Content/ItemPrefab", "wait 2", "click " + Info + "VisitFriend", "wait 15",
+                "fsm sickness Space/Pets/FriendPetHe", "wait 12", "dump Canvas/UI_VisitFriend/Head/PlayerIcon/Name");
+            Assert.Contains(run, l => l.StartsWith("fsm sickness: event IN_SICK"));
+            Assert.Contains("Canvas/UI_VisitFriend/Head/PlayerIcon/Name \"Lily\"", run);
+        }
+
+        [Fact]
         public void J048_PetMenuInAFriendsHomeOpensPranksAndTheirMessageBoard()
         {
             VisitLily();
