@@ -127,7 +127,7 @@ namespace Game.Tests
             // press held on it for 8 s (more than the 5 s time-out) and the time-out only once it is let go.
             List<string> run = new List<string>(GameRun.Player("alice", "fsm touch Space/Pets/YardPet", "wait 2",
                 "click Space/Pets/YardPet/Bip001/Bip001 Head", "wait 1", "click Space/Pets/YardPet/Bip001/Bip001 Spine", "wait 1",
-                "press Space/Pets/YardPet 8", "wait 3", "dump Space/Pets/YardPet/Bip001", "wait 3"));
+                "press Space/Pets/YardPet 8", "wait 8.5", "dump Space/Pets/YardPet/Bip001", "wait 6"));
             int head = run.IndexOf("Space/Pets/YardPet/Bip001/Bip001 Head: clicked"), body = run.IndexOf("Space/Pets/YardPet/Bip001/Bip001 Spine: clicked");
             int letGo = run.IndexOf("Space/Pets/YardPet/Bip001");
             Assert.StartsWith("fsm touch: event HEAD", run[head + 1]);
