@@ -105,7 +105,7 @@ namespace Game.Tests
             Assert.Equal(ConvertDataMgr.GetTextByID(DataBase.GetData<HelpVO>("1").desc1), game.TextOf("Canvas/UI_HelpDetialPanel/UI/bg/center/name"));
             Transform tips = game.Get("Canvas/UI_HelpDetialPanel/UI/bg/bottom/UI_GetTipPanel/UI/bg/CenterScroll/Grid").transform;
             Assert.True(tips.childCount > 1);
-            Assert.Equal(ConvertDataMgr.GetTextByID(DataBase.GetData<GetTipVO>("2").name), tips.GetChild(0).Find("name").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal(ConvertDataMgr.GetTextByID(DataBase.GetData<GetTipVO>("1").name), tips.GetChild(0).Find("name").GetComponent<UnityEngine.UI.Text>().text);
             game.Click("Canvas/UI_HelpDetialPanel/UI/bg/Return");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_HelpDetialPanel"));
