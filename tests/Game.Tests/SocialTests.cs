@@ -222,12 +222,24 @@ namespace Game.Tests
             Assert.Null(game.Find("Canvas/UI_Email"));
         }
         [Fact]
-        public void J046_FindFriendByNameAndByIdListsTheServersMatches()
+        public void J046_FindFriendByNameAndByIdListsTheServersMatchesAndSaysWhatIsWrongWithASearch()
         {
             Home("Friend");
             game.Click(Friends + "InviteBtn");
             const string find = "Canvas/UI_FindFriend/UI/";
             Assert.NotNull(game.WaitFor(find + "NameBtn", 5f));
+            // What is wrong with a search is said, each check its own text.
+            foreach (var (id, said) in new[] { ("", "Enter a player ID"), ("abc", "A player ID has digits only"), ("99999", "No player found") })
+            {
+                game.Type(find + "IDField", id);
+                game.Click(find + "IDBtn");
+                game.Wait(1f);
+                Assert.Equal(said, game.TextOf("MessageBoxCanvas_2d/Content"));
+                game.Wait(3f);
+            }
+            game.Click(find + "NameBtn");
+            Assert.Equal("Enter a nickname", game.TextOf("MessageBoxCanvas_2d/Content"));
+            game.Wait(3f);
             game.Type(find + "NameField", "Co");
             game.Click(find + "NameBtn");
             game.Wait(1f);
