@@ -105,7 +105,7 @@ namespace Game.Tests
             Assert.Null(game.Find("Canvas/DOWN/UI_PassStagePanel/bg/getBtn"));
             // Fetched: the panel moves on to the next chapter box, not reached yet.
             Assert.NotEqual(title, game.TextOf("Canvas/DOWN/UI_PassStagePanel/bg/title"));
-            Assert.Equal(ConvertDataMgr.GetTextByID("1216"), game.TextOf("Canvas/DOWN/UI_PassStagePanel/bg/state"));
+            Assert.Equal(ConvertDataMgr.GetTextByID("277"), game.TextOf("Canvas/DOWN/UI_PassStagePanel/bg/state"));
             // the chapter's reward screen waits for its own button (left open, it would hold up every later reward)
             game.Click("Canvas/DOWN/UI_DanceReward/UI/content/cardScroll/checkBtn");
             game.Wait(1f);
@@ -137,7 +137,7 @@ namespace Game.Tests
             Assert.False(item.stageItemData.isOped);
             item.OnMouseUpAsButton();
             game.Wait(1f);
-            Assert.Equal(ConvertDataMgr.GetTextByID("1"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            Assert.Equal(ConvertDataMgr.GetTextByID("175"), game.TextOf("MessageBoxCanvas_2d/Content"));
             Assert.Null(game.Find("Canvas/UI_Stageselect/UI"));
             game.Wait(2f);
             BackHome();

@@ -73,7 +73,7 @@ namespace melbeVo
         {
             if (actionforce > GameProxy.m_PlayerInfo.playervo.sp)
             {
-                MessageBox.SendSimpleMsg(ConvertDataMgr.GetTextByID("278"));
+                MessageBox.SendSimpleMsg(ConvertDataMgr.GetTextByID("2204"));
                 CommonDataMgr.RegisterCommonBuy();
                 return false;
             }

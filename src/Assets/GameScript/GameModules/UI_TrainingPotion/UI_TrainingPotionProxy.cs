@@ -84,7 +84,7 @@ namespace melbeVo
 		{
 			if (data.amount <= 0)
 			{
-				MessageBox.SendSimpleMsg(ConvertDataMgr.GetTextByID("1338"));
+				MessageBox.SendSimpleMsg(ConvertDataMgr.GetTextByID("134", ConvertDataMgr.GetTextByID(data.resVO.name.ToString())));
 				return;
 			}
 			uint petID = UI_TrainProxy.idOfPetSelected != 0 ? UI_TrainProxy.idOfPetSelected : GameProxy.m_PlayerInfo.GetCurPet().id;

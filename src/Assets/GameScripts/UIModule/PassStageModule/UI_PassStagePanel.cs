@@ -42,12 +42,12 @@ public class UI_PassStagePanel : ViewBasic
         if (_data == null || _data.stageData == null)
         {
             m_titleTex.text = string.Empty;
-            m_stateTex.text = ConvertDataMgr.GetTextByID("1073");
+            m_stateTex.text = ConvertDataMgr.GetTextByID("978");
             UIHelper.SetActive(false, getBtn);
             return;
         }
         m_titleTex.text = ConvertDataMgr.GetTextByID(_data.stageData.stageVoData.name);
-        m_stateTex.text = _data.isGot ? ConvertDataMgr.GetTextByID("1073") : (_data.isCanGet ? string.Empty : ConvertDataMgr.GetTextByID("1216"));
+        m_stateTex.text = _data.isGot ? ConvertDataMgr.GetTextByID("1155") : (_data.isCanGet ? string.Empty : ConvertDataMgr.GetTextByID("277"));
         UIHelper.SetActive(_data.isCanGet, getBtn);
 
         PassStageRewardVO _vo = findReward(_data);

@@ -118,7 +118,7 @@ namespace melbeVo
         {
             if (data == null || !data.isOped)
             {
-                MessageBox.SendSimpleMsg(ConvertDataMgr.GetTextByID("1"));
+                MessageBox.SendSimpleMsg(ConvertDataMgr.GetTextByID("175"));
                 return;
             }
             gameproxy().curSelectStageItemData = data;

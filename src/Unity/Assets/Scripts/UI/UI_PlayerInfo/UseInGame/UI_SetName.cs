@@ -220,7 +220,7 @@ namespace melbeVo
             }
             else
             {
-                _title.text = ConvertDataMgr.GetTextByID(first ? "3596" : "556");
+                _title.text = ConvertDataMgr.GetTextByID(first ? "3596" : "589");
             }
             nameInput.text = first ? string.Empty : data.oldName;
             //第一次起名不能跳过
