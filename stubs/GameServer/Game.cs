@@ -29,13 +29,8 @@ namespace GameServer
         static readonly Dictionary<string, Type> protoTypes = typeof(CMD_PLAYER).Assembly.GetTypes()
             .Where(t => t.Namespace == "proto" && !t.IsNested && t.IsClass).ToDictionary(t => t.Name);
         static readonly string data = Text("data.json");
-        // Config tables of the client that the server shares: goods and their prices, gold for
-        // diamonds, the growing time of crops, the slot (type) of clothes, the exp of a pet's levels.
-        static readonly JsonArray shop = (JsonArray)JsonNode.Parse(Text("Shop.json"));
-        static readonly JsonArray buyGold = (JsonArray)JsonNode.Parse(Text("BuyGold.json"));
-        static readonly JsonArray farmItems = (JsonArray)JsonNode.Parse(Text("FarmItem.json"));
-        static readonly JsonArray cloth = (JsonArray)JsonNode.Parse(Text("Cloth.json"));
-        static readonly JsonArray petLevels = (JsonArray)JsonNode.Parse(Text("PetLevel.json"));
+        // The client's config tables (src/Data/Resources/JsonDatas), read by name: prices, rewards, levels.
+        static readonly Dictionary<string, JsonArray> tables = new Dictionary<string, JsonArray>();
         // Responses whose type is named after their request's type, not the command.
         static readonly Dictionary<int, string> irregular = new Dictionary<int, string>
         {
@@ -46,6 +41,16 @@ namespace GameServer
         };
 
         readonly Dictionary<string, JsonObject> accounts = new Dictionary<string, JsonObject>();
+
+        static JsonArray Table(string name)
+        {
+            lock (tables)
+            {
+                JsonArray t;
+                if (!tables.TryGetValue(name, out t)) tables[name] = t = (JsonArray)JsonNode.Parse(Text(name + ".json"));
+                return t;
+            }
+        }
 
         static string Text(string resource)
         {
@@ -113,6 +118,22 @@ namespace GameServer
         }
 
         /// <summary>
+        /// A test's own call: gives the account a VIP card for that many seconds (nothing else gives one:
+        /// the VIP and recharge buttons send GM commands, which the stand-in ignores). The client learns
+        /// it with the player's changes in the next answer.
+        /// </summary>
+        public void GiveVipCard(string account, VIP_CARD_TYPE type, long seconds)
+        {
+            JsonObject s = Account(account);
+            lock (s)
+            {
+                JsonArray cards = List((JsonObject)s["@player"], "vip_card_list");
+                cards.Remove(cards.FirstOrDefault(c => Value<VIP_CARD_TYPE>(c["type"]) == (int)type));
+                cards.Add(new JsonObject { ["type"] = (int)type, ["expire_time"] = Now() + seconds });
+            }
+        }
+
+        /// <summary>
         /// Answers one request through send: its response (id + 1), then the notices it brings, the
         /// delayed ones built when they are due.
         /// </summary>
@@ -124,15 +145,17 @@ namespace GameServer
             lock (s)
             {
                 JsonObject rsp = new JsonObject();
-                JsonObject before = (JsonObject)Resolve(s, "@player");
+                RET_PLAYER err = RET_PLAYER.ERR_OK;
                 try { Apply(s, (CMD_PLAYER)cmd, payload, rsp, notices); }
+                catch (Refusal r) { err = r.code; }
                 catch (Exception e) { Console.Error.WriteLine("game server stand-in: " + (CMD_PLAYER)cmd + ": " + e.Message); }
-                // diff_player: the player's fields that the request changed
-                JsonObject diff = new JsonObject();
-                foreach (KeyValuePair<string, JsonNode> kv in (JsonObject)Resolve(s, "@player"))
-                    if (!JsonNode.DeepEquals(kv.Value, before[kv.Key])) diff[kv.Key] = kv.Value?.DeepClone();
+                // diff_player: the player's fields changed since the last answer (by this request, or given by a test's call)
+                JsonObject diff = new JsonObject(), now = (JsonObject)Resolve(s, "@player");
+                foreach (KeyValuePair<string, JsonNode> kv in now)
+                    if (!JsonNode.DeepEquals(kv.Value, s["@player_sent"]?[kv.Key])) diff[kv.Key] = kv.Value?.DeepClone();
                 if (rsp["diff_player"] == null) rsp["diff_player"] = diff;
-                if (cmdNames.TryGetValue(cmd + 1, out names) && names.Any(n => n.EndsWith("_RSP"))) send(Frame(s, cmd + 1, rsp));
+                s["@player_sent"] = now;
+                if (cmdNames.TryGetValue(cmd + 1, out names) && names.Any(n => n.EndsWith("_RSP"))) send(Frame(s, cmd + 1, rsp, err));
             }
             foreach (Notice n in notices)
             {
@@ -140,7 +163,7 @@ namespace GameServer
                 Action due = () =>
                 {
                     byte[] frame;
-                    lock (s) frame = Frame(s, (int)Enum.Parse<CMD_PLAYER>(notice.name), notice.set);
+                    lock (s) frame = Frame(s, (int)Enum.Parse<CMD_PLAYER>(notice.name), notice.set, RET_PLAYER.ERR_OK);
                     send(frame);
                 };
                 if (notice.delay == 0) due();
@@ -148,9 +171,10 @@ namespace GameServer
             }
         }
 
-        // The message of id: its data.json entry with the fields set here over it.
-        byte[] Frame(JsonObject s, int id, JsonObject set)
+        // The message of id: its data.json entry with the fields set here over it; a refused request's has none.
+        byte[] Frame(JsonObject s, int id, JsonObject set, RET_PLAYER err)
         {
+            if (err != RET_PLAYER.ERR_OK) return NetFrame.Pack((ushort)id, (ushort)err, new byte[0]);
             string[] names;
             string name;
             Type type = null;

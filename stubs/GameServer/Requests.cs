@@ -78,9 +78,8 @@ namespace GameServer
                 case CMD_PLAYER.BUY_GOLD_REQ:
                 {
                     uint id = Decode<BUY_GOLD_REQ>(payload).id;
-                    JsonObject offer = Find(buyGold, id);
-                    string[] cost = ((string)offer["cost"]).Split('^');
-                    Give(s, uint.Parse(cost[0]), -int.Parse(cost[1]));
+                    JsonObject offer = Find(Table("BuyGold"), id);
+                    Pay(s, (string)offer["cost"]);
                     Give(s, 1, (int)Num(offer["output1"]));
                     List(s, "@gold_bought").Add(id);
                     rsp["id"] = id;
@@ -88,7 +87,9 @@ namespace GameServer
                     break;
                 }
                 case CMD_PLAYER.GET_SP_OUTPUT_REQ:
-                    GiveAll(s, s["GET_SP_OUTPUT_RSP"]["reward_list"]);
+                    // the mailbox's stamina, once until it has some again
+                    if ((bool)s["@new_sp"]) GiveAll(s, s["GET_SP_OUTPUT_RSP"]["reward_list"]);
+                    s["@new_sp"] = false;
                     break;
                 case CMD_PLAYER.SPOT_QUERY_AND_MARK_REQ:
                 {
@@ -101,6 +102,7 @@ namespace GameServer
                     s["@auto_feed"] = JsonSerializer.SerializeToNode(Decode<SET_AUTO_FEED_OPTS_REQ>(payload).opts ?? new AutoFeedOpts(), options);
                     break;
                 case CMD_PLAYER.BUY_CROP_FEED_CAPACITY_REQ:
+                    Pay(s, "2^30"); // the price on the storehouse's buy button
                     s["ORDER_MISSION_QUERY_ITEM_RSP"]["capacity"] = Num(s["ORDER_MISSION_QUERY_ITEM_RSP"]["capacity"]) + 10;
                     rsp["capacity"] = s["ORDER_MISSION_QUERY_ITEM_RSP"]["capacity"].DeepClone();
                     break;
@@ -113,8 +115,22 @@ namespace GameServer
                 }
                 case CMD_PLAYER.USE_TRAIN_FEED_REQ:
                 {
+                    // a potion adds its output (TrainFeed.json) to the exp of each of the pet's trained attributes,
+                    // a level higher each time the exp reaches the level's trainLevelExp (PetLevel.json)
                     USE_TRAIN_FEED_REQ r = Decode<USE_TRAIN_FEED_REQ>(payload);
-                    Give(s, r.id, -r.count);
+                    int count = Math.Max(r.count, 1);
+                    Pay(s, r.id + "^" + count);
+                    long output = Num(Find(Table("TrainFeed"), r.id, "resId1")?["output"]) * count;
+                    foreach (JsonNode attr in (JsonArray)Entry(s, "@pets", r.pet_id)["train_attr"]["attrs"])
+                    {
+                        attr["exp"] = Num(attr["exp"]) + output;
+                        JsonNode level;
+                        while ((level = Find(Table("PetLevel"), Num(attr["lev"]))) != null && Num(attr["exp"]) >= Num(level["trainLevelExp"]))
+                        {
+                            attr["exp"] = Num(attr["exp"]) - Num(level["trainLevelExp"]);
+                            attr["lev"] = Num(attr["lev"]) + 1;
+                        }
+                    }
                     rsp["item"] = Item(s, r.id);
                     rsp["pet"] = "@pets#" + r.pet_id;
                     break;
@@ -128,21 +144,25 @@ namespace GameServer
                     break;
                 }
                 case CMD_PLAYER._CMD_TRAIN_DONE_REQ:
+                    // a training takes one of the biscuits the train screen asks for
+                    if (Num(player["cookie"]) < 1) throw new Refusal { code = RET_PLAYER.ERR_MATERIAL_INVALID };
+                    player["cookie"] = Num(player["cookie"]) - 1;
                     GiveAll(s, s["TrainDoneRsp"]["reward_list"]);
                     break;
                 case CMD_PLAYER.FEED_USE_REQ:
                 {
+                    // the food's row of Feed.json: its attribute (relationId) rises by value1 (to 100 at most), the pet's
+                    // exp by the points gained times petExp, and its award is given
                     uint id = Decode<FEED_USE_REQ>(payload).item_id;
-                    Give(s, id, -1);
-                    GiveAll(s, s["FEED_USE_RSP"]?["reward_list"]);
-                    // the fed attribute rises by the food's gain (to 100 at most), the pet's exp by the points gained times the food's exp
-                    JsonNode gain = s["FeedGain"]?[id.ToString()];
-                    JsonNode fed = (ActivePet(s)?["feed_attr"]?["attrs"] as JsonArray)?.FirstOrDefault(a => gain != null && Value<FEED_ATTR>(a["type"]) == Value<FEED_ATTR>(gain["type"]));
+                    Pay(s, id + "^1");
+                    JsonNode food = Find(Table("Feed"), id);
+                    rsp["reward_list"] = Reward(s, (string)food?["award"]);
+                    JsonNode fed = (ActivePet(s)?["feed_attr"]?["attrs"] as JsonArray)?.FirstOrDefault(a => food != null && Value<FEED_ATTR>(a["type"]) == Num(food["relationId"]));
                     if (fed != null)
                     {
-                        long added = Math.Min(100, Num(fed["val"]) + Num(gain["val"])) - Num(fed["val"]);
+                        long added = Math.Min(100, Num(fed["val"]) + Num(food["value1"])) - Num(fed["val"]);
                         fed["val"] = Num(fed["val"]) + added;
-                        AddPetExp(ActivePet(s), added * Num(gain["exp"]));
+                        AddPetExp(ActivePet(s), added * Num(food["petExp"]));
                     }
                     rsp["item"] = Item(s, id);
                     break;
@@ -174,7 +194,7 @@ namespace GameServer
                     {
                         bool worn = slot["equip"] != null && Num(slot["equip"]["id"]) == r.equip_id;
                         if (r.take_off && worn) slot.Remove("equip");
-                        else if (!r.take_off && Value<EQUIP_POS>(slot["pos"]) == Num(Find(cloth, r.equip_id)?["type"])) slot["equip"] = new JsonObject { ["id"] = r.equip_id, ["viewed"] = true };
+                        else if (!r.take_off && Value<EQUIP_POS>(slot["pos"]) == Num(Find(Table("Cloth"), r.equip_id)?["type"])) slot["equip"] = new JsonObject { ["id"] = r.equip_id, ["viewed"] = true };
                     }
                     rsp["pet"] = "@pets#" + r.pet_id;
                     break;
@@ -186,6 +206,8 @@ namespace GameServer
                     while (slots.Count <= r.slot_idx) slots.Add(new JsonObject());
                     // the talent leaves the bag for the slot; the one it replaces goes back
                     JsonObject talent = Entry(s, "@talents", r.talent_id);
+                    // replacing a talent costs the 5 diamonds the talent's detail shows
+                    if (slots[r.slot_idx]["talent"] != null) Pay(s, "2^5");
                     if (slots[r.slot_idx]["talent"] != null) List(s, "@talents").Add(slots[r.slot_idx]["talent"].DeepClone());
                     List(s, "@talents").Remove(talent);
                     slots[r.slot_idx] = talent == null ? new JsonObject() : new JsonObject { ["talent"] = talent };
@@ -197,7 +219,15 @@ namespace GameServer
                     break;
                 case CMD_PLAYER.TALENT_LOTTERY_REQ:
                 {
+                    // the talent egg's price (shop 90002: pieces, else vouchers, diamonds making up for missing vouchers, as UI_Talent asks);
+                    // it holds the next talent of Talent.json
+                    string[] price = ((string)Find(Table("Shop"), 90002)["saleCost"]).Split('|');
+                    long vouchers = long.Parse(price[1].Split('^')[1]), held = Have(s, 3);
+                    Pay(s, Have(s, 14) >= long.Parse(price[0].Split('^')[1]) ? price[0] : held >= vouchers ? price[1] : "3^" + held + "|2^" + (vouchers - held));
                     JsonObject talent = (JsonObject)s["TALENT_LOTTERY_RSP"]["talent"].DeepClone();
+                    JsonArray pool = Table("Talent");
+                    talent["base_id"] = Num(pool[(int)(Num(s["@talent_drawn"]) % pool.Count)]["id"]);
+                    s["@talent_drawn"] = Num(s["@talent_drawn"]) + 1;
                     talent["id"] = List(s, "@talents").Concat(List(s, "@pets").SelectMany(p => (JsonArray)p["talent_slot_list"]).Select(t => t["talent"]))
                         .Select(t => Num(t?["id"])).DefaultIfEmpty(0).Max() + 1;
                     List(s, "@talents").Add(talent);
@@ -207,22 +237,42 @@ namespace GameServer
                 }
                 case CMD_PLAYER.UPGRADE_EQUIP_SLOT_REQ:
                 {
+                    // the level's suit pieces and gold (Reform.json)
                     UPGRADE_EQUIP_SLOT_REQ r = Decode<UPGRADE_EQUIP_SLOT_REQ>(payload);
                     foreach (JsonObject slot in (JsonArray)Entry(s, "@pets", r.pet_id)["equip_slot_list"])
-                        if (Value<EQUIP_POS>(slot["pos"]) == (int)r.pos) slot["lev"] = Num(slot["lev"]) + 1;
+                        if (Value<EQUIP_POS>(slot["pos"]) == (int)r.pos)
+                        {
+                            JsonNode reform = Find(Table("Reform"), Num(slot["lev"]));
+                            Pay(s, "13^" + reform["upPuy1"] + "|1^" + reform["upPuy2"]);
+                            slot["lev"] = Num(slot["lev"]) + 1;
+                        }
                     rsp["pet"] = "@pets#" + r.pet_id;
                     break;
                 }
                 case CMD_PLAYER.EQUIP_LOTTERY_REQ:
-                    GiveAll(s, s["EQUIP_LOTTERY_RSP"]["res_list"]);
+                {
+                    // the cloth egg's price in the shop (90001); it holds a cloth of Cloth.json, one not held yet first
+                    Pay(s, (string)Find(Table("Shop"), 90001)["saleCost"]);
+                    List<JsonNode> pool = Table("Cloth").ToList();
+                    JsonNode cloth = pool.FirstOrDefault(c => Entry(s, "@equips", Num(c["id"])) == null) ?? pool[(int)(Num(s["@equip_drawn"]) % pool.Count)];
+                    s["@equip_drawn"] = Num(s["@equip_drawn"]) + 1;
+                    rsp["res_list"] = GiveAll(s, new JsonArray(new JsonObject { ["id"] = Num(cloth["id"]), ["amount"] = 1 }));
                     break;
+                }
                 case CMD_PLAYER.MARK_EQUIP_VIEWED_REQ:
                     foreach (uint id in Decode<MARK_EQUIP_VIEWED_REQ>(payload).id_list) Viewed(Entry(s, "@equips", id));
                     break;
                 case CMD_PLAYER.SEND_MOTION_UPGRADE:
                 {
+                    // the card's pieces and gold for its level and star (PetMotionLevel.json, the star from Param.json)
                     JsonObject motion = Entry(s, "@motions", Decode<UpgradeMotionReq>(payload).id);
-                    if (motion != null) motion["lev"] = Num(motion["lev"]) + 1;
+                    if (motion != null)
+                    {
+                        int star = (int)Num(Find(Table("Param"), Num(Find(Table("PetMotion"), Num(motion["id"]))["actionStar"]))["functionValue1"]);
+                        JsonNode level = Find(Table("PetMotionLevel"), Num(motion["lev"]));
+                        Pay(s, motion["id"] + "^" + ((string)level["pointUp"]).Split('|')[star - 1] + "|1^" + ((string)level["upPuyGold"]).Split('|')[star - 1]);
+                        motion["lev"] = Num(motion["lev"]) + 1;
+                    }
                     rsp["motion"] = motion?.DeepClone();
                     rsp["pet"] = s["@player"]["pet"]?.DeepClone();
                     break;
@@ -258,9 +308,16 @@ namespace GameServer
                     s["@new_stage_passed"] = false;
                     break;
                 case CMD_PLAYER.FETCH_STAGE_REWARD_REQ:
-                    List(s, "@stage_rewards_fetched").Add((int)Decode<FETCH_STAGE_REWARD_REQ>(payload).type);
-                    GiveAll(s, s["FETCH_STAGE_REWARD_RSP"]["res_list"]);
+                {
+                    // the first box of the stage type not fetched yet (PassStageReward.json), with its Award
+                    int type = (int)Decode<FETCH_STAGE_REWARD_REQ>(payload).type;
+                    JsonNode box = Table("PassStageReward").OrderBy(b => Num(b["id"]))
+                        .FirstOrDefault(b => Num(b["type"]) == type && !List(s, "@stage_rewards_fetched").Any(f => Num(f) == Num(b["id"])));
+                    if (box == null) break;
+                    List(s, "@stage_rewards_fetched").Add(Num(box["id"]));
+                    rsp["res_list"] = Reward(s, (string)box["Award"]);
                     break;
+                }
                 case CMD_PLAYER.CLEAR_HARD_STAGE_GOT_TALENT_FLAG_REQ:
                     player["hard_stage_got_talent_flag"] = false;
                     break;
@@ -278,23 +335,29 @@ namespace GameServer
                     bool daily = Entry(s, "@daily", id) != null;
                     JsonObject mission = Entry(s, daily ? "@daily" : "@missions", id);
                     if (mission != null) mission["state"] = (int)MISSION_STATE.M_STATE_FETCHED;
-                    rsp["res_list"] = GiveAll(s, s["MISSION_FETCH_REWARDS_RSP"]["res_list"]);
+                    // the row's taskReward (DailyMission.json or Mission.json); a daily one adds its activeCount to the activeness
+                    JsonNode row = Find(Table(daily ? "DailyMission" : "Mission"), id);
+                    rsp["res_list"] = Reward(s, (string)row?["taskReward"]);
+                    if (daily) s["@activeness"] = Num(s["@activeness"]) + Num(row?["activeCount"]);
                     rsp["mission_list"] = daily ? "@daily" : "@missions";
                     break;
                 }
                 case CMD_PLAYER.MISSION_FETCH_ACTIVENESS_REQ:
-                    List(s, "@activeness_fetched").Add(Decode<MISSION_FETCH_ACTIVENESS_REQ>(payload).id);
-                    GiveAll(s, s["MISSION_FETCH_ACTIVENESS_RSP"]["res_list"]);
+                {
+                    // the box's resID (Activeness.json)
+                    uint id = Decode<MISSION_FETCH_ACTIVENESS_REQ>(payload).id;
+                    List(s, "@activeness_fetched").Add(id);
+                    rsp["res_list"] = Reward(s, (string)Find(Table("Activeness"), id)?["resID"]);
                     break;
+                }
                 case CMD_PLAYER.SHOP_BUY_REQ:
                 {
                     SHOP_BUY_REQ r = Decode<SHOP_BUY_REQ>(payload);
                     int amount = Math.Max(r.amount, 1);
-                    JsonObject goods = Find(shop, r.id);
+                    JsonObject goods = Find(Table("Shop"), r.id);
                     if (goods == null) break;
                     string[] prices = ((string)goods["saleCost"]).Split('|');
-                    string[] price = prices[r.price_idx >= 0 && r.price_idx < prices.Length ? r.price_idx : 0].Split('^');
-                    Give(s, uint.Parse(price[0]), -int.Parse(price[1]) * amount);
+                    Pay(s, prices[r.price_idx >= 0 && r.price_idx < prices.Length ? r.price_idx : 0], amount);
                     uint resId = uint.Parse((string)goods["resId"]);
                     Give(s, resId, amount);
                     rsp["res_list"] = new JsonArray(new JsonObject { ["id"] = resId, ["amount"] = amount });
@@ -313,7 +376,7 @@ namespace GameServer
                 case CMD_PLAYER.ORDER_MISSION_COMMIT_REQ:
                 {
                     JsonObject order = Entry(s, "@orders", Decode<ORDER_MISSION_COMMIT_REQ>(payload).idx, "idx");
-                    foreach (JsonNode item in (JsonArray)order["item_list"]) Give(s, (uint)Num(item["id"]), -(int)Num(item["needed_amount"]));
+                    Pay(s, string.Join("|", ((JsonArray)order["item_list"]).Select(item => Num(item["id"]) + "^" + Num(item["needed_amount"]))));
                     rsp["reward_list"] = GiveAll(s, order["reward_list"]);
                     order["state"] = (int)ORDER_MISSION_STATE.COOLDOWN;
                     order["cd_timestamp"] = Now() + 600;
@@ -330,6 +393,7 @@ namespace GameServer
                 case CMD_PLAYER.ORDER_MISSION_CLEAR_CD_REQ:
                 {
                     JsonObject order = Entry(s, "@orders", Decode<ORDER_MISSION_CLEAR_CD_REQ>(payload).idx, "idx");
+                    Pay(s, "2^10"); // the diamonds the order screen asks for
                     order["state"] = (int)ORDER_MISSION_STATE.NEW;
                     order["cd_timestamp"] = 0;
                     rsp["mission"] = order.DeepClone();
@@ -350,8 +414,12 @@ namespace GameServer
                 case CMD_PLAYER.TITLE_UNLOCK_REQ:
                 {
                     uint id = Decode<TITLE_UNLOCK_REQ>(payload).pet_id;
+                    // the next title's price: the last entry of its exchangeCost (Title.json), as the title list shows it
                     JsonObject pet = Entry(s, "@pets", id);
-                    pet["title"] = Math.Min(Num(pet["title"]) + 1, 3);
+                    JsonNode title = Find(Table("Title"), Num(pet["title"]) + 1);
+                    if (title == null) break;
+                    Pay(s, ((string)title["exchangeCost"]).Split('|').Last());
+                    pet["title"] = Num(pet["title"]) + 1;
                     rsp["pet"] = "@pets#" + id;
                     break;
                 }
@@ -368,35 +436,51 @@ namespace GameServer
                     break;
                 }
                 case CMD_PLAYER.FARM_OPEN_REQ:
-                    Land(s, Decode<FARM_OPEN_REQ>(payload).land_id, rsp);
+                {
+                    // Farm.json: diamonds before the land's level, gold from it on (as the farm tips show)
+                    uint id = Decode<FARM_OPEN_REQ>(payload).land_id;
+                    JsonNode farm = Find(Table("Farm"), id);
+                    Pay(s, (string)farm[Num(player["lev"]) < Num(farm["openLev"]) ? "unlockCost" : "goldCost"]);
+                    Land(s, id, rsp);
                     break;
+                }
                 case CMD_PLAYER.FARM_GROW_REQ:
                 {
                     FARM_GROW_REQ r = Decode<FARM_GROW_REQ>(payload);
+                    Pay(s, "1^" + Find(Table("FarmItem"), r.item_id)["buyGold"]);
                     JsonObject land = Land(s, r.land_id, rsp);
                     land["item_id"] = r.item_id;
-                    land["time"] = Now() + 60 * Num(Find(farmItems, r.item_id)?["time"]);
+                    land["time"] = Now() + 60 * Num(Find(Table("FarmItem"), r.item_id)?["time"]);
                     break;
                 }
                 case CMD_PLAYER.FARM_SPEED_UP_REQ:
-                    Land(s, Decode<FARM_SPEED_UP_REQ>(payload).land_id, rsp)["time"] = Now();
+                {
+                    // the crop's speedDiamond for each ten minutes left, minutes rounded up (as the speed-up button shows)
+                    JsonObject land = Land(s, Decode<FARM_SPEED_UP_REQ>(payload).land_id, rsp);
+                    long minutes = (Math.Max(0, Num(land["time"]) - Now()) + 59) / 60;
+                    Pay(s, "2^" + (minutes + 9) / 10 * Num(Find(Table("FarmItem"), Num(land["item_id"]))?["speedDiamond"]));
+                    land["time"] = Now();
                     break;
+                }
                 case CMD_PLAYER.FARM_HARVEST_REQ:
                 {
                     JsonObject land = Land(s, Decode<FARM_HARVEST_REQ>(payload).land_id, rsp);
-                    if (land["item_id"] != null && Num(land["item_id"]) != 0)
-                    {
-                        Give(s, (uint)Num(land["item_id"]), 2);
-                        rsp["res_list"] = new JsonArray(new JsonObject { ["id"] = Num(land["item_id"]), ["amount"] = 2 });
-                    }
+                    if (land["item_id"] != null && Num(land["item_id"]) != 0) rsp["res_list"] = Reward(s, (string)Find(Table("FarmItem"), Num(land["item_id"]))["outPut"]);
                     land["item_id"] = 0;
                     land["time"] = 0;
                     break;
                 }
                 case CMD_PLAYER.ATLAS_UPGRADE_REQ:
                 {
+                    // the papers and gold of the furniture's level and star (FurnitureAtlasLevel.json, the star from Furniture.json)
                     JsonObject atlas = Entry(s, "@atlas", Decode<ATLAS_UPGRADE_REQ>(payload).id);
-                    if (atlas != null) atlas["lev"] = Num(atlas["lev"]) + 1;
+                    if (atlas != null)
+                    {
+                        int star = (int)Num(Find(Table("Furniture"), Num(atlas["id"]) - 1000000)["starLev"]);
+                        JsonNode level = Find(Table("FurnitureAtlasLevel"), Num(atlas["lev"]));
+                        Pay(s, atlas["id"] + "^" + ((string)level["pointUp"]).Split('|')[star - 1] + "|1^" + ((string)level["upPuyGold"]).Split('|')[star - 1]);
+                        atlas["lev"] = Num(atlas["lev"]) + 1;
+                    }
                     rsp["atlas"] = atlas?.DeepClone();
                     // a furniture level adds to the trainer's power
                     player["trainer_power"] = Num(player["trainer_power"]) + Num(s["@atlas_level_power"]);
@@ -445,14 +529,20 @@ namespace GameServer
                 }
                 case CMD_PLAYER.COMBINE_REQ:
                 {
+                    // the recipe's gold and materials (Synthesis.json, as the combine tip shows them)
                     uint id = Decode<COMBINE_REQ>(payload).id;
+                    JsonObject recipe = Find(Table("Synthesis"), id);
+                    Pay(s, recipe["costGold"] + "|" + recipe["costItems"]);
                     Give(s, id, 1);
                     rsp["id"] = id;
                     break;
                 }
                 case CMD_PLAYER.COMBINE_BUY_REQ:
                 {
-                    foreach (COMBINE_BUY_REQ.ENTRY e in Decode<COMBINE_BUY_REQ>(payload).list) Give(s, e.id, e.amt);
+                    // the diamonds the buy box shows: each material's price (UI_CombineProxy.CalOneFarmItemMoney) times its count
+                    List<COMBINE_BUY_REQ.ENTRY> list = Decode<COMBINE_BUY_REQ>(payload).list;
+                    Pay(s, "2^" + list.Sum(e => MaterialPrice(e.id) * e.amt));
+                    foreach (COMBINE_BUY_REQ.ENTRY e in list) Give(s, e.id, e.amt);
                     break;
                 }
                 case CMD_PLAYER.LOTTERY_RUN_REQ:
@@ -564,6 +654,8 @@ namespace GameServer
                     notices.Add(new Notice { name = "SNS_WALK_REWARD_NOTICE", set = new JsonObject(), delay = 8000 });
                     break;
                 case CMD_PLAYER.SNS_DANCE_START_REQ:
+                    // a round takes the stamina (actionforce) of its drill room (DanceDrill.json)
+                    Pay(s, "4^" + Find(Table("DanceDrill"), Num(s["SNS_DANCE_START_RSP"]["stage_id"]))["actionforce"]);
                     // a quiz in the dance room's chat while the dance goes on
                     notices.Add(new Notice { name = "SNS_DANCE_QUIZ_START_NOTICE", set = new JsonObject(), delay = 3000 });
                     notices.Add(new Notice { name = "SNS_DANCE_QUIZ_FINISH_NOTICE", set = new JsonObject(), delay = 18000 });
@@ -572,6 +664,9 @@ namespace GameServer
                     GiveAll(s, s["SNS_DANCE_FINISH_RSP"]["res_list"]);
                     GiveAll(s, s["SNS_DANCE_POPULARITY_NOTICE"]["res_list"]);
                     notices.Add(new Notice { name = "SNS_DANCE_POPULARITY_NOTICE", set = new JsonObject() });
+                    break;
+                case CMD_PLAYER.SNS_DANCE_CHECK_START_REQ:
+                    Pay(s, "4^" + Find(Table("DanceDrill"), Num(s["SNS_DANCE_CHECK_START_RSP"]["stage_id"]))["actionforce"]);
                     break;
                 case CMD_PLAYER.SNS_DANCE_CHECK_FINISH_REQ:
                     GiveAll(s, s["SNS_DANCE_CHECK_FINISH_RSP"]["res_list"]);
@@ -660,6 +755,15 @@ namespace GameServer
                 case CMD_PLAYER.SNS_FRIENDS_FILTER_REQ:
                 {
                     SNS_FRIENDS_FILTER_REQ r = Decode<SNS_FRIENDS_FILTER_REQ>(payload);
+                    // a search by place (the recommendation) lists the next four of the players (@players) who are not friends
+                    if (r.location != null && r.id == 0 && string.IsNullOrEmpty(r.name))
+                    {
+                        List<JsonObject> others = List(s, "@players").OfType<JsonObject>().Where(p => Entry(s, "@friends", Num(p["id"])) == null).ToList();
+                        long next = Num(s["@recommend_next"]);
+                        rsp["list"] = new JsonArray(others.Skip((int)(next % Math.Max(1, others.Count))).Concat(others).Take(Math.Min(4, others.Count)).Select(f => f.DeepClone()).ToArray());
+                        s["@recommend_next"] = next + 4;
+                        break;
+                    }
                     rsp["list"] = new JsonArray(List(s, "@friends").OfType<JsonObject>()
                         .Where(f => r.id == 0 && string.IsNullOrEmpty(r.name) || Num(f["id"]) == r.id || !string.IsNullOrEmpty(r.name) && ((string)f["nickname"]).Contains(r.name))
                         .Select(f => f.DeepClone()).ToArray());
@@ -678,6 +782,13 @@ namespace GameServer
                             : (followsMe ? FRIEND_STATE.FRIEND_STATE_FOLLOW_EACH_OTHER_HALF : FRIEND_STATE.FRIEND_STATE_NONE));
                     }
                     rsp["list"] = new JsonArray(List(s, "@friends").OfType<JsonObject>().Where(e => Value<FRIEND_STATE>(e["state"]) != 0).Select(e => e.DeepClone()).ToArray());
+                    break;
+                }
+                case CMD_PLAYER.TRAINER_CHECK_REQ:
+                {
+                    // the player's own values for the conditions of TrainerCondition.json: level, the pet's level, cards held, trainer power
+                    long[] having = { Num(player["lev"]), Num(ActivePet(s)?["lev"]), List(s, "@motions").Count, Num(player["trainer_power"]) };
+                    rsp["having"] = new JsonArray(having.Select((v, i) => (JsonNode)new JsonObject { ["type"] = i + 1, ["val"] = v }).ToArray());
                     break;
                 }
                 case CMD_PLAYER.SNS_HOME_QUERY_REQ:
@@ -755,7 +866,7 @@ namespace GameServer
         {
             pet["exp"] = Num(pet["exp"]) + add;
             JsonNode level;
-            while ((level = petLevels.FirstOrDefault(l => Num(l["id"]) == Num(pet["lev"]))) != null && Num(pet["exp"]) >= Num(level["levelExp"]))
+            while ((level = Table("PetLevel").FirstOrDefault(l => Num(l["id"]) == Num(pet["lev"]))) != null && Num(pet["exp"]) >= Num(level["levelExp"]))
             {
                 pet["exp"] = Num(pet["exp"]) - Num(level["levelExp"]);
                 pet["lev"] = Num(pet["lev"]) + 1;
@@ -805,13 +916,77 @@ namespace GameServer
             return pet;
         }
 
-        // Adds amount of resource id (less when negative): currencies are the player's, action cards
-        // and furniture are counted, pets, clothes and themes kept, the rest are items.
+        // A request refused with the error code the client shows for it.
+        class Refusal : Exception
+        {
+            public RET_PLAYER code;
+        }
+
+        static string Currency(uint id)
+        {
+            return id == 1 ? "gold" : id == 2 ? "diamond" : id == 3 ? "voucher" : id == 4 ? "sp" : id == 5 ? "exp" : null;
+        }
+
+        // How much of resource id the player holds.
+        static long Have(JsonObject s, uint id)
+        {
+            if (Currency(id) != null) return Num(s["@player"][Currency(id)]);
+            if (id == 13 || id == 14) return Num(s[id == 13 ? "@equip_piece" : "@talent_piece"]);
+            if (id / 100000 == 2) return Num(Entry(s, "@motions", id)?["amount"]);
+            if (id / 100000 == 15 || id == 602401) return Num(Entry(s, "@furniture", id)?["amt"]);
+            if (id / 100000 == 25) return Num(Entry(s, "@atlas", id)?["amt"]);
+            return Num(Entry(s, "@items", id)?["amount"]);
+        }
+
+        // Takes a price ("ID^AMOUNT|...", times over) or refuses the request, taking nothing, when the
+        // player holds less: gold, diamonds, vouchers, stamina with their own codes, anything else as a
+        // missing material.
+        static void Pay(JsonObject s, string cost, int times = 1)
+        {
+            List<long[]> price = cost.Split('|', StringSplitOptions.RemoveEmptyEntries).Select(c => c.Split('^').Select(long.Parse).ToArray()).ToList();
+            foreach (long[] p in price)
+                if (Have(s, (uint)p[0]) < p[1] * times)
+                    throw new Refusal { code = p[0] == 1 ? RET_PLAYER.ERR_GOLD_LESS : p[0] == 2 ? RET_PLAYER.ERR_DIAMOND_LESS : p[0] == 3 ? RET_PLAYER.ERR_COIN_LESS
+                        : p[0] == 4 ? RET_PLAYER.ERR_ENERGY_LESS : RET_PLAYER.ERR_MATERIAL_INVALID };
+            foreach (long[] p in price) Give(s, (uint)p[0], -(int)(p[1] * times));
+        }
+
+        // The diamonds of one material bought for a combine, as UI_CombineProxy.CalOneFarmItemMoney counts them.
+        static long MaterialPrice(uint id)
+        {
+            if (id >= 918 && id <= 921) return long.Parse(((string)Find(Table("Param"), 500010)["vInt"]).Split(',')[0]);
+            JsonNode item = Find(Table("FarmItem"), id);
+            long output = item == null ? 0 : long.Parse(((string)item["outPut"]).Split('|')[0].Split('^')[1]);
+            if (output <= 0) return 1;
+            return ((Num(item["time"]) + 9) / 10 * Num(item["speedDiamond"]) + output - 1) / output;
+        }
+
+        // Gives each "ID^AMOUNT" of a table's reward; returns them as a Res list.
+        static JsonArray Reward(JsonObject s, string reward)
+        {
+            JsonArray list = new JsonArray();
+            foreach (string r in (reward ?? "").Split('|', StringSplitOptions.RemoveEmptyEntries))
+                list.Add(new JsonObject { ["id"] = long.Parse(r.Split('^')[0]), ["amount"] = long.Parse(r.Split('^')[1]) });
+            return (JsonArray)GiveAll(s, list);
+        }
+
+        // Adds amount of resource id (less when negative): currencies are the player's, action cards,
+        // furniture, furniture papers and pieces are counted, pets, clothes and themes kept, the rest are items.
         static void Give(JsonObject s, uint id, int amount)
         {
             JsonObject player = (JsonObject)s["@player"];
-            string currency = id == 1 ? "gold" : id == 2 ? "diamond" : id == 3 ? "voucher" : id == 4 ? "sp" : id == 5 ? "exp" : null;
+            string currency = Currency(id);
             if (currency != null) player[currency] = Math.Max(0, Num(player[currency]) + amount);
+            else if (id == 13 || id == 14)
+            {
+                string pieces = id == 13 ? "@equip_piece" : "@talent_piece";
+                s[pieces] = Math.Max(0, Num(s[pieces]) + amount);
+            }
+            else if (id / 100000 == 25)
+            {
+                JsonObject atlas = Entry(s, "@atlas", id);
+                if (atlas != null) atlas["amt"] = Math.Max(0, Num(atlas["amt"]) + amount);
+            }
             else if (id / 100000 == 2)
             {
                 JsonObject motion = Entry(s, "@motions", id);

@@ -35,6 +35,12 @@ namespace GameServer
             TcpPort = ((IPEndPoint)tcp.LocalEndpoint).Port;
         }
 
+        /// <summary>For a test's own call only: see Game.GiveVipCard.</summary>
+        public void GiveVipCard(string account, proto.VIP_CARD_TYPE type, long seconds)
+        {
+            game.GiveVipCard(account, type, seconds);
+        }
+
         public void Stop()
         {
             http.Stop();
