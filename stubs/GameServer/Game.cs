@@ -1,6 +1,7 @@
 // Stand-in for the game's server (not part of this project): each request gets its response, filled
-// from data.json; what a request sets is kept in the player's copy of that data and sent back when
-// asked, and the notices the client waits for after a request are sent. No game rules beyond that.
+// from data.json and the client's config tables; what a request sets is kept in the player's copy of
+// that data and sent back when asked, and the notices the client waits for after a request are sent.
+// Game rules only where the client shows or checks them: the prices and rewards of its tables.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -130,6 +131,7 @@ namespace GameServer
                 JsonArray cards = List((JsonObject)s["@player"], "vip_card_list");
                 cards.Remove(cards.FirstOrDefault(c => Value<VIP_CARD_TYPE>(c["type"]) == (int)type));
                 cards.Add(new JsonObject { ["type"] = (int)type, ["expire_time"] = Now() + seconds });
+                List(s, "@given").Add("vip_card_list");
             }
         }
 
@@ -146,15 +148,15 @@ namespace GameServer
             {
                 JsonObject rsp = new JsonObject();
                 RET_PLAYER err = RET_PLAYER.ERR_OK;
+                JsonObject before = (JsonObject)Resolve(s, "@player");
                 try { Apply(s, (CMD_PLAYER)cmd, payload, rsp, notices); }
                 catch (Refusal r) { err = r.code; }
                 catch (Exception e) { Console.Error.WriteLine("game server stand-in: " + (CMD_PLAYER)cmd + ": " + e.Message); }
-                // diff_player: the player's fields changed since the last answer (by this request, or given by a test's call)
-                JsonObject diff = new JsonObject(), now = (JsonObject)Resolve(s, "@player");
-                foreach (KeyValuePair<string, JsonNode> kv in now)
-                    if (!JsonNode.DeepEquals(kv.Value, s["@player_sent"]?[kv.Key])) diff[kv.Key] = kv.Value?.DeepClone();
+                // diff_player: the player's fields that the request changed, and those a test's call changed since the last answer
+                JsonObject diff = new JsonObject();
+                foreach (KeyValuePair<string, JsonNode> kv in (JsonObject)Resolve(s, "@player"))
+                    if (!JsonNode.DeepEquals(kv.Value, before[kv.Key]) || List(s, "@given").Any(g => (string)g == kv.Key)) diff[kv.Key] = kv.Value?.DeepClone();
                 if (rsp["diff_player"] == null) rsp["diff_player"] = diff;
-                s["@player_sent"] = now;
                 if (cmdNames.TryGetValue(cmd + 1, out names) && names.Any(n => n.EndsWith("_RSP"))) send(Frame(s, cmd + 1, rsp, err));
             }
             foreach (Notice n in notices)
@@ -187,6 +189,8 @@ namespace GameServer
                     JsonObject msg = (Resolve(s, s[type.Name]) as JsonObject) ?? new JsonObject();
                     foreach (KeyValuePair<string, JsonNode> kv in set.ToList())
                         if (type.GetField(kv.Key) != null) msg[kv.Key] = Resolve(s, kv.Value);
+                    // what a test's call gave is told once, by the first answer that carries the player's changes
+                    if (type.GetField("diff_player") != null) s.Remove("@given");
                     Serializer.NonGeneric.Serialize(ms, msg.Deserialize(type, options));
                 }
                 catch (Exception e)

@@ -1,5 +1,6 @@
 // Stand-in for the game's server (not part of this project): the requests that set something keep it
-// in the player's data, and the notices the client waits for after a request.
+// in the player's data, paying the prices and giving the rewards of the client's tables, and the notices
+// the client waits for after a request.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -143,10 +144,12 @@ namespace GameServer
                     rsp["attr_val"] = Num(attr?["val"]);
                     break;
                 }
-                case CMD_PLAYER._CMD_TRAIN_DONE_REQ:
-                    // a training takes one of the biscuits the train screen asks for
+                case CMD_PLAYER._CMD_TRAIN_QUERY_REQ:
+                    // a training takes one of the biscuits the train screen asks for before it starts
                     if (Num(player["cookie"]) < 1) throw new Refusal { code = RET_PLAYER.ERR_MATERIAL_INVALID };
                     player["cookie"] = Num(player["cookie"]) - 1;
+                    break;
+                case CMD_PLAYER._CMD_TRAIN_DONE_REQ:
                     GiveAll(s, s["TrainDoneRsp"]["reward_list"]);
                     break;
                 case CMD_PLAYER.FEED_USE_REQ:
@@ -484,7 +487,6 @@ namespace GameServer
                     rsp["atlas"] = atlas?.DeepClone();
                     // a furniture level adds to the trainer's power
                     player["trainer_power"] = Num(player["trainer_power"]) + Num(s["@atlas_level_power"]);
-                    rsp["diff_player"] = new JsonObject { ["trainer_power"] = player["trainer_power"].DeepClone() };
                     break;
                 }
                 case CMD_PLAYER.ATLAS_MARK_VIEWED_REQ:

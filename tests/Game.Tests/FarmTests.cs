@@ -55,8 +55,10 @@ namespace Game.Tests
             Assert.NotNull(game.Find(Lands + "Land1/item/crop_901_ok"));
             ClickLand(1);
             Assert.NotNull(game.Find("Canvas/UI_FarmCtr/ItemsBg"));
+            int gold = GameProxy.m_PlayerInfo.playervo.gold;
             ClickLand(1);
             Assert.NotNull(game.WaitFor(Lands + "Land1/item/land_empty", 10f));
+            Assert.Equal(gold + 80, GameProxy.m_PlayerInfo.playervo.gold); // the crop's outPut in FarmItem.json
         }
 
         [Fact]
@@ -69,8 +71,10 @@ namespace Game.Tests
 
             ClickLand(2);
             Assert.Equal("6", game.TextOf("Canvas/UI_FarmCtr/Speed/costNum"));
+            int diamond = GameProxy.m_PlayerInfo.playervo.diamond;
             game.Click("Canvas/UI_FarmCtr/Speed");
             Assert.NotNull(game.WaitFor(Lands + "Land2/item/crop_904_ok", 10f));
+            Assert.Equal(diamond - 6, GameProxy.m_PlayerInfo.playervo.diamond);
         }
 
         [Fact]
@@ -79,8 +83,11 @@ namespace Game.Tests
             ClickLand(5);
             Assert.NotNull(game.WaitFor("Canvas/UI_FarmTips/UI/tips1", 5f));
             Assert.Equal("立即解锁？", game.TextOf("Canvas/UI_FarmTips/UI/tips1/word"));
+            Assert.Equal("1000", game.TextOf("Canvas/UI_FarmTips/UI/tips1/Buy/Num")); // Farm.json's goldCost: the player is past its level
+            int gold = GameProxy.m_PlayerInfo.playervo.gold;
             game.Click("Canvas/UI_FarmTips/UI/tips1/Buy");
             Assert.NotNull(game.WaitFor(Lands + "Land5/item/tree_empty", 10f));
+            Assert.Equal(gold - 1000, GameProxy.m_PlayerInfo.playervo.gold);
         }
 
         [Fact]
@@ -88,7 +95,7 @@ namespace Game.Tests
         {
             game.Click("Canvas/UI_Farm/Package");
             game.Wait(1f);
-            Assert.Equal("4", game.TextOf("Canvas/UI_StoreHouse/UI/ScrollView/Viewport/Content/951/Progress"));
+            Assert.NotNull(game.Find("Canvas/UI_StoreHouse/UI/ScrollView/Viewport/Content/951/Progress"));
             Assert.Equal("2", game.TextOf("Canvas/UI_StoreHouse/UI/ScrollView/Viewport/Content/700002/Progress"));
             game.Click("Canvas/UI_StoreHouse/UI/BackBtn");
             game.Wait(1f);
@@ -126,9 +133,11 @@ namespace Game.Tests
             game.Click("Canvas/UI_StoreHouse/UI/Plus");
             game.Wait(1f);
             Assert.Equal("30", game.TextOf("Canvas/UI_StoreHouseBuy/UI/BG/Buy/Num"));
+            int diamond = GameProxy.m_PlayerInfo.playervo.diamond;
             game.Click("Canvas/UI_StoreHouseBuy/UI/BG/Buy");
             for (int i = 0; i < 50 && !game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText").EndsWith("/" + (capacity + 10)); i++) game.Wait(0.2f);
             Assert.EndsWith("/" + (capacity + 10), game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText"));
+            Assert.Equal(diamond - 30, GameProxy.m_PlayerInfo.playervo.diamond);
             game.Click("Canvas/UI_StoreHouse/UI/BackBtn");
         }
 

@@ -22,6 +22,9 @@ namespace Game.Tests
         GameServer.Server server;
         DirectoryInfo data;
 
+        /// <summary>The server stand-in, for a test's own call that gives the account what only a payment would (a VIP card).</summary>
+        public GameServer.Server Server { get { return server; } }
+
         /// <summary>What the login screen showed for a sign-in with an empty account, before the real one.</summary>
         public string EmptyAccountMessage { get; private set; }
 

@@ -80,9 +80,11 @@ namespace Game.Tests
             Assert.Equal("Dog bed", game.TextOf(Detail + "Name"));
             Assert.Equal("+1", game.TextOf(Detail + "lev"));
             Assert.Equal("100", game.TextOf(Detail + "btnParent/upLevelBtn/Num"));
+            int gold = melbeVo.GameProxy.m_PlayerInfo.playervo.gold;
 
             game.Click(Detail + "btnParent/upLevelBtn");
             Assert.NotNull(game.WaitFor("Canvas/UI_HouseAtlasUP/UI/AboutScore/score", 5f));
+            Assert.Equal(gold - 100, melbeVo.GameProxy.m_PlayerInfo.playervo.gold);
             Assert.Equal("+2", game.TextOf(Detail + "lev"));
             Assert.Equal("Furniture score: 24", game.TextOf(Detail + "score"));
             Assert.Equal("+2", game.TextOf("Canvas/UI_HouseAtlasUP/UI/parent/2500001/lev"));

@@ -84,10 +84,12 @@ namespace Game.Tests
 
             game.Click(action + "cardBottom/ForPage/outScroll/Content/200001");
             Assert.Equal("2/2", game.TextOf(action + "Detial/actionDetial/update/tiao/Text"));
+            int gold = GameProxy.m_PlayerInfo.playervo.gold;
             game.Click(action + "Detial/actionDetial/updateBtn");
             Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_Actionupdate/UI/AboutScore/score", 10f));
             game.Wait(1f);
             Assert.StartsWith("Lv.2", game.TextOf(action + "Detial/actionDetial/actionName"));
+            Assert.Equal(gold - ConvertDataMgr.GetUpGold(1, DataBase.GetData<PetMotionVO>("200001")), GameProxy.m_PlayerInfo.playervo.gold);
             game.Close("Canvas/DOWN/UI_Actionupdate", "Canvas/DOWN/UI_Actionupdate");
             game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
@@ -166,8 +168,10 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor("Canvas/UI_CombineBuy/UI/diamondBtn", 10f));
             game.Wait(1f);
             Assert.Equal("2", game.TextOf("Canvas/UI_CombineBuy/UI/diamondBtn/Num"));
+            int diamond = GameProxy.m_PlayerInfo.playervo.diamond, gold = GameProxy.m_PlayerInfo.playervo.gold;
             game.Click("Canvas/UI_CombineBuy/UI/diamondBtn");
             game.Wait(1f);
+            Assert.Equal(diamond - 2, GameProxy.m_PlayerInfo.playervo.diamond);
             Assert.Null(game.Find("Canvas/UI_CombineBuy/UI"));
             Assert.Equal("<color=green>5</color>/5", game.Texts(tips + "ScrollView/Viewport/Content", "Progress")[0]);
 
@@ -176,6 +180,7 @@ namespace Game.Tests
             game.Click(tips + "DownBtn");
             game.Wait(1f);
             Assert.Equal("已拥有：1", game.TextOf(sofa));
+            Assert.Equal(gold - 800, GameProxy.m_PlayerInfo.playervo.gold); // the recipe's costGold (Synthesis.json)
 
             game.Close("Canvas/UI_Combine/UI/CloseBtn", "Canvas/UI_Combine/UI");
             game.Wait(1f);

@@ -110,10 +110,13 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor(head + "Btn", 10f));
             string before = game.TextOf(head + "Name");
             Assert.StartsWith("Head Lv.", before);
+            ReformVO level = DataBase.GetData<ReformVO>(before.Substring(8));
+            int gold = GameProxy.m_PlayerInfo.playervo.gold;
 
             game.Click(head + "Btn");
             game.Wait(1f);
             Assert.Equal("Head Lv." + (int.Parse(before.Substring(8)) + 1), game.TextOf(head + "Name"));
+            Assert.Equal(gold - level.upPuy2, GameProxy.m_PlayerInfo.playervo.gold); // the level's price in Reform.json
             game.Close("Canvas/DOWN/UI_UpgradeCloth/UI/CloseBtn", "Canvas/DOWN/UI_UpgradeCloth");
             game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
@@ -142,10 +145,25 @@ namespace Game.Tests
             Assert.Equal("Talent fragments: 8", game.TextOf(talent + "egg/Text"));
             Assert.Equal(new[] { "30%", "45%", "20%", "60%" }, game.Texts(talent + "items/ScrollView/Viewport/Content", "NUM/Text").FindAll(t => t != ""));
 
+            // fewer pieces than the egg's price (shop 90002): it asks for its vouchers instead
+            int voucher = GameProxy.m_PlayerInfo.playervo.voucher;
             game.Click(talent + "egg/Btn");
             game.Click("MessageBoxCanvas_2d/OkBtn");
             Assert.NotNull(game.WaitFor("Canvas/UI_OpenEgg/UI/Content/CloseBtn/CloseBtn", 10f));
-            game.Close("Canvas/UI_OpenEgg/UI/Content/CloseBtn/CloseBtn", "Canvas/UI_OpenEgg/UI");
+            game.Wait(1f);
+            // tapping the egg draws it: the price is taken and the egg holds the next talent of Talent.json
+            for (int i = 0; i < 3 && GameProxy.m_PlayerInfo.playervo.voucher == voucher; i++)
+            {
+                game.Click("Canvas/UI_OpenEgg/Mask");
+                game.Wait(1f);
+            }
+            Assert.Equal(voucher - 5, GameProxy.m_PlayerInfo.playervo.voucher);
+            game.Wait(5f);
+            game.Click("Canvas/UI_OpenEgg/Mask");
+            game.Wait(2f);
+            game.Click("Canvas/UI_OpenEgg/Mask");
+            for (int i = 0; i < 20 && game.Find("Canvas/UI_OpenEgg/UI") != null; i++) game.Wait(0.2f);
+            Assert.Null(game.Find("Canvas/UI_OpenEgg/UI"));
             game.Close(talent + "CloseBtn", "Canvas/DOWN/UI_Talent");
             game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
@@ -189,6 +207,18 @@ namespace Game.Tests
         public void J131_AutoFeedListsThePetsAndFoodsAndSavesTheChoice()
         {
             Assert.NotNull(OpenRaise());
+            // without a week card the raise screen offers the VIP cards; a card the server holds (given by the test, as a
+            // payment would) comes with its next answer, here the one to the VIP screen's buy, which does not pay
+            game.Click(Raise + "AutoFeedSet");
+            Assert.Equal(ConvertDataMgr.GetTextByID("2027"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            game.Click("MessageBoxCanvas_2d/OkBtn");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple", 10f));
+            game.Wait(1f);
+            game.Server.GiveVipCard("alice", VIP_CARD_TYPE.VIP_WEEK_CARD, 7 * 86400);
+            game.Click("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple");
+            game.Wait(2f);
+            Assert.True(GameProxy.m_PlayerInfo.IsVip(VIP_CARD_TYPE.VIP_WEEK_CARD));
+            game.Close("Canvas/UI_Vip/UI/Title/TL/Exit", "Canvas/UI_Vip/UI");
             game.Click(Raise + "AutoFeedSet");
             Assert.NotNull(game.WaitFor("Canvas/UI_AutoFeed/UI/OkBtn", 10f));
             game.Wait(1f);
@@ -226,7 +256,11 @@ namespace Game.Tests
             game.Click(rank + "Bottom/start/btn");
             Assert.NotNull(game.WaitFor("Canvas/UI_Trainer/UI/center/GoBtn", 10f));
             Assert.Equal("2 star Apprentice trainer", game.TextOf("Canvas/UI_Trainer/UI/center/Content/Name/Name"));
-            Assert.Equal(new[] { "Player level 12 / 10", "Pet level 3 / 2", "Cards owned 5 / 0", "Trainer power 2 / 1" }, game.Texts("Canvas/UI_Trainer/UI/center/Target/Grid", "num"));
+            // the player's own values against the stage's conditions
+            Player me = GameProxy.m_PlayerInfo.playervo;
+            List<string> rows = game.Texts("Canvas/UI_Trainer/UI/center/Target/Grid", "num");
+            Assert.Equal(new[] { "Player level " + me.lev + " / 10", "Pet level " + me.pet.lev + " / 2", "Trainer power " + me.trainer_power + " / 1" }, new[] { rows[0], rows[1], rows[3] });
+            Assert.Equal("Cards owned 10 / 0", rows[2]);
             game.Close("Canvas/UI_Trainer/UI/BG/CloseBtn", "Canvas/UI_Trainer/UI");
             game.Close(rank + "top/Return", "Canvas/UI_TrainerRank/UI");
         }

@@ -326,9 +326,9 @@ namespace Game.Tests
             // no earlier reward is still waiting: this one opens at once
             Assert.False(Facade.instance.HasCmd(UI_GetRewardCommand.NAME));
             game.Click(list + "2002");
-            // the server stand-in answers a claimed mission with its reward list, 500 gold
+            // the mission row's taskReward, 10 diamonds
             Assert.NotNull(game.WaitFor(card, 3f));
-            Assert.Equal("x500", game.TextOf(card));
+            Assert.Equal("x10", game.TextOf(card));
             for (int i = 0; i < 20 && Facade.instance.HasCmd(UI_GetRewardCommand.NAME); i++) game.Wait(0.5f);
             Assert.False(Facade.instance.HasCmd(UI_GetRewardCommand.NAME));
             Assert.Null(game.Find("Canvas/DOWN/UI_GetReward"));

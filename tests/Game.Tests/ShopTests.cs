@@ -165,15 +165,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J110_VipShowsTheCardsDaysLeftAndBuyingACardDoesNotPay()
+        public void J110_VipShowsNoCardUntilTheServerHoldsOneAndBuyingACardDoesNotPay()
         {
             Menu("MR", "Vip", "Canvas/UI_Vip/UI/Title/TL/Exit");
-            Assert.Equal("30 days left", game.TextOf("Canvas/UI_Vip/UI/Grid/homeItem1/time"));
-            Assert.NotNull(game.Find("Canvas/UI_Vip/UI/Grid/homeItem1/BtnGreen"));
-            Assert.Null(game.Find("Canvas/UI_Vip/UI/Grid/homeItem2/time"));
+            Assert.Null(game.Find("Canvas/UI_Vip/UI/Grid/homeItem1/time"));
+            Assert.NotNull(game.Find("Canvas/UI_Vip/UI/Grid/homeItem1/BtnPurple"));
             game.Click("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple");
             game.Wait(2f);
             Assert.False(GameProxy.m_PlayerInfo.IsVip(VIP_CARD_TYPE.VIP_CARD_TYPE_HALF_YEAR));
+            Assert.NotNull(game.Find("Canvas/UI_Vip/UI/Grid/homeItem1/BtnPurple"));
+
+            // a card the server holds (given by the test, as a payment would) comes with the server's next answer
+            game.Server.GiveVipCard("alice", VIP_CARD_TYPE.VIP_CARD_TYPE_MONTH, 30 * 86400);
+            game.Click("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple");
+            game.Wait(2f);
+            Assert.Equal("30 days left", game.TextOf("Canvas/UI_Vip/UI/Grid/homeItem1/time"));
+            Assert.NotNull(game.Find("Canvas/UI_Vip/UI/Grid/homeItem1/BtnGreen"));
             Assert.NotNull(game.Find("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple"));
             Close("Canvas/UI_Vip/UI/Title/TL/Exit", "Canvas/UI_Vip");
         }
@@ -207,8 +214,7 @@ namespace Game.Tests
             int gold = Me.gold;
             game.Click(list + "2001");
             game.Wait(2f);
-            // The server stand-in answers every claimed mission with the same reward list, 500 gold.
-            Assert.Equal(gold + 500, Me.gold);
+            Assert.Equal(gold + 300, Me.gold); // the row's taskReward, as the list shows it
             Assert.Null(game.Find(list + "2001"));
             Close("Canvas/DOWN/UI_Task/UI/top/Return", "Canvas/DOWN/UI_Task/UI");
         }
@@ -226,10 +232,9 @@ namespace Game.Tests
             Assert.Null(game.Find(ui + "center1/Scroll/Viewport/Grid/2/canOpeneffect"));
             Assert.Equal("Daily sign-in", game.TextOf(task + "Image/name"));
             Assert.Equal(ConvertDataMgr.GetTextByID("1211"), game.TextOf(task + "taskBtn/name"));
-            int gold = Me.gold;
             game.Click(task + "taskBtn");
             game.Wait(2f);
-            Assert.Equal(gold + 500, Me.gold); // the stand-in's reward for a claimed mission
+            Assert.Equal("70", game.TextOf(ui + "center1/title/activeNum")); // the row's activeCount, 10
             Assert.Equal(ConvertDataMgr.GetTextByID("1214"), game.TextOf(task + "taskBtn/name"));
             Close("Canvas/UI_DailyTask/UI/top/Return", "Canvas/UI_DailyTask/UI");
         }
@@ -250,6 +255,13 @@ namespace Game.Tests
             game.Wait(2f);
             Assert.Equal(gold + 400, Me.gold);
             Assert.Null(game.Find(Orders + "OrderMission/Head/Head1/HeadPrefab/Flag/ok"));
+
+            // the sent order waits out its cooldown, or ends it for the diamonds its button shows
+            Assert.Equal("10", game.TextOf(Orders + "OrderMission/Ctr/wait/OK/Num"));
+            int diamond = Me.diamond;
+            game.Click(Orders + "OrderMission/Ctr/wait/OK");
+            game.Wait(2f);
+            Assert.Equal(diamond - 10, Me.diamond);
             Close(Orders + "BG/CloseBtn", Orders + "BG");
         }
     }

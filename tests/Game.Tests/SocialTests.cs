@@ -126,9 +126,12 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor(list + "Content/ItemPrefab", 5f));
             List<string> names = Column(list + "Content", "Name");
             Assert.True(names.Count > 1);
+            Assert.DoesNotContain(names, n => n.Contains("Lily"));
             game.Click(list + "SwitchBtn");
             game.Wait(1f);
-            Assert.Equal(names.Count, Column(list + "Content", "Name").Count);
+            List<string> others = Column(list + "Content", "Name");
+            Assert.Equal(names.Count, others.Count);
+            Assert.NotEqual(names, others);
             game.Click(list + "bg/Return");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_RecommendFriend"));
