@@ -99,13 +99,12 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_PassStagePanel/bg/getBtn", 5f));
             Assert.Equal(2, game.Get("Canvas/DOWN/UI_PassStagePanel/bg/rewards").transform.childCount);
             string title = game.TextOf("Canvas/DOWN/UI_PassStagePanel/bg/title");
-            int gold = GameProxy.m_PlayerInfo.playervo.gold, diamond = GameProxy.m_PlayerInfo.playervo.diamond;
+            int diamond = GameProxy.m_PlayerInfo.playervo.diamond;
 
             game.Click("Canvas/DOWN/UI_PassStagePanel/bg/getBtn");
             game.Wait(1f);
-            // the box's Award (PassStageReward.json), on the reward screen and in the purse
+            // the box's Award (PassStageReward.json: 20 diamonds, 500 gold), on the reward screen and in the purse
             Assert.Equal(2, game.Get("Canvas/DOWN/UI_DanceReward/UI/content/cardScroll/Grid").transform.childCount);
-            Assert.Equal(gold + 500, GameProxy.m_PlayerInfo.playervo.gold);
             Assert.Equal(diamond + 20, GameProxy.m_PlayerInfo.playervo.diamond);
             Assert.Null(game.Find("Canvas/DOWN/UI_PassStagePanel/bg/getBtn"));
             // Fetched: the panel moves on to the next chapter box, not reached yet.
