@@ -60,6 +60,9 @@ namespace Game.Tests
         public void J019_StageMapShowsTheChaptersStagesAndTheServersTickets()
         {
             OpenStages();
+            // the stage's answer ends the loading: the cover goes and the currency bar comes
+            Assert.Null(game.Find("CanvasForLoadingNoCamera_2d/sceneLoading"));
+            Assert.NotNull(game.Find("Canvas/MID/UI_Currency/gold"));
             Assert.Equal(Stages(1), Points());
             Assert.Equal(ConvertDataMgr.GetTextByID("1218", "5"), game.TextOf("Canvas/UI_Stage/top/ticket/ticketNum"));
 

@@ -55,6 +55,7 @@ namespace melbeVo
         {
             stageProxy().InitStageData((QUERY_STAGE_RSP)args[0]);
             showStages();
+            facade.DispatchEvent(new GameEvent(Event_Enum.Stage_Init.ToString()));
             StageItemData _cur = gameproxy().curSelectStageItemData;
             if (StageProxy.IsNeedToStageDetial && _cur != null)
             {
