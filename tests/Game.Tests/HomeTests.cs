@@ -22,7 +22,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J055_TheRightMenuOpensOnItsButtonsFromHomeFunctionAndRankOpensTheLeaderBoard()
+        public void J055_TheMenusOpenOnTheirButtonsFromHomeFunction_RankTheLeaderBoard_HomeTheRoom()
         {
             if (game.Find(MR + "/MRList/Rank/Rank") == null) game.Click(MR);
             game.Wait(0.5f);
@@ -33,6 +33,16 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor("Canvas/UI_Leaderboard/bg/closeBtn", 5f));
             game.Click("Canvas/UI_Leaderboard/bg/closeBtn");
             Assert.Null(game.Find("Canvas/UI_Leaderboard"));
+
+            // the left menu's Home button (HomeFunction's "Home" row) opens the room
+            game.Wait(1.1f);
+            if (game.Find("Canvas/UI_Home/ML/MLCtr/MLList/Home/Home") == null) game.Click("Canvas/UI_Home/ML");
+            game.Wait(1.1f);
+            game.Click("Canvas/UI_Home/ML/MLCtr/MLList/Home/Home");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Room/UI/Back", 20f));
+            game.Wait(1f);
+            game.Click("Canvas/UI_Room/UI/Back");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
         }
 
         [Fact]
@@ -55,6 +65,7 @@ namespace Game.Tests
             }
             finally { GameProxy.m_PlayerInfo.playervo.lev = lev; }
             Assert.True(HomeProxy.IsFunctionOpen("Show", false));
+            for (int i = 0; i < 100 && game.Find("MessageBoxCanvas_2d/Content") != null; i++) game.Wait(0.1f);
         }
 
         [Fact]

@@ -92,22 +92,16 @@ namespace Game.Tests
             game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
 
-        // The farm's Work button: the farm scene's screen leads to the work screen.
+        // Home's left menu, Work: the work screen.
         void OpenWork()
         {
-            Assert.NotNull(HomeMenu("Farm/Farm", "Canvas/UI_Farm/Work"));
-            game.Wait(2f);
-            game.Click("Canvas/UI_Farm/Work");
-            Assert.NotNull(game.WaitFor(Work + "NoteBtn", 10f));
+            Assert.NotNull(HomeMenu("Work/Work", Work + "NoteBtn"));
             game.Wait(1f);
         }
 
         void CloseWork()
         {
             game.Close(Work + "bg/Return", "Canvas/UI_Work/UI");
-            game.Wait(1f);
-            game.Click("Canvas/UI_Farm/Home");
-            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
             game.Wait(1f);
         }
 

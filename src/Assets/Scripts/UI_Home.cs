@@ -760,6 +760,10 @@ namespace melbeVo
                 case "Trainer":
                     TrainerMediator.ShowTrainer();
                     break;
+                case "Work":
+                    CommonDataMgr.ShowWork();
+                    break;
+                case "Home":
                 case "Room":
                     RoomMediator.DoRegister(new RoomProxy.RegisterData()
                     {
