@@ -157,6 +157,8 @@ namespace Game.Tests
 
             Assert.NotNull(game.WaitFor("Canvas/UI_BattleTargetTips/bg/Scroll/Grid", 10f));
             game.Wait(2f);
+            Assert.NotNull(game.WaitFor("BattleScene/BattlePet_mine", 10f));
+            Assert.NotNull(game.WaitFor("Canvas/UI_Battle/BattleSkillTab/BattleSkillCtr/toSelfCard/ToMySelf/toSelfGrid/Card3/skillItem", 20f));
 
             game.Click("Canvas/UI_Battle/topScore/Pause");
             Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_LeaveBattle/bg/leaveBtn", 5f));

@@ -576,6 +576,8 @@ namespace melbeVo
             else
             {
                 battleProxy().PlayerPetAttr.petAttr = gameproxy().me.playervo.pet;
+                gameproxy().selectActions = ConvertDataMgr.GetSelectMotion(gameproxy().me.playervo.pet.motion_list);
+                gameproxy().selectPetBattleData.SetBasicData(gameproxy().selectActions);
                 battleProxy().m_PVEData.GetCurGuideData(battleProxy().CurBattleType);
                 battleProxy().PlayerPetAttr.selectActionItems.Clear();
                 battleProxy().PlayerPetAttr.selectActionItems = gameproxy().selectActions;
