@@ -139,6 +139,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J080_ThePrivateChatListOpensTheChatOfTheRowTapped()
+        {
+            // the friends' messages of the sign-in, then one more from Lily, older than Tom's: reading the top row re-sorts the list
+            for (int i = 0; i < 900 && GameProxy.pChatMgr.datas._data.Count < 2; i++) game.Wait(0.1f);
+            System.IO.MemoryStream notice = new System.IO.MemoryStream();
+            ProtoBuf.Serializer.Serialize(notice, new proto.SNS_CHAT_NOTICE { list = { new proto.ChatData { type = proto.CHAT_TYPE.P2P,
+                time = GameProxy.ServerTimestamp - 3600, text = "Are you there?", player_id = 20001, player_name = "Lily", player_headurl = "5" } } });
+            new melbeVo.Net.S2C_CHAT_NOTICE_rspn().execute((int)proto.CMD_PLAYER.SNS_CHAT_NOTICE, 0, notice.ToArray());
+
+            const string list = "Canvas/UI_PrivateChat/UI/ScrollView/Viewport/Content/";
+            Home("PrivateChat");
+            Assert.NotNull(game.WaitFor(list + "1", 5f));
+            string top = game.TextOf(list + "0/Name");
+            game.Click(list + "0");
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_PrivateChatDetail/UI/playerName", 5f));
+            Assert.Equal(top, game.TextOf("Canvas/DOWN/UI_PrivateChatDetail/UI/playerName"));
+            game.Click("Canvas/DOWN/UI_PrivateChatDetail/UI/CloseBtn");
+            game.Wait(1f);
+            game.Close("Canvas/UI_PrivateChat/UI/CloseBtn", "Canvas/UI_PrivateChat");
+        }
+
+        [Fact]
         public void J066_MessageBoardSendLeavesMyMessageThroughTheServer()
         {
             OpenMail();

@@ -229,11 +229,13 @@ namespace melbeVo
             {
                 return;
             }
+            // marking it read re-sorts the list and rebinds this row: the friend is read first
+            PChat_Player friend = _data.chat.lastChat.friend;
             GameProxy.pChatMgr.datas.MarkRead(_data.chat.friendId);
             UI_PrivateChatDetailMediator.OpenPrivateChatDetail(new UI_PrivateChatDetailProxy.PrivateChatDetailInitData
             {
                 enter_type = UI_PrivateChatDetailProxy.EnterType.BackChat,
-                friend = _data.chat.lastChat.friend,
+                friend = friend,
             });
         }
     }
