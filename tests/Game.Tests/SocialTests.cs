@@ -143,6 +143,23 @@ namespace Game.Tests
             Assert.Equal("15", game.TextOf("Canvas/UI_VisitFriend/Head/PlayerIcon/Num"));
             Assert.Equal("25", game.TextOf("Canvas/UI_VisitFriend/Head/Love/Num"));
             Assert.Equal("Hi, I am Lily", game.TextOf("Canvas/UI_VisitFriend/Head/Msg/Text"));
+
+            // the right-hand menu of a friend's home (HomeFunction's FriendMR row): prank, treasury, messages
+            const string menu = "Canvas/UI_VisitFriend/MR/MRList/";
+            game.Click("Canvas/UI_VisitFriend/MR");
+            game.Wait(1.1f);
+            Assert.Null(game.Find(menu + "Shop/Shop"));
+            game.Click(menu + "Hit/Hit");
+            Assert.Equal("0/10", game.TextOf("Canvas/UI_FriendHit/UI/Tips/Pro"));
+            game.Close("Canvas/UI_FriendHit/UI/CloseBtn", "Canvas/UI_FriendHit");
+            game.Wait(1f);
+            game.Click(menu + "Money/Money");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Work/UI/ReplaceBtn", 5f));
+            game.Close("Canvas/UI_Work/UI/bg/Return", "Canvas/UI_Work/UI");
+            game.Wait(1f);
+            game.Click(menu + "MsgBoard/MsgBoard");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Email/UI/message/ScrollView/Viewport/Content/ItemLeft(Clone)", 5f));
+            game.Close("Canvas/UI_Email/UI/bg/Return", "Canvas/UI_Email");
             BackHome();
             Assert.Null(game.Find("Canvas/UI_VisitFriend"));
         }

@@ -201,6 +201,7 @@ namespace melbeVo
                         UI_HomeNode.GetNode(_this, new UI_HomeNode.HomeNodeInitData()
                         {
                             parent = null,
+                            id = item.Value.id,
                             rootNode = base.transform,
                             initFunc = (x) =>
                             {
@@ -255,6 +256,17 @@ namespace melbeVo
                         };
                         UI_FriendOtherMediator.DoRegister(_frienddata);
                     }
+                    break;
+                case "MsgBoard":
+                    UI_EmailMediator.ShowEmail(UI_EmailProxy.MailType.OnlyMessage, UI_EmailProxy.HomeType.Friend);
+                    break;
+                case "Money":
+                    facade.RegisterCmd(typeof(UI_WorkCommand), UI_WorkCommand.NAME);
+                    facade.ExecuteCmd(new GameEvent(UI_WorkCommand.NAME, new object[] { new UI_WorkProxy.UIWorkData() { type = UI_WorkProxy.UIWorkType.Friend } }));
+                    break;
+                case "Hit":
+                    facade.RegisterCmd(typeof(UI_FriendHitCommand), UI_FriendHitCommand.NAME);
+                    facade.ExecuteCmd(new GameEvent(UI_FriendHitCommand.NAME));
                     break;
                 case "FriendRoom":
                     {

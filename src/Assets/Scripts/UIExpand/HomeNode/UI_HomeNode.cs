@@ -56,6 +56,7 @@ namespace melbeVo
             public UI_HomeNode parent;
             public Transform rootNode;
             public Action<int> initFunc;
+            public string id;                   //屏幕自己的根节点配置 (好友家园的 FriendMR), 不按节点名
         }
 
         #region 对外接口
@@ -364,6 +365,11 @@ namespace melbeVo
                     _data.initFunc(1);
                 }
                 _nodeParent = _data.parent;
+                if (!string.IsNullOrEmpty(_data.id))
+                {
+                    _id = _data.id;
+                    _vo = DataBase.GetData<HomeFunctionVO>(_id);
+                }
             }
 
             _inited = true;                                                         //惰性代码init方法前共存问题，谁先执行谁会失败
