@@ -212,7 +212,7 @@ public static class FSMHelper
     }
 
     /// <summary>
-    /// 好友家里的宠物 (PetData: 对方的或自己的): 告知生病判断已做完, 然后待机或生病; 点地移动; 对方的宠物被打到生病;
+    /// 好友家里的宠物 (PetData: 对方的或自己的): 告知生病判断已做完, 然后待机或生病; 点地移动; 被点时挨打; 对方的宠物被打到生病;
     /// 聚焦对方的宠物时它让我的宠物避开或靠近, 没生病时跑来找我; 场景触发
     /// </summary>
     static void BuildFriend(Fsm fsm, ClientPet owner)
@@ -220,7 +220,16 @@ public static class FSMHelper
         FsmState state = State(fsm, "Judge", "Idle");
         state.AddAction<FriendHeAfterJudgeSick>();
         JudgeSick(fsm, state);
-        AddIdle(fsm, "SET_MY_FREE", "OUT_BREAK_TO_FREE");
+        FsmState idle = AddIdle(fsm, "SET_MY_FREE", "OUT_BREAK_TO_FREE");
+
+        // 点到对方的宠物 (捣蛋): 挨打, 然后告知捣蛋界面打了一次 (H_back_eventName)
+        idle.AddTransition("PET_CLICK", "Hit");
+        state = State(fsm, "Hit", "Idle");
+        SetHitState hit = state.AddAction<SetHitState>();
+        hit.click1_id = PetEnum.ActID.HitStand1;
+        hit.back_eventName = Event_Enum.UIVisitFriend_HitOneTime.ToString();
+        state.AddAction<SetActAniAsTrigger>().enterID = PetEnum.ActID.HitStand1;
+        SetProperty(state, owner, "HitBack", fsm.Variables.GetFsmString("H_back_eventName"));
 
         AddSick(fsm).AddTransition("OUT_BREAK_TO_FIND_ME", "FocusSickHe");
         State(fsm, "FocusSickHe", null).AddAction<BeforeFocusFriendHe>().isSick = true;

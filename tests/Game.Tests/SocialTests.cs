@@ -150,7 +150,7 @@ namespace Game.Tests
             game.Wait(1.1f);
             Assert.Null(game.Find(menu + "Shop/Shop"));
             game.Click(menu + "Hit/Hit");
-            Assert.Equal("0/10", game.TextOf("Canvas/UI_FriendHit/UI/Tips/Pro"));
+            Assert.NotNull(game.WaitFor("Canvas/UI_FriendHit/UI/CloseBtn", 5f));
             game.Close("Canvas/UI_FriendHit/UI/CloseBtn", "Canvas/UI_FriendHit");
             game.Wait(1f);
             game.Click(menu + "Money/Money");
@@ -165,15 +165,26 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J048_PetMenuInAFriendsHomeOpensPranksAndTheirMessageBoard()
+        public void J048_PetMenuInAFriendsHomeOpensThePrankWhichCountsTapsOnTheirPetAndTheirMessageBoard()
         {
             VisitLily();
             game.Click("Canvas/UI_FriendSub/UI/Hit");
             Assert.NotNull(game.WaitFor("Canvas/UI_FriendHit/UI/Tips/Pro", 5f));
             Assert.Equal("0/10", game.TextOf("Canvas/UI_FriendHit/UI/Tips/Pro"));
             Assert.Null(game.Find("Canvas/UI_FriendSub/UI"));
-            game.Click("Canvas/UI_FriendHit/UI/CloseBtn");
-            game.Wait(1f);
+            // Ten taps on the friend's pet (what the scene's 3D click hands on when it hits that pet): its FSM's
+            // hit state counts each one, then the reward is fetched from the server and the pet falls sick.
+            long gold = GameProxy.m_PlayerInfo.playervo.gold;
+            for (int i = 1; i <= 10; i++)
+            {
+                Facade.instance.DispatchEvent(new GameEvent(Event_Enum.Pet_FsmPetClick.ToString(), PetEnum.PetType.FriendHe));
+                game.Wait(0.5f);
+                if (i < 10) Assert.Equal(i + "/10", game.TextOf("Canvas/UI_FriendHit/UI/Tips/Pro"));
+            }
+            game.Click("Canvas/UI_FriendHit/UI/Award");
+            game.Wait(2f);
+            Assert.True(GameProxy.m_PlayerInfo.playervo.gold > gold);
+            Assert.Equal("Sick", FSMHelper.GetPetFsm(Assets.Script.CMD_Enum.FriendPetHe).Fsm.ActiveStateName);
             Assert.Null(game.Find("Canvas/UI_FriendHit"));
             game.Click("Canvas/UI_FriendSub/UI/Message");
             Assert.NotNull(game.WaitFor("Canvas/UI_Email/UI/message/ScrollView/Viewport/Content/ItemLeft(Clone)", 5f));

@@ -44,6 +44,7 @@ public class FriendPet : ClientPet
         facade.AddEvent(Event_Enum.Pet_PlayEffect.ToString(), EventPlayEffect);
         facade.AddEvent(Event_Enum.VisitFriend_FriendMy2FindMeRest.ToString(), EventFriendMy2FindMeRest);
         facade.AddEvent(Event_Enum.VisitFriend_AfterJudgeSick.ToString(), AfterJudgeSick);
+        facade.AddEvent(Event_Enum.Pet_FsmPetClick.ToString(), EventPetClick);
 
 
     }
@@ -108,6 +109,7 @@ public class FriendPet : ClientPet
         facade.RemoveEvent(Event_Enum.Pet_PlayEffect.ToString(), EventPlayEffect);
         facade.RemoveEvent(Event_Enum.VisitFriend_FriendMy2FindMeRest.ToString(), EventFriendMy2FindMeRest);
         facade.RemoveEvent(Event_Enum.VisitFriend_AfterJudgeSick.ToString(), AfterJudgeSick);
+        facade.RemoveEvent(Event_Enum.Pet_FsmPetClick.ToString(), EventPetClick);
 
     }
 
@@ -198,6 +200,30 @@ public class FriendPet : ClientPet
         set
         {
             facade.DispatchEvent(new GameEvent(Event_Enum.UIFriendSub_MoMoEnd.ToString()));
+        }
+    }
+
+    /// <summary>
+    /// 点到这只宠物 (场景发来的 Pet_FsmPetClick 是它的 PetData): FSM 挨打
+    /// </summary>
+    bool EventPetClick(object[] args)
+    {
+        var fsmPetData = fsm != null ? fsm.FsmVariables.GetFsmInt("PetData") : null;
+        if (args != null && args.Length == 1 && fsmPetData != null && fsmPetData.Value == (int)args[0])
+        {
+            fsm.SendEvent("PET_CLICK");
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// FSM: 挨打做完, 告知界面 (H_back_eventName)
+    /// </summary>
+    public string HitBack
+    {
+        set
+        {
+            facade.DispatchEvent(new GameEvent(value));
         }
     }
 
