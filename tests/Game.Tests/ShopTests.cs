@@ -89,6 +89,7 @@ namespace Game.Tests
             game.Click(Detail + "btnGrid/BuyOne");
             game.Wait(2f);
             Assert.Equal(gold - 100, Me.gold);
+            Assert.Equal(Me.gold.ToString(), game.TextOf("Canvas/MID/UI_Currency/gold/Text"));
             Assert.Equal(ConvertDataMgr.GetTextByID("133"), game.TextOf("MessageBoxCanvas_2d/Content"));
             Assert.Null(game.Find(Detail + "btnGrid/BuyOne"));
             game.Wait(3f);
@@ -131,6 +132,7 @@ namespace Game.Tests
             game.Wait(2f);
             Assert.Equal(sp + 1, Me.sp);
             Assert.Equal(diamond - 5, Me.diamond);
+            Assert.Equal(Me.diamond.ToString(), game.TextOf("Canvas/MID/UI_Currency/zuanshi/Text"));
             Assert.Null(game.Find(box + "YesBtn/YesBtn"));
         }
 

@@ -4,13 +4,8 @@ using UnityEngine;
 
 namespace melbeVo.UI
 {
-    public enum Enum_Fly
-    {
-        Start,
-    }
-
     /// <summary>
-    /// 奖励飞向货币栏: 复制品从 from 飞到目标, 开始时发 Enum_Fly.Start, 到达时发 Fly_End (目标名, 目标位置)
+    /// 奖励飞向货币栏: 复制品从 from 飞到目标, 到达时发 Fly_End (目标名, 目标位置)
     /// </summary>
     public static class FlyObj
     {
@@ -63,7 +58,6 @@ namespace melbeVo.UI
                 yield break;
             }
             go.SetActive(true);
-            Facade.instance.DispatchEvent(new GameEvent(melbeVo.UI.Enum_Fly.Start.ToString(), target.name));
             float drop = noGravity ? 0f : 100f * go.transform.lossyScale.y;
             for (float t = 0f; t < FLY_TIME; t += Time.deltaTime)
             {

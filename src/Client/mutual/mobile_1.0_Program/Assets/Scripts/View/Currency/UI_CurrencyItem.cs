@@ -108,7 +108,7 @@ namespace melbeVo.UI_Module
             }
 
             showText();
-            facade.AddEvent(Enum_Fly.Start.ToString(), flyUpEnd);
+            facade.AddEvent(FlyObj.Enum_Fly.Fly_End.ToString(), flyUpEnd);
         }
 
         private void showText()
