@@ -51,6 +51,7 @@ namespace Game.Tests
         public void J113_StartingTheWalkBringsTheServersMeetingAndItsReward()
         {
             UI_CommonSocialProxy social = (UI_CommonSocialProxy)Facade.instance.GetProxy(UI_CommonSocialCommand.NAME);
+            int gold = GameProxy.m_PlayerInfo.playervo.gold;
             game.Click(Walk + "Test/Start");
             Assert.True(WalkPetProxy.WalkPetRuning);
             WaitReal(4500);
@@ -59,6 +60,8 @@ namespace Game.Tests
             WaitReal(5000);
             Assert.Null(game.Find("WalkPetScene/Meet0/WalkPet_Pet2"));
             Assert.Contains(social.addUpRewards, d => d.amount == 150);
+            // the reward's gold is the player's (home shows it on return)
+            Assert.Equal(gold + 150, GameProxy.m_PlayerInfo.playervo.gold);
         }
 
         [Fact]
