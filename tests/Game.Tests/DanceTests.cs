@@ -151,6 +151,14 @@ namespace Game.Tests
         {
             game.Click(Map + "CloseBtn");
             game.Click("Canvas/UI_CommonSocial/Center/TrainDance");
+            // the square's chat shows the quiz's question; a line typed into it answers, for the answer's reward
+            UI_CommonSocialProxy social = (UI_CommonSocialProxy)Facade.instance.GetProxy(UI_CommonSocialCommand.NAME);
+            Transform lines = game.Get("Canvas/UI_ChatRoom/Scroll View/Viewport/Content").transform;
+            for (int i = 0; i < 600 && lines.GetChild(lines.childCount - 1).Find("Text").GetComponent<Text>().text != "Which pet loves to dance the most?"; i++) game.Wait(0.1f);
+            game.Type("Canvas/UI_ChatRoom/Down/InputField", "the corgi");
+            game.Click("Canvas/UI_ChatRoom/Down/SendButton");
+            WaitReal(500);
+            Assert.Contains(social.addUpRewards, d => d.amount == 50);
             Assert.NotNull(game.WaitFor("Canvas/UI_QuestionRank/bg1/Grid", 600f));
             Transform grid = game.Get("Canvas/UI_QuestionRank/bg1/Grid").transform;
             Assert.Equal(3, grid.childCount);

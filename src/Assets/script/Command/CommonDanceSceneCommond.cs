@@ -27,6 +27,7 @@ public class CommonDanceSceneCommond : CommandBasic
         Facade.instance.RemoveEvent(Event_Enum.CreatePetOver.ToString(), new Func<object[], bool>(this.CreatePetOver));
         Facade.instance.RemoveCmd(UI_SelectMapCommand.NAME);
         Facade.instance.RemoveCmd(UI_QuestionRankCommand.NAME);
+        Facade.instance.RemoveCmd(UI_ChatCommand.NAME);
     }
 
     protected override void OnExecute(IEvent evt)
@@ -35,6 +36,9 @@ public class CommonDanceSceneCommond : CommandBasic
         CommonSocialDataUI data = new CommonSocialDataUI();
         data.type = Enum_PetOutType.TrainDance;
         CommonDataMgr.RegisterCommonSocial(data);
+        //舞蹈广场的聊天 (同遛宠)
+        Facade.instance.RegisterCmd(typeof(UI_ChatCommand), UI_ChatCommand.NAME);
+        Facade.instance.ExecuteCmd(new GameEvent(UI_ChatCommand.NAME, Enum_ChatRoomType.DANCE));
 
 
         if (CommonDanceSceneProxy._normalScene == null)
