@@ -154,7 +154,8 @@ namespace Game.Tests
             // the square's chat shows the quiz's question; a line typed into it answers, for the answer's reward
             UI_CommonSocialProxy social = (UI_CommonSocialProxy)Facade.instance.GetProxy(UI_CommonSocialCommand.NAME);
             Transform lines = game.Get("Canvas/UI_ChatRoom/Scroll View/Viewport/Content").transform;
-            for (int i = 0; i < 600 && lines.GetChild(lines.childCount - 1).Find("Text").GetComponent<Text>().text != "Which pet loves to dance the most?"; i++) game.Wait(0.1f);
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < 20000 && lines.GetChild(lines.childCount - 1).Find("Text").GetComponent<Text>().text != "Which pet loves to dance the most?") game.Wait(0.1f);
             game.Type("Canvas/UI_ChatRoom/Down/InputField", "the corgi");
             game.Click("Canvas/UI_ChatRoom/Down/SendButton");
             WaitReal(500);
