@@ -240,6 +240,9 @@ namespace Game.Tests
         public void J069_J070_OrdersShowTheClientsOrderAndSendingADoneOneGivesItsReward()
         {
             Menu("MR", "OrderMission", Orders + "BG/CloseBtn");
+            // the main-task tab it opens on: the server's main task (type 999) and its rewards
+            Assert.Equal("Win your first show", game.TextOf(Orders + "MainMission/Content/Content"));
+            Assert.Equal("500", game.TextOf(Orders + "MainMission/Content/Out0/num"));
             game.Click(Orders + "TitleBtn/OrderMission");
             Assert.NotNull(game.WaitFor(Orders + "OrderMission/OrderContent/work/Name", 5f));
             Assert.Equal("Client: Lily", game.TextOf(Orders + "OrderMission/OrderContent/work/Name"));

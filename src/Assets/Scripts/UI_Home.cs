@@ -618,6 +618,7 @@ namespace melbeVo
             yield return new WaitUntil(() => { return _homeNodeInitId == 0; });
 
             yield return new WaitForEndOfFrame();
+            MainMissionTipInit();
             ((IEventDispatcher)facade).DispatchEvent(new GameEvent(UI_HomeNode.NodeEventType.DataInit.ToString()));
 
             yield return new WaitForEndOfFrame();
@@ -626,8 +627,6 @@ namespace melbeVo
 
             ChangeTrainerBtn();
             TryWork();
-
-            MainMissionTipInit();
         }
         //初始化节点数据
         void InitHomeNodeData()
