@@ -165,6 +165,19 @@ namespace Game.Tests
             Assert.Null(game.Find("Canvas/UP/UI_GetPet"));
             Assert.False(Facade.instance.HasCmd(UI_GetPetCommand.NAME));
             Assert.True(game.AtHome());
+
+            // The story's end marks the first guide: at home its step starts the collect guide, which the ends of
+            // the feeding triggers it leads to take on to its end (the guide itself: RewardTests.J033).
+            for (int i = 0; i < 50 && !Facade.instance.HasCmd(UI_CollectGuiderCommand.NAME); i++) game.Wait(0.1f);
+            Assert.True(Facade.instance.HasCmd(UI_CollectGuiderCommand.NAME));
+            for (int i = 0; i < 2; i++)
+            {
+                game.Wait(2f);
+                Facade.instance.DispatchEvent(new GameEvent(Event_Enum.CollectGuider_DoNext.ToString()));
+            }
+            game.Wait(1f);
+            Assert.False(Facade.instance.HasCmd(UI_CollectGuiderCommand.NAME));
+            Assert.False(GameGuiderMgr.m_InGuider);
         }
 
         [Fact]

@@ -285,13 +285,13 @@ namespace Game.Tests
         [Fact]
         public void J033_TheCollectGuideRunsThePetToEachPointOfItsTableAndTellsTheGameGuider()
         {
-            // Nothing of the first commit sends UIHome_StartCollectGuider: the test sends what the home screen listens for.
+            // The guide the story's end marks (10010), as home starts it: its step sends UIHome_StartCollectGuider.
             var checks = new System.Collections.Generic.List<string>();
             System.Func<object[], bool> check = a => { checks.Add((string)a[0]); return true; };
             Facade.instance.AddEvent(Event_Enum.GameGuider_CheckUIGameGuider.ToString(), check);
             try
             {
-                Facade.instance.DispatchEvent(new GameEvent(Event_Enum.UIHome_StartCollectGuider.ToString(), true));
+                GameGuiderMediator.TryDoGuider(-1, "10010");
                 game.Wait(2f);
                 Transform pet = game.Get("Space/Pets/YardPet").transform;
                 CollectGuiderVO first = DataBase.GetData<CollectGuiderVO>("1000");
@@ -304,6 +304,7 @@ namespace Game.Tests
                 CollectGuiderVO next = DataBase.GetData<CollectGuiderVO>(first.nextID);
                 Assert.True(Vector3.Distance(UIHelper.String2Vector3(next.petPos, '|'), pet.position) < 0.2f, pet.position.ToString());
                 Assert.Equal(next.uiGuiderMsgID, checks[1]);
+                Assert.False(GameGuiderMgr.m_InGuider);
                 Facade.instance.DispatchEvent(new GameEvent(Event_Enum.CollectGuider_DoNext.ToString()));
                 game.Wait(1f);
                 Assert.False(Facade.instance.HasCmd(UI_CollectGuiderCommand.NAME));
