@@ -65,7 +65,6 @@ namespace Game.Tests
             }
             finally { GameProxy.m_PlayerInfo.playervo.lev = lev; }
             Assert.True(HomeProxy.IsFunctionOpen("Show", false));
-            for (int i = 0; i < 100 && game.Find("MessageBoxCanvas_2d/Content") != null; i++) game.Wait(0.1f);
         }
 
         [Fact]
