@@ -89,6 +89,7 @@ namespace Game.Tests
             game.Click(Detail + "btnGrid/BuyOne");
             game.Wait(2f);
             Assert.Equal(gold - 100, Me.gold);
+            Assert.Equal(Me.gold.ToString(), game.TextOf("Canvas/MID/UI_Currency/gold/Text"));
             Assert.Equal(ConvertDataMgr.GetTextByID("133"), game.TextOf("MessageBoxCanvas_2d/Content"));
             Assert.Null(game.Find(Detail + "btnGrid/BuyOne"));
             game.Wait(3f);
@@ -131,6 +132,7 @@ namespace Game.Tests
             game.Wait(2f);
             Assert.Equal(sp + 1, Me.sp);
             Assert.Equal(diamond - 5, Me.diamond);
+            Assert.Equal(Me.diamond.ToString(), game.TextOf("Canvas/MID/UI_Currency/zuanshi/Text"));
             Assert.Null(game.Find(box + "YesBtn/YesBtn"));
         }
 
@@ -243,6 +245,9 @@ namespace Game.Tests
         public void J069_J070_OrdersShowTheClientsOrderAndSendingADoneOneGivesItsReward()
         {
             Menu("MR", "OrderMission", Orders + "BG/CloseBtn");
+            // the main-task tab it opens on: the server's main task (type 999) and its rewards
+            Assert.Equal("Win your first show", game.TextOf(Orders + "MainMission/Content/Content"));
+            Assert.Equal("500", game.TextOf(Orders + "MainMission/Content/Out0/num"));
             game.Click(Orders + "TitleBtn/OrderMission");
             Assert.NotNull(game.WaitFor(Orders + "OrderMission/OrderContent/work/Name", 5f));
             Assert.Equal("Client: Lily", game.TextOf(Orders + "OrderMission/OrderContent/work/Name"));

@@ -146,20 +146,48 @@ namespace Game.Tests
             Assert.Equal("15", game.TextOf("Canvas/UI_VisitFriend/Head/PlayerIcon/Num"));
             Assert.Equal("25", game.TextOf("Canvas/UI_VisitFriend/Head/Love/Num"));
             Assert.Equal("Hi, I am Lily", game.TextOf("Canvas/UI_VisitFriend/Head/Msg/Text"));
+
+            // the right-hand menu of a friend's home (HomeFunction's FriendMR row): prank, treasury, messages
+            const string menu = "Canvas/UI_VisitFriend/MR/MRList/";
+            game.Click("Canvas/UI_VisitFriend/MR");
+            game.Wait(1.1f);
+            Assert.Null(game.Find(menu + "Shop/Shop"));
+            game.Click(menu + "Hit/Hit");
+            Assert.NotNull(game.WaitFor("Canvas/UI_FriendHit/UI/CloseBtn", 5f));
+            game.Close("Canvas/UI_FriendHit/UI/CloseBtn", "Canvas/UI_FriendHit");
+            game.Wait(1f);
+            game.Click(menu + "Money/Money");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Work/UI/ReplaceBtn", 5f));
+            game.Close("Canvas/UI_Work/UI/bg/Return", "Canvas/UI_Work/UI");
+            game.Wait(1f);
+            game.Click(menu + "MsgBoard/MsgBoard");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Email/UI/message/ScrollView/Viewport/Content/ItemLeft(Clone)", 5f));
+            game.Close("Canvas/UI_Email/UI/bg/Return", "Canvas/UI_Email");
             BackHome();
             Assert.Null(game.Find("Canvas/UI_VisitFriend"));
         }
 
         [Fact]
-        public void J048_PetMenuInAFriendsHomeOpensPranksAndTheirMessageBoard()
+        public void J048_PetMenuInAFriendsHomeOpensThePrankWhichCountsTapsOnTheirPetAndTheirMessageBoard()
         {
             VisitLily();
             game.Click("Canvas/UI_FriendSub/UI/Hit");
             Assert.NotNull(game.WaitFor("Canvas/UI_FriendHit/UI/Tips/Pro", 5f));
             Assert.Equal("0/10", game.TextOf("Canvas/UI_FriendHit/UI/Tips/Pro"));
             Assert.Null(game.Find("Canvas/UI_FriendSub/UI"));
-            game.Click("Canvas/UI_FriendHit/UI/CloseBtn");
-            game.Wait(1f);
+            // Ten taps on the friend's pet (what the scene's 3D click hands on when it hits that pet): its FSM's
+            // hit state counts each one, then the reward is fetched from the server and the pet falls sick.
+            long gold = GameProxy.m_PlayerInfo.playervo.gold;
+            for (int i = 1; i <= 10; i++)
+            {
+                Facade.instance.DispatchEvent(new GameEvent(Event_Enum.Pet_FsmPetClick.ToString(), PetEnum.PetType.FriendHe));
+                game.Wait(0.5f);
+                if (i < 10) Assert.Equal(i + "/10", game.TextOf("Canvas/UI_FriendHit/UI/Tips/Pro"));
+            }
+            game.Click("Canvas/UI_FriendHit/UI/Award");
+            game.Wait(2f);
+            Assert.True(GameProxy.m_PlayerInfo.playervo.gold > gold);
+            Assert.Equal("Sick", FSMHelper.GetPetFsm(Assets.Script.CMD_Enum.FriendPetHe).Fsm.ActiveStateName);
             Assert.Null(game.Find("Canvas/UI_FriendHit"));
             game.Click("Canvas/UI_FriendSub/UI/Message");
             Assert.NotNull(game.WaitFor("Canvas/UI_Email/UI/message/ScrollView/Viewport/Content/ItemLeft(Clone)", 5f));

@@ -60,6 +60,9 @@ namespace Game.Tests
         public void J019_StageMapShowsTheChaptersStagesAndTheServersTickets()
         {
             OpenStages();
+            // the stage's answer ends the loading: the cover goes and the currency bar comes
+            Assert.Null(game.Find("CanvasForLoadingNoCamera_2d/sceneLoading"));
+            Assert.NotNull(game.Find("Canvas/MID/UI_Currency/gold"));
             Assert.Equal(Stages(1), Points());
             Assert.Equal(ConvertDataMgr.GetTextByID("1218", "5"), game.TextOf("Canvas/UI_Stage/top/ticket/ticketNum"));
 
@@ -158,6 +161,8 @@ namespace Game.Tests
 
             Assert.NotNull(game.WaitFor("Canvas/UI_BattleTargetTips/bg/Scroll/Grid", 10f));
             game.Wait(2f);
+            Assert.NotNull(game.WaitFor("BattleScene/BattlePet_mine", 10f));
+            Assert.NotNull(game.WaitFor("Canvas/UI_Battle/BattleSkillTab/BattleSkillCtr/toSelfCard/ToMySelf/toSelfGrid/Card3/skillItem", 20f));
 
             game.Click("Canvas/UI_Battle/topScore/Pause");
             Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_LeaveBattle/bg/leaveBtn", 5f));
