@@ -279,6 +279,18 @@ namespace Game.Tests
                 Assert.Equal(nickname, game.TextOf(me + "NameText"));
                 Assert.Equal(nickname, game.TextOf("Canvas/MID/UI_Currency/PlayerIcon/Name"));
             }
+
+            // the head lists the twelve heads of the head pool; a head chosen shows on the info, the own one chosen twice closes the list
+            const string heads = "Canvas/UP/UI_PlayerInfo/UI/ChangeHead/UI/ScrollView/Viewport/Content";
+            string mine = "/head_" + (100 + int.Parse(GameProxy.m_PlayerInfo.HeadUrl));
+            game.Click(me + "Head");
+            game.Wait(1f);
+            Assert.Equal(12, game.Get(heads).transform.Cast<Transform>().Count(h => h.gameObject.activeSelf));
+            game.Click(heads + "/head_105");
+            Assert.NotNull(game.Find(me + "Head/Head/player_head_5"));
+            game.Click(heads + mine);
+            game.Click(heads + mine);
+            Assert.Null(game.Find(heads));
             game.Click(me + "CloseBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UP/UI_PlayerInfo"));

@@ -10,9 +10,10 @@ using Object = UnityEngine.Object;
 public static partial class UGUItools
 {
     /// <summary>
-    /// 复制预制体到 parent 下 (名字与预制体相同); resetTransform: 位置归零、缩放为一; setActive: 激活复制出的对象
+    /// 复制预制体到 parent 下 (名字与预制体相同); resetTransform: 位置归零、缩放为一; setActive: 激活复制出的对象 (默认激活: 只给 parent
+    /// 或 resetTransform 的调用方也要看见从藏起的模板复制出的对象, 传 false 的调用方自己再激活)
     /// </summary>
-    public static GameObject CreateCompByPrefab(this GameObject prefab, GameObject parent = null, bool resetTransform = false, bool setActive = false)
+    public static GameObject CreateCompByPrefab(this GameObject prefab, GameObject parent = null, bool resetTransform = false, bool setActive = true)
     {
         GameObject go = Object.Instantiate(prefab);
         go.name = prefab.name;
@@ -23,12 +24,12 @@ public static partial class UGUItools
     /// <summary>
     /// 复制 Resources 下 path 处的预制体
     /// </summary>
-    public static GameObject CreateCompByPrefab(string path, GameObject parent = null, bool resetTransform = false, bool setActive = false)
+    public static GameObject CreateCompByPrefab(string path, GameObject parent = null, bool resetTransform = false, bool setActive = true)
     {
         return CreateCompByPrefab(Resources.Load<GameObject>(path), parent, resetTransform, setActive);
     }
 
-    public static T createCompByPrefab<T>(this GameObject prefab, GameObject parent, bool resetTransform = false, bool setActive = false) where T : Component
+    public static T createCompByPrefab<T>(this GameObject prefab, GameObject parent, bool resetTransform = false, bool setActive = true) where T : Component
     {
         return addCompTo<T>(CreateCompByPrefab(prefab, parent, resetTransform, setActive));
     }
