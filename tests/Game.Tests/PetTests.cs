@@ -182,6 +182,17 @@ namespace Game.Tests
             Assert.Equal("+10", game.TextOf(content + "/Food0/Item/Tip/val"));
             game.Wait(1f);
             game.Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
+
+            // the clean screen is the cleanliness one: the soap held comes first and gives its cleanliness
+            game.Click(Raise + "Ctr/Clean/Clean");
+            Assert.NotNull(game.WaitFor(content + "/Food0/Item", 10f));
+            Assert.Equal("Cleanliness", game.TextOf("Canvas/UI_DoRaise/UI/TR/Attr/Food/Text"));
+            Assert.Equal("60%", game.TextOf("Canvas/UI_DoRaise/UI/TR/Attr/Food/Num"));
+            Assert.Equal("2", game.TextOf(content + "/Food0/Item/HaveNum"));
+            game.Click(content + "/Food0/Item");
+            Assert.Equal("+10", game.TextOf(content + "/Food0/Item/Tip/val"));
+            game.Wait(1f);
+            game.Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
             game.Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
         }
 
