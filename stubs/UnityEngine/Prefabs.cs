@@ -18,6 +18,7 @@ namespace UnityEngine
             ["UI_PassFriend"] = new Dictionary<string, string[]> { ["itemGO/leftParent"] = Rows(3) },
             ["UI_Battle"] = new Dictionary<string, string[]> { ["BattleSkillTab/BattleSkillCtr/flyPoint"] = Rows(8) },
             ["UI_ChatRoom"] = new Dictionary<string, string[]> { ["Tab"] = new[] { "tabLeft", "tabMid", "tabRight" } },
+            ["UI_PetTitle"] = new Dictionary<string, string[]> { ["UI/bg/type_item/conditionGrid"] = Rows(2), ["UI/bg/type_item/tagAdd"] = Rows(3) },
         };
 
         // Renderers (parent/name) whose mesh has more than one material: the room's two walls with their floors.

@@ -127,6 +127,12 @@ namespace Game.Tests
             string grid = "Canvas/DOWN/UI_PetTitle/UI/bg/CenterScroll/Viewport/Grid";
             Assert.NotNull(game.WaitFor(grid + "/1", 10f));
             Assert.Equal(new[] { "Rising star", "Crowd pleaser" }, game.Texts(grid, "name").GetRange(0, 2));
+            // each row draws its tags, the costs still to gather and its button: the title in use, the next one to unlock for diamonds
+            Assert.Equal(new[] { "Cute+8", "Gentle+8" }, new[] { game.TextOf(grid + "/1/tagAdd/0"), game.TextOf(grid + "/1/tagAdd/1") });
+            Assert.Equal(new[] { "0/20", "0/10" }, game.Texts(grid + "/1/conditionGrid", "Text"));
+            Assert.Equal("50", game.TextOf(grid + "/1/btn_notGet/Num"));
+            Assert.NotNull(game.Find(grid + "/0/btn_got"));
+            Assert.Null(game.Find(grid + "/0/btn_notGet"));
             game.Close("Canvas/DOWN/UI_PetTitle/UI/bg/Return", "Canvas/DOWN/UI_PetTitle");
             game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
