@@ -182,6 +182,28 @@ namespace Game.Tests
             game.Click("Canvas/UI_Room/UI/Back");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
             game.Wait(1f);
+
+            // a toy not held, the squeaky ball: its detail's make opens the workshop on its own row, and making it gives one
+            game.Click(OpenFood("Mood"));
+            const string detail = "Canvas/DOWN/UI_PropDetial1Panel/UI/bg/Content/";
+            Assert.NotNull(game.WaitFor(detail + "btnGrid/BuyMore", 3f));
+            Assert.Equal("Squeaky ball", game.TextOf(detail + "Name"));
+            game.Wait(0.5f);
+            game.Click(detail + "btnGrid/BuyMore");
+            string ball = "Canvas/UI_Combine/UI/ScrollView/Viewport/Content/100008";
+            Assert.NotNull(game.WaitFor(ball, 20f));
+            game.Wait(1f);
+            game.Click(ball);
+            Assert.Equal("Squeaky ball", game.TextOf(tips + "name"));
+            Assert.Equal("已拥有：0", game.TextOf(ball + "/notEmpty/word"));
+            game.Click(tips + "DownBtn");
+            game.Wait(1f);
+            Assert.Equal("已拥有：1", game.TextOf(ball + "/notEmpty/word"));
+            game.Close("Canvas/UI_Combine/UI/CloseBtn", "Canvas/UI_Combine/UI");
+            game.Wait(1f);
+            game.Click("Canvas/UI_Room/UI/Back");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
+            game.Wait(1f);
         }
 
         [Fact]
@@ -283,8 +305,8 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
         }
 
-        // The raise screen's food, from home's bottom menu: the first food's item.
-        string OpenFood()
+        // A tab of the raise screen (its food by default), from home's bottom menu: the tab's first item.
+        string OpenFood(string tab = "Food")
         {
             game.Wait(1.1f);
             if (game.Find("Canvas/UI_Home/BC/Raise") == null)
@@ -295,7 +317,7 @@ namespace Game.Tests
             game.Click("Canvas/UI_Home/BC/Raise");
             Assert.NotNull(game.WaitFor("Canvas/UI_RaisePet/UI/Ctr/Food/Food", 10f));
             game.Wait(1f);
-            game.Click("Canvas/UI_RaisePet/UI/Ctr/Food/Food");
+            game.Click("Canvas/UI_RaisePet/UI/Ctr/" + tab + "/" + tab);
             string food = "Canvas/UI_DoRaise/UI/Bottom/Scroll/Viewport/Content/Food0/Item";
             Assert.NotNull(game.WaitFor(food + "/Img/Icon", 10f));
             game.Wait(2f);
