@@ -1,8 +1,9 @@
 // Stand-in for what the game's prefabs hold in their lists (the prefab files are not part of this
 // project): per prefab, the nodes whose children the game's code walks by index or count, and how
 // many blank children each holds, as the prefab's authored rows, cells or slots (or their names, where
-// the code finds them by name after walking them).
+// the code finds them by name after walking them), and which of them are tabs in a ToggleGroup.
 using System.Collections.Generic;
+using UnityEngine.UI;
 
 namespace UnityEngine
 {
@@ -19,7 +20,13 @@ namespace UnityEngine
             ["UI_Battle"] = new Dictionary<string, string[]> { ["BattleSkillTab/BattleSkillCtr/flyPoint"] = Rows(8) },
             ["UI_ChatRoom"] = new Dictionary<string, string[]> { ["Tab"] = new[] { "tabLeft", "tabMid", "tabRight" } },
             ["UI_PetTitle"] = new Dictionary<string, string[]> { ["UI/bg/type_item/conditionGrid"] = Rows(2), ["UI/bg/type_item/tagAdd"] = Rows(3) },
+            ["UI_Email"] = new Dictionary<string, string[]> { ["UI/toggle"] = new[] { "Email", "Message" } },
+            ["UI_TrainerRank"] = new Dictionary<string, string[]> { ["UI/center1/bg/toggle"] = new[] { "allRank", "friendRank" } },
+            ["UI_OrderMission"] = new Dictionary<string, string[]> { ["UI/TitleBtn"] = new[] { "MainMission", "OrderMission" } },
         };
+
+        // List nodes (prefab/path) that are a ToggleGroup of their children, the tabs of which one shows at a time.
+        static readonly HashSet<string> toggleGroups = new HashSet<string> { "UI_Email/UI/toggle", "UI_TrainerRank/UI/center1/bg/toggle", "UI_OrderMission/UI/TitleBtn" };
 
         // Renderers (parent/name) whose mesh has more than one material: the room's two walls with their floors.
         static readonly Dictionary<string, int> materials = new Dictionary<string, int>
@@ -49,7 +56,12 @@ namespace UnityEngine
             foreach (KeyValuePair<string, string[]> node in nodes)
             {
                 Transform list = prefab.transform.Find(node.Key);
-                foreach (string child in node.Value) list.Find(child);
+                ToggleGroup group = toggleGroups.Contains(prefab.name + "/" + node.Key) ? list.gameObject.AddComponent<ToggleGroup>() : null;
+                foreach (string child in node.Value)
+                {
+                    Transform item = list.Find(child);
+                    if (group != null) item.gameObject.AddComponent<Toggle>().group = group;
+                }
             }
         }
     }

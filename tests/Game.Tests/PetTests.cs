@@ -5,6 +5,7 @@ using net.ib.dt.db.vo;
 using proto;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -239,6 +240,16 @@ namespace Game.Tests
             game.Wait(1f);
             Assert.Equal(new[] { "Lily", "Tom", "Coco" }, game.Texts(rank + "center1/bg/bg1/Scroll/Viewport/Grid", "name"));
             Assert.Equal("1200", game.TextOf(rank + "center1/bg/bg1/self/type2_item/scorebg/Text"));
+
+            // Friends and All are one toggle group: one on at a time, each listing its own ranking
+            string tabs = rank + "center1/bg/toggle/";
+            game.Click(tabs + "friendRank");
+            Assert.True(game.Get(tabs + "friendRank").GetComponent<Toggle>().isOn);
+            Assert.False(game.Get(tabs + "allRank").GetComponent<Toggle>().isOn);
+            Assert.Equal(new[] { GameProxy.m_PlayerInfo.playervo.nickname }, game.Texts(rank + "center1/bg/bg1/Scroll/Viewport/Grid", "name"));
+            game.Click(tabs + "allRank");
+            Assert.False(game.Get(tabs + "friendRank").GetComponent<Toggle>().isOn);
+            Assert.Equal(new[] { "Lily", "Tom", "Coco" }, game.Texts(rank + "center1/bg/bg1/Scroll/Viewport/Grid", "name"));
 
             game.Click(rank + "Bottom/start/btn");
             Assert.NotNull(game.WaitFor("Canvas/UI_Trainer/UI/center/GoBtn", 10f));

@@ -1,6 +1,7 @@
 using melbeVo;
 using proto;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -240,6 +241,9 @@ namespace Game.Tests
             Menu("MR", "OrderMission", Orders + "BG/CloseBtn");
             game.Click(Orders + "TitleBtn/OrderMission");
             Assert.NotNull(game.WaitFor(Orders + "OrderMission/OrderContent/work/Name", 5f));
+            // the two tabs are one toggle group: the main missions are off and hidden
+            Assert.False(game.Get(Orders + "TitleBtn/MainMission").GetComponent<Toggle>().isOn);
+            Assert.Null(game.Find(Orders + "MainMission"));
             Assert.Equal("Client: Lily", game.TextOf(Orders + "OrderMission/OrderContent/work/Name"));
             Assert.Equal("300", game.TextOf(Orders + "OrderMission/OrderContent/work/Out0/num"));
 

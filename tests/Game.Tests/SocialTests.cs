@@ -217,6 +217,13 @@ namespace Game.Tests
             const string board = "Canvas/UI_Email/UI/message/ScrollView/Viewport/Content";
             Assert.NotNull(game.WaitFor(board + "/ItemLeft(Clone)", 5f));
             Assert.Contains("Your garden is lovely!", Column(board, "Text"));
+
+            // Mail and Messages are one toggle group: the mail tab turns the messages off and shows the mails alone
+            game.Click("Canvas/UI_Email/UI/toggle/Email");
+            game.Wait(1f);
+            Assert.False(game.Get("Canvas/UI_Email/UI/toggle/Message").GetComponent<Toggle>().isOn);
+            Assert.Null(game.Find("Canvas/UI_Email/UI/message"));
+            Assert.Equal("A gift for you", game.TextOf("Canvas/UI_Email/UI/mail/ScrollView/Viewport/Content/0/Title"));
             game.Click("Canvas/UI_Email/UI/bg/Return");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_Email"));
