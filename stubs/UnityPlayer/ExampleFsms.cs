@@ -2,7 +2,8 @@
 // game's own PlayMaker actions (HutongGames.PlayMaker.Actions), one for each group of pet actions,
 // run on an object of the running game (the pet, or any other object). Each prints the states it
 // enters and the events sent to it. Without the pets' animator controllers (art), an animator enters
-// a state only when something plays it, so the animation waits end by their timeouts here.
+// only the states of the moves the engine stand-in keeps (the home show, the walk, the jump and the
+// pounce in and out of it); waits for other states end by their timeouts here.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -54,7 +55,8 @@ namespace UnityPlayer
 
         /// <summary>Flow: a platform event, storing, picking and finding objects (the found one's layer set through a
         /// property path), the voice parameter read, an int switch that changes its variable, a grid switch, a weighted random event, a bool
-        /// wait ending on its timeout, a time compare, and a break on the switched variable.</summary>
+        /// wait ending on its timeout, a time compare, the same compare that also waits for the end of the animator's clip (at once
+        /// on an object without an animator), and a break on the switched variable.</summary>
         static void FlowFsm(Fsm fsm, GameObject target)
         {
             FsmInt choice = fsm.Variables.Add("Choice", (FsmInt)2);
@@ -103,10 +105,16 @@ namespace UnityPlayer
             wait.checkValue = true;
             wait.maxTime = 1f;
 
-            TimeValueCompare timer = State(fsm, "Timer", "TIME_OVER", "Break").AddAction<TimeValueCompare>();
+            TimeValueCompare timer = State(fsm, "Timer", "TIME_OVER", "ClipEnd").AddAction<TimeValueCompare>();
             timer.floatVariable = startTime;
             timer.compareValue = 1f;
             timer.timeOverEvent = new FsmEvent("TIME_OVER");
+
+            TimeValueCompareAndWaitStateEnd clipEnd = State(fsm, "ClipEnd", "TIME_OVER", "Break", FsmEvent.Finished.Name, "Break")
+                .AddAction<TimeValueCompareAndWaitStateEnd>();
+            clipEnd.floatVariable = startTime;
+            clipEnd.compareValue = 2f;
+            clipEnd.timeOverEvent = new FsmEvent("TIME_OVER");
 
             CheckBreak check = State(fsm, "Break", "BREAK", "End").AddAction<CheckBreak>();
             check.checkPara = choice;
@@ -116,8 +124,11 @@ namespace UnityPlayer
             fsm.AddState("End");
         }
 
-        /// <summary>Animation: act ids set as triggers, a child state's settings, a weighted random act, a wait for the
-        /// animator to enter a state (taking its timeout here), a wait for the current clip to end, an int set as trigger.</summary>
+        /// <summary>Animation: act ids set as triggers, a child state's settings, a weighted random act (the jump), a wait for the
+        /// animator to enter the jump, a wait for it to leave the jump while the pet is broken out of it back to its walk, an act
+        /// set as trigger that changes to another after two frames (the pounce, then the jump), a wait for the jump that sets the
+        /// pounce back, the pet broken out of that to the jump again, a wait for the current clip to end, the pet hidden by its
+        /// scale and shown again (a home pet only), an int set as trigger.</summary>
         static void AnimationFsm(Fsm fsm, GameObject target)
         {
             if (target.GetComponent<Animator>() == null) target.AddComponent<Animator>();
@@ -148,12 +159,38 @@ namespace UnityPlayer
             enter.sendEvent = new FsmEvent("ENTERED");
             enter.timeOutEvent = new FsmEvent("TIMEOUT");
 
-            WaitFinishActState finish = State(fsm, "WaitFinish", FsmEvent.Finished.Name, "AnimEnd").AddAction<WaitFinishActState>();
+            FsmState state = State(fsm, "WaitFinish", FsmEvent.Finished.Name, "Pounce");
+            WaitFinishActState finish = state.AddAction<WaitFinishActState>();
             finish.stateName = PetEnum.ActState.Jump;
-            finish.finishID = PetEnum.ActID.Move;
             finish.maxTime = 3f;
+            BreakStateToMoveTree toWalk = state.AddAction<BreakStateToMoveTree>();
+            toWalk.maxTime = 3f;
 
-            State(fsm, "AnimEnd", FsmEvent.Finished.Name, "Back").AddAction<WaitAnimFinish>();
+            SetActAniAsTrigger2 pounce = State(fsm, "Pounce", FsmEvent.Finished.Name, "WaitJump").AddAction<SetActAniAsTrigger2>();
+            pounce.enterID = (int)PetEnum.ActID.Stand2Pounce;
+            pounce.finishID = (int)PetEnum.ActID.Jump;
+
+            WaitEnterActState2 jump = State(fsm, "WaitJump", "ENTERED", "ToJump", "TIMEOUT", "AnimEnd").AddAction<WaitEnterActState2>();
+            jump.stateName = (int)PetEnum.ActState.Jump;
+            jump.finishID = (int)PetEnum.ActID.Pounce2Stand;
+            jump.maxTime = 1.5f;
+            jump.sendEvent = new FsmEvent("ENTERED");
+            jump.timeOutEvent = new FsmEvent("TIMEOUT");
+
+            BreakStateToJump toJump = State(fsm, "ToJump", "JUMPED", "AnimEnd", "TIMEOUT", "AnimEnd").AddAction<BreakStateToJump>();
+            toJump.maxTime = 3f;
+            toJump.sendEvent = new FsmEvent("JUMPED");
+            toJump.timeOutEvent = new FsmEvent("TIMEOUT");
+
+            State(fsm, "AnimEnd", FsmEvent.Finished.Name, "Hide").AddAction<WaitAnimFinish>();
+
+            // Only a home pet is shown again (by its own Scale2Normal), so only a home pet is hidden.
+            YardPet homePet = PetOf(target) as YardPet;
+            State(fsm, "Hide", FsmEvent.Finished.Name, "Show").AddAction<HidePetByScale>().target = Owner(homePet);
+            State(fsm, "Show", FsmEvent.Finished.Name, "Back").AddAction<SetPropertys>().targetProperty = new[]
+            {
+                new FsmProperty { TargetObject = new FsmObject { Value = homePet }, PropertyName = "Scale2Normal", Value = (FsmBool)true, setProperty = true },
+            };
 
             SetAnimatorIntAsTrigger back = State(fsm, "Back", FsmEvent.Finished.Name, "End").AddAction<SetAnimatorIntAsTrigger>();
             back.parameter = "ActID";

@@ -56,38 +56,72 @@ namespace Game.Tests
             Assert.Equal("Wait", pm.ActiveStateName);
             EngineLoop.RunSeconds(0.3f);
             Assert.Equal("Done", pm.ActiveStateName);
+
+            // past its time (mid-clip), the compare still waits for the end of the pet's clip (a clip of one second here)
+            EngineLoop.Reset();
+            pet = new GameObject("Pet");
+            pet.AddComponent<Animator>().Play("MoveTree");
+            pm = pet.AddComponent<PlayMakerFSM>();
+            TimeValueCompareAndWaitStateEnd clipEnd = pm.Fsm.AddState("Wait").AddTransition("TIME_OVER", "Done").AddAction<TimeValueCompareAndWaitStateEnd>();
+            clipEnd.floatVariable = pm.Fsm.Variables.Add("Start", (FsmFloat)0f);
+            clipEnd.compareValue = 1.5f;
+            clipEnd.timeOverEvent = new FsmEvent("TIME_OVER");
+            pm.Fsm.AddState("Done");
+            EngineLoop.RunSeconds(1.8f);
+            Assert.Equal("Wait", pm.ActiveStateName);
+            EngineLoop.RunSeconds(0.3f);
+            Assert.Equal("Done", pm.ActiveStateName);
         }
 
         [Fact]
-        public void J121_AnimationWaitsFinishOnTheAnimatorsStateOrTimeOut()
+        public void J121_ThePetJumpsAndIsBrokenOutOfItToItsWalkAndBackByTheAnimatorsOwnMoves()
         {
             GameObject pet = new GameObject("Pet");
             Animator anim = pet.AddComponent<Animator>();
             PlayMakerFSM pm = pet.AddComponent<PlayMakerFSM>();
-            WaitEnterActState enter = pm.Fsm.AddState("WaitEnter").AddTransition("ENTERED", "WaitFinish").AddTransition("TIMEOUT", "TimedOut").AddAction<WaitEnterActState>();
+            Fsm fsm = pm.Fsm;
+            WaitEnterActState enter = fsm.AddState("WaitEnter").AddTransition("ENTERED", "WaitFinish").AddAction<WaitEnterActState>();
             enter.enterID = PetEnum.ActID.Jump;
             enter.stateName = PetEnum.ActState.Jump;
             enter.maxTime = 5f;
             enter.sendEvent = new FsmEvent("ENTERED");
-            enter.timeOutEvent = new FsmEvent("TIMEOUT");
-            WaitFinishActState finish = pm.Fsm.AddState("WaitFinish").AddTransition("FINISHED", "Done").AddAction<WaitFinishActState>();
+            FsmState state = fsm.AddState("WaitFinish").AddTransition("FINISHED", "Pounce");
+            WaitFinishActState finish = state.AddAction<WaitFinishActState>();
             finish.stateName = PetEnum.ActState.Jump;
-            finish.finishID = PetEnum.ActID.Move;
             finish.maxTime = 5f;
-            pm.Fsm.AddState("Done");
-            pm.Fsm.AddState("TimedOut");
+            state.AddAction<BreakStateToMoveTree>().maxTime = 5f;
+            SetActAniAsTrigger2 pounce = fsm.AddState("Pounce").AddTransition("FINISHED", "WaitJump").AddAction<SetActAniAsTrigger2>();
+            pounce.enterID = (int)PetEnum.ActID.Stand2Pounce;
+            pounce.finishID = (int)PetEnum.ActID.Jump;
+            WaitEnterActState2 jump = fsm.AddState("WaitJump").AddTransition("ENTERED", "ToJump").AddAction<WaitEnterActState2>();
+            jump.stateName = (int)PetEnum.ActState.Jump;
+            jump.finishID = (int)PetEnum.ActID.Pounce2Stand;
+            jump.maxTime = 5f;
+            jump.sendEvent = new FsmEvent("ENTERED");
+            BreakStateToJump toJump = fsm.AddState("ToJump").AddTransition("JUMPED", "Hide").AddAction<BreakStateToJump>();
+            toJump.maxTime = 5f;
+            toJump.sendEvent = new FsmEvent("JUMPED");
+            fsm.AddState("Hide").AddTransition("FINISHED", "Done").AddAction<HidePetByScale>();
+            fsm.AddState("Done");
 
-            EngineLoop.RunFrames(2);
-            Assert.Equal("WaitEnter", pm.ActiveStateName);
-            Assert.Equal((int)PetEnum.ActID.Jump, ActID(anim));
-            anim.Play("Jump");
-            EngineLoop.RunFrames(1);
-            Assert.Equal("WaitFinish", pm.ActiveStateName);
-            EngineLoop.RunFrames(1);
-            anim.Play("MoveTree");
-            EngineLoop.RunFrames(1);
-            Assert.Equal("Done", pm.ActiveStateName);
-            Assert.Equal((int)PetEnum.ActID.Move, ActID(anim));
+            // each state the FSM and the animator pass through, each once
+            List<string> states = new List<string>();
+            System.Action<Fsm, string> entered = (f, name) => { if (f == fsm) states.Add(name); };
+            Fsm.StateEntered += entered;
+            List<string> moves = new List<string>();
+            string last = null;
+            for (int i = 0; i < 60 && pm.ActiveStateName != "Done"; i++)
+            {
+                EngineLoop.RunFrames(1);
+                string move = System.Array.Find(new[] { "Jump", "MoveTree", "Stand2Pounce", "Pounce2Stand" }, n => anim.GetCurrentAnimatorStateInfo(0).IsName(n));
+                if (move != null && move != last) moves.Add(move);
+                last = move;
+            }
+            Fsm.StateEntered -= entered;
+
+            Assert.Equal(new[] { "WaitEnter", "WaitFinish", "Pounce", "WaitJump", "ToJump", "Hide", "Done" }, states);
+            Assert.Equal(new[] { "Jump", "Pounce2Stand", "MoveTree", "Stand2Pounce", "Jump", "Pounce2Stand", "Stand2Pounce", "Jump" }, moves);
+            Assert.Equal(Vector3.one * 0.01f, pet.transform.localScale);
         }
 
         [Fact]
