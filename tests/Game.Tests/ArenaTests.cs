@@ -59,7 +59,7 @@ namespace Game.Tests
 
         void CloseMatch()
         {
-            game.Click("Canvas/UI_Match/UI/first/Return");
+            game.Click("Canvas/UI_Match/UI/first/Return/Return");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_Match"));
             CloseArena();
@@ -96,14 +96,14 @@ namespace Game.Tests
         public void J078_MatchRulesListTheGradesOfThePvpTable()
         {
             OpenMatch();
-            game.Click("Canvas/UI_Match/UI/first/tips");
+            game.Click("Canvas/UI_Match/UI/first/tips/tips");
             Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_PopTipForMatch/UI/BG/CloseBtn", 5f));
             Assert.Equal(ConvertDataMgr.GetTextByID("2001"), game.TextOf("Canvas/DOWN/UI_PopTipForMatch/UI/BG/Title"));
             Transform grades = game.Get("Canvas/DOWN/UI_PopTipForMatch/UI/BG/GameObject").transform;
             Assert.Equal(DataBase.GetDataDictionary<PvpVO>().Count, grades.childCount);
             Assert.Equal(ConvertDataMgr.GetTextByID(DataBase.GetData<PvpVO>("1").name9.ToString()), grades.GetChild(0).Find("tex1").GetComponent<UnityEngine.UI.Text>().text);
 
-            game.Click("Canvas/DOWN/UI_PopTipForMatch/UI/BG/CloseBtn");
+            game.Click("Canvas/DOWN/UI_PopTipForMatch/UI/BG/CloseBtn/CloseBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/DOWN/UI_PopTipForMatch/UI"));
             CloseMatch();
@@ -210,7 +210,7 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor("Canvas/DOWN/PVEFail/PVEFail/backHome/backHomeNormal", 5f));
             Assert.NotNull(game.Find("Canvas/UI_BattleResultForPVE/bg/friendList/UI_PassFriend"));
 
-            game.Click("Canvas/DOWN/PVEFail/PVEFail/backHome/backHomeNormal");
+            game.Click("Canvas/DOWN/PVEFail/PVEFail/backHome/backHomeNormal/backHomeNormal");
             Assert.NotNull(game.WaitFor("Canvas/UI_Arena/UI/top/Return/Return", 20f));
             game.Wait(1f);
             CloseArena();
@@ -240,7 +240,7 @@ namespace Game.Tests
             Assert.Equal("Lv.20", game.TextOf("Canvas/UI_BattleResultForPVP/bg/second/third/frontDetial/enemy/UI_MatchItem/playerLV").Trim());
             Assert.Equal(ConvertDataMgr.GetTextByID("1329", ConvertDataMgr.GetTextByID(DataBase.GetData<PvpVO>("3").name9.ToString())), game.TextOf("Canvas/UI_BattleResultForPVP/bg/second/title/Text"));
 
-            game.Click("Canvas/UI_BattleResultForPVP/bg/PVPWin/pvpOkBtn");
+            game.Click("Canvas/UI_BattleResultForPVP/bg/PVPWin/pvpOkBtn/pvpOkBtn");
             Assert.NotNull(game.WaitFor("Canvas/UI_Arena/UI/top/Return/Return", 20f));
             game.Wait(1f);
             CloseArena();

@@ -90,11 +90,11 @@ namespace Game.Tests
             for (int i = 0; i < 3 && game.Find("Canvas/UI_Trainer/UI/center/GoBtn") == null; i++)
             {
                 game.Wait(1f);
-                game.Click("Canvas/UI_TrainerRank/UI/Bottom/start/btn");
+                game.Click("Canvas/UI_TrainerRank/UI/Bottom/start/btn/btn");
                 game.WaitFor("Canvas/UI_Trainer/UI/center/GoBtn", 5f);
             }
             Assert.NotNull(game.Find("Canvas/UI_Trainer/UI/center/GoBtn"));
-            game.Click("Canvas/UI_Trainer/UI/center/GoBtn");
+            game.Click("Canvas/UI_Trainer/UI/center/GoBtn/GoBtn");
 
             // The combo scene with its screen: the stage's target from the Combo table.
             Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_Combo/top/other/Tips/Text", 20f));
@@ -113,11 +113,11 @@ namespace Game.Tests
             }
             Assert.Equal(score, game.TextOf("Canvas/DOWN/UI_ComboResult/bg/score/bg/petScore/num"));
             // Back with a star: home, and the trainer's screen again, closed by its own Return.
-            game.Click("Canvas/DOWN/UI_ComboResult/bg/PVEFail/backHome/backHomeNormal");
+            game.Click("Canvas/DOWN/UI_ComboResult/bg/PVEFail/backHome/backHomeNormal/backHomeNormal");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
             Assert.NotNull(game.WaitFor("Canvas/UI_TrainerRank/UI/top/Return", 10f));
             game.Wait(1f);
-            game.Click("Canvas/UI_TrainerRank/UI/top/Return");
+            game.Click("Canvas/UI_TrainerRank/UI/top/Return/Return");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_TrainerRank"));
             Assert.False(Facade.instance.HasCmd(UI_TrainerRankCommand.NAME));
@@ -184,7 +184,7 @@ namespace Game.Tests
 
             // The level-up raises the trainer's power on the server: the tip rolls from the old power to the new.
             int power = GameProxy.m_PlayerInfo.playervo.trainer_power;
-            game.Click("Canvas/UI_HouseAtlasDetial/UI/Content/btnParent/upLevelBtn");
+            game.Click("Canvas/UI_HouseAtlasDetial/UI/Content/btnParent/upLevelBtn/upLevelBtn");
             Assert.NotNull(game.WaitFor("Canvas/UP/UI_ScoreTip/bg/score", 5f));
             Assert.Equal(ConvertDataMgr.GetTextByID("1204"), game.TextOf("Canvas/UP/UI_ScoreTip/bg/name"));
             game.Wait(1.2f);
@@ -197,9 +197,9 @@ namespace Game.Tests
             game.Wait(1f);
             game.Click("Canvas/UI_HouseAtlasDetial/Mask");
             game.Wait(1f);
-            game.Click("Canvas/UI_HouseAtlasCategory/UI/Title/TL/Exit");
+            game.Click("Canvas/UI_HouseAtlasCategory/UI/Title/TL/Exit/Exit");
             game.Wait(1f);
-            game.Click("Canvas/UI_HouseAtlas/UI/Title/TL/Exit");
+            game.Click("Canvas/UI_HouseAtlas/UI/Title/TL/Exit/Exit");
             game.Wait(1f);
             game.Click("Canvas/UI_Room/UI/Back");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));

@@ -58,7 +58,7 @@ namespace Game.Tests
 
         void CloseMail()
         {
-            game.Click("Canvas/UI_Email/UI/bg/Return");
+            game.Click("Canvas/UI_Email/UI/bg/Return/Return");
             // a simple message goes away by itself after a while
             for (int i = 0; i < 100 && game.Find("MessageBoxCanvas_2d/Content") != null; i++) game.Wait(0.1f);
             Assert.Null(game.Find("Canvas/UI_Email"));
@@ -87,7 +87,7 @@ namespace Game.Tests
             const string rooms = Room + "UI_Chat_ChannelList/channelView/Viewport/Content";
             if (WalkPetProxy.WalkPetRuning)
             {
-                game.Click("Canvas/UI_WalkPet/Image/CloseBtn");
+                game.Click("Canvas/UI_WalkPet/Image/CloseBtn/CloseBtn");
                 game.Wait(1f);
             }
             Assert.False(WalkPetProxy.WalkPetRuning);
@@ -119,7 +119,7 @@ namespace Game.Tests
             game.Wait(1f);
             game.Click("Canvas/UI_Friend/UI/Friend/ScrollView/Viewport/Content/ItemPrefab");
             Assert.NotNull(game.WaitFor(info + "Chat", 5f));
-            game.Click(info + "Chat");
+            game.Click(info + "Chat/Chat");
             // the server stand-in sends the friends' messages a little (real) time after the sign-in
             Assert.NotNull(game.WaitFor(chat + "ScrollView/Viewport/Content/ItemLeft(Clone)", 90f));
             game.Wait(0.5f);
@@ -129,11 +129,11 @@ namespace Game.Tests
             Assert.Equal("ItemRight(Clone)", mine.name);
             Assert.Equal("See you at eight", mine.GetComponent<Text>().text);
 
-            game.Click("Canvas/DOWN/UI_PrivateChatDetail/UI/CloseBtn");
+            game.Click("Canvas/DOWN/UI_PrivateChatDetail/UI/CloseBtn/CloseBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/DOWN/UI_PrivateChatDetail"));
-            game.Click(info + "CloseBtn");
-            game.Click("Canvas/UI_Friend/UI/Title/TL/Exit");
+            game.Click(info + "CloseBtn/CloseBtn");
+            game.Click("Canvas/UI_Friend/UI/Title/TL/Exit/Exit");
             game.Wait(2f);
             Assert.Null(game.Find("Canvas/UI_Friend"));
         }
@@ -146,7 +146,7 @@ namespace Game.Tests
             Transform mine = Last(Board + "ScrollView/Viewport/Content");
             Assert.Equal("ItemRight(Clone)", mine.name);
             Assert.Equal("Thanks for visiting", mine.Find("Text").GetComponent<Text>().text);
-            Assert.Equal(GameProxy.m_PlayerInfo.playervo.nickname, mine.Find("Head/Name").GetComponent<Text>().text);
+            Assert.Equal(GameProxy.m_PlayerInfo.playervo.nickname, mine.Find("Head/Head/Name").GetComponent<Text>().text);
             Send(Board + "Down/", "again");
             Assert.Equal(ConvertDataMgr.GetTextByID("171"), game.TextOf("MessageBoxCanvas_2d/Content"));
             CloseMail();

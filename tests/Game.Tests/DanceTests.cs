@@ -27,7 +27,7 @@ namespace Game.Tests
 
         public void Dispose()
         {
-            if (game.Find(Map + "CloseBtn") != null) game.Click(Map + "CloseBtn");
+            if (game.Find(Map + "CloseBtn") != null) game.Click(Map + "CloseBtn/CloseBtn");
             if (game.Find(Team + "bottom/backBtn/backBtn") != null)
             {
                 game.Wait(3.5f);
@@ -57,7 +57,7 @@ namespace Game.Tests
             Assert.NotNull(game.Find("dogParent/BattlePet_mine"));
             Assert.NotNull(game.Find("Space/Square"));
             Assert.Equal(ConvertDataMgr.GetTextByID("536"), game.TextOf("Canvas/UI_CommonSocial/Top/Title"));
-            game.Click(Map + "CloseBtn");
+            game.Click(Map + "CloseBtn/CloseBtn");
             game.Wait(0.5f);
             Assert.Null(game.Find("Canvas/UI_SelectMap"));
             Assert.NotNull(game.Find("Canvas/UI_CommonSocial/Center/TrainDance"));
@@ -69,7 +69,7 @@ namespace Game.Tests
             Assert.Equal("Town square", game.TextOf(Map + "CenterScroll/Viewport/Content/map0/name"));
             Assert.Equal("Star hall", game.TextOf(Map + "CenterScroll/Viewport/Content/map2/name"));
             Assert.Equal(ConvertDataMgr.GetTextByID("1078", "2/5"), game.TextOf(Map + "count"));
-            game.Click(Map + "CreateTeamBtn");
+            game.Click(Map + "CreateTeamBtn/CreateTeamBtn");
             Assert.Equal(ConvertDataMgr.GetTextByID("376"), game.TextOf("MessageBoxCanvas_2d/Content"));
         }
 
@@ -77,7 +77,7 @@ namespace Game.Tests
         void CreateTeam()
         {
             game.Click(Map + "CenterScroll/Viewport/Content/map0");
-            game.Click(Map + "CreateTeamBtn");
+            game.Click(Map + "CreateTeamBtn/CreateTeamBtn");
             Assert.NotNull(game.WaitFor(Team + "top/mapName", 10f));
             WaitReal(2500);
         }
@@ -114,7 +114,7 @@ namespace Game.Tests
             game.Wait(2f);
             Transform grid = game.Get("Canvas/UI_DanceRank/UI/Panel/Grid").transform;
             Assert.Equal(3, grid.childCount);
-            Assert.Equal("Lily", grid.GetChild(1).Find("player/Name").GetComponent<Text>().text);
+            Assert.Equal("Lily", grid.GetChild(1).Find("player/player/Name").GetComponent<Text>().text);
             Assert.Equal("1500", grid.GetChild(1).Find("totalScore").GetComponent<Text>().text);
             game.Wait(5f);
             Assert.Null(game.Find("Canvas/UI_DanceRank"));
@@ -123,7 +123,7 @@ namespace Game.Tests
         [Fact]
         public void J024_TrainDanceButtonEntersTrainingAndBackLeavesIt()
         {
-            game.Click(Map + "CloseBtn");
+            game.Click(Map + "CloseBtn/CloseBtn");
             game.Click("Canvas/UI_CommonSocial/Center/TrainDance");
             Assert.NotNull(game.WaitFor(Train + "top/room/lv", 10f));
             Assert.Equal("Training room 1-1", game.TextOf(Train + "top/room/lv"));
@@ -138,7 +138,7 @@ namespace Game.Tests
         [Fact]
         public void J104_ATrainingRoundEndsWithThePopularityAndRewardFromTheServer()
         {
-            game.Click(Map + "CloseBtn");
+            game.Click(Map + "CloseBtn/CloseBtn");
             game.Click("Canvas/UI_CommonSocial/Center/TrainDance");
             UI_CommonSocialProxy social = (UI_CommonSocialProxy)Facade.instance.GetProxy(UI_CommonSocialCommand.NAME);
             for (int i = 0; i < 60 && game.TextOf(Train + "top/room/value/purpleValue") != "60/100"; i++) game.Wait(1f);
@@ -149,7 +149,7 @@ namespace Game.Tests
         [Fact]
         public void J083_TheQuizDuringTrainingEndsWithTheServersRanking()
         {
-            game.Click(Map + "CloseBtn");
+            game.Click(Map + "CloseBtn/CloseBtn");
             game.Click("Canvas/UI_CommonSocial/Center/TrainDance");
             Assert.NotNull(game.WaitFor("Canvas/UI_QuestionRank/bg1/Grid", 600f));
             Transform grid = game.Get("Canvas/UI_QuestionRank/bg1/Grid").transform;
@@ -162,11 +162,11 @@ namespace Game.Tests
         [Fact]
         public void TeamButtonReopensTheMapSelectAndJoiningPutsThePlayerInTheServersTeamAsAMember()
         {
-            game.Click(Map + "CloseBtn");
+            game.Click(Map + "CloseBtn/CloseBtn");
             game.Click("Canvas/UI_CommonSocial/Center/TeamDance");
             Assert.NotNull(game.WaitFor(Map + "JoinBtn", 5f));
             game.Click(Map + "CenterScroll/Viewport/Content/map0");
-            game.Click(Map + "JoinBtn");
+            game.Click(Map + "JoinBtn/JoinBtn");
             Assert.NotNull(game.WaitFor(Team + "top/mapName", 10f));
             game.Wait(1f);
             UI_TeamDanceProxy proxy = (UI_TeamDanceProxy)Facade.instance.GetProxy(UI_TeamDanceCommand.NAME);

@@ -79,7 +79,7 @@ namespace Game.Tests
             ClickLand(5);
             Assert.NotNull(game.WaitFor("Canvas/UI_FarmTips/UI/tips1", 5f));
             Assert.Equal("立即解锁？", game.TextOf("Canvas/UI_FarmTips/UI/tips1/word"));
-            game.Click("Canvas/UI_FarmTips/UI/tips1/Buy");
+            game.Click("Canvas/UI_FarmTips/UI/tips1/Buy/Buy");
             Assert.NotNull(game.WaitFor(Lands + "Land5/item/tree_empty", 10f));
         }
 
@@ -90,7 +90,7 @@ namespace Game.Tests
             game.Wait(1f);
             Assert.Equal("4", game.TextOf("Canvas/UI_StoreHouse/UI/ScrollView/Viewport/Content/951/Progress"));
             Assert.Equal("2", game.TextOf("Canvas/UI_StoreHouse/UI/ScrollView/Viewport/Content/700002/Progress"));
-            game.Click("Canvas/UI_StoreHouse/UI/BackBtn");
+            game.Click("Canvas/UI_StoreHouse/UI/BackBtn/BackBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_StoreHouse/UI"));
         }
@@ -112,7 +112,7 @@ namespace Game.Tests
             for (int i = 0; i < 50 && game.TextOf(Item + "Progress") == count.ToString(); i++) game.Wait(0.2f);
             Assert.Equal((count - 1).ToString(), game.TextOf(Item + "Progress"));
             Assert.StartsWith((used - 1) + "/", game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText"));
-            game.Click("Canvas/UI_StoreHouse/UI/BackBtn");
+            game.Click("Canvas/UI_StoreHouse/UI/BackBtn/BackBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_StoreHouse/UI"));
         }
@@ -123,13 +123,13 @@ namespace Game.Tests
             game.Click("Canvas/UI_Farm/Package");
             game.Wait(1f);
             int capacity = int.Parse(game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText").Split('/')[1]);
-            game.Click("Canvas/UI_StoreHouse/UI/Plus");
+            game.Click("Canvas/UI_StoreHouse/UI/Plus/Plus");
             game.Wait(1f);
-            Assert.Equal("30", game.TextOf("Canvas/UI_StoreHouseBuy/UI/BG/Buy/Num"));
-            game.Click("Canvas/UI_StoreHouseBuy/UI/BG/Buy");
+            Assert.Equal("30", game.TextOf("Canvas/UI_StoreHouseBuy/UI/BG/Buy/Buy/Num"));
+            game.Click("Canvas/UI_StoreHouseBuy/UI/BG/Buy/Buy");
             for (int i = 0; i < 50 && !game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText").EndsWith("/" + (capacity + 10)); i++) game.Wait(0.2f);
             Assert.EndsWith("/" + (capacity + 10), game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText"));
-            game.Click("Canvas/UI_StoreHouse/UI/BackBtn");
+            game.Click("Canvas/UI_StoreHouse/UI/BackBtn/BackBtn");
         }
 
         [Fact]

@@ -50,7 +50,7 @@ namespace Game.Tests
                 }
                 Type("PresetCanvas/UI_Panel_Account/username", "alice");
                 Type("PresetCanvas/UI_Panel_Account/password", "secret");
-                Click("PresetCanvas/UI_Panel_Account/Button_Enter");
+                Click("PresetCanvas/UI_Panel_Account/Button_Enter/Button_Enter");
                 WaitFor("Canvas/UI_Home", 20f);
                 Wait(1f);
                 return;
@@ -67,12 +67,12 @@ namespace Game.Tests
             Click("PresetCanvas/UI_Panel_Account/canClick");
             Type("PresetCanvas/UI_Panel_Account/username", "");
             Type("PresetCanvas/UI_Panel_Account/password", "secret");
-            Click("PresetCanvas/UI_Panel_Account/Button_Enter");
+            Click("PresetCanvas/UI_Panel_Account/Button_Enter/Button_Enter");
             EmptyAccountMessage = TextOf("MessageBoxCanvas_2d/Content");
             Click("MessageBoxCanvas_2d/OkBtn");
 
             Type("PresetCanvas/UI_Panel_Account/username", "alice");
-            Click("PresetCanvas/UI_Panel_Account/Button_Enter");
+            Click("PresetCanvas/UI_Panel_Account/Button_Enter/Button_Enter");
             HomeReached = WaitFor("Canvas/UI_Home", 20f) != null;
             WaitFor("Canvas/MID/UI_Currency/PlayerIcon/Name", 5f);
             HomeName = TextOf("Canvas/MID/UI_Currency/PlayerIcon/Name");

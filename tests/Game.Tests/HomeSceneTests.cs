@@ -70,7 +70,7 @@ namespace Game.Tests
             Tap(door.transform.position);
             game.Wait(2f);
             Assert.NotNull(game.Find("Canvas/UI_ClickDoor/UI/CloseBtn"));
-            game.Click("Canvas/UI_ClickDoor/UI/CloseBtn");
+            game.Click("Canvas/UI_ClickDoor/UI/CloseBtn/CloseBtn");
             game.Wait(1f);
             door.transform.position = at;
             Assert.Null(game.Find("Canvas/UI_ClickDoor"));
@@ -108,7 +108,7 @@ namespace Game.Tests
             ClickItem("SceneItems/Door");
             Assert.Equal("Decorate", game.TextOf("Canvas/UI_ClickDoor/UI/Room/Text"));
             Assert.Equal("Change theme", game.TextOf("Canvas/UI_ClickDoor/UI/Theme/Text"));
-            game.Click("Canvas/UI_ClickDoor/UI/CloseBtn");
+            game.Click("Canvas/UI_ClickDoor/UI/CloseBtn/CloseBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_ClickDoor"));
         }
@@ -123,15 +123,15 @@ namespace Game.Tests
             Assert.Equal("Garden", grid.GetChild(0).Find("notEmpty/title/titleTex").GetComponent<UnityEngine.UI.Text>().text);
             Transform snow = grid.GetChild(1).Find("notEmpty");
             Assert.Equal("Snow town", snow.Find("title/titleTex").GetComponent<UnityEngine.UI.Text>().text);
-            PointerInput.Click(snow.Find("BtnGreen").gameObject);
+            PointerInput.Click(snow.Find("BtnGreen/BtnGreen").gameObject);
             game.Wait(3f);
             Assert.True(snow.Find("BtnGray").gameObject.activeSelf);
             Assert.False(grid.GetChild(0).Find("notEmpty/BtnGray").gameObject.activeSelf);
             Assert.NotNull(game.Find("Space/Scene/Theme/theme_snow"));
-            game.Click("Canvas/DOWN/UI_HomeTheme/UI/Title/TL/Exit");
+            game.Click("Canvas/DOWN/UI_HomeTheme/UI/Title/TL/Exit/Exit");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/DOWN/UI_HomeTheme"));
-            game.Click("Canvas/UI_ClickDoor/UI/CloseBtn");
+            game.Click("Canvas/UI_ClickDoor/UI/CloseBtn/CloseBtn");
             game.Wait(1f);
         }
 

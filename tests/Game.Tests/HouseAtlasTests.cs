@@ -24,10 +24,10 @@ namespace Game.Tests
 
         public void Dispose()
         {
-            game.Click("Canvas/UI_HouseAtlasCategory/UI/Title/TL/Exit");
+            game.Click("Canvas/UI_HouseAtlasCategory/UI/Title/TL/Exit/Exit");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_HouseAtlasCategory"));
-            game.Click("Canvas/UI_HouseAtlas/UI/Title/TL/Exit");
+            game.Click("Canvas/UI_HouseAtlas/UI/Title/TL/Exit/Exit");
             game.Wait(1f);
             game.Click("Canvas/UI_Room/UI/Back");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
@@ -79,9 +79,12 @@ namespace Game.Tests
             game.Wait(1f);
             Assert.Equal("Dog bed", game.TextOf(Detail + "Name"));
             Assert.Equal("+1", game.TextOf(Detail + "lev"));
-            Assert.Equal("100", game.TextOf(Detail + "btnParent/upLevelBtn/Num"));
+            Assert.Equal("100", game.TextOf(Detail + "btnParent/upLevelBtn/upLevelBtn/Num"));
+            // a furniture got, with the papers and gold for its next level: upgrade and make, not the grey upgrade
+            Assert.Null(game.Find(Detail + "btnParent/upLevelGrayBtn"));
+            Assert.NotNull(game.Find(Detail + "btnParent/makeBtn/makeBtn"));
 
-            game.Click(Detail + "btnParent/upLevelBtn");
+            game.Click(Detail + "btnParent/upLevelBtn/upLevelBtn");
             Assert.NotNull(game.WaitFor("Canvas/UI_HouseAtlasUP/UI/AboutScore/score", 5f));
             Assert.Equal("+2", game.TextOf(Detail + "lev"));
             Assert.Equal("Furniture score: 24", game.TextOf(Detail + "score"));

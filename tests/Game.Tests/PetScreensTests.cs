@@ -58,7 +58,7 @@ namespace Game.Tests
                 game.Click("Canvas/UI_Home/ML/PetInfo/PetInfo");
                 Assert.NotNull(game.WaitFor(Model + "Bip001", 10f));
                 game.Wait(1f);
-                if (i == 0) game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+                if (i == 0) game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
             }
             string name = "Canvas/UI_YardCloth/MC/Common/NameSex/Name";
             Assert.Equal("Lucky", game.TextOf(name));
@@ -70,7 +70,7 @@ namespace Game.Tests
             Assert.Single(game.Get(Model.TrimEnd('/')).transform.parent.Cast<Transform>());
             Photo("Lucky");
             Assert.Equal("Lucky", game.TextOf(name));
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
@@ -84,12 +84,12 @@ namespace Game.Tests
 
             game.Click(action + "cardBottom/ForPage/outScroll/Content/200001");
             Assert.Equal("2/2", game.TextOf(action + "Detial/actionDetial/update/tiao/Text"));
-            game.Click(action + "Detial/actionDetial/updateBtn");
+            game.Click(action + "Detial/actionDetial/updateBtn/updateBtn");
             Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_Actionupdate/UI/AboutScore/score", 10f));
             game.Wait(1f);
             Assert.StartsWith("Lv.2", game.TextOf(action + "Detial/actionDetial/actionName"));
             game.Close("Canvas/DOWN/UI_Actionupdate", "Canvas/DOWN/UI_Actionupdate");
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         // The farm's Work button: the farm scene's screen leads to the work screen.
@@ -104,7 +104,7 @@ namespace Game.Tests
 
         void CloseWork()
         {
-            game.Close(Work + "bg/Return", "Canvas/UI_Work/UI");
+            game.Close(Work + "bg/Return/Return", "Canvas/UI_Work/UI");
             game.Wait(1f);
             game.Click("Canvas/UI_Farm/Home");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
@@ -115,11 +115,11 @@ namespace Game.Tests
         public void J114_WorkListsThePetsAndHelpersAndCollectingEmptiesTheTreasury()
         {
             OpenWork();
-            Assert.Equal(new[] { "Lucky", "Bobo" }, game.Texts(Work + "Pet/ScrollView/Viewport/Content", "itemParent/Name").FindAll(t => t != ""));
-            Assert.Equal(2, game.Texts(Work + "Friend/Content", "itemParent/Lev").FindAll(t => t != "").Count);
+            Assert.Equal(new[] { "Lucky", "Bobo" }, game.Texts(Work + "Pet/ScrollView/Viewport/Content", "itemParent/itemParent/Name").FindAll(t => t != ""));
+            Assert.Equal(2, game.Texts(Work + "Friend/Content", "itemParent/itemParent/Lev").FindAll(t => t != "").Count);
             Assert.Equal("1200", game.TextOf(Work + "Gold/Num"));
 
-            game.Click(Work + "GetBtn");
+            game.Click(Work + "GetBtn/GetBtn");
             game.Wait(1f);
             Assert.Equal("0", game.TextOf(Work + "Gold/Num"));
             Assert.Null(game.Find(Work + "GetBtn"));
@@ -130,14 +130,14 @@ namespace Game.Tests
         public void J115_WorkNotesListTheServersVisitLog()
         {
             OpenWork();
-            game.Click(Work + "NoteBtn");
+            game.Click(Work + "NoteBtn/NoteBtn");
             string content = "Canvas/UI_WorkNote/UI/ScrollView/Viewport/Content";
             Assert.NotNull(game.WaitFor(content + "/ItemPrefab", 10f));
             game.Wait(1f);
             List<string> notes = game.Texts(content, "des");
             Assert.Equal(3, notes.Count);
             Assert.Contains(notes, n => n.Contains("Lily") && n.Contains("120"));
-            game.Close("Canvas/UI_WorkNote/UI/DownBtn", "Canvas/UI_WorkNote/UI");
+            game.Close("Canvas/UI_WorkNote/UI/DownBtn/DownBtn", "Canvas/UI_WorkNote/UI");
             CloseWork();
         }
 
@@ -162,22 +162,22 @@ namespace Game.Tests
             game.Wait(1f);
             Assert.Equal("Sofa", game.TextOf(tips + "name"));
             Assert.Equal("<color=#d92213>3</color>/5", game.Texts(tips + "ScrollView/Viewport/Content", "Progress")[0]);
-            game.Click(tips + "DownBtn");
+            game.Click(tips + "DownBtn/DownBtn");
             Assert.NotNull(game.WaitFor("Canvas/UI_CombineBuy/UI/diamondBtn", 10f));
             game.Wait(1f);
-            Assert.Equal("2", game.TextOf("Canvas/UI_CombineBuy/UI/diamondBtn/Num"));
-            game.Click("Canvas/UI_CombineBuy/UI/diamondBtn");
+            Assert.Equal("2", game.TextOf("Canvas/UI_CombineBuy/UI/diamondBtn/diamondBtn/Num"));
+            game.Click("Canvas/UI_CombineBuy/UI/diamondBtn/diamondBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_CombineBuy/UI"));
             Assert.Equal("<color=green>5</color>/5", game.Texts(tips + "ScrollView/Viewport/Content", "Progress")[0]);
 
             string sofa = "Canvas/UI_Combine/UI/ScrollView/Viewport/Content/1500005/notEmpty/word";
             Assert.Equal("已拥有：0", game.TextOf(sofa));
-            game.Click(tips + "DownBtn");
+            game.Click(tips + "DownBtn/DownBtn");
             game.Wait(1f);
             Assert.Equal("已拥有：1", game.TextOf(sofa));
 
-            game.Close("Canvas/UI_Combine/UI/CloseBtn", "Canvas/UI_Combine/UI");
+            game.Close("Canvas/UI_Combine/UI/CloseBtn/CloseBtn", "Canvas/UI_Combine/UI");
             game.Wait(1f);
             game.Click("Canvas/UI_Room/UI/Back");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
@@ -189,17 +189,17 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor(detail + "btnGrid/BuyMore", 3f));
             Assert.Equal("Squeaky ball", game.TextOf(detail + "Name"));
             game.Wait(0.5f);
-            game.Click(detail + "btnGrid/BuyMore");
+            game.Click(detail + "btnGrid/BuyMore/BuyMore");
             string ball = "Canvas/UI_Combine/UI/ScrollView/Viewport/Content/100008";
             Assert.NotNull(game.WaitFor(ball, 20f));
             game.Wait(1f);
             game.Click(ball);
             Assert.Equal("Squeaky ball", game.TextOf(tips + "name"));
             Assert.Equal("已拥有：0", game.TextOf(ball + "/notEmpty/word"));
-            game.Click(tips + "DownBtn");
+            game.Click(tips + "DownBtn/DownBtn");
             game.Wait(1f);
             Assert.Equal("已拥有：1", game.TextOf(ball + "/notEmpty/word"));
-            game.Close("Canvas/UI_Combine/UI/CloseBtn", "Canvas/UI_Combine/UI");
+            game.Close("Canvas/UI_Combine/UI/CloseBtn/CloseBtn", "Canvas/UI_Combine/UI");
             game.Wait(1f);
             game.Click("Canvas/UI_Room/UI/Back");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
@@ -243,8 +243,8 @@ namespace Game.Tests
             Assert.Null(game.Find("Canvas/UP/UI_LevUp"));
 
             Assert.NotNull(game.WaitFor("Canvas/UI_DoRaise/UI/CloseBtn", 15f));
-            game.Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
-            game.Close("Canvas/UI_RaisePet/UI/ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close("Canvas/UI_DoRaise/UI/CloseBtn/CloseBtn", "Canvas/UI_DoRaise/UI");
+            game.Close("Canvas/UI_RaisePet/UI/ExitRaise/ExitRaise", "Canvas/UI_RaisePet/UI");
             ChangePet(300001);
         }
 
@@ -260,9 +260,9 @@ namespace Game.Tests
             string locked = "Canvas/UI_PetInfo/UI/Info/InfoPanel/Locked/";
             Assert.Equal(ConvertDataMgr.GetTextByID("288"), game.TextOf(locked + "title"));
             Assert.Equal(ConvertDataMgr.GetTextByID("289", "1"), game.TextOf(locked + "title1"));
-            Assert.Equal("600", game.TextOf(locked + "diamondBtn/Num"));
+            Assert.Equal("600", game.TextOf(locked + "diamondBtn/diamondBtn/Num"));
             int diamonds = GameProxy.m_PlayerInfo.playervo.diamond;
-            game.Click(locked + "diamondBtn");
+            game.Click(locked + "diamondBtn/diamondBtn");
 
             // Bought: the new pet is named, the pet info closes and the get-pet screen brings the pet home with its line.
             Assert.NotNull(game.WaitFor("Canvas/UP/UI_SetName/UI/OkBtn", 10f));
@@ -359,8 +359,8 @@ namespace Game.Tests
             Assert.Equal("60%", game.TextOf("Canvas/UI_DoRaise/UI/TR/Attr/Food/Num"));
             Assert.Null(game.Find("Canvas/UI_PetAddExp/exp"));
 
-            game.Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
-            game.Close("Canvas/UI_RaisePet/UI/ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close("Canvas/UI_DoRaise/UI/CloseBtn/CloseBtn", "Canvas/UI_DoRaise/UI");
+            game.Close("Canvas/UI_RaisePet/UI/ExitRaise/ExitRaise", "Canvas/UI_RaisePet/UI");
             ChangePet(300001);
         }
 

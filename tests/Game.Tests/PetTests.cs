@@ -60,7 +60,7 @@ namespace Game.Tests
             Assert.Equal("Bobo", game.TextOf("Canvas/UI_YardCloth/MC/Common/NameSex/Name"));
             PointerInput.Click(photos.GetChild(0).gameObject);
             game.Wait(1f);
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
@@ -70,14 +70,14 @@ namespace Game.Tests
             string grid = "Canvas/UI_Train/MC/Mid/UI_PropertyInfo/grid";
             Assert.Equal(new[] { "Domineering", "Cool", "Clever", "Naughty", "Cute", "Gentle" }, game.Texts(grid, "tagName"));
             Assert.Equal(new[] { "Lv.2", "Lv.3", "Lv.4", "Lv.2", "Lv.3", "Lv.4" }, game.Texts(grid, "Text"));
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
         public void J108_TrainingPotionsListTheHeldPotionsAndUsingOneSpendsIt()
         {
             OpenPetInfo("Train", "Canvas/UI_Train/MC/Mid/potionBtn");
-            game.Click("Canvas/UI_Train/MC/Mid/potionBtn");
+            game.Click("Canvas/UI_Train/MC/Mid/potionBtn/potionBtn");
             string grid = "Canvas/DOWN/UI_TrainingPotion/UI/bg/CenterScroll/Grid";
             Assert.NotNull(game.WaitFor(grid + "/type_item/useBtn", 10f));
             List<string> before = game.Texts(grid, "num");
@@ -87,7 +87,7 @@ namespace Game.Tests
             game.Wait(1f);
             Assert.Equal((int.Parse(before[0]) - 1).ToString(), game.Texts(grid, "num")[0]);
             game.Close("Canvas/DOWN/UI_TrainingPotion/UI/bg/Return", "Canvas/DOWN/UI_TrainingPotion");
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
@@ -99,24 +99,24 @@ namespace Game.Tests
             Assert.Contains("Party hat", names);
             Assert.Contains("Party vest", names);
             Assert.True(names.Count > 1);
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
         public void J109_UpgradeClothRaisesTheSlotLevel()
         {
             OpenPetInfo("FittingRoom", "Canvas/UI_YardCloth/MC/FittingRoom/UpgradeCloth");
-            game.Click("Canvas/UI_YardCloth/MC/FittingRoom/UpgradeCloth");
+            game.Click("Canvas/UI_YardCloth/MC/FittingRoom/UpgradeCloth/UpgradeCloth");
             string head = "Canvas/DOWN/UI_UpgradeCloth/UI/Head/";
             Assert.NotNull(game.WaitFor(head + "Btn", 10f));
             string before = game.TextOf(head + "Name");
             Assert.StartsWith("Head Lv.", before);
 
-            game.Click(head + "Btn");
+            game.Click(head + "Btn/Btn");
             game.Wait(1f);
             Assert.Equal("Head Lv." + (int.Parse(before.Substring(8)) + 1), game.TextOf(head + "Name"));
-            game.Close("Canvas/DOWN/UI_UpgradeCloth/UI/CloseBtn", "Canvas/DOWN/UI_UpgradeCloth");
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close("Canvas/DOWN/UI_UpgradeCloth/UI/CloseBtn/CloseBtn", "Canvas/DOWN/UI_UpgradeCloth");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
@@ -131,30 +131,30 @@ namespace Game.Tests
             // each row draws its tags, the costs still to gather and its button: the title in use, the next one to unlock for diamonds
             Assert.Equal(new[] { "Cute+8", "Gentle+8" }, new[] { game.TextOf(grid + "/1/tagAdd/0"), game.TextOf(grid + "/1/tagAdd/1") });
             Assert.Equal(new[] { "0/20", "0/10" }, game.Texts(grid + "/1/conditionGrid", "Text"));
-            Assert.Equal("50", game.TextOf(grid + "/1/btn_notGet/Num"));
-            Assert.NotNull(game.Find(grid + "/0/btn_got"));
-            Assert.Null(game.Find(grid + "/0/btn_notGet"));
+            Assert.Equal("50", game.TextOf(grid + "/1/btn_notGet/btn_notGet/Num"));
+            Assert.NotNull(game.Find(grid + "/0/btn_got/btn_got"));
+            Assert.Null(game.Find(grid + "/0/btn_notGet/btn_notGet"));
             game.Close("Canvas/DOWN/UI_PetTitle/UI/bg/Return", "Canvas/DOWN/UI_PetTitle");
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
         public void J099_J068_TalentsListTheBagAndDrawingOneOpensAnEgg()
         {
             OpenPetInfo(null, "Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn");
-            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn");
+            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn/TalentBtn");
             string talent = "Canvas/DOWN/UI_Talent/UI/";
             Assert.NotNull(game.WaitFor(talent + "egg/Btn", 10f));
             game.Wait(1f);
             Assert.Equal("Talent fragments: 8", game.TextOf(talent + "egg/Text"));
             Assert.Equal(new[] { "30%", "45%", "20%", "60%" }, game.Texts(talent + "items/ScrollView/Viewport/Content", "NUM/Text").FindAll(t => t != ""));
 
-            game.Click(talent + "egg/Btn");
+            game.Click(talent + "egg/Btn/Btn");
             game.Click("MessageBoxCanvas_2d/OkBtn");
             Assert.NotNull(game.WaitFor("Canvas/UI_OpenEgg/UI/Content/CloseBtn/CloseBtn", 10f));
             game.Close("Canvas/UI_OpenEgg/UI/Content/CloseBtn/CloseBtn", "Canvas/UI_OpenEgg/UI");
-            game.Close(talent + "CloseBtn", "Canvas/DOWN/UI_Talent");
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(talent + "CloseBtn/CloseBtn", "Canvas/DOWN/UI_Talent");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         GameObject OpenRaise()
@@ -171,7 +171,7 @@ namespace Game.Tests
             Assert.Equal("70%", game.TextOf(Raise + "Ctr/Water/Water/Num"));
             Assert.Equal("90%", game.TextOf(Raise + "Ctr/Mood/Mood/Num"));
             Assert.Equal("60%", game.TextOf(Raise + "Ctr/Clean/Clean/Num"));
-            game.Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close(Raise + "ExitRaise/ExitRaise", "Canvas/UI_RaisePet/UI");
         }
 
         [Fact]
@@ -188,7 +188,7 @@ namespace Game.Tests
             game.Click(content + "/Food0/Item");
             Assert.Equal("+10", game.TextOf(content + "/Food0/Item/Tip/val"));
             game.Wait(1f);
-            game.Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
+            game.Close("Canvas/UI_DoRaise/UI/CloseBtn/CloseBtn", "Canvas/UI_DoRaise/UI");
 
             // the clean screen is the cleanliness one: the soap held comes first and gives its cleanliness
             game.Click(Raise + "Ctr/Clean/Clean");
@@ -199,8 +199,8 @@ namespace Game.Tests
             game.Click(content + "/Food0/Item");
             Assert.Equal("+10", game.TextOf(content + "/Food0/Item/Tip/val"));
             game.Wait(1f);
-            game.Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
-            game.Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close("Canvas/UI_DoRaise/UI/CloseBtn/CloseBtn", "Canvas/UI_DoRaise/UI");
+            game.Close(Raise + "ExitRaise/ExitRaise", "Canvas/UI_RaisePet/UI");
         }
 
         [Fact]
@@ -214,10 +214,10 @@ namespace Game.Tests
             // the five foods of the stand-in's bag, and any a test before gained (a sign-in reward, a purchase)
             Assert.True(game.Texts("Canvas/UI_AutoFeed/UI/ItemGrid", "Num").FindAll(t => int.Parse(t) > 0).Count >= 5);
 
-            game.Click("Canvas/UI_AutoFeed/UI/OkBtn");
+            game.Click("Canvas/UI_AutoFeed/UI/OkBtn/OkBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_AutoFeed/UI"));
-            game.Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close(Raise + "ExitRaise/ExitRaise", "Canvas/UI_RaisePet/UI");
         }
 
         [Fact]
@@ -228,8 +228,8 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor("Canvas/UI_TrainPet/UI/Task/curTask/tex", 10f));
             game.Wait(1f);
             Assert.Equal("Domineering", game.TextOf("Canvas/UI_TrainPet/UI/Task/curTask/tex"));
-            game.Close("Canvas/UI_TrainPet/UI/CloseBtn", "Canvas/UI_TrainPet/UI");
-            game.Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close("Canvas/UI_TrainPet/UI/CloseBtn/CloseBtn", "Canvas/UI_TrainPet/UI");
+            game.Close(Raise + "ExitRaise/ExitRaise", "Canvas/UI_RaisePet/UI");
         }
 
         [Fact]
@@ -251,12 +251,12 @@ namespace Game.Tests
             Assert.False(game.Get(tabs + "friendRank").GetComponent<Toggle>().isOn);
             Assert.Equal(new[] { "Lily", "Tom", "Coco" }, game.Texts(rank + "center1/bg/bg1/Scroll/Viewport/Grid", "name"));
 
-            game.Click(rank + "Bottom/start/btn");
+            game.Click(rank + "Bottom/start/btn/btn");
             Assert.NotNull(game.WaitFor("Canvas/UI_Trainer/UI/center/GoBtn", 10f));
             Assert.Equal("2 star Apprentice trainer", game.TextOf("Canvas/UI_Trainer/UI/center/Content/Name/Name"));
             Assert.Equal(new[] { "Player level 12 / 10", "Pet level 3 / 2", "Cards owned 5 / 0", "Trainer power 2 / 1" }, game.Texts("Canvas/UI_Trainer/UI/center/Target/Grid", "num"));
-            game.Close("Canvas/UI_Trainer/UI/BG/CloseBtn", "Canvas/UI_Trainer/UI");
-            game.Close(rank + "top/Return", "Canvas/UI_TrainerRank/UI");
+            game.Close("Canvas/UI_Trainer/UI/BG/CloseBtn/CloseBtn", "Canvas/UI_Trainer/UI");
+            game.Close(rank + "top/Return/Return", "Canvas/UI_TrainerRank/UI");
         }
         [Fact]
         public void FeedAttributesAndTrainTagsAreTheIdsOfTheirConfigRows()
@@ -280,12 +280,12 @@ namespace Game.Tests
             PointerInput.Click(game.Get("Canvas/UI_PetInfo/UI/Info/ScrollView/Viewport/Content").transform.GetChild(1).gameObject);
             game.Wait(1f);
             Assert.Equal("Bobo", game.TextOf("Canvas/UI_YardCloth/MC/Common/NameSex/Name"));
-            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn");
+            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn/TalentBtn");
             game.Wait(2f);
             Assert.Null(game.Find("Canvas/DOWN/UI_Talent"));
             PointerInput.Click(game.Get("Canvas/UI_PetInfo/UI/Info/ScrollView/Viewport/Content").transform.GetChild(0).gameObject);
             game.Wait(1f);
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
     }
 }

@@ -32,9 +32,9 @@ namespace Game.Tests
 
         void CloseSettings()
         {
-            game.Click(Setting + "/CloseBtn");
+            game.Click(Setting + "/CloseBtn/CloseBtn");
             game.Wait(1f);
-            game.Click(PlayerInfo + "/CloseBtn");
+            game.Click(PlayerInfo + "/CloseBtn/CloseBtn");
             game.Wait(1f);
         }
 
@@ -42,8 +42,8 @@ namespace Game.Tests
         public void J090_SettingsOpenFromThePlayerInfoAndTheMusicSwitchIsKeptOnClose()
         {
             OpenSettings();
-            Assert.Equal(ConvertDataMgr.GetTextByID("1289"), game.TextOf(Setting + "/ActivationBtn/Text"));
-            Assert.Equal("Activation code", game.TextOf(Setting + "/ActivationBtn/Text"));
+            Assert.Equal(ConvertDataMgr.GetTextByID("1289"), game.TextOf(Setting + "/ActivationBtn/ActivationBtn/Text"));
+            Assert.Equal("Activation code", game.TextOf(Setting + "/ActivationBtn/ActivationBtn/Text"));
             Assert.NotNull(game.Find(Setting + "/Sound/Bkg/opened"));
             try
             {
@@ -68,10 +68,10 @@ namespace Game.Tests
         public void J026_TheActivationCodeOpensFromSettingsAndItsOkClosesIt()
         {
             OpenSettings();
-            game.Click(Setting + "/ActivationBtn");
+            game.Click(Setting + "/ActivationBtn/ActivationBtn");
             Assert.NotNull(game.WaitFor("Canvas/UP/UI_ActivationCode/UI/OK", 3f));
             Assert.NotNull(game.Find("Canvas/UP/UI_ActivationCode/UI/Close"));
-            game.Click("Canvas/UP/UI_ActivationCode/UI/OK");
+            game.Click("Canvas/UP/UI_ActivationCode/UI/OK/OK");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UP/UI_ActivationCode"));
             Assert.False(Facade.instance.HasCmd(UI_ActivationCodeCommand.NAME));
@@ -88,7 +88,7 @@ namespace Game.Tests
             Assert.Equal(ConvertDataMgr.GetTextByID("3173", GameProxy.m_PlayerInfo.playervo.trainer_power.ToString()), game.TextOf("Canvas/DOWN/UI_ItemTip/UI/Name"));
             Assert.Equal("Trainer power: pets 180, furniture 70, equipment 50", game.TextOf("Canvas/DOWN/UI_ItemTip/UI/Des"));
             Assert.NotNull(game.Find("Canvas/DOWN/UI_ItemTip/UI/Icon/icon_trainer_power"));
-            game.Click("Canvas/DOWN/UI_ItemTip/UI/CloseBtn");
+            game.Click("Canvas/DOWN/UI_ItemTip/UI/CloseBtn/CloseBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/DOWN/UI_ItemTip"));
         }
@@ -155,14 +155,14 @@ namespace Game.Tests
             FeedVO feed = DataBase.GetData<FeedVO>("100005");
             Assert.Equal(ConvertDataMgr.GetTextByID(DataBase.GetData<ResVO>("100005").name.ToString()), game.TextOf(detail + "Name"));
             Assert.Equal(ConvertDataMgr.GetTextByID("87", ConvertDataMgr.GetTextByID(DataBase.GetData<ResVO>(feed.relationId.ToString()).name.ToString()) + "," + feed.petExp), game.TextOf(detail + "propDetial/desc2"));
-            Assert.Equal((int.Parse(DataBase.GetData<ShopVO>(feed.shopId).saleCost.Split('^')[1]) * 5).ToString(), game.TextOf(detail + "btnGrid/BuyMore/Num"));
+            Assert.Equal((int.Parse(DataBase.GetData<ShopVO>(feed.shopId).saleCost.Split('^')[1]) * 5).ToString(), game.TextOf(detail + "btnGrid/BuyMore/BuyMore/Num"));
 
-            game.Click(detail + "btnGrid/BuyMore");
+            game.Click(detail + "btnGrid/BuyMore/BuyMore");
             Assert.NotNull(game.WaitFor("Canvas/UI_Combine/UI/ScrollView/Viewport/Content/100005", 20f));
             Assert.Null(game.Find("Canvas/DOWN/UI_PropDetial1Panel"));
             Assert.Equal(UI_CombineProxy.CombineType.Water, RoomProxy.registerData.combineData.type);
             game.Wait(1f);
-            game.Click("Canvas/UI_Combine/UI/CloseBtn");
+            game.Click("Canvas/UI_Combine/UI/CloseBtn/CloseBtn");
             Assert.NotNull(game.WaitFor("Canvas/UI_Room/UI/Back", 10f));
             game.Wait(1f);
             game.Click("Canvas/UI_Room/UI/Back");
@@ -189,15 +189,15 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor(giveUp + "Plus", 5f));
             game.Wait(1f);
             Assert.Equal(ConvertDataMgr.GetTextByID(DataBase.GetData<ResVO>("901").tip.ToString()), game.TextOf(giveUp + "Des"));
-            for (int i = 0; i <= count; i++) game.Click(giveUp + "Plus");
+            for (int i = 0; i <= count; i++) game.Click(giveUp + "Plus/Plus");
             Assert.Equal(count + "/" + count, game.TextOf(giveUp + "Num"));
-            game.Click(giveUp + "Minus");
+            game.Click(giveUp + "Minus/Minus");
             Assert.Equal((count - 1) + "/" + count, game.TextOf(giveUp + "Num"));
             game.Click(giveUp + "ButtonOK");
             for (int i = 0; i < 50 && game.TextOf(item + "/Progress") == count.ToString(); i++) game.Wait(0.2f);
             Assert.Equal("1", game.TextOf(item + "/Progress"));
             Assert.Null(game.Find("Canvas/DOWN/UI_ItemGiveUp"));
-            game.Click("Canvas/UI_StoreHouse/UI/BackBtn");
+            game.Click("Canvas/UI_StoreHouse/UI/BackBtn/BackBtn");
             game.Wait(1f);
             game.Click("Canvas/UI_Farm/Home");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
@@ -226,11 +226,11 @@ namespace Game.Tests
             Assert.Equal("2", rows.GetChild(1).Find("Lev").GetComponent<UnityEngine.UI.Text>().text);
             Assert.Equal(DataBase.GetData<IntimacyVO>("1").intimacy.ToString(), rows.GetChild(1).Find("Int").GetComponent<UnityEngine.UI.Text>().text);
             Assert.Equal("+" + DataBase.GetData<IntimacyVO>("2").value1 + "%", rows.GetChild(1).Find("Help").GetComponent<UnityEngine.UI.Text>().text);
-            game.Click("Canvas/DOWN/UI_IntimacyTip/UI/BG/CloseBtn");
+            game.Click("Canvas/DOWN/UI_IntimacyTip/UI/BG/CloseBtn/CloseBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/DOWN/UI_IntimacyTip"));
-            game.Click(info + "CloseBtn");
-            game.Click("Canvas/UI_Friend/UI/Title/TL/Exit");
+            game.Click(info + "CloseBtn/CloseBtn");
+            game.Click("Canvas/UI_Friend/UI/Title/TL/Exit/Exit");
             game.Wait(2f);
             Assert.Null(game.Find("Canvas/UI_Friend"));
         }
@@ -246,7 +246,7 @@ namespace Game.Tests
             game.Click("Canvas/UI_Home/BC/TrainDance");
             Assert.NotNull(game.WaitFor(map + "CenterScroll/Viewport/Content/map0", 20f));
             game.Click(map + "CenterScroll/Viewport/Content/map0");
-            game.Click(map + "CreateTeamBtn");
+            game.Click(map + "CreateTeamBtn/CreateTeamBtn");
             Assert.NotNull(game.WaitFor(team + "top/mapName", 10f));
             // the server stand-in's mates join after a moment of real time
             var watch = System.Diagnostics.Stopwatch.StartNew();
@@ -260,7 +260,7 @@ namespace Game.Tests
             game.Wait(1.5f);
             // one packet per dancer of the server's show result, each with the gold it brought
             Assert.Equal(3, grid.childCount);
-            Assert.Equal("Lily", grid.GetChild(1).Find("player/Name").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("Lily", grid.GetChild(1).Find("player/player/Name").GetComponent<UnityEngine.UI.Text>().text);
             Assert.Equal("x200", grid.GetChild(1).Find("card/UI_BattleResultCardItem/num").GetComponent<UnityEngine.UI.Text>().text);
             Assert.True(grid.GetChild(0).Find("much").gameObject.activeSelf);
             game.Click("Canvas/UI_RedPacketReward/UI/cardScroll/checkBtn");
@@ -333,7 +333,7 @@ namespace Game.Tests
             Assert.False(Facade.instance.HasCmd(UI_GetRewardCommand.NAME));
             Assert.Null(game.Find("Canvas/DOWN/UI_GetReward"));
             Assert.Empty(CommonDataMgr.rewardQueue);
-            game.Click("Canvas/DOWN/UI_Task/UI/top/Return");
+            game.Click("Canvas/DOWN/UI_Task/UI/top/Return/Return");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/DOWN/UI_Task/UI"));
         }
@@ -356,11 +356,11 @@ namespace Game.Tests
             game.Wait(0.5f);
             Assert.Equal(ConvertDataMgr.GetTextByID(DataBase.GetData<ResVO>("400009").name.ToString()), game.TextOf(panel + "Name"));
             Assert.Equal(ConvertDataMgr.GetTextByID("986"), game.TextOf(panel + "Suit/SuitDes"));
-            Assert.Equal("30", game.TextOf(panel + "Buy/Num"));
+            Assert.Equal("30", game.TextOf(panel + "Buy/Buy/Num"));
             Assert.Null(game.Find(panel + "propDetial"));
 
             int diamond = GameProxy.m_PlayerInfo.playervo.diamond;
-            game.Click(panel + "Buy");
+            game.Click(panel + "Buy/Buy");
             game.Wait(2f);
             Assert.Equal(diamond - 30, GameProxy.m_PlayerInfo.playervo.diamond);
             Assert.Null(game.Find("Canvas/DOWN/UI_PropDetialPanel"));

@@ -61,7 +61,7 @@ namespace Game.Tests
             Assert.Equal("库存：0", game.TextOf(List + "1500001/word"));
             Assert.Equal("<color=green>" + (placed + 1) + "</color>/3", game.TextOf(List + "1500001/num"));
 
-            game.Click("Canvas/UI_RoomCtr/UI/CloseBtn");
+            game.Click("Canvas/UI_RoomCtr/UI/CloseBtn/CloseBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_RoomCtr/UI"));
         }
@@ -88,7 +88,7 @@ namespace Game.Tests
             for (int i = 0; i < 50 && game.TextOf(List + "1500001/word") != stock; i++) game.Wait(0.2f);
             Assert.Equal(stock, game.TextOf(List + "1500001/word"));
             Assert.Equal(placed, Count(Furnitures, "1500001"));
-            game.Click("Canvas/UI_RoomCtr/UI/CloseBtn");
+            game.Click("Canvas/UI_RoomCtr/UI/CloseBtn/CloseBtn");
             game.Wait(1f);
         }
 
@@ -101,7 +101,7 @@ namespace Game.Tests
             Assert.Equal("Furniture atlas", game.TextOf(item + "Name"));
             Assert.Equal("Furniture score: 40", game.TextOf(item + "score"));
             Assert.Equal("Collected 5 / 8", game.TextOf(item + "progress/des"));
-            game.Click("Canvas/UI_HouseAtlas/UI/Title/TL/Exit");
+            game.Click("Canvas/UI_HouseAtlas/UI/Title/TL/Exit/Exit");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_HouseAtlas/UI"));
         }

@@ -87,7 +87,7 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor(Detail + "btnGrid/BuyOne", 5f));
             Assert.Equal("Moon cake", game.TextOf(Detail + "Name"));
             int gold = Me.gold;
-            game.Click(Detail + "btnGrid/BuyOne");
+            game.Click(Detail + "btnGrid/BuyOne/BuyOne");
             game.Wait(2f);
             Assert.Equal(gold - 100, Me.gold);
             Assert.Equal(ConvertDataMgr.GetTextByID("133"), game.TextOf("MessageBoxCanvas_2d/Content"));
@@ -100,7 +100,7 @@ namespace Game.Tests
         public void J091_ABoxShowsTheCardGradesItHoldsAndBuyingItOpensTheBoxForDiamonds()
         {
             Menu("MR", "Shop", Shop + "Title/TL/Exit/Exit");
-            game.Click(Shop + "newFeedShop/boxShop/Grid/UI_ShopItem/bg/buyBtn");
+            game.Click(Shop + "newFeedShop/boxShop/Grid/UI_ShopItem/bg/buyBtn/buyBtn");
             string box = "Canvas/DOWN/UI_ShopBoxDetial/UI/bg/";
             Assert.NotNull(game.WaitFor(box + "buyBtn", 5f));
             Assert.Equal("Silver box", game.TextOf(box + "boxName"));
@@ -109,7 +109,7 @@ namespace Game.Tests
             Assert.Equal("x2", grades.GetChild(0).Find("bg/num").GetComponent<UnityEngine.UI.Text>().text);
 
             int diamond = Me.diamond;
-            game.Click(box + "buyBtn");
+            game.Click(box + "buyBtn/buyBtn");
             Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_ShopReward/UI/AboutBox/bgBtn", 5f));
             game.Wait(4f); // the box comes in before it can be opened
             Assert.Equal(diamond - 100, Me.diamond);
@@ -144,10 +144,10 @@ namespace Game.Tests
             Assert.Equal(4, game.Get(Recharge + "Shop/DiamondScrollView/Viewport/Content").transform.childCount);
             Assert.Equal("60 diamonds", game.TextOf(pack + "money"));
             int diamond = Me.diamond;
-            game.Click(pack + "BuyBtn");
+            game.Click(pack + "BuyBtn/BuyBtn");
             game.Wait(3f);
             Assert.Equal(diamond, Me.diamond);
-            Close(Recharge + "Title/TL/Exit", "Canvas/UP/UI_Recharge");
+            Close(Recharge + "Title/TL/Exit/Exit", "Canvas/UP/UI_Recharge");
         }
 
         [Fact]
@@ -156,13 +156,13 @@ namespace Game.Tests
             game.Click("Canvas/MID/UI_Currency/gold/GOLD");
             string pack = Recharge + "Shop/GoldScrollView/Viewport/Content/ItemPrefab/";
             Assert.NotNull(game.WaitFor(pack + "BuyBtn", 5f));
-            Assert.Equal("10", game.TextOf(pack + "BuyBtn/Num"));
+            Assert.Equal("10", game.TextOf(pack + "BuyBtn/BuyBtn/Num"));
             int gold = Me.gold, diamond = Me.diamond;
-            game.Click(pack + "BuyBtn");
+            game.Click(pack + "BuyBtn/BuyBtn");
             game.Wait(2f);
             Assert.Equal(diamond - 10, Me.diamond);
             Assert.Equal(gold + 1000, Me.gold);
-            Close(Recharge + "Title/TL/Exit", "Canvas/UP/UI_Recharge");
+            Close(Recharge + "Title/TL/Exit/Exit", "Canvas/UP/UI_Recharge");
         }
 
         [Fact]
@@ -172,11 +172,11 @@ namespace Game.Tests
             Assert.Equal("30 days left", game.TextOf("Canvas/UI_Vip/UI/Grid/homeItem1/time"));
             Assert.NotNull(game.Find("Canvas/UI_Vip/UI/Grid/homeItem1/BtnGreen"));
             Assert.Null(game.Find("Canvas/UI_Vip/UI/Grid/homeItem2/time"));
-            game.Click("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple");
+            game.Click("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple/BtnPurple");
             game.Wait(2f);
             Assert.False(GameProxy.m_PlayerInfo.IsVip(VIP_CARD_TYPE.VIP_CARD_TYPE_HALF_YEAR));
             Assert.NotNull(game.Find("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple"));
-            Close("Canvas/UI_Vip/UI/Title/TL/Exit", "Canvas/UI_Vip");
+            Close("Canvas/UI_Vip/UI/Title/TL/Exit/Exit", "Canvas/UI_Vip");
         }
 
         [Fact]
@@ -188,7 +188,7 @@ namespace Game.Tests
             Assert.Equal("500", grid.GetChild(0).Find("num").GetComponent<UnityEngine.UI.Text>().text);
             int gold = Me.gold;
             // The server's wheel stops on its slots in turn: the run's first spin on the first, 500 gold.
-            game.Click("Canvas/UP/UI_LuckyTurnTable/UI/bg/RunBtn");
+            game.Click("Canvas/UP/UI_LuckyTurnTable/UI/bg/RunBtn/RunBtn");
             game.Wait(4f);
             Assert.True(grid.GetChild(0).Find("select").gameObject.activeSelf);
             // The answer brings the server's gold, which holds the prize (and whatever else the server gave since the last answer).
@@ -211,7 +211,7 @@ namespace Game.Tests
             // The server stand-in answers every claimed mission with the same reward list, 500 gold.
             Assert.Equal(gold + 500, Me.gold);
             Assert.Null(game.Find(list + "2001"));
-            Close("Canvas/DOWN/UI_Task/UI/top/Return", "Canvas/DOWN/UI_Task/UI");
+            Close("Canvas/DOWN/UI_Task/UI/top/Return/Return", "Canvas/DOWN/UI_Task/UI");
         }
 
         [Fact]
@@ -232,7 +232,7 @@ namespace Game.Tests
             game.Wait(2f);
             Assert.Equal(gold + 500, Me.gold); // the stand-in's reward for a claimed mission
             Assert.Equal(ConvertDataMgr.GetTextByID("1214"), game.TextOf(task + "taskBtn/name"));
-            Close("Canvas/UI_DailyTask/UI/top/Return", "Canvas/UI_DailyTask/UI");
+            Close("Canvas/UI_DailyTask/UI/top/Return/Return", "Canvas/UI_DailyTask/UI");
         }
 
         [Fact]
@@ -250,11 +250,11 @@ namespace Game.Tests
             game.Click(Orders + "OrderMission/Head/Head1/HeadPrefab");
             Assert.Equal("Client: Tom", game.TextOf(Orders + "OrderMission/OrderContent/work/Name"));
             int gold = Me.gold;
-            game.Click(Orders + "OrderMission/Ctr/work/Send");
+            game.Click(Orders + "OrderMission/Ctr/work/Send/Send");
             game.Wait(2f);
             Assert.Equal(gold + 400, Me.gold);
             Assert.Null(game.Find(Orders + "OrderMission/Head/Head1/HeadPrefab/Flag/ok"));
-            Close(Orders + "BG/CloseBtn", Orders + "BG");
+            Close(Orders + "BG/CloseBtn/CloseBtn", Orders + "BG");
         }
     }
 }

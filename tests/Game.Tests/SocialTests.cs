@@ -64,8 +64,8 @@ namespace Game.Tests
 
         void CloseFriends()
         {
-            if (game.Find(Info + "CloseBtn") != null) game.Click(Info + "CloseBtn");
-            game.Click("Canvas/UI_Friend/UI/Title/TL/Exit");
+            if (game.Find(Info + "CloseBtn") != null) game.Click(Info + "CloseBtn/CloseBtn");
+            game.Click("Canvas/UI_Friend/UI/Title/TL/Exit/Exit");
             game.Wait(2f);
             Assert.Null(game.Find("Canvas/UI_Friend"));
         }
@@ -73,7 +73,7 @@ namespace Game.Tests
         void VisitLily(bool petMenu = true)
         {
             OpenFriendInfo();
-            game.Click(Info + "VisitFriend");
+            game.Click(Info + "VisitFriend/VisitFriend");
             Assert.NotNull(game.WaitFor("Canvas/UI_VisitFriend/Head/PlayerIcon/Name", 60f));
             if (petMenu) Assert.NotNull(game.WaitFor("Canvas/UI_FriendSub/UI/Hit", 60f));
             game.Wait(1f);
@@ -106,11 +106,11 @@ namespace Game.Tests
             Assert.Equal("Lily", game.TextOf(Info + "NameText"));
             Assert.Equal("ID:20001", game.TextOf(Info + "ID/Val"));
             Assert.Equal("5", game.TextOf(Info + "Fans/Num"));
-            game.Click(Info + "UnLikeFriend");
+            game.Click(Info + "UnLikeFriend/UnLikeFriend");
             game.Wait(1f);
             Assert.Equal("4", game.TextOf(Info + "Fans/Num"));
             Assert.Null(game.Find(Info + "UnLikeFriend"));
-            game.Click(Info + "LikeFriend");
+            game.Click(Info + "LikeFriend/LikeFriend");
             game.Wait(1f);
             Assert.Equal("5", game.TextOf(Info + "Fans/Num"));
             Assert.NotNull(game.Find(Info + "UnLikeFriend"));
@@ -121,15 +121,15 @@ namespace Game.Tests
         public void J086_RecommendedFriendsListsPlayersAndSwitchAsksAgain()
         {
             Home("Friend");
-            game.Click(Friends + "MoreBtn");
+            game.Click(Friends + "MoreBtn/MoreBtn");
             const string list = "Canvas/UI_RecommendFriend/UI/";
             Assert.NotNull(game.WaitFor(list + "Content/ItemPrefab", 5f));
             List<string> names = Column(list + "Content", "Name");
             Assert.True(names.Count > 1);
-            game.Click(list + "SwitchBtn");
+            game.Click(list + "SwitchBtn/SwitchBtn");
             game.Wait(1f);
             Assert.Equal(names.Count, Column(list + "Content", "Name").Count);
-            game.Click(list + "bg/Return");
+            game.Click(list + "bg/Return/Return");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_RecommendFriend"));
             CloseFriends();
@@ -155,13 +155,13 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor("Canvas/UI_FriendHit/UI/Tips/Pro", 5f));
             Assert.Equal("0/10", game.TextOf("Canvas/UI_FriendHit/UI/Tips/Pro"));
             Assert.Null(game.Find("Canvas/UI_FriendSub/UI"));
-            game.Click("Canvas/UI_FriendHit/UI/CloseBtn");
+            game.Click("Canvas/UI_FriendHit/UI/CloseBtn/CloseBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_FriendHit"));
             game.Click("Canvas/UI_FriendSub/UI/Message");
             Assert.NotNull(game.WaitFor("Canvas/UI_Email/UI/message/ScrollView/Viewport/Content/ItemLeft(Clone)", 5f));
             Assert.Contains("Nice dog", Column("Canvas/UI_Email/UI/message/ScrollView/Viewport/Content", "Text"));
-            game.Click("Canvas/UI_Email/UI/bg/Return");
+            game.Click("Canvas/UI_Email/UI/bg/Return/Return");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_Email"));
             game.Click("Canvas/UI_FriendSub/Mask");
@@ -184,7 +184,7 @@ namespace Game.Tests
             Assert.Equal("4.50", game.TextOf(main + "curScoreTip/Text"));
             Assert.Equal(5, game.Get(main + "otherGrid").transform.childCount);
             PointerInput.Click(game.Get(main + "otherGrid").transform.GetChild(3).gameObject);
-            game.Click(main + "goBtn");
+            game.Click(main + "goBtn/goBtn");
             game.Wait(3f);
             if (game.Find(main + "CloseBtn") != null) game.Click(main + "CloseBtn");
             game.Wait(1f);
@@ -224,7 +224,7 @@ namespace Game.Tests
             Assert.False(game.Get("Canvas/UI_Email/UI/toggle/Message").GetComponent<Toggle>().isOn);
             Assert.Null(game.Find("Canvas/UI_Email/UI/message"));
             Assert.Equal("A gift for you", game.TextOf("Canvas/UI_Email/UI/mail/ScrollView/Viewport/Content/0/Title"));
-            game.Click("Canvas/UI_Email/UI/bg/Return");
+            game.Click("Canvas/UI_Email/UI/bg/Return/Return");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_Email"));
         }
@@ -232,7 +232,7 @@ namespace Game.Tests
         public void J046_FindFriendByNameAndByIdListsTheServersMatches()
         {
             Home("Friend");
-            game.Click(Friends + "InviteBtn");
+            game.Click(Friends + "InviteBtn/InviteBtn");
             const string find = "Canvas/UI_FindFriend/UI/";
             Assert.NotNull(game.WaitFor(find + "NameBtn", 5f));
             game.Type(find + "NameField", "Co");
@@ -243,7 +243,7 @@ namespace Game.Tests
             game.Click(find + "IDBtn");
             game.Wait(1f);
             Assert.Equal(new[] { "ID:20002" }, Column(find + "Content", "ID"));
-            game.Click(find + "bg/Return");
+            game.Click(find + "bg/Return/Return");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_FindFriend"));
             CloseFriends();
@@ -253,12 +253,12 @@ namespace Game.Tests
         public void J079_ChatFromFriendInfoOpensTheChatWithThatFriend()
         {
             OpenFriendInfo();
-            game.Click(Info + "Chat");
+            game.Click(Info + "Chat/Chat");
             const string chat = "Canvas/DOWN/UI_PrivateChatDetail/UI/";
             Assert.NotNull(game.WaitFor(chat + "playerName", 5f));
             Assert.Equal("Lily", game.TextOf(chat + "playerName"));
             Assert.NotNull(game.Find(chat + "message/Down/InputField"));
-            game.Click(chat + "CloseBtn");
+            game.Click(chat + "CloseBtn/CloseBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/DOWN/UI_PrivateChatDetail"));
             CloseFriends();
@@ -290,15 +290,15 @@ namespace Game.Tests
             // the head lists the twelve heads of the head pool; a head chosen shows on the info, the own one chosen twice closes the list
             const string heads = "Canvas/UP/UI_PlayerInfo/UI/ChangeHead/UI/ScrollView/Viewport/Content";
             string mine = "/head_" + (100 + int.Parse(GameProxy.m_PlayerInfo.HeadUrl));
-            game.Click(me + "Head");
+            game.Click(me + "Head/Head");
             game.Wait(1f);
             Assert.Equal(12, game.Get(heads).transform.Cast<Transform>().Count(h => h.gameObject.activeSelf));
             game.Click(heads + "/head_105");
-            Assert.NotNull(game.Find(me + "Head/Head/player_head_5"));
+            Assert.NotNull(game.Find(me + "Head/Head/Head/player_head_5"));
             game.Click(heads + mine);
             game.Click(heads + mine);
             Assert.Null(game.Find(heads));
-            game.Click(me + "CloseBtn");
+            game.Click(me + "CloseBtn/CloseBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UP/UI_PlayerInfo"));
         }
@@ -322,7 +322,7 @@ namespace Game.Tests
             game.Wait(1f);
             Assert.Equal("Momo", GameProxy.m_PlayerInfo.playervo.nickname);
             game.Click(name + "CloseBtn");
-            game.Click(me + "CloseBtn");
+            game.Click(me + "CloseBtn/CloseBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UP/UI_PlayerInfo"));
         }
@@ -331,14 +331,14 @@ namespace Game.Tests
         public void VisitingAPlayerYouDoNotFollowIsRefusedUntilYouFollowThem()
         {
             OpenFriendInfo();
-            game.Click(Info + "UnLikeFriend");
+            game.Click(Info + "UnLikeFriend/UnLikeFriend");
             game.Wait(1f);
-            game.Click(Info + "VisitFriend");
+            game.Click(Info + "VisitFriend/VisitFriend");
             Assert.Equal(ConvertDataMgr.GetTextByID("799"), game.TextOf("MessageBoxCanvas_2d/Content"));
             CloseMessage();
             game.Wait(2f);
             Assert.Null(game.Find("Canvas/UI_VisitFriend"));
-            game.Click(Info + "LikeFriend");
+            game.Click(Info + "LikeFriend/LikeFriend");
             game.Wait(1f);
             Assert.NotNull(game.Find(Info + "UnLikeFriend"));
             CloseFriends();
@@ -394,7 +394,7 @@ namespace Game.Tests
             Bottom("TrainDance");
             Assert.NotNull(game.WaitFor(map + "CenterScroll/Viewport/Content/map0", 20f));
             game.Click(map + "CenterScroll/Viewport/Content/map0");
-            game.Click(map + "CreateTeamBtn");
+            game.Click(map + "CreateTeamBtn/CreateTeamBtn");
             Assert.NotNull(game.WaitFor(team + "bottom/btnGroup/createTeamBtn", 10f));
             WaitReal(2500);
             Assert.Equal(ConvertDataMgr.GetTextByID("194"), game.TextOf(team + "bottom/btnGroup/createTeamBtn/Text"));
@@ -402,18 +402,18 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor(invite + "CenterScroll/Grid/type2_item", 5f));
             Assert.Equal(new[] { "Lily", "Coco", "Max" }, Column(invite + "CenterScroll/Grid", "name"));
 
-            game.Click(invite + "friendInviteBtn");
+            game.Click(invite + "friendInviteBtn/friendInviteBtn");
             Assert.Equal(ConvertDataMgr.GetTextByID("2015"), game.TextOf("MessageBoxCanvas_2d/Content"));
             Transform max = game.Get(invite + "CenterScroll/Grid").transform.GetChild(2);
             UnityEngine.EventSystems.PointerInput.Click(max.gameObject);
             game.Wait(0.2f);
             Assert.True(max.Find("selectbg").gameObject.activeSelf);
-            game.Click(invite + "friendInviteBtn");
+            game.Click(invite + "friendInviteBtn/friendInviteBtn");
             max = game.Get(invite + "CenterScroll/Grid").transform.GetChild(2);
             Assert.True(max.Find("countDown").gameObject.activeSelf);
             Assert.Equal(ConvertDataMgr.GetTextByID("1312", "60"), max.Find("countDown/Label").GetComponent<Text>().text);
 
-            game.Click(invite + "CloseBtn");
+            game.Click(invite + "CloseBtn/CloseBtn");
             Assert.Null(game.Find("Canvas/UI_TeamInvite"));
             WaitMessageGone();
             game.Wait(3.5f);
@@ -434,7 +434,7 @@ namespace Game.Tests
         {
             Bottom("TrainDance");
             Assert.NotNull(game.WaitFor("Canvas/UI_SelectMap/UI/bgMaskBtn/CloseBtn", 20f));
-            game.Click("Canvas/UI_SelectMap/UI/bgMaskBtn/CloseBtn");
+            game.Click("Canvas/UI_SelectMap/UI/bgMaskBtn/CloseBtn/CloseBtn");
             const string bar = "Canvas/UI_CommonSocial/";
             Assert.Equal(GameProxy.m_PlayerInfo.playervo.sp.ToString(), game.TextOf(bar + "Top/Stamina/Val"));
             Assert.Equal(ConvertDataMgr.GetTextByID("536"), game.TextOf(bar + "Center/TrainDance/Text"));
@@ -481,25 +481,25 @@ namespace Game.Tests
         public void J077_TalentHelpOpensThePopTipWithItsTextsAndCloseShutsIt()
         {
             const string talent = "Canvas/DOWN/UI_Talent/UI/";
-            const string pet = "Canvas/UI_PetInfo/UI/Title/Exit";
+            const string pet = "Canvas/UI_PetInfo/UI/Title/Exit/Exit";
             game.Wait(1.1f);
             game.Click("Canvas/UI_Home/ML/PetInfo/PetInfo");
             Assert.NotNull(game.WaitFor("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn", 10f));
             game.Wait(1f);
-            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn");
+            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn/TalentBtn");
             Assert.NotNull(game.WaitFor(talent + "Help", 10f));
             game.Wait(1f);
-            game.Click(talent + "Help");
+            game.Click(talent + "Help/Help");
             Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_PopTip/UI/BG/Title", 5f));
             Assert.Equal(ConvertDataMgr.GetTextByID("118"), game.TextOf("Canvas/DOWN/UI_PopTip/UI/BG/Title"));
             Assert.Equal(ConvertDataMgr.GetTextByID("119"), game.TextOf("Canvas/DOWN/UI_PopTip/UI/BG/Content"));
-            game.Click("Canvas/DOWN/UI_PopTip/UI/BG/CloseBtn");
+            game.Click("Canvas/DOWN/UI_PopTip/UI/BG/CloseBtn/CloseBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/DOWN/UI_PopTip"));
             Assert.False(Facade.instance.HasCmd(UI_PopTipCommand.NAME));
 
             game.Wait(0.6f);
-            game.Click(talent + "CloseBtn");
+            game.Click(talent + "CloseBtn/CloseBtn");
             game.Wait(1f);
             game.Click(pet);
             game.Wait(2f);

@@ -85,7 +85,7 @@ namespace Game.Tests
             Assert.True(grid.childCount > 1);
             Assert.Equal("0/6", grid.GetChild(1).Find("bottom/chipCount").GetComponent<UnityEngine.UI.Text>().text);
 
-            game.Click("Canvas/DOWN/UI_StageAtlas/UI/top/Return");
+            game.Click("Canvas/DOWN/UI_StageAtlas/UI/top/Return/Return");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/DOWN/UI_StageAtlas/UI"));
             BackHome();

@@ -51,7 +51,7 @@ namespace Game.Tests
         public void J113_StartingTheWalkBringsTheServersMeetingAndItsReward()
         {
             UI_CommonSocialProxy social = (UI_CommonSocialProxy)Facade.instance.GetProxy(UI_CommonSocialCommand.NAME);
-            game.Click(Walk + "Test/Start");
+            game.Click(Walk + "Test/Start/Start");
             Assert.True(WalkPetProxy.WalkPetRuning);
             WaitReal(4500);
             Assert.NotNull(game.Find("WalkPetScene/Meet0/WalkPet_Pet2"));

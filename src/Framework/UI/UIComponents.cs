@@ -83,11 +83,17 @@ public class PrefabInPrefab : MonoBehaviour
             child = Instantiate(prefab, transform, false);
             child.name = prefab.name;
         }
+        else if (child == null)
+        {
+            // 没给 prefab (嵌的预制体不在工程里, 节点是空白的占位): 嵌的预制体是它下面与它同名的子节点
+            Transform placeholder = transform.Find(name);
+            child = placeholder != null ? placeholder.gameObject : null;
+        }
         return child;
     }
 
     /// <summary>
-    /// 把 node 里嵌的预制体 (没有嵌就是 node 自己) 交给 callback
+    /// 把 node 里嵌的预制体 (它的子节点; 没有嵌就是 node 自己) 交给 callback
     /// </summary>
     public static void GetChild(Transform node, Action<GameObject> callback)
     {
