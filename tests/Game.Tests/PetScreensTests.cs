@@ -58,7 +58,7 @@ namespace Game.Tests
                 game.Click("Canvas/UI_Home/ML/PetInfo/PetInfo");
                 Assert.NotNull(game.WaitFor(Model + "Bip001", 10f));
                 game.Wait(1f);
-                if (i == 0) game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+                if (i == 0) game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
             }
             string name = "Canvas/UI_YardCloth/MC/Common/NameSex/Name";
             Assert.Equal("Lucky", game.TextOf(name));
@@ -70,7 +70,7 @@ namespace Game.Tests
             Assert.Single(game.Get(Model.TrimEnd('/')).transform.parent.Cast<Transform>());
             Photo("Lucky");
             Assert.Equal("Lucky", game.TextOf(name));
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
@@ -85,13 +85,13 @@ namespace Game.Tests
             game.Click(action + "cardBottom/ForPage/outScroll/Content/200001");
             Assert.Equal("2/2", game.TextOf(action + "Detial/actionDetial/update/tiao/Text"));
             int gold = GameProxy.m_PlayerInfo.playervo.gold;
-            game.Click(action + "Detial/actionDetial/updateBtn");
+            game.Click(action + "Detial/actionDetial/updateBtn/updateBtn");
             Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_Actionupdate/UI/AboutScore/score", 10f));
             game.Wait(1f);
             Assert.StartsWith("Lv.2", game.TextOf(action + "Detial/actionDetial/actionName"));
             Assert.Equal(gold - ConvertDataMgr.GetUpGold(1, DataBase.GetData<PetMotionVO>("200001")), GameProxy.m_PlayerInfo.playervo.gold);
             game.Close("Canvas/DOWN/UI_Actionupdate", "Canvas/DOWN/UI_Actionupdate");
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         // Home's left menu, Work: the work screen.
@@ -103,7 +103,7 @@ namespace Game.Tests
 
         void CloseWork()
         {
-            game.Close(Work + "bg/Return", "Canvas/UI_Work/UI");
+            game.Close(Work + "bg/Return/Return", "Canvas/UI_Work/UI");
             game.Wait(1f);
         }
 
@@ -111,11 +111,11 @@ namespace Game.Tests
         public void J114_WorkListsThePetsAndHelpersAndCollectingEmptiesTheTreasury()
         {
             OpenWork();
-            Assert.Equal(new[] { "Lucky", "Bobo" }, game.Texts(Work + "Pet/ScrollView/Viewport/Content", "itemParent/Name").FindAll(t => t != ""));
-            Assert.Equal(2, game.Texts(Work + "Friend/Content", "itemParent/Lev").FindAll(t => t != "").Count);
+            Assert.Equal(new[] { "Lucky", "Bobo" }, game.Texts(Work + "Pet/ScrollView/Viewport/Content", "itemParent/itemParent/Name").FindAll(t => t != ""));
+            Assert.Equal(2, game.Texts(Work + "Friend/Content", "itemParent/itemParent/Lev").FindAll(t => t != "").Count);
             Assert.Equal("1200", game.TextOf(Work + "Gold/Num"));
 
-            game.Click(Work + "GetBtn");
+            game.Click(Work + "GetBtn/GetBtn");
             game.Wait(1f);
             Assert.Equal("0", game.TextOf(Work + "Gold/Num"));
             Assert.Null(game.Find(Work + "GetBtn"));
@@ -126,14 +126,14 @@ namespace Game.Tests
         public void J115_WorkNotesListTheServersVisitLog()
         {
             OpenWork();
-            game.Click(Work + "NoteBtn");
+            game.Click(Work + "NoteBtn/NoteBtn");
             string content = "Canvas/UI_WorkNote/UI/ScrollView/Viewport/Content";
             Assert.NotNull(game.WaitFor(content + "/ItemPrefab", 10f));
             game.Wait(1f);
             List<string> notes = game.Texts(content, "des");
             Assert.Equal(3, notes.Count);
             Assert.Contains(notes, n => n.Contains("Lily") && n.Contains("120"));
-            game.Close("Canvas/UI_WorkNote/UI/DownBtn", "Canvas/UI_WorkNote/UI");
+            game.Close("Canvas/UI_WorkNote/UI/DownBtn/DownBtn", "Canvas/UI_WorkNote/UI");
             CloseWork();
         }
 
@@ -158,12 +158,12 @@ namespace Game.Tests
             game.Wait(1f);
             Assert.Equal("Sofa", game.TextOf(tips + "name"));
             Assert.Equal("<color=#d92213>3</color>/5", game.Texts(tips + "ScrollView/Viewport/Content", "Progress")[0]);
-            game.Click(tips + "DownBtn");
+            game.Click(tips + "DownBtn/DownBtn");
             Assert.NotNull(game.WaitFor("Canvas/UI_CombineBuy/UI/diamondBtn", 10f));
             game.Wait(1f);
-            Assert.Equal("2", game.TextOf("Canvas/UI_CombineBuy/UI/diamondBtn/Num"));
+            Assert.Equal("2", game.TextOf("Canvas/UI_CombineBuy/UI/diamondBtn/diamondBtn/Num"));
             int diamond = GameProxy.m_PlayerInfo.playervo.diamond, gold = GameProxy.m_PlayerInfo.playervo.gold;
-            game.Click("Canvas/UI_CombineBuy/UI/diamondBtn");
+            game.Click("Canvas/UI_CombineBuy/UI/diamondBtn/diamondBtn");
             game.Wait(1f);
             Assert.Equal(diamond - 2, GameProxy.m_PlayerInfo.playervo.diamond);
             Assert.Null(game.Find("Canvas/UI_CombineBuy/UI"));
@@ -171,12 +171,34 @@ namespace Game.Tests
 
             string sofa = "Canvas/UI_Combine/UI/ScrollView/Viewport/Content/1500005/notEmpty/word";
             Assert.Equal("已拥有：0", game.TextOf(sofa));
-            game.Click(tips + "DownBtn");
+            game.Click(tips + "DownBtn/DownBtn");
             game.Wait(1f);
             Assert.Equal("已拥有：1", game.TextOf(sofa));
             Assert.Equal(gold - 800, GameProxy.m_PlayerInfo.playervo.gold); // the recipe's costGold (Synthesis.json)
 
-            game.Close("Canvas/UI_Combine/UI/CloseBtn", "Canvas/UI_Combine/UI");
+            game.Close("Canvas/UI_Combine/UI/CloseBtn/CloseBtn", "Canvas/UI_Combine/UI");
+            game.Wait(1f);
+            game.Click("Canvas/UI_Room/UI/Back");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
+            game.Wait(1f);
+
+            // a toy not held, the squeaky ball: its detail's make opens the workshop on its own row, and making it gives one
+            game.Click(OpenFood("Mood"));
+            const string detail = "Canvas/DOWN/UI_PropDetial1Panel/UI/bg/Content/";
+            Assert.NotNull(game.WaitFor(detail + "btnGrid/BuyMore", 3f));
+            Assert.Equal("Squeaky ball", game.TextOf(detail + "Name"));
+            game.Wait(0.5f);
+            game.Click(detail + "btnGrid/BuyMore/BuyMore");
+            string ball = "Canvas/UI_Combine/UI/ScrollView/Viewport/Content/100008";
+            Assert.NotNull(game.WaitFor(ball, 20f));
+            game.Wait(1f);
+            game.Click(ball);
+            Assert.Equal("Squeaky ball", game.TextOf(tips + "name"));
+            Assert.Equal("已拥有：0", game.TextOf(ball + "/notEmpty/word"));
+            game.Click(tips + "DownBtn/DownBtn");
+            game.Wait(1f);
+            Assert.Equal("已拥有：1", game.TextOf(ball + "/notEmpty/word"));
+            game.Close("Canvas/UI_Combine/UI/CloseBtn/CloseBtn", "Canvas/UI_Combine/UI");
             game.Wait(1f);
             game.Click("Canvas/UI_Room/UI/Back");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
@@ -220,8 +242,8 @@ namespace Game.Tests
             Assert.Null(game.Find("Canvas/UP/UI_LevUp"));
 
             Assert.NotNull(game.WaitFor("Canvas/UI_DoRaise/UI/CloseBtn", 15f));
-            game.Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
-            game.Close("Canvas/UI_RaisePet/UI/ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close("Canvas/UI_DoRaise/UI/CloseBtn/CloseBtn", "Canvas/UI_DoRaise/UI");
+            game.Close("Canvas/UI_RaisePet/UI/ExitRaise/ExitRaise", "Canvas/UI_RaisePet/UI");
             ChangePet(300001);
         }
 
@@ -237,9 +259,9 @@ namespace Game.Tests
             string locked = "Canvas/UI_PetInfo/UI/Info/InfoPanel/Locked/";
             Assert.Equal(ConvertDataMgr.GetTextByID("288"), game.TextOf(locked + "title"));
             Assert.Equal(ConvertDataMgr.GetTextByID("289", "1"), game.TextOf(locked + "title1"));
-            Assert.Equal("600", game.TextOf(locked + "diamondBtn/Num"));
+            Assert.Equal("600", game.TextOf(locked + "diamondBtn/diamondBtn/Num"));
             int diamonds = GameProxy.m_PlayerInfo.playervo.diamond;
-            game.Click(locked + "diamondBtn");
+            game.Click(locked + "diamondBtn/diamondBtn");
 
             // Bought: the new pet is named, the pet info closes and the get-pet screen brings the pet home with its line.
             Assert.NotNull(game.WaitFor("Canvas/UP/UI_SetName/UI/OkBtn", 10f));
@@ -282,8 +304,8 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
         }
 
-        // The raise screen's food, from home's bottom menu: the first food's item.
-        string OpenFood()
+        // A tab of the raise screen (its food by default), from home's bottom menu: the tab's first item.
+        string OpenFood(string tab = "Food")
         {
             game.Wait(1.1f);
             if (game.Find("Canvas/UI_Home/BC/Raise") == null)
@@ -294,7 +316,7 @@ namespace Game.Tests
             game.Click("Canvas/UI_Home/BC/Raise");
             Assert.NotNull(game.WaitFor("Canvas/UI_RaisePet/UI/Ctr/Food/Food", 10f));
             game.Wait(1f);
-            game.Click("Canvas/UI_RaisePet/UI/Ctr/Food/Food");
+            game.Click("Canvas/UI_RaisePet/UI/Ctr/" + tab + "/" + tab);
             string food = "Canvas/UI_DoRaise/UI/Bottom/Scroll/Viewport/Content/Food0/Item";
             Assert.NotNull(game.WaitFor(food + "/Img/Icon", 10f));
             game.Wait(2f);
@@ -336,8 +358,8 @@ namespace Game.Tests
             Assert.Equal("60%", game.TextOf("Canvas/UI_DoRaise/UI/TR/Attr/Food/Num"));
             Assert.Null(game.Find("Canvas/UI_PetAddExp/exp"));
 
-            game.Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
-            game.Close("Canvas/UI_RaisePet/UI/ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close("Canvas/UI_DoRaise/UI/CloseBtn/CloseBtn", "Canvas/UI_DoRaise/UI");
+            game.Close("Canvas/UI_RaisePet/UI/ExitRaise/ExitRaise", "Canvas/UI_RaisePet/UI");
             ChangePet(300001);
         }
 

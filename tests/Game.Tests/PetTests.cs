@@ -5,6 +5,7 @@ using net.ib.dt.db.vo;
 using proto;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -59,7 +60,7 @@ namespace Game.Tests
             Assert.Equal("Bobo", game.TextOf("Canvas/UI_YardCloth/MC/Common/NameSex/Name"));
             PointerInput.Click(photos.GetChild(0).gameObject);
             game.Wait(1f);
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
@@ -69,14 +70,14 @@ namespace Game.Tests
             string grid = "Canvas/UI_Train/MC/Mid/UI_PropertyInfo/grid";
             Assert.Equal(new[] { "Domineering", "Cool", "Clever", "Naughty", "Cute", "Gentle" }, game.Texts(grid, "tagName"));
             Assert.Equal(new[] { "Lv.2", "Lv.3", "Lv.4", "Lv.2", "Lv.3", "Lv.4" }, game.Texts(grid, "Text"));
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
         public void J108_TrainingPotionsListTheHeldPotionsAndUsingOneSpendsIt()
         {
             OpenPetInfo("Train", "Canvas/UI_Train/MC/Mid/potionBtn");
-            game.Click("Canvas/UI_Train/MC/Mid/potionBtn");
+            game.Click("Canvas/UI_Train/MC/Mid/potionBtn/potionBtn");
             string grid = "Canvas/DOWN/UI_TrainingPotion/UI/bg/CenterScroll/Grid";
             Assert.NotNull(game.WaitFor(grid + "/type_item/useBtn", 10f));
             List<string> before = game.Texts(grid, "num");
@@ -86,7 +87,7 @@ namespace Game.Tests
             game.Wait(1f);
             Assert.Equal((int.Parse(before[0]) - 1).ToString(), game.Texts(grid, "num")[0]);
             game.Close("Canvas/DOWN/UI_TrainingPotion/UI/bg/Return", "Canvas/DOWN/UI_TrainingPotion");
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
@@ -98,14 +99,14 @@ namespace Game.Tests
             Assert.Contains("Party hat", names);
             Assert.Contains("Party vest", names);
             Assert.True(names.Count > 1);
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
         public void J109_UpgradeClothRaisesTheSlotLevel()
         {
             OpenPetInfo("FittingRoom", "Canvas/UI_YardCloth/MC/FittingRoom/UpgradeCloth");
-            game.Click("Canvas/UI_YardCloth/MC/FittingRoom/UpgradeCloth");
+            game.Click("Canvas/UI_YardCloth/MC/FittingRoom/UpgradeCloth/UpgradeCloth");
             string head = "Canvas/DOWN/UI_UpgradeCloth/UI/Head/";
             Assert.NotNull(game.WaitFor(head + "Btn", 10f));
             string before = game.TextOf(head + "Name");
@@ -113,12 +114,12 @@ namespace Game.Tests
             ReformVO level = DataBase.GetData<ReformVO>(before.Substring(8));
             int gold = GameProxy.m_PlayerInfo.playervo.gold;
 
-            game.Click(head + "Btn");
+            game.Click(head + "Btn/Btn");
             game.Wait(1f);
             Assert.Equal("Head Lv." + (int.Parse(before.Substring(8)) + 1), game.TextOf(head + "Name"));
             Assert.Equal(gold - level.upPuy2, GameProxy.m_PlayerInfo.playervo.gold); // the level's price in Reform.json
-            game.Close("Canvas/DOWN/UI_UpgradeCloth/UI/CloseBtn", "Canvas/DOWN/UI_UpgradeCloth");
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close("Canvas/DOWN/UI_UpgradeCloth/UI/CloseBtn/CloseBtn", "Canvas/DOWN/UI_UpgradeCloth");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
@@ -130,15 +131,21 @@ namespace Game.Tests
             string grid = "Canvas/DOWN/UI_PetTitle/UI/bg/CenterScroll/Viewport/Grid";
             Assert.NotNull(game.WaitFor(grid + "/1", 10f));
             Assert.Equal(new[] { "Rising star", "Crowd pleaser" }, game.Texts(grid, "name").GetRange(0, 2));
+            // each row draws its tags, the costs still to gather and its button: the title in use, the next one to unlock for diamonds
+            Assert.Equal(new[] { "Cute+8", "Gentle+8" }, new[] { game.TextOf(grid + "/1/tagAdd/0"), game.TextOf(grid + "/1/tagAdd/1") });
+            Assert.Equal(new[] { "0/20", "0/10" }, game.Texts(grid + "/1/conditionGrid", "Text"));
+            Assert.Equal("50", game.TextOf(grid + "/1/btn_notGet/btn_notGet/Num"));
+            Assert.NotNull(game.Find(grid + "/0/btn_got/btn_got"));
+            Assert.Null(game.Find(grid + "/0/btn_notGet/btn_notGet"));
             game.Close("Canvas/DOWN/UI_PetTitle/UI/bg/Return", "Canvas/DOWN/UI_PetTitle");
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
         public void J099_J068_TalentsListTheBagAndDrawingOneOpensAnEgg()
         {
             OpenPetInfo(null, "Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn");
-            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn");
+            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn/TalentBtn");
             string talent = "Canvas/DOWN/UI_Talent/UI/";
             Assert.NotNull(game.WaitFor(talent + "egg/Btn", 10f));
             game.Wait(1f);
@@ -147,7 +154,7 @@ namespace Game.Tests
 
             // fewer pieces than the egg's price (shop 90002): it asks for its vouchers instead
             int voucher = GameProxy.m_PlayerInfo.playervo.voucher;
-            game.Click(talent + "egg/Btn");
+            game.Click(talent + "egg/Btn/Btn");
             game.Click("MessageBoxCanvas_2d/OkBtn");
             Assert.NotNull(game.WaitFor("Canvas/UI_OpenEgg/UI/Content/CloseBtn/CloseBtn", 10f));
             game.Wait(1f);
@@ -164,8 +171,8 @@ namespace Game.Tests
             game.Click("Canvas/UI_OpenEgg/Mask");
             for (int i = 0; i < 20 && game.Find("Canvas/UI_OpenEgg/UI") != null; i++) game.Wait(0.2f);
             Assert.Null(game.Find("Canvas/UI_OpenEgg/UI"));
-            game.Close(talent + "CloseBtn", "Canvas/DOWN/UI_Talent");
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(talent + "CloseBtn/CloseBtn", "Canvas/DOWN/UI_Talent");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         GameObject OpenRaise()
@@ -182,7 +189,7 @@ namespace Game.Tests
             Assert.Equal("70%", game.TextOf(Raise + "Ctr/Water/Water/Num"));
             Assert.Equal("90%", game.TextOf(Raise + "Ctr/Mood/Mood/Num"));
             Assert.Equal("60%", game.TextOf(Raise + "Ctr/Clean/Clean/Num"));
-            game.Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close(Raise + "ExitRaise/ExitRaise", "Canvas/UI_RaisePet/UI");
         }
 
         [Fact]
@@ -199,8 +206,19 @@ namespace Game.Tests
             game.Click(content + "/Food0/Item");
             Assert.Equal("+10", game.TextOf(content + "/Food0/Item/Tip/val"));
             game.Wait(1f);
-            game.Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
-            game.Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close("Canvas/UI_DoRaise/UI/CloseBtn/CloseBtn", "Canvas/UI_DoRaise/UI");
+
+            // the clean screen is the cleanliness one: the soap held comes first and gives its cleanliness
+            game.Click(Raise + "Ctr/Clean/Clean");
+            Assert.NotNull(game.WaitFor(content + "/Food0/Item", 10f));
+            Assert.Equal("Cleanliness", game.TextOf("Canvas/UI_DoRaise/UI/TR/Attr/Food/Text"));
+            Assert.Equal("60%", game.TextOf("Canvas/UI_DoRaise/UI/TR/Attr/Food/Num"));
+            Assert.Equal("2", game.TextOf(content + "/Food0/Item/HaveNum"));
+            game.Click(content + "/Food0/Item");
+            Assert.Equal("+10", game.TextOf(content + "/Food0/Item/Tip/val"));
+            game.Wait(1f);
+            game.Close("Canvas/UI_DoRaise/UI/CloseBtn/CloseBtn", "Canvas/UI_DoRaise/UI");
+            game.Close(Raise + "ExitRaise/ExitRaise", "Canvas/UI_RaisePet/UI");
         }
 
         [Fact]
@@ -215,10 +233,10 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple", 10f));
             game.Wait(1f);
             game.Server.GiveVipCard("alice", VIP_CARD_TYPE.VIP_WEEK_CARD, 7 * 86400);
-            game.Click("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple");
+            game.Click("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple/BtnPurple");
             game.Wait(2f);
             Assert.True(GameProxy.m_PlayerInfo.IsVip(VIP_CARD_TYPE.VIP_WEEK_CARD));
-            game.Close("Canvas/UI_Vip/UI/Title/TL/Exit", "Canvas/UI_Vip/UI");
+            game.Close("Canvas/UI_Vip/UI/Title/TL/Exit/Exit", "Canvas/UI_Vip/UI");
             game.Click(Raise + "AutoFeedSet");
             Assert.NotNull(game.WaitFor("Canvas/UI_AutoFeed/UI/OkBtn", 10f));
             game.Wait(1f);
@@ -226,10 +244,10 @@ namespace Game.Tests
             // the five foods of the stand-in's bag, and any a test before gained (a sign-in reward, a purchase)
             Assert.True(game.Texts("Canvas/UI_AutoFeed/UI/ItemGrid", "Num").FindAll(t => int.Parse(t) > 0).Count >= 5);
 
-            game.Click("Canvas/UI_AutoFeed/UI/OkBtn");
+            game.Click("Canvas/UI_AutoFeed/UI/OkBtn/OkBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_AutoFeed/UI"));
-            game.Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close(Raise + "ExitRaise/ExitRaise", "Canvas/UI_RaisePet/UI");
         }
 
         [Fact]
@@ -240,8 +258,8 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor("Canvas/UI_TrainPet/UI/Task/curTask/tex", 10f));
             game.Wait(1f);
             Assert.Equal("Domineering", game.TextOf("Canvas/UI_TrainPet/UI/Task/curTask/tex"));
-            game.Close("Canvas/UI_TrainPet/UI/CloseBtn", "Canvas/UI_TrainPet/UI");
-            game.Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close("Canvas/UI_TrainPet/UI/CloseBtn/CloseBtn", "Canvas/UI_TrainPet/UI");
+            game.Close(Raise + "ExitRaise/ExitRaise", "Canvas/UI_RaisePet/UI");
         }
 
         [Fact]
@@ -253,7 +271,17 @@ namespace Game.Tests
             Assert.Equal(new[] { "Lily", "Tom", "Coco" }, game.Texts(rank + "center1/bg/bg1/Scroll/Viewport/Grid", "name"));
             Assert.Equal("1200", game.TextOf(rank + "center1/bg/bg1/self/type2_item/scorebg/Text"));
 
-            game.Click(rank + "Bottom/start/btn");
+            // Friends and All are one toggle group: one on at a time, each listing its own ranking
+            string tabs = rank + "center1/bg/toggle/";
+            game.Click(tabs + "friendRank");
+            Assert.True(game.Get(tabs + "friendRank").GetComponent<Toggle>().isOn);
+            Assert.False(game.Get(tabs + "allRank").GetComponent<Toggle>().isOn);
+            Assert.Equal(new[] { GameProxy.m_PlayerInfo.playervo.nickname }, game.Texts(rank + "center1/bg/bg1/Scroll/Viewport/Grid", "name"));
+            game.Click(tabs + "allRank");
+            Assert.False(game.Get(tabs + "friendRank").GetComponent<Toggle>().isOn);
+            Assert.Equal(new[] { "Lily", "Tom", "Coco" }, game.Texts(rank + "center1/bg/bg1/Scroll/Viewport/Grid", "name"));
+
+            game.Click(rank + "Bottom/start/btn/btn");
             Assert.NotNull(game.WaitFor("Canvas/UI_Trainer/UI/center/GoBtn", 10f));
             Assert.Equal("2 star Apprentice trainer", game.TextOf("Canvas/UI_Trainer/UI/center/Content/Name/Name"));
             // the player's own values against the stage's conditions
@@ -261,8 +289,8 @@ namespace Game.Tests
             List<string> rows = game.Texts("Canvas/UI_Trainer/UI/center/Target/Grid", "num");
             Assert.Equal(new[] { "Player level " + me.lev + " / 10", "Pet level " + me.pet.lev + " / 2", "Trainer power " + me.trainer_power + " / 1" }, new[] { rows[0], rows[1], rows[3] });
             Assert.Equal("Cards owned 10 / 0", rows[2]);
-            game.Close("Canvas/UI_Trainer/UI/BG/CloseBtn", "Canvas/UI_Trainer/UI");
-            game.Close(rank + "top/Return", "Canvas/UI_TrainerRank/UI");
+            game.Close("Canvas/UI_Trainer/UI/BG/CloseBtn/CloseBtn", "Canvas/UI_Trainer/UI");
+            game.Close(rank + "top/Return/Return", "Canvas/UI_TrainerRank/UI");
         }
         [Fact]
         public void FeedAttributesAndTrainTagsAreTheIdsOfTheirConfigRows()
@@ -286,12 +314,12 @@ namespace Game.Tests
             PointerInput.Click(game.Get("Canvas/UI_PetInfo/UI/Info/ScrollView/Viewport/Content").transform.GetChild(1).gameObject);
             game.Wait(1f);
             Assert.Equal("Bobo", game.TextOf("Canvas/UI_YardCloth/MC/Common/NameSex/Name"));
-            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn");
+            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn/TalentBtn");
             game.Wait(2f);
             Assert.Null(game.Find("Canvas/DOWN/UI_Talent"));
             PointerInput.Click(game.Get("Canvas/UI_PetInfo/UI/Info/ScrollView/Viewport/Content").transform.GetChild(0).gameObject);
             game.Wait(1f);
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
     }
 }

@@ -52,7 +52,7 @@ namespace Game.Tests
         {
             UI_CommonSocialProxy social = (UI_CommonSocialProxy)Facade.instance.GetProxy(UI_CommonSocialCommand.NAME);
             int gold = GameProxy.m_PlayerInfo.playervo.gold;
-            game.Click(Walk + "Test/Start");
+            game.Click(Walk + "Test/Start/Start");
             Assert.True(WalkPetProxy.WalkPetRuning);
             WaitReal(4500);
             Assert.NotNull(game.Find("WalkPetScene/Meet0/WalkPet_Pet2"));
