@@ -43,19 +43,9 @@ namespace Game.Tests
             if (server != null)
             {
                 if (AtHome()) return;
-                // The quit stops all timers, the one that lets the next scene load after a scene load too.
-                for (int i = 0; i < 50 && !melbeVo.BundleKit.canloadNextScene; i++) Wait(0.1f);
+                WaitForSceneLoads();
                 GameApp.ApplicationQuit();
-                WaitFor("PresetCanvas/UI_Panel_Account/canClick", 20f);
-                if (Find("PresetCanvas/UI_Panel_Account/username") == null)
-                {
-                    Click("PresetCanvas/UI_Panel_Account/canClick");
-                }
-                Type("PresetCanvas/UI_Panel_Account/username", "alice");
-                Type("PresetCanvas/UI_Panel_Account/password", "secret");
-                Click("PresetCanvas/UI_Panel_Account/Button_Enter");
-                WaitFor("Canvas/UI_Home", 20f);
-                Wait(1f);
+                SignIn("alice");
                 return;
             }
             data = Directory.CreateTempSubdirectory("gametests-");
@@ -80,6 +70,30 @@ namespace Game.Tests
             WaitFor("Canvas/MID/UI_Currency/PlayerIcon/Name", 5f);
             HomeName = TextOf("Canvas/MID/UI_Currency/PlayerIcon/Name");
             HomeGold = TextOf("Canvas/MID/UI_Currency/gold/Text");
+        }
+
+        /// <summary>
+        /// Waits out the four seconds after a scene load that hold the next load back: going back to the start
+        /// screen (a quit, a switch of account) stops all timers, the one that lets it go too.
+        /// </summary>
+        public void WaitForSceneLoads()
+        {
+            for (int i = 0; i < 50 && !melbeVo.BundleKit.canloadNextScene; i++) Wait(0.1f);
+        }
+
+        /// <summary>From the start screen, signs in to the account as a user does (the server stand-in keeps each account's own data) and waits for its home screen.</summary>
+        public void SignIn(string account)
+        {
+            WaitFor("PresetCanvas/UI_Panel_Account/canClick", 20f);
+            if (Find("PresetCanvas/UI_Panel_Account/username") == null)
+            {
+                Click("PresetCanvas/UI_Panel_Account/canClick");
+            }
+            Type("PresetCanvas/UI_Panel_Account/username", account);
+            Type("PresetCanvas/UI_Panel_Account/password", "secret");
+            Click("PresetCanvas/UI_Panel_Account/Button_Enter");
+            WaitFor("Canvas/UI_Home", 20f);
+            Wait(1f);
         }
 
         /// <summary>The home scene with its screen up and no window open over it.</summary>

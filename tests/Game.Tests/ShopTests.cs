@@ -119,6 +119,71 @@ namespace Game.Tests
             Close(Shop + "Title/TL/Exit/Exit", "Canvas/UI_Shop");
         }
 
+        /// <summary>The settings' switch-account button, then a sign-in to account on the start screen.</summary>
+        void SwitchAccount(string account)
+        {
+            game.Click("Canvas/MID/UI_Currency/PlayerIcon/Headbg");
+            Assert.NotNull(game.WaitFor("Canvas/UP/UI_PlayerInfo/UI/Main/Setting", 3f));
+            game.Click("Canvas/UP/UI_PlayerInfo/UI/Main/Setting");
+            Assert.NotNull(game.WaitFor("Canvas/UP/UI_Setting/UI/LogoutBtn", 3f));
+            game.WaitForSceneLoads();
+            game.Click("Canvas/UP/UI_Setting/UI/LogoutBtn");
+            game.SignIn(account);
+        }
+
+        [Fact]
+        public void J090_J091_AnotherAccountBuysBoxesTillItsDiamondsRunShortThenTheBoxAndTheClothEggAreRefused()
+        {
+            int aliceDiamond = Me.diamond;
+            SwitchAccount("bob");
+            // bob has his own copy of the stand-in's data: 2000 diamonds, twenty boxes at 100
+            Assert.NotNull(game.WaitFor(SignIn + "Return", 5f));
+            Close(SignIn + "Return", "Canvas/UI_SignIn");
+            Assert.Equal(2000, Me.diamond);
+            Menu("MR", "Shop", Shop + "Title/TL/Exit/Exit");
+            game.Click(Shop + "newFeedShop/boxShop/Grid/UI_ShopItem/bg/buyBtn");
+            string box = "Canvas/DOWN/UI_ShopBoxDetial/UI/bg/";
+            for (int i = 0; i < 20; i++)
+            {
+                Assert.NotNull(game.WaitFor(box + "buyBtn", 5f));
+                game.Click(box + "buyBtn");
+                Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_ShopReward/UI/AboutBox/bgBtn", 5f));
+                game.Wait(4f);
+                game.Click("Canvas/DOWN/UI_ShopReward/UI/AboutBox/bgBtn");
+                game.Wait(2f);
+            }
+            Assert.Equal(0, Me.diamond);
+
+            // the 21st is refused: nothing taken, no box, the client's "not enough diamonds" offering the recharge
+            Assert.NotNull(game.WaitFor(box + "buyBtn", 5f));
+            game.Click(box + "buyBtn");
+            game.Wait(2f);
+            Assert.Equal(ConvertDataMgr.GetTextByID("351"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            Assert.Null(game.Find("Canvas/DOWN/UI_ShopReward/UI"));
+            game.Click("MessageBoxCanvas_2d/CancelBtn");
+            Assert.Equal(0, Me.diamond);
+
+            // the cloth egg (100 diamonds) the same; the egg stays, ready for another tap
+            game.Click(Shop + "Title/toggleBtn/ClothBtn/Btn");
+            Assert.NotNull(game.WaitFor(Shop + "clothShop/aboutCloth/right/egg/Buy", 5f));
+            game.Click(Shop + "clothShop/aboutCloth/right/egg/Buy");
+            Assert.NotNull(game.WaitFor("Canvas/UI_OpenEgg/UI/Content/tip1", 10f));
+            game.Wait(1f);
+            game.Click("Canvas/UI_OpenEgg/Mask");
+            game.Wait(2f);
+            Assert.Equal(ConvertDataMgr.GetTextByID("351"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            game.Click("MessageBoxCanvas_2d/CancelBtn");
+            Assert.NotNull(game.Find("Canvas/UI_OpenEgg/UI/Content/tip1"));
+            Assert.Equal(0, Me.diamond);
+            Close("Canvas/UI_OpenEgg/UI/Content/CloseBtn/CloseBtn", "Canvas/UI_OpenEgg/UI");
+            Close(Shop + "Title/TL/Exit/Exit", "Canvas/UI_Shop");
+
+            // back to alice, whose diamonds the stand-in kept
+            game.Wait(2f);
+            SwitchAccount("alice");
+            Assert.Equal(aliceDiamond, Me.diamond);
+        }
+
         [Fact]
         public void J133_TheStaminaBuyBoxSpendsDiamondsForStamina()
         {

@@ -48,6 +48,8 @@ public class LoginSceneProxy : ProxyBasic
     {
         Player player = (Player)args[0];
         _player = player;
+        // signed in: the next sign-in (after a switch of account or a return to the start screen) opens its own socket
+        locked = false;
         
         if (GameConfig.s_cur_platform != PLAT_FORM.baidu && GameConfig.s_cur_platform != PLAT_FORM.p4399) {
             TDGAAccount myAccount = TDGAAccount.SetAccount(player.id.ToString());
