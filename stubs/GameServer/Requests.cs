@@ -89,7 +89,7 @@ namespace GameServer
                 }
                 case CMD_PLAYER.GET_SP_OUTPUT_REQ:
                     // the mailbox's stamina, once until it has some again
-                    if ((bool)s["@new_sp"]) GiveAll(s, s["GET_SP_OUTPUT_RSP"]["reward_list"]);
+                    rsp["reward_list"] = (bool)s["@new_sp"] ? GiveAll(s, s["GET_SP_OUTPUT_RSP"]["reward_list"]) : new JsonArray();
                     s["@new_sp"] = false;
                     break;
                 case CMD_PLAYER.SPOT_QUERY_AND_MARK_REQ:
@@ -145,13 +145,17 @@ namespace GameServer
                     break;
                 }
                 case CMD_PLAYER._CMD_TRAIN_QUERY_REQ:
-                    // a training takes one of the biscuits the train screen asks for before it starts
-                    if (Num(player["cookie"]) < 1) throw new Refusal { code = RET_PLAYER.ERR_MATERIAL_INVALID };
-                    player["cookie"] = Num(player["cookie"]) - 1;
-                    break;
                 case CMD_PLAYER._CMD_TRAIN_DONE_REQ:
+                {
+                    // a training takes the biscuits the train screen asks for before it starts (Param.json 311), with its
+                    // done, whose answer tells the client the player's changes (the query's carries none)
+                    long biscuits = Num(Find(Table("Param"), 311)["functionValue"]);
+                    if (Num(player["cookie"]) < biscuits) throw new Refusal { code = RET_PLAYER.ERR_MATERIAL_INVALID };
+                    if (cmd == CMD_PLAYER._CMD_TRAIN_QUERY_REQ) break;
+                    player["cookie"] = Num(player["cookie"]) - biscuits;
                     GiveAll(s, s["TrainDoneRsp"]["reward_list"]);
                     break;
+                }
                 case CMD_PLAYER.FEED_USE_REQ:
                 {
                     // the food's row of Feed.json: its attribute (relationId) rises by value1 (to 100 at most), the pet's

@@ -136,10 +136,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J104_ATrainingRoundEndsWithThePopularityAndRewardFromTheServer()
+        public void J104_ATrainingRoundTakesItsRoomsStaminaAndEndsWithThePopularityAndRewardFromTheServer()
         {
+            int sp = GameProxy.m_PlayerInfo.playervo.sp;
             game.Click(Map + "CloseBtn");
             game.Click("Canvas/UI_CommonSocial/Center/TrainDance");
+            // the round the training starts takes the stamina of its room (DanceDrill.json), which the client checks first
+            for (int i = 0; i < 50 && GameProxy.m_PlayerInfo.playervo.sp == sp; i++) game.Wait(0.1f);
+            UI_TrainDanceProxy dance = (UI_TrainDanceProxy)Facade.instance.GetProxy(UI_TrainDanceCommand.NAME);
+            Assert.Equal(sp - dance.danceRoomData.danceDrillvo.actionforce, GameProxy.m_PlayerInfo.playervo.sp);
             UI_CommonSocialProxy social = (UI_CommonSocialProxy)Facade.instance.GetProxy(UI_CommonSocialCommand.NAME);
             for (int i = 0; i < 60 && game.TextOf(Train + "top/room/value/purpleValue") != "60/100"; i++) game.Wait(1f);
             Assert.Equal("60/100", game.TextOf(Train + "top/room/value/purpleValue"));

@@ -73,9 +73,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J108_TrainingPotionsListTheHeldPotionsAndUsingOneSpendsIt()
+        public void J108_TrainingPotionsListTheHeldPotionsAndUsingOneSpendsItForEachTrainedAttributesExperience()
         {
             OpenPetInfo("Train", "Canvas/UI_Train/MC/Mid/potionBtn");
+            string attrs = "Canvas/UI_Train/MC/Mid/UI_PropertyInfo/grid";
+            List<string> exps = game.Texts(attrs, "Image/Text (2)");
             game.Click("Canvas/UI_Train/MC/Mid/potionBtn");
             string grid = "Canvas/DOWN/UI_TrainingPotion/UI/bg/CenterScroll/Grid";
             Assert.NotNull(game.WaitFor(grid + "/type_item/useBtn", 10f));
@@ -86,6 +88,9 @@ namespace Game.Tests
             game.Wait(1f);
             Assert.Equal((int.Parse(before[0]) - 1).ToString(), game.Texts(grid, "num")[0]);
             game.Close("Canvas/DOWN/UI_TrainingPotion/UI/bg/Return", "Canvas/DOWN/UI_TrainingPotion");
+            // each trained attribute of the pet has the potion's output (TrainFeed.json, "+10") more experience
+            int output = DataBase.GetData<TrainFeedVO>("1").output;
+            Assert.Equal(exps.ConvertAll(e => int.Parse(e.Split('/')[0]) + output + "/" + e.Split('/')[1]), game.Texts(attrs, "Image/Text (2)"));
             game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
         }
 
