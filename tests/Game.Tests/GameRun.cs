@@ -81,8 +81,11 @@ namespace Game.Tests
             for (int i = 0; i < 50 && !melbeVo.BundleKit.canloadNextScene; i++) Wait(0.1f);
         }
 
-        /// <summary>From the start screen, signs in to the account as a user does (the server stand-in keeps each account's own data) and waits for its home screen.</summary>
-        public void SignIn(string account)
+        /// <summary>
+        /// From the start screen, signs in to the account as a user does (the server stand-in keeps each account's own
+        /// data) and waits for what comes: its home screen, or for a new account the set-name screen.
+        /// </summary>
+        public void SignIn(string account, string comes = "Canvas/UI_Home")
         {
             WaitFor("PresetCanvas/UI_Panel_Account/canClick", 20f);
             if (Find("PresetCanvas/UI_Panel_Account/username") == null)
@@ -92,8 +95,20 @@ namespace Game.Tests
             Type("PresetCanvas/UI_Panel_Account/username", account);
             Type("PresetCanvas/UI_Panel_Account/password", "secret");
             Click("PresetCanvas/UI_Panel_Account/Button_Enter");
-            WaitFor("Canvas/UI_Home", 20f);
+            WaitFor(comes, 20f);
             Wait(1f);
+        }
+
+        /// <summary>From home, the settings' switch-account button (from the player info), then a sign-in to account.</summary>
+        public void SwitchAccount(string account, string comes = "Canvas/UI_Home")
+        {
+            Click("Canvas/MID/UI_Currency/PlayerIcon/Headbg");
+            Assert.NotNull(WaitFor("Canvas/UP/UI_PlayerInfo/UI/Main/Setting", 3f));
+            Click("Canvas/UP/UI_PlayerInfo/UI/Main/Setting");
+            Assert.NotNull(WaitFor("Canvas/UP/UI_Setting/UI/LogoutBtn", 3f));
+            WaitForSceneLoads();
+            Click("Canvas/UP/UI_Setting/UI/LogoutBtn");
+            SignIn(account, comes);
         }
 
         /// <summary>The home scene with its screen up and no window open over it.</summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using CoreGameLib;
 using melbeVo;
 using net.ib.dt.db.vo;
@@ -250,7 +251,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J107_J106_TrainerRankingListsTheServersRankingAndStartShowsTheNextStage()
+        public void J107_J106_TrainerRankingListsTheServersRankingAndStartShowsTheNextStagesConditionsMetOrNot()
         {
             string rank = "Canvas/UI_TrainerRank/UI/";
             Assert.NotNull(Home(null, "Canvas/UI_Home/MR/MRList/Trainer/Trainer", rank + "Bottom/start/btn"));
@@ -266,8 +267,38 @@ namespace Game.Tests
             List<string> rows = game.Texts("Canvas/UI_Trainer/UI/center/Target/Grid", "num");
             Assert.Equal(new[] { "Player level " + me.lev + " / 10", "Pet level " + me.pet.lev + " / 2", "Trainer power " + me.trainer_power + " / 1" }, new[] { rows[0], rows[1], rows[3] });
             Assert.Equal("Cards owned 10 / 0", rows[2]);
+            Assert.Null(game.Find("Canvas/UI_Trainer/UI/center/GoBtn1"));
             game.Close("Canvas/UI_Trainer/UI/BG/CloseBtn", "Canvas/UI_Trainer/UI");
             game.Close(rank + "top/Return", "Canvas/UI_TrainerRank/UI");
+
+            // A new account (named, then its pet chosen in the story) has a level 1 pet: below the stage's, so that
+            // condition is not met, and the button sends the player off to raise it instead of starting the challenge.
+            game.SwitchAccount("newtrainee", "Canvas/UP/UI_SetName/UI/OkBtn");
+            game.Type("Canvas/UP/UI_SetName/UI/InputField", "Tess");
+            game.Click("Canvas/UP/UI_SetName/UI/OkBtn");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Story2/Over", 20f));
+            game.Click("Canvas/UI_Story2/Over");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Story2/Select/Pets/PetPrefab", 10f));
+            game.Wait(1f);
+            game.Click("Canvas/UI_Story2/Select/Pets/PetPrefab");
+            game.Click("Canvas/UI_Story2/SetName/OK");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 40f));
+            for (int i = 0; i < 100 && game.Find("Canvas/UP/UI_GetPet") == null; i++) game.Wait(0.2f);
+            for (int i = 0; i < 100 && game.Find("Canvas/UP/UI_GetPet") != null; i++) game.Wait(0.2f);
+            Assert.NotNull(Home("Canvas/UI_Home/MR", "Canvas/UI_Home/MR/MRList/Trainer/Trainer", rank + "Bottom/start/btn"));
+            game.Wait(1f);
+            game.Click(rank + "Bottom/start/btn");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Trainer/UI/center/GoBtn1", 10f));
+            Assert.Equal("Pet level 1 / 2", game.Texts("Canvas/UI_Trainer/UI/center/Target/Grid", "num")[1]);
+            Assert.Equal(new[] { true, false, true, true }, game.Get("Canvas/UI_Trainer/UI/center/Target/Grid").transform.Cast<Transform>().Select(r => r.Find("ok").gameObject.activeSelf));
+            Assert.Equal(ConvertDataMgr.GetTextByID("2090"), game.TextOf("Canvas/UI_Trainer/UI/center/GoBtn1/Text"));
+            Assert.Null(game.Find("Canvas/UI_Trainer/UI/center/GoBtn"));
+            game.Click("Canvas/UI_Trainer/UI/center/GoBtn1");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_Trainer/UI"));
+            Assert.Null(game.Find("Canvas/UI_TrainerRank/UI"));
+            game.Wait(3f);
+            game.SwitchAccount("alice");
         }
         [Fact]
         public void FeedAttributesAndTrainTagsAreTheIdsOfTheirConfigRows()

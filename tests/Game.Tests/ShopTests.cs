@@ -119,23 +119,11 @@ namespace Game.Tests
             Close(Shop + "Title/TL/Exit/Exit", "Canvas/UI_Shop");
         }
 
-        /// <summary>The settings' switch-account button, then a sign-in to account on the start screen.</summary>
-        void SwitchAccount(string account)
-        {
-            game.Click("Canvas/MID/UI_Currency/PlayerIcon/Headbg");
-            Assert.NotNull(game.WaitFor("Canvas/UP/UI_PlayerInfo/UI/Main/Setting", 3f));
-            game.Click("Canvas/UP/UI_PlayerInfo/UI/Main/Setting");
-            Assert.NotNull(game.WaitFor("Canvas/UP/UI_Setting/UI/LogoutBtn", 3f));
-            game.WaitForSceneLoads();
-            game.Click("Canvas/UP/UI_Setting/UI/LogoutBtn");
-            game.SignIn(account);
-        }
-
         [Fact]
         public void J090_J091_AnotherAccountBuysBoxesTillItsDiamondsRunShortThenTheBoxAndTheClothEggAreRefused()
         {
             int aliceDiamond = Me.diamond;
-            SwitchAccount("bob");
+            game.SwitchAccount("bob");
             // bob has his own copy of the stand-in's data: 2000 diamonds, twenty boxes at 100
             Assert.NotNull(game.WaitFor(SignIn + "Return", 5f));
             Close(SignIn + "Return", "Canvas/UI_SignIn");
@@ -180,7 +168,7 @@ namespace Game.Tests
 
             // back to alice, whose diamonds the stand-in kept
             game.Wait(2f);
-            SwitchAccount("alice");
+            game.SwitchAccount("alice");
             Assert.Equal(aliceDiamond, Me.diamond);
         }
 
