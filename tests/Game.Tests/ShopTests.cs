@@ -142,14 +142,19 @@ namespace Game.Tests
             }
             Assert.Equal(0, Me.diamond);
 
-            // the 21st is refused: nothing taken, no box, the client's "not enough diamonds" offering the recharge
+            // a buy the diamonds don't cover is refused: nothing taken, the client's "not enough diamonds" offering the recharge
+            void Refused(string buy)
+            {
+                game.Click(buy);
+                game.Wait(2f);
+                Assert.Equal(ConvertDataMgr.GetTextByID("351"), game.TextOf("MessageBoxCanvas_2d/Content"));
+                game.Click("MessageBoxCanvas_2d/CancelBtn");
+                Assert.Equal(0, Me.diamond);
+            }
+            // the 21st box: no box comes
             Assert.NotNull(game.WaitFor(box + "buyBtn", 5f));
-            game.Click(box + "buyBtn");
-            game.Wait(2f);
-            Assert.Equal(ConvertDataMgr.GetTextByID("351"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            Refused(box + "buyBtn");
             Assert.Null(game.Find("Canvas/DOWN/UI_ShopReward/UI"));
-            game.Click("MessageBoxCanvas_2d/CancelBtn");
-            Assert.Equal(0, Me.diamond);
 
             // the cloth egg (100 diamonds) the same; the egg stays, ready for another tap
             game.Click(Shop + "Title/toggleBtn/ClothBtn/Btn");
@@ -157,12 +162,8 @@ namespace Game.Tests
             game.Click(Shop + "clothShop/aboutCloth/right/egg/Buy");
             Assert.NotNull(game.WaitFor("Canvas/UI_OpenEgg/UI/Content/tip1", 10f));
             game.Wait(1f);
-            game.Click("Canvas/UI_OpenEgg/Mask");
-            game.Wait(2f);
-            Assert.Equal(ConvertDataMgr.GetTextByID("351"), game.TextOf("MessageBoxCanvas_2d/Content"));
-            game.Click("MessageBoxCanvas_2d/CancelBtn");
+            Refused("Canvas/UI_OpenEgg/Mask");
             Assert.NotNull(game.Find("Canvas/UI_OpenEgg/UI/Content/tip1"));
-            Assert.Equal(0, Me.diamond);
             Close("Canvas/UI_OpenEgg/UI/Content/CloseBtn/CloseBtn", "Canvas/UI_OpenEgg/UI");
             Close(Shop + "Title/TL/Exit/Exit", "Canvas/UI_Shop");
 
