@@ -136,7 +136,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J104_ATrainingRoundTakesItsRoomsStaminaAndEndsWithThePopularityAndRewardFromTheServer()
+        public void J104_ATrainingRoundEndsWithThePopularityAndRewardFromTheServer()
         {
             int sp = GameProxy.m_PlayerInfo.playervo.sp;
             game.Click(Map + "CloseBtn");
