@@ -126,6 +126,8 @@ namespace Game.Tests
             game.Click(Map + "CloseBtn");
             game.Click("Canvas/UI_CommonSocial/Center/TrainDance");
             Assert.NotNull(game.WaitFor(Train + "top/room/lv", 10f));
+            // (the room is named once the server has answered the round's start)
+            for (int i = 0; i < 50 && game.TextOf(Train + "top/room/lv") == ""; i++) game.Wait(0.1f);
             Assert.Equal("Training room 1-1", game.TextOf(Train + "top/room/lv"));
             game.Wait(5f);
             game.Click("Canvas/UI_CommonSocial/Top/Back");
