@@ -126,6 +126,8 @@ namespace Game.Tests
             game.Click(Map + "CloseBtn/CloseBtn");
             game.Click("Canvas/UI_CommonSocial/Center/TrainDance");
             Assert.NotNull(game.WaitFor(Train + "top/room/lv", 10f));
+            // (the room is named once the server has answered the round's start)
+            for (int i = 0; i < 50 && game.TextOf(Train + "top/room/lv") == ""; i++) game.Wait(0.1f);
             Assert.Equal("Training room 1-1", game.TextOf(Train + "top/room/lv"));
             game.Wait(5f);
             game.Click("Canvas/UI_CommonSocial/Top/Back");
@@ -138,8 +140,13 @@ namespace Game.Tests
         [Fact]
         public void J104_ATrainingRoundEndsWithThePopularityAndRewardFromTheServer()
         {
+            int sp = GameProxy.m_PlayerInfo.playervo.sp;
             game.Click(Map + "CloseBtn/CloseBtn");
             game.Click("Canvas/UI_CommonSocial/Center/TrainDance");
+            // the round the training starts takes the stamina of its room (DanceDrill.json), which the client checks first
+            for (int i = 0; i < 50 && GameProxy.m_PlayerInfo.playervo.sp == sp; i++) game.Wait(0.1f);
+            UI_TrainDanceProxy dance = (UI_TrainDanceProxy)Facade.instance.GetProxy(UI_TrainDanceCommand.NAME);
+            Assert.Equal(sp - dance.danceRoomData.danceDrillvo.actionforce, GameProxy.m_PlayerInfo.playervo.sp);
             UI_CommonSocialProxy social = (UI_CommonSocialProxy)Facade.instance.GetProxy(UI_CommonSocialCommand.NAME);
             for (int i = 0; i < 60 && game.TextOf(Train + "top/room/value/purpleValue") != "60/100"; i++) game.Wait(1f);
             Assert.Equal("60/100", game.TextOf(Train + "top/room/value/purpleValue"));

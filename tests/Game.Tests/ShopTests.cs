@@ -122,6 +122,60 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J090_J091_AnotherAccountBuysBoxesTillItsDiamondsRunShortThenTheBoxAndTheClothEggAreRefused()
+        {
+            int aliceDiamond = Me.diamond;
+            game.SwitchAccount("bob");
+            // bob has his own copy of the stand-in's data: 2000 diamonds, twenty boxes at 100
+            Assert.NotNull(game.WaitFor(SignIn + "Return", 5f));
+            Close(SignIn + "Return", "Canvas/UI_SignIn");
+            Assert.Equal(2000, Me.diamond);
+            Menu("MR", "Shop", Shop + "Title/TL/Exit/Exit");
+            game.Click(Shop + "newFeedShop/boxShop/Grid/UI_ShopItem/bg/buyBtn/buyBtn");
+            string box = "Canvas/DOWN/UI_ShopBoxDetial/UI/bg/";
+            for (int i = 0; i < 20; i++)
+            {
+                Assert.NotNull(game.WaitFor(box + "buyBtn", 5f));
+                game.Click(box + "buyBtn/buyBtn");
+                Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_ShopReward/UI/AboutBox/bgBtn", 5f));
+                game.Wait(4f);
+                game.Click("Canvas/DOWN/UI_ShopReward/UI/AboutBox/bgBtn");
+                game.Wait(2f);
+            }
+            Assert.Equal(0, Me.diamond);
+
+            // a buy the diamonds don't cover is refused: nothing taken, the client's "not enough diamonds" offering the recharge
+            void Refused(string buy)
+            {
+                game.Click(buy);
+                game.Wait(2f);
+                Assert.Equal(ConvertDataMgr.GetTextByID("351"), game.TextOf("MessageBoxCanvas_2d/Content"));
+                game.Click("MessageBoxCanvas_2d/CancelBtn");
+                Assert.Equal(0, Me.diamond);
+            }
+            // the 21st box: no box comes
+            Assert.NotNull(game.WaitFor(box + "buyBtn", 5f));
+            Refused(box + "buyBtn/buyBtn");
+            Assert.Null(game.Find("Canvas/DOWN/UI_ShopReward/UI"));
+
+            // the cloth egg (100 diamonds) the same; the egg stays, ready for another tap
+            game.Click(Shop + "Title/toggleBtn/ClothBtn/Btn");
+            Assert.NotNull(game.WaitFor(Shop + "clothShop/aboutCloth/right/egg/Buy", 5f));
+            game.Click(Shop + "clothShop/aboutCloth/right/egg/Buy/Buy");
+            Assert.NotNull(game.WaitFor("Canvas/UI_OpenEgg/UI/Content/tip1", 10f));
+            game.Wait(1f);
+            Refused("Canvas/UI_OpenEgg/Mask");
+            Assert.NotNull(game.Find("Canvas/UI_OpenEgg/UI/Content/tip1"));
+            Close("Canvas/UI_OpenEgg/UI/Content/CloseBtn/CloseBtn", "Canvas/UI_OpenEgg/UI");
+            Close(Shop + "Title/TL/Exit/Exit", "Canvas/UI_Shop");
+
+            // back to alice, whose diamonds the stand-in kept
+            game.Wait(2f);
+            game.SwitchAccount("alice");
+            Assert.Equal(aliceDiamond, Me.diamond);
+        }
+
+        [Fact]
         public void J133_TheStaminaBuyBoxSpendsDiamondsForStamina()
         {
             string box = "Canvas/UP/UI_CommonBuyBox/UI/Bg/";
