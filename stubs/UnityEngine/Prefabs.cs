@@ -1,10 +1,12 @@
 // Stand-in for what the game's prefabs hold in their lists and colliders (the prefab files are not
 // part of this project): per prefab, the nodes whose children the game's code walks by index or count,
 // and how many blank children each holds, as the prefab's authored rows, cells or slots (or their
-// names, where the code finds them by name after walking them); the colliders the code's raycasts
-// and tag checks look for; and the buttons whose selection the code reads.
+// names, where the code finds them by name after walking them), and which of them are tabs in a
+// ToggleGroup; the colliders the code's raycasts and tag checks look for; and the buttons whose
+// selection the code reads.
 using System;
 using System.Collections.Generic;
+using UnityEngine.UI;
 
 namespace UnityEngine
 {
@@ -20,6 +22,10 @@ namespace UnityEngine
             ["UI_PassFriend"] = new Dictionary<string, string[]> { ["itemGO/leftParent"] = Rows(3) },
             ["UI_Battle"] = new Dictionary<string, string[]> { ["BattleSkillTab/BattleSkillCtr/flyPoint"] = Rows(8) },
             ["UI_ChatRoom"] = new Dictionary<string, string[]> { ["Tab"] = new[] { "tabLeft", "tabMid", "tabRight" } },
+            ["UI_PetTitle"] = new Dictionary<string, string[]> { ["UI/bg/type_item/conditionGrid"] = Rows(2), ["UI/bg/type_item/tagAdd"] = Rows(3) },
+            ["UI_Email"] = new Dictionary<string, string[]> { ["UI/toggle"] = new[] { "Email", "Message" } },
+            ["UI_TrainerRank"] = new Dictionary<string, string[]> { ["UI/center1/bg/toggle"] = new[] { "allRank", "friendRank" } },
+            ["UI_OrderMission"] = new Dictionary<string, string[]> { ["UI/TitleBtn"] = new[] { "MainMission", "OrderMission" } },
         };
 
         // Colliders a prefab holds where the code raycasts for them or reads their tag: per prefab (a name
@@ -65,18 +71,21 @@ namespace UnityEngine
 
         // Nodes of a prefab that are buttons of its own, where the code reads the selected object's name
         // (a pressed button is selected): the fitting room's "hide all" keeps a piece's buttons open when
-        // the press selected one of them.
+        // the press selected one of them (a nested button prefab, under its holder of its name).
         static readonly Dictionary<string, string[]> buttons = new Dictionary<string, string[]>
         {
             ["UI_YardCloth"] = new[]
             {
-                "Down/FittingRoom/ClothPrefab/Btn/Use", "Down/FittingRoom/ClothPrefab/Btn/Info",
+                "Down/FittingRoom/ClothPrefab/Btn/Use/Use", "Down/FittingRoom/ClothPrefab/Btn/Info/Info",
                 "MC/FittingRoom/Clothes/Cloth0", "MC/FittingRoom/Clothes/Cloth1", "MC/FittingRoom/Clothes/Cloth2",
-                "MC/FittingRoom/Clothes/Cloth0/Cloth/Btn1/GetOff1", "MC/FittingRoom/Clothes/Cloth0/Cloth/Btn1/Info1",
-                "MC/FittingRoom/Clothes/Cloth1/Cloth/Btn1/GetOff1", "MC/FittingRoom/Clothes/Cloth1/Cloth/Btn1/Info1",
-                "MC/FittingRoom/Clothes/Cloth2/Cloth/Btn1/GetOff1", "MC/FittingRoom/Clothes/Cloth2/Cloth/Btn1/Info1",
+                "MC/FittingRoom/Clothes/Cloth0/Cloth/Btn1/GetOff1/GetOff1", "MC/FittingRoom/Clothes/Cloth0/Cloth/Btn1/Info1/Info1",
+                "MC/FittingRoom/Clothes/Cloth1/Cloth/Btn1/GetOff1/GetOff1", "MC/FittingRoom/Clothes/Cloth1/Cloth/Btn1/Info1/Info1",
+                "MC/FittingRoom/Clothes/Cloth2/Cloth/Btn1/GetOff1/GetOff1", "MC/FittingRoom/Clothes/Cloth2/Cloth/Btn1/Info1/Info1",
             },
         };
+
+        // List nodes (prefab/path) that are a ToggleGroup of their children, the tabs of which one shows at a time.
+        static readonly HashSet<string> toggleGroups = new HashSet<string> { "UI_Email/UI/toggle", "UI_TrainerRank/UI/center1/bg/toggle", "UI_OrderMission/UI/TitleBtn" };
 
         // Renderers (parent/name) whose mesh has more than one material: the room's two walls with their floors.
         static readonly Dictionary<string, int> materials = new Dictionary<string, int>
@@ -135,7 +144,12 @@ namespace UnityEngine
             foreach (KeyValuePair<string, string[]> node in nodes)
             {
                 Transform list = prefab.transform.Find(node.Key);
-                foreach (string child in node.Value) list.Find(child);
+                ToggleGroup group = toggleGroups.Contains(prefab.name + "/" + node.Key) ? list.gameObject.AddComponent<ToggleGroup>() : null;
+                foreach (string child in node.Value)
+                {
+                    Transform item = list.Find(child);
+                    if (group != null) item.gameObject.AddComponent<Toggle>().group = group;
+                }
             }
         }
     }

@@ -27,7 +27,7 @@ namespace Game.Tests
 
         public void Dispose()
         {
-            if (game.Find(Map + "CloseBtn") != null) game.Click(Map + "CloseBtn");
+            if (game.Find(Map + "CloseBtn") != null) game.Click(Map + "CloseBtn/CloseBtn");
             if (game.Find(Team + "bottom/backBtn/backBtn") != null)
             {
                 game.Wait(3.5f);
@@ -57,7 +57,7 @@ namespace Game.Tests
             Assert.NotNull(game.Find("dogParent/BattlePet_mine"));
             Assert.NotNull(game.Find("Space/Square"));
             Assert.Equal(ConvertDataMgr.GetTextByID("536"), game.TextOf("Canvas/UI_CommonSocial/Top/Title"));
-            game.Click(Map + "CloseBtn");
+            game.Click(Map + "CloseBtn/CloseBtn");
             game.Wait(0.5f);
             Assert.Null(game.Find("Canvas/UI_SelectMap"));
             Assert.NotNull(game.Find("Canvas/UI_CommonSocial/Center/TrainDance"));
@@ -69,7 +69,7 @@ namespace Game.Tests
             Assert.Equal("Town square", game.TextOf(Map + "CenterScroll/Viewport/Content/map0/name"));
             Assert.Equal("Star hall", game.TextOf(Map + "CenterScroll/Viewport/Content/map2/name"));
             Assert.Equal(ConvertDataMgr.GetTextByID("1078", "2/5"), game.TextOf(Map + "count"));
-            game.Click(Map + "CreateTeamBtn");
+            game.Click(Map + "CreateTeamBtn/CreateTeamBtn");
             Assert.Equal(ConvertDataMgr.GetTextByID("376"), game.TextOf("MessageBoxCanvas_2d/Content"));
         }
 
@@ -77,7 +77,7 @@ namespace Game.Tests
         void CreateTeam()
         {
             game.Click(Map + "CenterScroll/Viewport/Content/map0");
-            game.Click(Map + "CreateTeamBtn");
+            game.Click(Map + "CreateTeamBtn/CreateTeamBtn");
             Assert.NotNull(game.WaitFor(Team + "top/mapName", 10f));
             WaitReal(2500);
         }
@@ -114,7 +114,7 @@ namespace Game.Tests
             game.Wait(2f);
             Transform grid = game.Get("Canvas/UI_DanceRank/UI/Panel/Grid").transform;
             Assert.Equal(3, grid.childCount);
-            Assert.Equal("Lily", grid.GetChild(1).Find("player/Name").GetComponent<Text>().text);
+            Assert.Equal("Lily", grid.GetChild(1).Find("player/player/Name").GetComponent<Text>().text);
             Assert.Equal("1500", grid.GetChild(1).Find("totalScore").GetComponent<Text>().text);
             game.Wait(5f);
             Assert.Null(game.Find("Canvas/UI_DanceRank"));
@@ -123,9 +123,11 @@ namespace Game.Tests
         [Fact]
         public void J024_TrainDanceButtonEntersTrainingAndBackLeavesIt()
         {
-            game.Click(Map + "CloseBtn");
+            game.Click(Map + "CloseBtn/CloseBtn");
             game.Click("Canvas/UI_CommonSocial/Center/TrainDance");
             Assert.NotNull(game.WaitFor(Train + "top/room/lv", 10f));
+            // (the room is named once the server has answered the round's start)
+            for (int i = 0; i < 50 && game.TextOf(Train + "top/room/lv") == ""; i++) game.Wait(0.1f);
             Assert.Equal("Training room 1-1", game.TextOf(Train + "top/room/lv"));
             game.Wait(5f);
             game.Click("Canvas/UI_CommonSocial/Top/Back");
@@ -138,8 +140,13 @@ namespace Game.Tests
         [Fact]
         public void J104_ATrainingRoundEndsWithThePopularityAndRewardFromTheServer()
         {
-            game.Click(Map + "CloseBtn");
+            int sp = GameProxy.m_PlayerInfo.playervo.sp;
+            game.Click(Map + "CloseBtn/CloseBtn");
             game.Click("Canvas/UI_CommonSocial/Center/TrainDance");
+            // the round the training starts takes the stamina of its room (DanceDrill.json), which the client checks first
+            for (int i = 0; i < 50 && GameProxy.m_PlayerInfo.playervo.sp == sp; i++) game.Wait(0.1f);
+            UI_TrainDanceProxy dance = (UI_TrainDanceProxy)Facade.instance.GetProxy(UI_TrainDanceCommand.NAME);
+            Assert.Equal(sp - dance.danceRoomData.danceDrillvo.actionforce, GameProxy.m_PlayerInfo.playervo.sp);
             UI_CommonSocialProxy social = (UI_CommonSocialProxy)Facade.instance.GetProxy(UI_CommonSocialCommand.NAME);
             for (int i = 0; i < 60 && game.TextOf(Train + "top/room/value/purpleValue") != "60/100"; i++) game.Wait(1f);
             Assert.Equal("60/100", game.TextOf(Train + "top/room/value/purpleValue"));
@@ -149,8 +156,17 @@ namespace Game.Tests
         [Fact]
         public void J083_TheQuizDuringTrainingEndsWithTheServersRanking()
         {
-            game.Click(Map + "CloseBtn");
+            game.Click(Map + "CloseBtn/CloseBtn");
             game.Click("Canvas/UI_CommonSocial/Center/TrainDance");
+            // the square's chat shows the quiz's question; a line typed into it answers, for the answer's reward
+            UI_CommonSocialProxy social = (UI_CommonSocialProxy)Facade.instance.GetProxy(UI_CommonSocialCommand.NAME);
+            Transform lines = game.Get("Canvas/UI_ChatRoom/Scroll View/Viewport/Content").transform;
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < 20000 && lines.GetChild(lines.childCount - 1).Find("Text").GetComponent<Text>().text != "Which pet loves to dance the most?") game.Wait(0.1f);
+            game.Type("Canvas/UI_ChatRoom/Down/InputField", "the corgi");
+            game.Click("Canvas/UI_ChatRoom/Down/SendButton");
+            WaitReal(500);
+            Assert.Contains(social.addUpRewards, d => d.amount == 50);
             Assert.NotNull(game.WaitFor("Canvas/UI_QuestionRank/bg1/Grid", 600f));
             Transform grid = game.Get("Canvas/UI_QuestionRank/bg1/Grid").transform;
             Assert.Equal(3, grid.childCount);
@@ -162,11 +178,11 @@ namespace Game.Tests
         [Fact]
         public void TeamButtonReopensTheMapSelectAndJoiningPutsThePlayerInTheServersTeamAsAMember()
         {
-            game.Click(Map + "CloseBtn");
+            game.Click(Map + "CloseBtn/CloseBtn");
             game.Click("Canvas/UI_CommonSocial/Center/TeamDance");
             Assert.NotNull(game.WaitFor(Map + "JoinBtn", 5f));
             game.Click(Map + "CenterScroll/Viewport/Content/map0");
-            game.Click(Map + "JoinBtn");
+            game.Click(Map + "JoinBtn/JoinBtn");
             Assert.NotNull(game.WaitFor(Team + "top/mapName", 10f));
             game.Wait(1f);
             UI_TeamDanceProxy proxy = (UI_TeamDanceProxy)Facade.instance.GetProxy(UI_TeamDanceCommand.NAME);

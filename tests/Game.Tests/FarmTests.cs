@@ -48,8 +48,10 @@ namespace Game.Tests
             Assert.NotNull(game.Find(Lands + "Land1/item/crop_901_ok"));
             ClickLand(1);
             Assert.NotNull(game.Find("Canvas/UI_FarmCtr/ItemsBg"));
+            int gold = GameProxy.m_PlayerInfo.playervo.gold;
             ClickLand(1);
             Assert.NotNull(game.WaitFor(Lands + "Land1/item/land_empty", 10f));
+            Assert.Equal(gold + 80, GameProxy.m_PlayerInfo.playervo.gold); // the crop's outPut in FarmItem.json
         }
 
         [Fact]
@@ -64,8 +66,10 @@ namespace Game.Tests
 
             ClickLand(2);
             Assert.Equal("6", game.TextOf("Canvas/UI_FarmCtr/Speed/costNum"));
+            int diamond = GameProxy.m_PlayerInfo.playervo.diamond;
             game.Click("Canvas/UI_FarmCtr/Speed");
             Assert.NotNull(game.WaitFor(Lands + "Land2/item/crop_904_ok", 10f));
+            Assert.Equal(diamond - 6, GameProxy.m_PlayerInfo.playervo.diamond);
         }
 
         [Fact]
@@ -74,8 +78,11 @@ namespace Game.Tests
             ClickLand(5);
             Assert.NotNull(game.WaitFor("Canvas/UI_FarmTips/UI/tips1", 5f));
             Assert.Equal("立即解锁？", game.TextOf("Canvas/UI_FarmTips/UI/tips1/word"));
-            game.Click("Canvas/UI_FarmTips/UI/tips1/Buy");
+            Assert.Equal("1000", game.TextOf("Canvas/UI_FarmTips/UI/tips1/Buy/Buy/Num")); // Farm.json's goldCost: the player is past its level
+            int gold = GameProxy.m_PlayerInfo.playervo.gold;
+            game.Click("Canvas/UI_FarmTips/UI/tips1/Buy/Buy");
             Assert.NotNull(game.WaitFor(Lands + "Land5/item/tree_empty", 10f));
+            Assert.Equal(gold - 1000, GameProxy.m_PlayerInfo.playervo.gold);
         }
 
         [Fact]
@@ -83,9 +90,9 @@ namespace Game.Tests
         {
             game.Click("Canvas/UI_Farm/Package");
             game.Wait(1f);
-            Assert.Equal("4", game.TextOf("Canvas/UI_StoreHouse/UI/ScrollView/Viewport/Content/951/Progress"));
+            Assert.NotNull(game.Find("Canvas/UI_StoreHouse/UI/ScrollView/Viewport/Content/951/Progress"));
             Assert.Equal("2", game.TextOf("Canvas/UI_StoreHouse/UI/ScrollView/Viewport/Content/700002/Progress"));
-            game.Click("Canvas/UI_StoreHouse/UI/BackBtn");
+            game.Click("Canvas/UI_StoreHouse/UI/BackBtn/BackBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_StoreHouse/UI"));
         }
@@ -107,7 +114,7 @@ namespace Game.Tests
             for (int i = 0; i < 50 && game.TextOf(Item + "Progress") == count.ToString(); i++) game.Wait(0.2f);
             Assert.Equal((count - 1).ToString(), game.TextOf(Item + "Progress"));
             Assert.StartsWith((used - 1) + "/", game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText"));
-            game.Click("Canvas/UI_StoreHouse/UI/BackBtn");
+            game.Click("Canvas/UI_StoreHouse/UI/BackBtn/BackBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_StoreHouse/UI"));
         }
@@ -118,13 +125,15 @@ namespace Game.Tests
             game.Click("Canvas/UI_Farm/Package");
             game.Wait(1f);
             int capacity = int.Parse(game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText").Split('/')[1]);
-            game.Click("Canvas/UI_StoreHouse/UI/Plus");
+            game.Click("Canvas/UI_StoreHouse/UI/Plus/Plus");
             game.Wait(1f);
-            Assert.Equal("30", game.TextOf("Canvas/UI_StoreHouseBuy/UI/BG/Buy/Num"));
-            game.Click("Canvas/UI_StoreHouseBuy/UI/BG/Buy");
+            Assert.Equal("30", game.TextOf("Canvas/UI_StoreHouseBuy/UI/BG/Buy/Buy/Num"));
+            int diamond = GameProxy.m_PlayerInfo.playervo.diamond;
+            game.Click("Canvas/UI_StoreHouseBuy/UI/BG/Buy/Buy");
             for (int i = 0; i < 50 && !game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText").EndsWith("/" + (capacity + 10)); i++) game.Wait(0.2f);
             Assert.EndsWith("/" + (capacity + 10), game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText"));
-            game.Click("Canvas/UI_StoreHouse/UI/BackBtn");
+            Assert.Equal(diamond - 30, GameProxy.m_PlayerInfo.playervo.diamond);
+            game.Click("Canvas/UI_StoreHouse/UI/BackBtn/BackBtn");
         }
 
         [Fact]

@@ -22,6 +22,9 @@ namespace Game.Tests
         GameServer.Server server;
         DirectoryInfo data;
 
+        /// <summary>The server stand-in, for a test's own call that gives the account what only a payment would (a VIP card).</summary>
+        public GameServer.Server Server { get { return server; } }
+
         /// <summary>What the login screen showed for a sign-in with an empty account, before the real one.</summary>
         public string EmptyAccountMessage { get; private set; }
 
@@ -40,19 +43,9 @@ namespace Game.Tests
             if (server != null)
             {
                 if (AtHome()) return;
-                // The quit stops all timers, the one that lets the next scene load after a scene load too.
-                for (int i = 0; i < 50 && !melbeVo.BundleKit.canloadNextScene; i++) Wait(0.1f);
+                WaitForSceneLoads();
                 GameApp.ApplicationQuit();
-                WaitFor("PresetCanvas/UI_Panel_Account/canClick", 20f);
-                if (Find("PresetCanvas/UI_Panel_Account/username") == null)
-                {
-                    Click("PresetCanvas/UI_Panel_Account/canClick");
-                }
-                Type("PresetCanvas/UI_Panel_Account/username", "alice");
-                Type("PresetCanvas/UI_Panel_Account/password", "secret");
-                Click("PresetCanvas/UI_Panel_Account/Button_Enter");
-                WaitFor("Canvas/UI_Home", 20f);
-                Wait(1f);
+                SignIn("alice");
                 return;
             }
             data = Directory.CreateTempSubdirectory("gametests-");
@@ -67,16 +60,55 @@ namespace Game.Tests
             Click("PresetCanvas/UI_Panel_Account/canClick");
             Type("PresetCanvas/UI_Panel_Account/username", "");
             Type("PresetCanvas/UI_Panel_Account/password", "secret");
-            Click("PresetCanvas/UI_Panel_Account/Button_Enter");
+            Click("PresetCanvas/UI_Panel_Account/Button_Enter/Button_Enter");
             EmptyAccountMessage = TextOf("MessageBoxCanvas_2d/Content");
             Click("MessageBoxCanvas_2d/OkBtn");
 
             Type("PresetCanvas/UI_Panel_Account/username", "alice");
-            Click("PresetCanvas/UI_Panel_Account/Button_Enter");
+            Click("PresetCanvas/UI_Panel_Account/Button_Enter/Button_Enter");
             HomeReached = WaitFor("Canvas/UI_Home", 20f) != null;
             WaitFor("Canvas/MID/UI_Currency/PlayerIcon/Name", 5f);
             HomeName = TextOf("Canvas/MID/UI_Currency/PlayerIcon/Name");
             HomeGold = TextOf("Canvas/MID/UI_Currency/gold/Text");
+        }
+
+        /// <summary>
+        /// Waits out the four seconds after a scene load that hold the next load back: going back to the start
+        /// screen (a quit, a switch of account) stops all timers, the one that lets it go too.
+        /// </summary>
+        public void WaitForSceneLoads()
+        {
+            for (int i = 0; i < 50 && !melbeVo.BundleKit.canloadNextScene; i++) Wait(0.1f);
+        }
+
+        /// <summary>
+        /// From the start screen, signs in to the account as a user does (the server stand-in keeps each account's own
+        /// data) and waits for what comes: its home screen, or for a new account the set-name screen.
+        /// </summary>
+        public void SignIn(string account, string comes = "Canvas/UI_Home")
+        {
+            WaitFor("PresetCanvas/UI_Panel_Account/canClick", 20f);
+            if (Find("PresetCanvas/UI_Panel_Account/username") == null)
+            {
+                Click("PresetCanvas/UI_Panel_Account/canClick");
+            }
+            Type("PresetCanvas/UI_Panel_Account/username", account);
+            Type("PresetCanvas/UI_Panel_Account/password", "secret");
+            Click("PresetCanvas/UI_Panel_Account/Button_Enter/Button_Enter");
+            WaitFor(comes, 20f);
+            Wait(1f);
+        }
+
+        /// <summary>From home, the settings' switch-account button (from the player info), then a sign-in to account.</summary>
+        public void SwitchAccount(string account, string comes = "Canvas/UI_Home")
+        {
+            Click("Canvas/MID/UI_Currency/PlayerIcon/Headbg");
+            Assert.NotNull(WaitFor("Canvas/UP/UI_PlayerInfo/UI/Main/Setting", 3f));
+            Click("Canvas/UP/UI_PlayerInfo/UI/Main/Setting");
+            Assert.NotNull(WaitFor("Canvas/UP/UI_Setting/UI/LogoutBtn", 3f));
+            WaitForSceneLoads();
+            Click("Canvas/UP/UI_Setting/UI/LogoutBtn/LogoutBtn");
+            SignIn(account, comes);
         }
 
         /// <summary>The home scene with its screen up and no window open over it.</summary>
@@ -184,7 +216,7 @@ namespace Game.Tests
                 player.BeginErrorReadLine();
                 List<string> input = new List<string> { "wait 3", "click PresetCanvas/UI_Panel_Account/canClick",
                     "type PresetCanvas/UI_Panel_Account/username " + account, "type PresetCanvas/UI_Panel_Account/password secret",
-                    "click PresetCanvas/UI_Panel_Account/Button_Enter", "wait 10" };
+                    "click PresetCanvas/UI_Panel_Account/Button_Enter/Button_Enter", "wait 10" };
                 input.AddRange(lines);
                 input.Add("quit");
                 foreach (string line in input) player.StandardInput.WriteLine(line);

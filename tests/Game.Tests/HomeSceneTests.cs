@@ -65,7 +65,7 @@ namespace Game.Tests
             game.Run("click " + Items + "Door", "wait 2");
             Assert.Equal("Decorate", game.TextOf("Canvas/UI_ClickDoor/UI/Room/Text"));
             Assert.Equal("Change theme", game.TextOf("Canvas/UI_ClickDoor/UI/Theme/Text"));
-            game.Run("click Canvas/UI_ClickDoor/UI/CloseBtn", "wait 1");
+            game.Run("click Canvas/UI_ClickDoor/UI/CloseBtn/CloseBtn", "wait 1");
             Assert.Null(game.Find("Canvas/UI_ClickDoor"));
         }
 
@@ -76,13 +76,13 @@ namespace Game.Tests
             game.Run("click " + Items + "Door", "wait 2", "click Canvas/UI_ClickDoor/UI/Theme", "wait 2");
             Assert.Equal("Garden", game.TextOf(grid + "homeItem/notEmpty/title/titleTex"));
             Assert.Equal("Snow town", game.TextOf(grid + "homeItem#2/notEmpty/title/titleTex"));
-            game.Run("click " + grid + "homeItem#2/notEmpty/BtnGreen", "wait 3");
+            game.Run("click " + grid + "homeItem#2/notEmpty/BtnGreen/BtnGreen", "wait 3");
             Assert.NotNull(game.Find(grid + "homeItem#2/notEmpty/BtnGray"));
             Assert.Null(game.Find(grid + "homeItem/notEmpty/BtnGray"));
             Assert.NotNull(game.Find("Space/Scene/Theme/theme_snow"));
-            game.Run("click Canvas/DOWN/UI_HomeTheme/UI/Title/TL/Exit", "wait 1");
+            game.Run("click Canvas/DOWN/UI_HomeTheme/UI/Title/TL/Exit/Exit", "wait 1");
             Assert.Null(game.Find("Canvas/DOWN/UI_HomeTheme"));
-            game.Run("click Canvas/UI_ClickDoor/UI/CloseBtn", "wait 1");
+            game.Run("click Canvas/UI_ClickDoor/UI/CloseBtn/CloseBtn", "wait 1");
         }
 
         [Fact]

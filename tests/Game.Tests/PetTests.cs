@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using CoreGameLib;
 using melbeVo;
 using net.ib.dt.db.vo;
@@ -55,7 +56,7 @@ namespace Game.Tests
             game.Run("click " + game.Photo("Lucky"), "wait 1");
             Assert.Equal("Lucky", game.TextOf("Canvas/UI_YardCloth/MC/Common/NameSex/Name"));
             Assert.Equal("Lv.12", game.TextOf("Canvas/UI_PetInfo/UI/Info/InfoPanel/Follow/LV/Val"));
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
@@ -65,14 +66,16 @@ namespace Game.Tests
             string grid = "Canvas/UI_Train/MC/Mid/UI_PropertyInfo/grid";
             Assert.Equal(new[] { "Domineering", "Cool", "Clever", "Naughty", "Cute", "Gentle" }, game.Texts(grid, "tagName"));
             Assert.Equal(new[] { "Lv.2", "Lv.3", "Lv.4", "Lv.2", "Lv.3", "Lv.4" }, game.Texts(grid, "Text"));
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
-        public void J108_TrainingPotionsListTheHeldPotionsAndUsingOneSpendsIt()
+        public void J108_TrainingPotionsListTheHeldPotionsAndUsingOneSpendsItForEachTrainedAttributesExperience()
         {
             OpenPetInfo("Train", "Canvas/UI_Train/MC/Mid/potionBtn");
-            game.Click("Canvas/UI_Train/MC/Mid/potionBtn");
+            string attrs = "Canvas/UI_Train/MC/Mid/UI_PropertyInfo/grid";
+            List<string> exps = game.Texts(attrs, "Image/Text (2)");
+            game.Click("Canvas/UI_Train/MC/Mid/potionBtn/potionBtn");
             string grid = "Canvas/DOWN/UI_TrainingPotion/UI/bg/CenterScroll/Grid";
             Assert.NotNull(game.WaitFor(grid + "/type_item/useBtn", 10f));
             List<string> before = game.Texts(grid, "num");
@@ -82,7 +85,10 @@ namespace Game.Tests
             game.Wait(1f);
             Assert.Equal((int.Parse(before[0]) - 1).ToString(), game.Texts(grid, "num")[0]);
             game.Close("Canvas/DOWN/UI_TrainingPotion/UI/bg/Return", "Canvas/DOWN/UI_TrainingPotion");
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            // each trained attribute of the pet has the potion's output (TrainFeed.json, "+10") more experience
+            int output = DataBase.GetData<TrainFeedVO>("1").output;
+            Assert.Equal(exps.ConvertAll(e => int.Parse(e.Split('/')[0]) + output + "/" + e.Split('/')[1]), game.Texts(attrs, "Image/Text (2)"));
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
@@ -99,33 +105,36 @@ namespace Game.Tests
             // A piece's press opens its buttons (the press on them keeps them open); trying it on wears it.
             const string list = "Canvas/UI_YardCloth/Down/FittingRoom/ScrollView/Viewport/Content";
             game.Run("click " + game.Child(list, t => t.Find("Info/Name").GetComponent<Text>().text == "Star glasses"), "wait 1");
-            game.Run("click " + game.Child(list, t => t.Find("Btn").gameObject.activeSelf) + "/Btn/Use", "wait 2");
+            game.Run("click " + game.Child(list, t => t.Find("Btn").gameObject.activeSelf) + "/Btn/Use/Use", "wait 2");
             Assert.NotNull(game.Find(slots + "Cloth1/Cloth/ClothParent/cloth_star_glasses"));
             Assert.NotEqual(score, game.TextOf("Canvas/UI_YardCloth/MC/FittingRoom/Score/Score2"));
             // A worn piece's press opens its own buttons; taking it off empties its slot.
-            game.Run("click " + slots + "Cloth1", "wait 1", "click " + slots + "Cloth1/Cloth/Btn1/GetOff1", "wait 2");
+            game.Run("click " + slots + "Cloth1", "wait 1", "click " + slots + "Cloth1/Cloth/Btn1/GetOff1/GetOff1", "wait 2");
             Assert.Null(game.Find(slots + "Cloth1/Cloth"));
             Assert.Equal(score, game.TextOf("Canvas/UI_YardCloth/MC/FittingRoom/Score/Score2"));
             // (the pet info opens again on the tab it was left on)
             game.Run("click " + PetInfo + "Btns/Info", "wait 1");
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
         public void J109_UpgradeClothRaisesTheSlotLevel()
         {
             OpenPetInfo("FittingRoom", "Canvas/UI_YardCloth/MC/FittingRoom/UpgradeCloth");
-            game.Click("Canvas/UI_YardCloth/MC/FittingRoom/UpgradeCloth");
+            game.Click("Canvas/UI_YardCloth/MC/FittingRoom/UpgradeCloth/UpgradeCloth");
             string head = "Canvas/DOWN/UI_UpgradeCloth/UI/Head/";
             Assert.NotNull(game.WaitFor(head + "Btn", 10f));
             string before = game.TextOf(head + "Name");
             Assert.StartsWith("Head Lv.", before);
+            ReformVO level = DataBase.GetData<ReformVO>(before.Substring(8));
+            int gold = GameProxy.m_PlayerInfo.playervo.gold;
 
-            game.Click(head + "Btn");
+            game.Click(head + "Btn/Btn");
             game.Wait(1f);
             Assert.Equal("Head Lv." + (int.Parse(before.Substring(8)) + 1), game.TextOf(head + "Name"));
-            game.Close("Canvas/DOWN/UI_UpgradeCloth/UI/CloseBtn", "Canvas/DOWN/UI_UpgradeCloth");
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            Assert.Equal(gold - level.upPuy2, GameProxy.m_PlayerInfo.playervo.gold); // the level's price in Reform.json
+            game.Close("Canvas/DOWN/UI_UpgradeCloth/UI/CloseBtn/CloseBtn", "Canvas/DOWN/UI_UpgradeCloth");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
@@ -137,27 +146,48 @@ namespace Game.Tests
             string grid = "Canvas/DOWN/UI_PetTitle/UI/bg/CenterScroll/Viewport/Grid";
             Assert.NotNull(game.WaitFor(grid + "/1", 10f));
             Assert.Equal(new[] { "Rising star", "Crowd pleaser" }, game.Texts(grid, "name").GetRange(0, 2));
+            // each row draws its tags, the costs still to gather and its button: the title in use, the next one to unlock for diamonds
+            Assert.Equal(new[] { "Cute+8", "Gentle+8" }, new[] { game.TextOf(grid + "/1/tagAdd/0"), game.TextOf(grid + "/1/tagAdd/1") });
+            Assert.Equal(new[] { "0/20", "0/10" }, game.Texts(grid + "/1/conditionGrid", "Text"));
+            Assert.Equal("50", game.TextOf(grid + "/1/btn_notGet/btn_notGet/Num"));
+            Assert.NotNull(game.Find(grid + "/0/btn_got/btn_got"));
+            Assert.Null(game.Find(grid + "/0/btn_notGet/btn_notGet"));
             game.Close("Canvas/DOWN/UI_PetTitle/UI/bg/Return", "Canvas/DOWN/UI_PetTitle");
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         [Fact]
         public void J099_J068_TalentsListTheBagAndDrawingOneOpensAnEgg()
         {
             OpenPetInfo(null, "Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn");
-            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn");
+            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn/TalentBtn");
             string talent = "Canvas/DOWN/UI_Talent/UI/";
             Assert.NotNull(game.WaitFor(talent + "egg/Btn", 10f));
             game.Wait(1f);
             Assert.Equal("Talent fragments: 8", game.TextOf(talent + "egg/Text"));
             Assert.Equal(new[] { "30%", "45%", "20%", "60%" }, game.Texts(talent + "items/ScrollView/Viewport/Content", "NUM/Text").FindAll(t => t != ""));
 
-            game.Click(talent + "egg/Btn");
+            // fewer pieces than the egg's price (shop 90002): it asks for its vouchers instead
+            int voucher = GameProxy.m_PlayerInfo.playervo.voucher;
+            game.Click(talent + "egg/Btn/Btn");
             game.Click("MessageBoxCanvas_2d/OkBtn");
             Assert.NotNull(game.WaitFor("Canvas/UI_OpenEgg/UI/Content/CloseBtn/CloseBtn", 10f));
-            game.Close("Canvas/UI_OpenEgg/UI/Content/CloseBtn/CloseBtn", "Canvas/UI_OpenEgg/UI");
-            game.Close(talent + "CloseBtn", "Canvas/DOWN/UI_Talent");
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Wait(1f);
+            // tapping the egg draws it: the price is taken and the egg holds the next talent of Talent.json
+            for (int i = 0; i < 3 && GameProxy.m_PlayerInfo.playervo.voucher == voucher; i++)
+            {
+                game.Click("Canvas/UI_OpenEgg/Mask");
+                game.Wait(1f);
+            }
+            Assert.Equal(voucher - 5, GameProxy.m_PlayerInfo.playervo.voucher);
+            game.Wait(5f);
+            game.Click("Canvas/UI_OpenEgg/Mask");
+            game.Wait(2f);
+            game.Click("Canvas/UI_OpenEgg/Mask");
+            for (int i = 0; i < 20 && game.Find("Canvas/UI_OpenEgg/UI") != null; i++) game.Wait(0.2f);
+            Assert.Null(game.Find("Canvas/UI_OpenEgg/UI"));
+            game.Close(talent + "CloseBtn/CloseBtn", "Canvas/DOWN/UI_Talent");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
         GameObject OpenRaise()
@@ -174,7 +204,7 @@ namespace Game.Tests
             Assert.Equal("70%", game.TextOf(Raise + "Ctr/Water/Water/Num"));
             Assert.Equal("90%", game.TextOf(Raise + "Ctr/Mood/Mood/Num"));
             Assert.Equal("60%", game.TextOf(Raise + "Ctr/Clean/Clean/Num"));
-            game.Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close(Raise + "ExitRaise/ExitRaise", "Canvas/UI_RaisePet/UI");
         }
 
         [Fact]
@@ -191,14 +221,37 @@ namespace Game.Tests
             game.Click(content + "/Food0/Item");
             Assert.Equal("+10", game.TextOf(content + "/Food0/Item/Tip/val"));
             game.Wait(1f);
-            game.Close("Canvas/UI_DoRaise/UI/CloseBtn", "Canvas/UI_DoRaise/UI");
-            game.Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close("Canvas/UI_DoRaise/UI/CloseBtn/CloseBtn", "Canvas/UI_DoRaise/UI");
+
+            // the clean screen is the cleanliness one: the soap held comes first and gives its cleanliness
+            game.Click(Raise + "Ctr/Clean/Clean");
+            Assert.NotNull(game.WaitFor(content + "/Food0/Item", 10f));
+            Assert.Equal("Cleanliness", game.TextOf("Canvas/UI_DoRaise/UI/TR/Attr/Food/Text"));
+            Assert.Equal("60%", game.TextOf("Canvas/UI_DoRaise/UI/TR/Attr/Food/Num"));
+            Assert.Equal("2", game.TextOf(content + "/Food0/Item/HaveNum"));
+            game.Click(content + "/Food0/Item");
+            Assert.Equal("+10", game.TextOf(content + "/Food0/Item/Tip/val"));
+            game.Wait(1f);
+            game.Close("Canvas/UI_DoRaise/UI/CloseBtn/CloseBtn", "Canvas/UI_DoRaise/UI");
+            game.Close(Raise + "ExitRaise/ExitRaise", "Canvas/UI_RaisePet/UI");
         }
 
         [Fact]
         public void J131_AutoFeedListsThePetsAndFoodsAndSavesTheChoice()
         {
             Assert.NotNull(OpenRaise());
+            // without a week card the raise screen offers the VIP cards; a card the server holds (given by the test, as a
+            // payment would) comes with its next answer, here the one to the VIP screen's buy, which does not pay
+            game.Click(Raise + "AutoFeedSet");
+            Assert.Equal(ConvertDataMgr.GetTextByID("2027"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            game.Click("MessageBoxCanvas_2d/OkBtn");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple", 10f));
+            game.Wait(1f);
+            game.Server.GiveVipCard("alice", VIP_CARD_TYPE.VIP_WEEK_CARD, 7 * 86400);
+            game.Click("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple/BtnPurple");
+            game.Wait(2f);
+            Assert.True(GameProxy.m_PlayerInfo.IsVip(VIP_CARD_TYPE.VIP_WEEK_CARD));
+            game.Close("Canvas/UI_Vip/UI/Title/TL/Exit/Exit", "Canvas/UI_Vip/UI");
             game.Click(Raise + "AutoFeedSet");
             Assert.NotNull(game.WaitFor("Canvas/UI_AutoFeed/UI/OkBtn", 10f));
             game.Wait(1f);
@@ -206,10 +259,10 @@ namespace Game.Tests
             // the five foods of the stand-in's bag, and any a test before gained (a sign-in reward, a purchase)
             Assert.True(game.Texts("Canvas/UI_AutoFeed/UI/ItemGrid", "Num").FindAll(t => int.Parse(t) > 0).Count >= 5);
 
-            game.Click("Canvas/UI_AutoFeed/UI/OkBtn");
+            game.Click("Canvas/UI_AutoFeed/UI/OkBtn/OkBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_AutoFeed/UI"));
-            game.Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close(Raise + "ExitRaise/ExitRaise", "Canvas/UI_RaisePet/UI");
         }
 
         [Fact]
@@ -220,12 +273,12 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor("Canvas/UI_TrainPet/UI/Task/curTask/tex", 10f));
             game.Wait(1f);
             Assert.Equal("Domineering", game.TextOf("Canvas/UI_TrainPet/UI/Task/curTask/tex"));
-            game.Close("Canvas/UI_TrainPet/UI/CloseBtn", "Canvas/UI_TrainPet/UI");
-            game.Close(Raise + "ExitRaise", "Canvas/UI_RaisePet/UI");
+            game.Close("Canvas/UI_TrainPet/UI/CloseBtn/CloseBtn", "Canvas/UI_TrainPet/UI");
+            game.Close(Raise + "ExitRaise/ExitRaise", "Canvas/UI_RaisePet/UI");
         }
 
         [Fact]
-        public void J107_J106_TrainerRankingListsTheServersRankingAndStartShowsTheNextStage()
+        public void J107_J106_TrainerRankingListsTheServersRankingAndStartShowsTheNextStagesConditionsMetOrNot()
         {
             string rank = "Canvas/UI_TrainerRank/UI/";
             Assert.NotNull(Home(null, "Canvas/UI_Home/MR/MRList/Trainer/Trainer", rank + "Bottom/start/btn"));
@@ -233,12 +286,56 @@ namespace Game.Tests
             Assert.Equal(new[] { "Lily", "Tom", "Coco" }, game.Texts(rank + "center1/bg/bg1/Scroll/Viewport/Grid", "name"));
             Assert.Equal("1200", game.TextOf(rank + "center1/bg/bg1/self/type2_item/scorebg/Text"));
 
-            game.Click(rank + "Bottom/start/btn");
-            Assert.NotNull(game.WaitFor("Canvas/UI_Trainer/UI/center/GoBtn", 10f));
+            // Friends and All are one toggle group: one on at a time, each listing its own ranking
+            string tabs = rank + "center1/bg/toggle/";
+            game.Click(tabs + "friendRank");
+            Assert.True(game.Get(tabs + "friendRank").GetComponent<Toggle>().isOn);
+            Assert.False(game.Get(tabs + "allRank").GetComponent<Toggle>().isOn);
+            Assert.Equal(new[] { GameProxy.m_PlayerInfo.playervo.nickname }, game.Texts(rank + "center1/bg/bg1/Scroll/Viewport/Grid", "name"));
+            game.Click(tabs + "allRank");
+            Assert.False(game.Get(tabs + "friendRank").GetComponent<Toggle>().isOn);
+            Assert.Equal(new[] { "Lily", "Tom", "Coco" }, game.Texts(rank + "center1/bg/bg1/Scroll/Viewport/Grid", "name"));
+
+            game.Click(rank + "Bottom/start/btn/btn");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Trainer/UI/center/GoBtn/GoBtn", 10f));
             Assert.Equal("2 star Apprentice trainer", game.TextOf("Canvas/UI_Trainer/UI/center/Content/Name/Name"));
-            Assert.Equal(new[] { "Player level 12 / 10", "Pet level 3 / 2", "Cards owned 5 / 0", "Trainer power 2 / 1" }, game.Texts("Canvas/UI_Trainer/UI/center/Target/Grid", "num"));
-            game.Close("Canvas/UI_Trainer/UI/BG/CloseBtn", "Canvas/UI_Trainer/UI");
-            game.Close(rank + "top/Return", "Canvas/UI_TrainerRank/UI");
+            // the player's own values against the stage's conditions
+            Player me = GameProxy.m_PlayerInfo.playervo;
+            List<string> rows = game.Texts("Canvas/UI_Trainer/UI/center/Target/Grid", "num");
+            Assert.Equal(new[] { "Player level " + me.lev + " / 10", "Pet level " + me.pet.lev + " / 2", "Trainer power " + me.trainer_power + " / 1" }, new[] { rows[0], rows[1], rows[3] });
+            Assert.Equal("Cards owned 10 / 0", rows[2]);
+            Assert.Null(game.Find("Canvas/UI_Trainer/UI/center/GoBtn1/GoBtn1"));
+            game.Close("Canvas/UI_Trainer/UI/BG/CloseBtn/CloseBtn", "Canvas/UI_Trainer/UI");
+            game.Close(rank + "top/Return/Return", "Canvas/UI_TrainerRank/UI");
+
+            // A new account (named, then its pet chosen in the story) has a level 1 pet: below the stage's, so that
+            // condition is not met, and the button sends the player off to raise it instead of starting the challenge.
+            game.SwitchAccount("newtrainee", "Canvas/UP/UI_SetName/UI/OkBtn");
+            game.Type("Canvas/UP/UI_SetName/UI/InputField", "Tess");
+            game.Click("Canvas/UP/UI_SetName/UI/OkBtn");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Story2/Over", 20f));
+            game.Click("Canvas/UI_Story2/Over");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Story2/Select/Pets/PetPrefab", 10f));
+            game.Wait(1f);
+            game.Click("Canvas/UI_Story2/Select/Pets/PetPrefab");
+            game.Click("Canvas/UI_Story2/SetName/OK");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 40f));
+            for (int i = 0; i < 100 && game.Find("Canvas/UP/UI_GetPet") == null; i++) game.Wait(0.2f);
+            for (int i = 0; i < 100 && game.Find("Canvas/UP/UI_GetPet") != null; i++) game.Wait(0.2f);
+            Assert.NotNull(Home("Canvas/UI_Home/MR", "Canvas/UI_Home/MR/MRList/Trainer/Trainer", rank + "Bottom/start/btn"));
+            game.Wait(1f);
+            game.Click(rank + "Bottom/start/btn/btn");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Trainer/UI/center/GoBtn1/GoBtn1", 10f));
+            Assert.Equal("Pet level 1 / 2", game.Texts("Canvas/UI_Trainer/UI/center/Target/Grid", "num")[1]);
+            Assert.Equal(new[] { true, false, true, true }, game.Get("Canvas/UI_Trainer/UI/center/Target/Grid").transform.Cast<Transform>().Select(r => r.Find("ok").gameObject.activeSelf));
+            Assert.Equal(ConvertDataMgr.GetTextByID("2090"), game.TextOf("Canvas/UI_Trainer/UI/center/GoBtn1/GoBtn1/Text"));
+            Assert.Null(game.Find("Canvas/UI_Trainer/UI/center/GoBtn/GoBtn"));
+            game.Click("Canvas/UI_Trainer/UI/center/GoBtn1/GoBtn1");
+            game.Wait(1f);
+            Assert.Null(game.Find("Canvas/UI_Trainer/UI"));
+            Assert.Null(game.Find("Canvas/UI_TrainerRank/UI"));
+            game.Wait(3f);
+            game.SwitchAccount("alice");
         }
         [Fact]
         public void FeedAttributesAndTrainTagsAreTheIdsOfTheirConfigRows()
@@ -261,11 +358,11 @@ namespace Game.Tests
             OpenPetInfo(null, "Canvas/UI_YardCloth/MC/Common/NameSex/Name");
             game.Run("click " + game.Photo("Bobo"), "wait 1");
             Assert.Equal("Bobo", game.TextOf("Canvas/UI_YardCloth/MC/Common/NameSex/Name"));
-            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn");
+            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn/TalentBtn");
             game.Wait(2f);
             Assert.Null(game.Find("Canvas/DOWN/UI_Talent"));
             game.Run("click " + game.Photo("Lucky"), "wait 1");
-            game.Close(PetInfo + "Exit", "Canvas/UI_PetInfo");
+            game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
     }
 }

@@ -1,6 +1,7 @@
 using melbeVo;
 using proto;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -86,9 +87,10 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor(Detail + "btnGrid/BuyOne", 5f));
             Assert.Equal("Moon cake", game.TextOf(Detail + "Name"));
             int gold = Me.gold;
-            game.Click(Detail + "btnGrid/BuyOne");
+            game.Click(Detail + "btnGrid/BuyOne/BuyOne");
             game.Wait(2f);
             Assert.Equal(gold - 100, Me.gold);
+            Assert.Equal(Me.gold.ToString(), game.TextOf("Canvas/MID/UI_Currency/gold/Text"));
             Assert.Equal(ConvertDataMgr.GetTextByID("133"), game.TextOf("MessageBoxCanvas_2d/Content"));
             Assert.Null(game.Find(Detail + "btnGrid/BuyOne"));
             game.Wait(3f);
@@ -99,7 +101,7 @@ namespace Game.Tests
         public void J091_ABoxShowsTheCardGradesItHoldsAndBuyingItOpensTheBoxForDiamonds()
         {
             Menu("MR", "Shop", Shop + "Title/TL/Exit/Exit");
-            game.Click(Shop + "newFeedShop/boxShop/Grid/UI_ShopItem/bg/buyBtn");
+            game.Click(Shop + "newFeedShop/boxShop/Grid/UI_ShopItem/bg/buyBtn/buyBtn");
             string box = "Canvas/DOWN/UI_ShopBoxDetial/UI/bg/";
             Assert.NotNull(game.WaitFor(box + "buyBtn", 5f));
             Assert.Equal("Silver box", game.TextOf(box + "boxName"));
@@ -108,7 +110,7 @@ namespace Game.Tests
             Assert.Equal("x2", grades.GetChild(0).Find("bg/num").GetComponent<UnityEngine.UI.Text>().text);
 
             int diamond = Me.diamond;
-            game.Click(box + "buyBtn");
+            game.Click(box + "buyBtn/buyBtn");
             Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_ShopReward/UI/AboutBox/bgBtn", 5f));
             game.Wait(4f); // the box comes in before it can be opened
             Assert.Equal(diamond - 100, Me.diamond);
@@ -117,6 +119,60 @@ namespace Game.Tests
             Assert.Null(game.Find("Canvas/DOWN/UI_ShopReward/UI"));
             Close(box + "close/close", box);
             Close(Shop + "Title/TL/Exit/Exit", "Canvas/UI_Shop");
+        }
+
+        [Fact]
+        public void J090_J091_AnotherAccountBuysBoxesTillItsDiamondsRunShortThenTheBoxAndTheClothEggAreRefused()
+        {
+            int aliceDiamond = Me.diamond;
+            game.SwitchAccount("bob");
+            // bob has his own copy of the stand-in's data: 2000 diamonds, twenty boxes at 100
+            Assert.NotNull(game.WaitFor(SignIn + "Return", 5f));
+            Close(SignIn + "Return", "Canvas/UI_SignIn");
+            Assert.Equal(2000, Me.diamond);
+            Menu("MR", "Shop", Shop + "Title/TL/Exit/Exit");
+            game.Click(Shop + "newFeedShop/boxShop/Grid/UI_ShopItem/bg/buyBtn/buyBtn");
+            string box = "Canvas/DOWN/UI_ShopBoxDetial/UI/bg/";
+            for (int i = 0; i < 20; i++)
+            {
+                Assert.NotNull(game.WaitFor(box + "buyBtn", 5f));
+                game.Click(box + "buyBtn/buyBtn");
+                Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_ShopReward/UI/AboutBox/bgBtn", 5f));
+                game.Wait(4f);
+                game.Click("Canvas/DOWN/UI_ShopReward/UI/AboutBox/bgBtn");
+                game.Wait(2f);
+            }
+            Assert.Equal(0, Me.diamond);
+
+            // a buy the diamonds don't cover is refused: nothing taken, the client's "not enough diamonds" offering the recharge
+            void Refused(string buy)
+            {
+                game.Click(buy);
+                game.Wait(2f);
+                Assert.Equal(ConvertDataMgr.GetTextByID("351"), game.TextOf("MessageBoxCanvas_2d/Content"));
+                game.Click("MessageBoxCanvas_2d/CancelBtn");
+                Assert.Equal(0, Me.diamond);
+            }
+            // the 21st box: no box comes
+            Assert.NotNull(game.WaitFor(box + "buyBtn", 5f));
+            Refused(box + "buyBtn/buyBtn");
+            Assert.Null(game.Find("Canvas/DOWN/UI_ShopReward/UI"));
+
+            // the cloth egg (100 diamonds) the same; the egg stays, ready for another tap
+            game.Click(Shop + "Title/toggleBtn/ClothBtn/Btn");
+            Assert.NotNull(game.WaitFor(Shop + "clothShop/aboutCloth/right/egg/Buy", 5f));
+            game.Click(Shop + "clothShop/aboutCloth/right/egg/Buy/Buy");
+            Assert.NotNull(game.WaitFor("Canvas/UI_OpenEgg/UI/Content/tip1", 10f));
+            game.Wait(1f);
+            Refused("Canvas/UI_OpenEgg/Mask");
+            Assert.NotNull(game.Find("Canvas/UI_OpenEgg/UI/Content/tip1"));
+            Close("Canvas/UI_OpenEgg/UI/Content/CloseBtn/CloseBtn", "Canvas/UI_OpenEgg/UI");
+            Close(Shop + "Title/TL/Exit/Exit", "Canvas/UI_Shop");
+
+            // back to alice, whose diamonds the stand-in kept
+            game.Wait(2f);
+            game.SwitchAccount("alice");
+            Assert.Equal(aliceDiamond, Me.diamond);
         }
 
         [Fact]
@@ -131,6 +187,7 @@ namespace Game.Tests
             game.Wait(2f);
             Assert.Equal(sp + 1, Me.sp);
             Assert.Equal(diamond - 5, Me.diamond);
+            Assert.Equal(Me.diamond.ToString(), game.TextOf("Canvas/MID/UI_Currency/zuanshi/Text"));
             Assert.Null(game.Find(box + "YesBtn/YesBtn"));
         }
 
@@ -144,10 +201,10 @@ namespace Game.Tests
             Assert.Equal(4, game.Get(Recharge + "Shop/DiamondScrollView/Viewport/Content").transform.childCount);
             Assert.Equal("680 diamonds", game.TextOf(pack + "money"));
             int diamond = Me.diamond;
-            game.Click(pack + "BuyBtn");
+            game.Click(pack + "BuyBtn/BuyBtn");
             game.Wait(3f);
             Assert.Equal(diamond, Me.diamond);
-            Close(Recharge + "Title/TL/Exit", "Canvas/UP/UI_Recharge");
+            Close(Recharge + "Title/TL/Exit/Exit", "Canvas/UP/UI_Recharge");
         }
 
         [Fact]
@@ -156,27 +213,34 @@ namespace Game.Tests
             game.Click("Canvas/MID/UI_Currency/gold/GOLD");
             string pack = Recharge + "Shop/GoldScrollView/Viewport/Content/ItemPrefab/";
             Assert.NotNull(game.WaitFor(pack + "BuyBtn", 5f));
-            Assert.Equal("10", game.TextOf(pack + "BuyBtn/Num"));
+            Assert.Equal("10", game.TextOf(pack + "BuyBtn/BuyBtn/Num"));
             int gold = Me.gold, diamond = Me.diamond;
-            game.Click(pack + "BuyBtn");
+            game.Click(pack + "BuyBtn/BuyBtn");
             game.Wait(2f);
             Assert.Equal(diamond - 10, Me.diamond);
             Assert.Equal(gold + 1000, Me.gold);
-            Close(Recharge + "Title/TL/Exit", "Canvas/UP/UI_Recharge");
+            Close(Recharge + "Title/TL/Exit/Exit", "Canvas/UP/UI_Recharge");
         }
 
         [Fact]
-        public void J110_VipShowsTheCardsDaysLeftAndBuyingACardDoesNotPay()
+        public void J110_VipShowsNoCardUntilTheServerHoldsOneAndBuyingACardDoesNotPay()
         {
             Menu("MR", "Vip", "Canvas/UI_Vip/UI/Title/TL/Exit");
-            Assert.Equal("30 days left", game.TextOf("Canvas/UI_Vip/UI/Grid/homeItem1/time"));
-            Assert.NotNull(game.Find("Canvas/UI_Vip/UI/Grid/homeItem1/BtnGreen"));
-            Assert.Null(game.Find("Canvas/UI_Vip/UI/Grid/homeItem2/time"));
-            game.Click("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple");
+            Assert.Null(game.Find("Canvas/UI_Vip/UI/Grid/homeItem1/time"));
+            Assert.NotNull(game.Find("Canvas/UI_Vip/UI/Grid/homeItem1/BtnPurple"));
+            game.Click("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple/BtnPurple");
             game.Wait(2f);
             Assert.False(GameProxy.m_PlayerInfo.IsVip(VIP_CARD_TYPE.VIP_CARD_TYPE_HALF_YEAR));
+            Assert.NotNull(game.Find("Canvas/UI_Vip/UI/Grid/homeItem1/BtnPurple"));
+
+            // a card the server holds (given by the test, as a payment would) comes with the server's next answer
+            game.Server.GiveVipCard("alice", VIP_CARD_TYPE.VIP_CARD_TYPE_MONTH, 30 * 86400);
+            game.Click("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple/BtnPurple");
+            game.Wait(2f);
+            Assert.Equal("30 days left", game.TextOf("Canvas/UI_Vip/UI/Grid/homeItem1/time"));
+            Assert.NotNull(game.Find("Canvas/UI_Vip/UI/Grid/homeItem1/BtnGreen"));
             Assert.NotNull(game.Find("Canvas/UI_Vip/UI/Grid/homeItem2/BtnPurple"));
-            Close("Canvas/UI_Vip/UI/Title/TL/Exit", "Canvas/UI_Vip");
+            Close("Canvas/UI_Vip/UI/Title/TL/Exit/Exit", "Canvas/UI_Vip");
         }
 
         [Fact]
@@ -188,7 +252,7 @@ namespace Game.Tests
             Assert.Equal("500", grid.GetChild(0).Find("num").GetComponent<UnityEngine.UI.Text>().text);
             int gold = Me.gold;
             // The server's wheel stops on its slots in turn: the run's first spin on the first, 500 gold.
-            game.Click("Canvas/UP/UI_LuckyTurnTable/UI/bg/RunBtn");
+            game.Click("Canvas/UP/UI_LuckyTurnTable/UI/bg/RunBtn/RunBtn");
             game.Wait(4f);
             Assert.True(grid.GetChild(0).Find("select").gameObject.activeSelf);
             // The answer brings the server's gold, which holds the prize (and whatever else the server gave since the last answer).
@@ -208,10 +272,9 @@ namespace Game.Tests
             int gold = Me.gold;
             game.Click(list + "2001");
             game.Wait(2f);
-            // The server stand-in answers every claimed mission with the same reward list, 500 gold.
-            Assert.Equal(gold + 500, Me.gold);
+            Assert.Equal(gold + 300, Me.gold); // the row's taskReward, as the list shows it
             Assert.Null(game.Find(list + "2001"));
-            Close("Canvas/DOWN/UI_Task/UI/top/Return", "Canvas/DOWN/UI_Task/UI");
+            Close("Canvas/DOWN/UI_Task/UI/top/Return/Return", "Canvas/DOWN/UI_Task/UI");
         }
 
         [Fact]
@@ -227,31 +290,43 @@ namespace Game.Tests
             Assert.Null(game.Find(ui + "center1/Scroll/Viewport/Grid/2/canOpeneffect"));
             Assert.Equal("Daily sign-in", game.TextOf(task + "Image/name"));
             Assert.Equal(ConvertDataMgr.GetTextByID("1211"), game.TextOf(task + "taskBtn/name"));
-            int gold = Me.gold;
             game.Click(task + "taskBtn");
             game.Wait(2f);
-            Assert.Equal(gold + 500, Me.gold); // the stand-in's reward for a claimed mission
+            Assert.Equal("70", game.TextOf(ui + "center1/title/activeNum")); // the row's activeCount, 10
             Assert.Equal(ConvertDataMgr.GetTextByID("1214"), game.TextOf(task + "taskBtn/name"));
-            Close("Canvas/UI_DailyTask/UI/top/Return", "Canvas/UI_DailyTask/UI");
+            Close("Canvas/UI_DailyTask/UI/top/Return/Return", "Canvas/UI_DailyTask/UI");
         }
 
         [Fact]
         public void J069_J070_OrdersShowTheClientsOrderAndSendingADoneOneGivesItsReward()
         {
             Menu("MR", "OrderMission", Orders + "BG/CloseBtn");
+            // the main-task tab it opens on: the server's main task (type 999) and its rewards
+            Assert.Equal("Win your first show", game.TextOf(Orders + "MainMission/Content/Content"));
+            Assert.Equal("500", game.TextOf(Orders + "MainMission/Content/Out0/num"));
             game.Click(Orders + "TitleBtn/OrderMission");
             Assert.NotNull(game.WaitFor(Orders + "OrderMission/OrderContent/work/Name", 5f));
+            // the two tabs are one toggle group: the main missions are off and hidden
+            Assert.False(game.Get(Orders + "TitleBtn/MainMission").GetComponent<Toggle>().isOn);
+            Assert.Null(game.Find(Orders + "MainMission"));
             Assert.Equal("Client: Lily", game.TextOf(Orders + "OrderMission/OrderContent/work/Name"));
             Assert.Equal("300", game.TextOf(Orders + "OrderMission/OrderContent/work/Out0/num"));
 
             game.Click(Orders + "OrderMission/Head/Head1/HeadPrefab");
             Assert.Equal("Client: Tom", game.TextOf(Orders + "OrderMission/OrderContent/work/Name"));
             int gold = Me.gold;
-            game.Click(Orders + "OrderMission/Ctr/work/Send");
+            game.Click(Orders + "OrderMission/Ctr/work/Send/Send");
             game.Wait(2f);
             Assert.Equal(gold + 400, Me.gold);
             Assert.Null(game.Find(Orders + "OrderMission/Head/Head1/HeadPrefab/Flag/ok"));
-            Close(Orders + "BG/CloseBtn", Orders + "BG");
+
+            // the sent order waits out its cooldown, or ends it for the diamonds its button shows
+            Assert.Equal("10", game.TextOf(Orders + "OrderMission/Ctr/wait/OK/OK/Num"));
+            int diamond = Me.diamond;
+            game.Click(Orders + "OrderMission/Ctr/wait/OK/OK");
+            game.Wait(2f);
+            Assert.Equal(diamond - 10, Me.diamond);
+            Close(Orders + "BG/CloseBtn/CloseBtn", Orders + "BG");
         }
     }
 }

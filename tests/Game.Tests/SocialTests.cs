@@ -63,8 +63,8 @@ namespace Game.Tests
 
         void CloseFriends()
         {
-            if (game.Find(Info + "CloseBtn") != null) game.Click(Info + "CloseBtn");
-            game.Click("Canvas/UI_Friend/UI/Title/TL/Exit");
+            if (game.Find(Info + "CloseBtn") != null) game.Click(Info + "CloseBtn/CloseBtn");
+            game.Click("Canvas/UI_Friend/UI/Title/TL/Exit/Exit");
             game.Wait(2f);
             Assert.Null(game.Find("Canvas/UI_Friend"));
         }
@@ -72,7 +72,7 @@ namespace Game.Tests
         void VisitLily(bool petMenu = true)
         {
             OpenFriendInfo();
-            game.Click(Info + "VisitFriend");
+            game.Click(Info + "VisitFriend/VisitFriend");
             Assert.NotNull(game.WaitFor("Canvas/UI_VisitFriend/Head/PlayerIcon/Name", 60f));
             if (petMenu) Assert.NotNull(game.WaitFor("Canvas/UI_FriendSub/UI/Hit", 60f));
             game.Wait(1f);
@@ -105,11 +105,11 @@ namespace Game.Tests
             Assert.Equal("Lily", game.TextOf(Info + "NameText"));
             Assert.Equal("ID:20001", game.TextOf(Info + "ID/Val"));
             Assert.Equal("5", game.TextOf(Info + "Fans/Num"));
-            game.Click(Info + "UnLikeFriend");
+            game.Click(Info + "UnLikeFriend/UnLikeFriend");
             game.Wait(1f);
             Assert.Equal("4", game.TextOf(Info + "Fans/Num"));
             Assert.Null(game.Find(Info + "UnLikeFriend"));
-            game.Click(Info + "LikeFriend");
+            game.Click(Info + "LikeFriend/LikeFriend");
             game.Wait(1f);
             Assert.Equal("5", game.TextOf(Info + "Fans/Num"));
             Assert.NotNull(game.Find(Info + "UnLikeFriend"));
@@ -120,15 +120,18 @@ namespace Game.Tests
         public void J086_RecommendedFriendsListsPlayersAndSwitchAsksAgain()
         {
             Home("Friend");
-            game.Click(Friends + "MoreBtn");
+            game.Click(Friends + "MoreBtn/MoreBtn");
             const string list = "Canvas/UI_RecommendFriend/UI/";
             Assert.NotNull(game.WaitFor(list + "Content/ItemPrefab", 5f));
             List<string> names = Column(list + "Content", "Name");
             Assert.True(names.Count > 1);
-            game.Click(list + "SwitchBtn");
+            Assert.DoesNotContain(names, n => n.Contains("Lily"));
+            game.Click(list + "SwitchBtn/SwitchBtn");
             game.Wait(1f);
-            Assert.Equal(names.Count, Column(list + "Content", "Name").Count);
-            game.Click(list + "bg/Return");
+            List<string> others = Column(list + "Content", "Name");
+            Assert.Equal(names.Count, others.Count);
+            Assert.NotEqual(names, others);
+            game.Click(list + "bg/Return/Return");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_RecommendFriend"));
             CloseFriends();
@@ -142,6 +145,23 @@ namespace Game.Tests
             Assert.Equal("15", game.TextOf("Canvas/UI_VisitFriend/Head/PlayerIcon/Num"));
             Assert.Equal("25", game.TextOf("Canvas/UI_VisitFriend/Head/Love/Num"));
             Assert.Equal("Hi, I am Lily", game.TextOf("Canvas/UI_VisitFriend/Head/Msg/Text"));
+
+            // the right-hand menu of a friend's home (HomeFunction's FriendMR row): prank, treasury, messages
+            const string menu = "Canvas/UI_VisitFriend/MR/MRList/";
+            game.Click("Canvas/UI_VisitFriend/MR");
+            game.Wait(1.1f);
+            Assert.Null(game.Find(menu + "Shop/Shop"));
+            game.Click(menu + "Hit/Hit");
+            Assert.NotNull(game.WaitFor("Canvas/UI_FriendHit/UI/CloseBtn", 5f));
+            game.Close("Canvas/UI_FriendHit/UI/CloseBtn/CloseBtn", "Canvas/UI_FriendHit");
+            game.Wait(1f);
+            game.Click(menu + "Money/Money");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Work/UI/ReplaceBtn", 5f));
+            game.Close("Canvas/UI_Work/UI/bg/Return/Return", "Canvas/UI_Work/UI");
+            game.Wait(1f);
+            game.Click(menu + "MsgBoard/MsgBoard");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Email/UI/message/ScrollView/Viewport/Content/ItemLeft(Clone)", 5f));
+            game.Close("Canvas/UI_Email/UI/bg/Return/Return", "Canvas/UI_Email");
             BackHome();
             Assert.Null(game.Find("Canvas/UI_VisitFriend"));
         }
@@ -152,34 +172,37 @@ namespace Game.Tests
             // A run of the player: visit Lily, her pet made sick by the sickness FSM; my pet walks away
             // from it to a point of her yard, and the visit goes on.
             string[] run = GameRun.Player("alice", "wait 2", "click Canvas/UI_Home/MR", "wait 1.5", "click Canvas/UI_Home/MR/MRList/Friend/Friend", "wait 2",
-                "click " + Friends + "ScrollView/Viewport/Content/ItemPrefab", "wait 2", "click " + Info + "VisitFriend", "wait 15",
+                "click " + Friends + "ScrollView/Viewport/Content/ItemPrefab", "wait 2", "click " + Info + "VisitFriend/VisitFriend", "wait 15",
                 "fsm sickness Space/Pets/FriendPetHe", "wait 12", "dump Canvas/UI_VisitFriend/Head/PlayerIcon/Name");
             Assert.Contains(run, l => l.StartsWith("fsm sickness: event IN_SICK"));
             Assert.Contains("Canvas/UI_VisitFriend/Head/PlayerIcon/Name \"Lily\"", run);
         }
 
         [Fact]
-        public void J048_PetMenuInAFriendsHomeOpensPranksAndTheirMessageBoard()
+        public void J048_PetMenuInAFriendsHomeOpensThePrankWhichCountsTapsOnTheirPetAndTheirMessageBoard()
         {
             VisitLily();
             game.Click("Canvas/UI_FriendSub/UI/Hit");
             Assert.NotNull(game.WaitFor("Canvas/UI_FriendHit/UI/Tips/Pro", 5f));
             Assert.Equal("0/10", game.TextOf("Canvas/UI_FriendHit/UI/Tips/Pro"));
             Assert.Null(game.Find("Canvas/UI_FriendSub/UI"));
-            // While pranking, a tap on the friend's pet is a click for its FSM.
-            List<object> clicks = new List<object>();
-            System.Func<object[], bool> click = a => { clicks.Add(a[0]); return true; };
-            Facade.instance.AddEvent(Event_Enum.Pet_FsmPetClick.ToString(), click);
-            game.Run("click Space/Pets/FriendPetHe", "wait 1");
-            Facade.instance.RemoveEvent(Event_Enum.Pet_FsmPetClick.ToString(), click);
-            Assert.Equal(new object[] { PetEnum.PetType.FriendHe }, clicks);
-            game.Click("Canvas/UI_FriendHit/UI/CloseBtn");
-            game.Wait(1f);
+            // Ten taps on the friend's pet (a click for its FSM while pranking): its FSM's hit state counts
+            // each one, then the reward is fetched from the server and the pet falls sick.
+            long gold = GameProxy.m_PlayerInfo.playervo.gold;
+            for (int i = 1; i <= 10; i++)
+            {
+                game.Run("click Space/Pets/FriendPetHe", "wait 0.5");
+                if (i < 10) Assert.Equal(i + "/10", game.TextOf("Canvas/UI_FriendHit/UI/Tips/Pro"));
+            }
+            game.Click("Canvas/UI_FriendHit/UI/Award");
+            game.Wait(2f);
+            Assert.True(GameProxy.m_PlayerInfo.playervo.gold > gold);
+            Assert.Equal("Sick", FSMHelper.GetPetFsm(Assets.Script.CMD_Enum.FriendPetHe).Fsm.ActiveStateName);
             Assert.Null(game.Find("Canvas/UI_FriendHit"));
             game.Click("Canvas/UI_FriendSub/UI/Message");
             Assert.NotNull(game.WaitFor("Canvas/UI_Email/UI/message/ScrollView/Viewport/Content/ItemLeft(Clone)", 5f));
             Assert.Contains("Nice dog", Column("Canvas/UI_Email/UI/message/ScrollView/Viewport/Content", "Text"));
-            game.Click("Canvas/UI_Email/UI/bg/Return");
+            game.Click("Canvas/UI_Email/UI/bg/Return/Return");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_Email"));
             game.Click("Canvas/UI_FriendSub/Mask");
@@ -208,7 +231,7 @@ namespace Game.Tests
             Assert.Equal("4.50", game.TextOf(main + "curScoreTip/Text"));
             Assert.Equal(5, game.Get(main + "otherGrid").transform.childCount);
             game.Run("click " + game.Child(main + "otherGrid", t => t.GetSiblingIndex() == 3));
-            game.Click(main + "goBtn");
+            game.Click(main + "goBtn/goBtn");
             game.Wait(3f);
             if (game.Find(main + "CloseBtn") != null) game.Click(main + "CloseBtn");
             game.Wait(1f);
@@ -241,17 +264,36 @@ namespace Game.Tests
             const string board = "Canvas/UI_Email/UI/message/ScrollView/Viewport/Content";
             Assert.NotNull(game.WaitFor(board + "/ItemLeft(Clone)", 5f));
             Assert.Contains("Your garden is lovely!", Column(board, "Text"));
-            game.Click("Canvas/UI_Email/UI/bg/Return");
+
+            // Mail and Messages are one toggle group: the mail tab turns the messages off and shows the mails alone
+            game.Click("Canvas/UI_Email/UI/toggle/Email");
+            game.Wait(1f);
+            Assert.False(game.Get("Canvas/UI_Email/UI/toggle/Message").GetComponent<Toggle>().isOn);
+            Assert.Null(game.Find("Canvas/UI_Email/UI/message"));
+            Assert.Equal("A gift for you", game.TextOf("Canvas/UI_Email/UI/mail/ScrollView/Viewport/Content/0/Title"));
+            game.Click("Canvas/UI_Email/UI/bg/Return/Return");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_Email"));
         }
         [Fact]
-        public void J046_FindFriendByNameAndByIdListsTheServersMatches()
+        public void J046_FindFriendByNameAndByIdListsTheServersMatchesAndSaysWhatIsWrongWithASearch()
         {
             Home("Friend");
-            game.Click(Friends + "InviteBtn");
+            game.Click(Friends + "InviteBtn/InviteBtn");
             const string find = "Canvas/UI_FindFriend/UI/";
             Assert.NotNull(game.WaitFor(find + "NameBtn", 5f));
+            // What is wrong with a search is said, each check its own text.
+            foreach (var (id, said) in new[] { ("", "Enter a player ID"), ("abc", "A player ID has digits only"), ("99999", "No player found") })
+            {
+                game.Type(find + "IDField", id);
+                game.Click(find + "IDBtn");
+                game.Wait(1f);
+                Assert.Equal(said, game.TextOf("MessageBoxCanvas_2d/Content"));
+                game.Wait(3f);
+            }
+            game.Click(find + "NameBtn");
+            Assert.Equal("Enter a nickname", game.TextOf("MessageBoxCanvas_2d/Content"));
+            game.Wait(3f);
             game.Type(find + "NameField", "Co");
             game.Click(find + "NameBtn");
             game.Wait(1f);
@@ -260,7 +302,7 @@ namespace Game.Tests
             game.Click(find + "IDBtn");
             game.Wait(1f);
             Assert.Equal(new[] { "ID:20002" }, Column(find + "Content", "ID"));
-            game.Click(find + "bg/Return");
+            game.Click(find + "bg/Return/Return");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_FindFriend"));
             CloseFriends();
@@ -270,12 +312,12 @@ namespace Game.Tests
         public void J079_ChatFromFriendInfoOpensTheChatWithThatFriend()
         {
             OpenFriendInfo();
-            game.Click(Info + "Chat");
+            game.Click(Info + "Chat/Chat");
             const string chat = "Canvas/DOWN/UI_PrivateChatDetail/UI/";
             Assert.NotNull(game.WaitFor(chat + "playerName", 5f));
             Assert.Equal("Lily", game.TextOf(chat + "playerName"));
             Assert.NotNull(game.Find(chat + "message/Down/InputField"));
-            game.Click(chat + "CloseBtn");
+            game.Click(chat + "CloseBtn/CloseBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/DOWN/UI_PrivateChatDetail"));
             CloseFriends();
@@ -303,7 +345,19 @@ namespace Game.Tests
                 Assert.Equal(nickname, game.TextOf(me + "NameText"));
                 Assert.Equal(nickname, game.TextOf("Canvas/MID/UI_Currency/PlayerIcon/Name"));
             }
-            game.Click(me + "CloseBtn");
+
+            // the head lists the twelve heads of the head pool; a head chosen shows on the info, the own one chosen twice closes the list
+            const string heads = "Canvas/UP/UI_PlayerInfo/UI/ChangeHead/UI/ScrollView/Viewport/Content";
+            string mine = "/head_" + (100 + int.Parse(GameProxy.m_PlayerInfo.HeadUrl));
+            game.Click(me + "Head/Head");
+            game.Wait(1f);
+            Assert.Equal(12, game.Get(heads).transform.Cast<Transform>().Count(h => h.gameObject.activeSelf));
+            game.Click(heads + "/head_105");
+            Assert.NotNull(game.Find(me + "Head/Head/Head/player_head_5"));
+            game.Click(heads + mine);
+            game.Click(heads + mine);
+            Assert.Null(game.Find(heads));
+            game.Click(me + "CloseBtn/CloseBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UP/UI_PlayerInfo"));
         }
@@ -327,7 +381,7 @@ namespace Game.Tests
             game.Wait(1f);
             Assert.Equal("Momo", GameProxy.m_PlayerInfo.playervo.nickname);
             game.Click(name + "CloseBtn");
-            game.Click(me + "CloseBtn");
+            game.Click(me + "CloseBtn/CloseBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UP/UI_PlayerInfo"));
         }
@@ -336,14 +390,14 @@ namespace Game.Tests
         public void VisitingAPlayerYouDoNotFollowIsRefusedUntilYouFollowThem()
         {
             OpenFriendInfo();
-            game.Click(Info + "UnLikeFriend");
+            game.Click(Info + "UnLikeFriend/UnLikeFriend");
             game.Wait(1f);
-            game.Click(Info + "VisitFriend");
+            game.Click(Info + "VisitFriend/VisitFriend");
             Assert.Equal(ConvertDataMgr.GetTextByID("799"), game.TextOf("MessageBoxCanvas_2d/Content"));
             CloseMessage();
             game.Wait(2f);
             Assert.Null(game.Find("Canvas/UI_VisitFriend"));
-            game.Click(Info + "LikeFriend");
+            game.Click(Info + "LikeFriend/LikeFriend");
             game.Wait(1f);
             Assert.NotNull(game.Find(Info + "UnLikeFriend"));
             CloseFriends();
@@ -399,7 +453,7 @@ namespace Game.Tests
             Bottom("TrainDance");
             Assert.NotNull(game.WaitFor(map + "CenterScroll/Viewport/Content/map0", 20f));
             game.Click(map + "CenterScroll/Viewport/Content/map0");
-            game.Click(map + "CreateTeamBtn");
+            game.Click(map + "CreateTeamBtn/CreateTeamBtn");
             Assert.NotNull(game.WaitFor(team + "bottom/btnGroup/createTeamBtn", 10f));
             WaitReal(2500);
             Assert.Equal(ConvertDataMgr.GetTextByID("194"), game.TextOf(team + "bottom/btnGroup/createTeamBtn/Text"));
@@ -407,17 +461,17 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor(invite + "CenterScroll/Grid/type2_item", 5f));
             Assert.Equal(new[] { "Lily", "Coco", "Max" }, Column(invite + "CenterScroll/Grid", "name"));
 
-            game.Click(invite + "friendInviteBtn");
+            game.Click(invite + "friendInviteBtn/friendInviteBtn");
             Assert.Equal(ConvertDataMgr.GetTextByID("2015"), game.TextOf("MessageBoxCanvas_2d/Content"));
             Transform max = game.Get(invite + "CenterScroll/Grid").transform.GetChild(2);
             game.Run("click " + game.Child(invite + "CenterScroll/Grid", t => t == max));
             Assert.True(max.Find("selectbg").gameObject.activeSelf);
-            game.Click(invite + "friendInviteBtn");
+            game.Click(invite + "friendInviteBtn/friendInviteBtn");
             max = game.Get(invite + "CenterScroll/Grid").transform.GetChild(2);
             Assert.True(max.Find("countDown").gameObject.activeSelf);
             Assert.Equal(ConvertDataMgr.GetTextByID("1312", "60"), max.Find("countDown/Label").GetComponent<Text>().text);
 
-            game.Click(invite + "CloseBtn");
+            game.Click(invite + "CloseBtn/CloseBtn");
             Assert.Null(game.Find("Canvas/UI_TeamInvite"));
             WaitMessageGone();
             game.Wait(3.5f);
@@ -438,7 +492,7 @@ namespace Game.Tests
         {
             Bottom("TrainDance");
             Assert.NotNull(game.WaitFor("Canvas/UI_SelectMap/UI/bgMaskBtn/CloseBtn", 20f));
-            game.Click("Canvas/UI_SelectMap/UI/bgMaskBtn/CloseBtn");
+            game.Click("Canvas/UI_SelectMap/UI/bgMaskBtn/CloseBtn/CloseBtn");
             const string bar = "Canvas/UI_CommonSocial/";
             Assert.Equal(GameProxy.m_PlayerInfo.playervo.sp.ToString(), game.TextOf(bar + "Top/Stamina/Val"));
             Assert.Equal(ConvertDataMgr.GetTextByID("536"), game.TextOf(bar + "Center/TrainDance/Text"));
@@ -486,25 +540,25 @@ namespace Game.Tests
         public void J077_TalentHelpOpensThePopTipWithItsTextsAndCloseShutsIt()
         {
             const string talent = "Canvas/DOWN/UI_Talent/UI/";
-            const string pet = "Canvas/UI_PetInfo/UI/Title/Exit";
+            const string pet = "Canvas/UI_PetInfo/UI/Title/Exit/Exit";
             game.Wait(1.1f);
             game.Click("Canvas/UI_Home/ML/PetInfo/PetInfo");
             Assert.NotNull(game.WaitFor("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn", 10f));
             game.Wait(1f);
-            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn");
+            game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn/TalentBtn");
             Assert.NotNull(game.WaitFor(talent + "Help", 10f));
             game.Wait(1f);
-            game.Click(talent + "Help");
+            game.Click(talent + "Help/Help");
             Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_PopTip/UI/BG/Title", 5f));
             Assert.Equal(ConvertDataMgr.GetTextByID("118"), game.TextOf("Canvas/DOWN/UI_PopTip/UI/BG/Title"));
             Assert.Equal(ConvertDataMgr.GetTextByID("119"), game.TextOf("Canvas/DOWN/UI_PopTip/UI/BG/Content"));
-            game.Click("Canvas/DOWN/UI_PopTip/UI/BG/CloseBtn");
+            game.Click("Canvas/DOWN/UI_PopTip/UI/BG/CloseBtn/CloseBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/DOWN/UI_PopTip"));
             Assert.False(Facade.instance.HasCmd(UI_PopTipCommand.NAME));
 
             game.Wait(0.6f);
-            game.Click(talent + "CloseBtn");
+            game.Click(talent + "CloseBtn/CloseBtn");
             game.Wait(1f);
             game.Click(pet);
             game.Wait(2f);

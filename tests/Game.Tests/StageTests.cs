@@ -60,6 +60,9 @@ namespace Game.Tests
         public void J019_StageMapShowsTheChaptersStagesAndTheServersTickets()
         {
             OpenStages();
+            // the stage's answer ends the loading: the cover goes and the currency bar comes
+            Assert.Null(game.Find("CanvasForLoadingNoCamera_2d/sceneLoading"));
+            Assert.NotNull(game.Find("Canvas/MID/UI_Currency/gold"));
             Assert.Equal(Stages(1), Points());
             Assert.Equal(ConvertDataMgr.GetTextByID("1218", "5"), game.TextOf("Canvas/UI_Stage/top/ticket/ticketNum"));
 
@@ -85,7 +88,7 @@ namespace Game.Tests
             Assert.True(grid.childCount > 1);
             Assert.Equal("0/6", grid.GetChild(1).Find("bottom/chipCount").GetComponent<UnityEngine.UI.Text>().text);
 
-            game.Click("Canvas/DOWN/UI_StageAtlas/UI/top/Return");
+            game.Click("Canvas/DOWN/UI_StageAtlas/UI/top/Return/Return");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/DOWN/UI_StageAtlas/UI"));
             BackHome();
@@ -99,13 +102,17 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_PassStagePanel/bg/getBtn", 5f));
             Assert.Equal(2, game.Get("Canvas/DOWN/UI_PassStagePanel/bg/rewards").transform.childCount);
             string title = game.TextOf("Canvas/DOWN/UI_PassStagePanel/bg/title");
+            int diamond = GameProxy.m_PlayerInfo.playervo.diamond;
 
             game.Click("Canvas/DOWN/UI_PassStagePanel/bg/getBtn");
             game.Wait(1f);
+            // the box's Award (PassStageReward.json: 20 diamonds, 500 gold), on the reward screen and in the purse
+            Assert.Equal(2, game.Get("Canvas/DOWN/UI_DanceReward/UI/content/cardScroll/Grid").transform.childCount);
+            Assert.Equal(diamond + 20, GameProxy.m_PlayerInfo.playervo.diamond);
             Assert.Null(game.Find("Canvas/DOWN/UI_PassStagePanel/bg/getBtn"));
             // Fetched: the panel moves on to the next chapter box, not reached yet.
             Assert.NotEqual(title, game.TextOf("Canvas/DOWN/UI_PassStagePanel/bg/title"));
-            Assert.Equal(ConvertDataMgr.GetTextByID("1216"), game.TextOf("Canvas/DOWN/UI_PassStagePanel/bg/state"));
+            Assert.Equal(ConvertDataMgr.GetTextByID("277"), game.TextOf("Canvas/DOWN/UI_PassStagePanel/bg/state"));
             // the chapter's reward screen waits for its own button (left open, it would hold up every later reward)
             game.Click("Canvas/DOWN/UI_DanceReward/UI/content/cardScroll/checkBtn");
             game.Wait(1f);
@@ -135,7 +142,7 @@ namespace Game.Tests
             string last = "Canvas/StageScene/chapter_1/UI_StagePointItem#" + Points();
             Assert.False(game.Get(last).GetComponent<UI_StagePointItem>().stageItemData.isOped);
             game.Run("click " + last, "wait 1");
-            Assert.Equal(ConvertDataMgr.GetTextByID("1"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            Assert.Equal(ConvertDataMgr.GetTextByID("175"), game.TextOf("MessageBoxCanvas_2d/Content"));
             Assert.Null(game.Find("Canvas/UI_Stageselect/UI"));
             game.Wait(2f);
             BackHome();
@@ -152,6 +159,8 @@ namespace Game.Tests
 
             Assert.NotNull(game.WaitFor("Canvas/UI_BattleTargetTips/bg/Scroll/Grid", 10f));
             game.Wait(2f);
+            Assert.NotNull(game.WaitFor("BattleScene/BattlePet_mine", 10f));
+            Assert.NotNull(game.WaitFor("Canvas/UI_Battle/BattleSkillTab/BattleSkillCtr/toSelfCard/ToMySelf/toSelfGrid/Card3/skillItem", 20f));
 
             game.Click("Canvas/UI_Battle/topScore/Pause");
             Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_LeaveBattle/bg/leaveBtn", 5f));

@@ -55,6 +55,7 @@ namespace melbeVo
         {
             stageProxy().InitStageData((QUERY_STAGE_RSP)args[0]);
             showStages();
+            facade.DispatchEvent(new GameEvent(Event_Enum.Stage_Init.ToString()));
             StageItemData _cur = gameproxy().curSelectStageItemData;
             if (StageProxy.IsNeedToStageDetial && _cur != null)
             {
@@ -118,7 +119,7 @@ namespace melbeVo
         {
             if (data == null || !data.isOped)
             {
-                MessageBox.SendSimpleMsg(ConvertDataMgr.GetTextByID("1"));
+                MessageBox.SendSimpleMsg(ConvertDataMgr.GetTextByID("175"));
                 return;
             }
             gameproxy().curSelectStageItemData = data;
