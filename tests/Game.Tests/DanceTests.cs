@@ -124,6 +124,8 @@ namespace Game.Tests
         public void J024_TrainDanceButtonEntersTrainingAndBackLeavesIt()
         {
             game.Click(Map + "CloseBtn/CloseBtn");
+            // (the training scene loads only once the square's load has settled)
+            game.WaitForSceneLoads();
             game.Click("Canvas/UI_CommonSocial/Center/TrainDance");
             Assert.NotNull(game.WaitFor(Train + "top/room/lv", 10f));
             // (the room is named once the server has answered the round's start)
