@@ -303,9 +303,10 @@ namespace UnityPlayer
             fsm.AddState("End");
         }
 
-        /// <summary>Touch and interaction: AI state, colliders and the home show judged, then clicks on the pet judged while
-        /// the petted sound loops (head: the home UI asked and the pet looking at the click; body: the pet dragged while
-        /// the pointer is down) until 5 seconds pass without a touch; then the pet sent walking and back to rest.</summary>
+        /// <summary>Touch and interaction: AI state, colliders and the home show judged, then touches on the pet judged while
+        /// the petted sound loops (a tap on the head: the home UI asked and the pet looking at the click; on the body: the pet
+        /// looking at it; a press held on the body: the pet dragged while it is held) until 5 seconds pass without a touch;
+        /// then the pet sent walking and back to rest.</summary>
         static void TouchFsm(Fsm fsm, GameObject target)
         {
             ClientPet pet = PetOf(target);
@@ -325,12 +326,13 @@ namespace UnityPlayer
             state.AddAction<PetSetGuideAct>().value = (int)PetEnum.ActID.Empty;
             state.AddAction<PetJudgeHomeShow>().maxTime = 10f;
 
-            state = State(fsm, "Touch", "HEAD", "Head", "BODY", "Drag", "TIME_OUT", "Walk");
+            state = State(fsm, "Touch", "HEAD", "Head", "BODY", "Body", "PRESS", "Drag", "TIME_OUT", "Walk");
             state.AddAction<SetPetAIState>().state = PetEnum.AIState.Interacte;
             state.AddAction<RefreshInteractionTime>().UseFlag = refresh;
             PetInteractiveClickAndPressJudge judge = state.AddAction<PetInteractiveClickAndPressJudge>();
             judge.clickHead = new FsmEvent("HEAD");
             judge.clickBody = new FsmEvent("BODY");
+            state.AddAction<PressJudge>().pressBody = new FsmEvent("PRESS");
             PlayPetAudioLoop petted = state.AddAction<PlayPetAudioLoop>();
             petted.target = Owner(pet);
             petted.audioID = PetEnum.AudioID.StandChild1;
@@ -342,10 +344,9 @@ namespace UnityPlayer
 
             state = State(fsm, "Head", FsmEvent.Finished.Name, "Touch");
             state.AddAction<PetFSMClickUI>().val = PetEnum.FSMClickUI.Mood;
-            JudgeClickAction look = state.AddAction<JudgeClickAction>();
-            look.target = Owner(pet);
-            look.isRefuse = false;
-            RefreshOnReturn(state, refresh);
+            Look(state, pet, refresh);
+
+            Look(State(fsm, "Body", FsmEvent.Finished.Name, "Touch"), pet, refresh);
 
             state = State(fsm, "Drag", "DROPPED", "Touch", FsmEvent.Finished.Name, "Touch");
             DragPet drag = state.AddAction<DragPet>();
@@ -360,6 +361,51 @@ namespace UnityPlayer
             walk.maxTime = 5f;
 
             State(fsm, "Rest").AddAction<SetPetAIState>().state = PetEnum.AIState.Rest;
+        }
+
+        // The pet looks at the click, then Touch is entered again.
+        static void Look(FsmState state, ClientPet pet, FsmInt refresh)
+        {
+            JudgeClickAction look = state.AddAction<JudgeClickAction>();
+            look.target = Owner(pet);
+            look.isRefuse = false;
+            RefreshOnReturn(state, refresh);
+        }
+
+        /// <summary>
+        /// The touch example's press: PetInteractiveClickAndPressJudge takes a release on the part pressed within its 10 frames
+        /// for a click and leaves a longer press. This hands a press on the body on while it is held, once it is no click
+        /// (held past those frames, or moved off its point as a tap on the scene must not be), so that DragPet, which
+        /// follows the held button, gets it.
+        /// </summary>
+        public class PressJudge : FsmStateAction
+        {
+            const float ClickFrames = 10f;
+            public FsmEvent pressBody;
+            bool onBody;
+            float downTime;
+            Vector3 downPos;
+
+            public override void OnEnter() { onBody = false; }
+
+            public override void OnUpdate()
+            {
+                if (Input.GetMouseButtonDown(0))
+                {
+                    RaycastHit hit;
+                    downTime = Time.realtimeSinceStartup;
+                    downPos = melbeVo.UIHelper.GetClickPos();
+                    onBody = Physics.Raycast(Camera.main.ScreenPointToRay(downPos), out hit, 100, 1 << LayerMask.NameToLayer(PetEnum.PetLayer))
+                        && hit.collider.tag == "PetBody";
+                }
+                else if (!Input.GetMouseButton(0)) onBody = false;
+                else if (onBody && (Time.realtimeSinceStartup - downTime > ClickFrames * Time.deltaTime
+                    || !melbeVo.RoomMap.Vector3Equal(melbeVo.UIHelper.GetClickPos(), downPos, 10f)))
+                {
+                    onBody = false;
+                    Fsm.Event(pressBody);
+                }
+            }
         }
 
         // Touch starts its time-out again when it is entered from here.

@@ -270,6 +270,12 @@ namespace UnityPlayer
             Toggle toggle = Array.Find(components, c => c is Toggle) as Toggle;
             if (toggle != null) line.Append(toggle.isOn ? " [toggle on]" : " [toggle off]");
             else if (Array.Exists(components, c => c is IPointerClickHandler)) line.Append(" [button]");
+            // An object of the 3D scene that a tap reaches: where it stands on the screen.
+            if (Camera.main != null && Array.Exists(components, c => c is Collider) && !Array.Exists(components, c => c is Graphic))
+            {
+                Vector3 at = Camera.main.WorldToScreenPoint(go.transform.position);
+                line.Append(" at (" + Math.Round(at.x) + ", " + Math.Round(at.y) + ")");
+            }
             foreach (Component c in components)
             {
                 if (c is InputField field) line.Append(" [input] \"" + field.text + "\"");

@@ -155,17 +155,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J124_TheHomePetAnswersTapsOnItsHeadAndBodyAndTimesOutAfterThePlayerLetsGo()
+        public void J124_TheHomePetAnswersTapsOnItsHeadAndBodyFollowsAHeldDragAndTimesOutAfterThePlayerLetsGo()
         {
-            // A run of the player: the touch FSM on the home pet, a tap on its head, one on its body, then a
-            // press held on it for 8 s (more than the 5 s time-out) and the time-out only once it is let go.
+            // A run of the player: the touch FSM on the home pet, a tap on its head, one on its body, a drag of its body
+            // 200 pixels to the right, then a press held on it for 8 s (more than the 5 s time-out) and the time-out only
+            // once it is let go.
+            const string Body = "Space/Pets/YardPet/Bip001/Bip001 Spine";
             List<string> run = new List<string>(GameRun.Player("alice", "fsm touch Space/Pets/YardPet", "wait 2",
-                "click Space/Pets/YardPet/Bip001/Bip001 Head", "wait 1", "click Space/Pets/YardPet/Bip001/Bip001 Spine", "wait 1",
+                "click Space/Pets/YardPet/Bip001/Bip001 Head", "wait 1", "click " + Body, "wait 1",
+                "dump " + Body, "drag " + Body + " 200 0", "dump " + Body,
                 "press Space/Pets/YardPet 8", "wait 8.5", "dump Space/Pets/YardPet/Bip001", "wait 6"));
-            int head = run.IndexOf("Space/Pets/YardPet/Bip001/Bip001 Head: clicked"), body = run.IndexOf("Space/Pets/YardPet/Bip001/Bip001 Spine: clicked");
-            int letGo = run.IndexOf("Space/Pets/YardPet/Bip001");
+            int head = run.IndexOf("Space/Pets/YardPet/Bip001/Bip001 Head: clicked"), body = run.IndexOf(Body + ": clicked");
+            int drag = run.IndexOf(Body + ": dragged"), letGo = run.IndexOf("Space/Pets/YardPet/Bip001");
             Assert.StartsWith("fsm touch: event HEAD", run[head + 1]);
             Assert.StartsWith("fsm touch: event BODY", run[body + 1]);
+            Assert.StartsWith("fsm touch: state Drag", run[drag + 2]);
+            Assert.StartsWith("fsm touch: event DROPPED", run[drag + 3]);
+            System.Func<int, float> x = line => float.Parse(System.Text.RegularExpressions.Regex.Match(run[line], @" at \((\d+),").Groups[1].Value);
+            Assert.InRange(x(run.FindIndex(drag, l => l.StartsWith(Body + " at "))) - x(run.FindLastIndex(drag, l => l.StartsWith(Body + " at "))), 150f, 200f);
             int timeOut = run.FindIndex(l => l.StartsWith("fsm touch: event TIME_OUT"));
             Assert.True(timeOut > letGo, string.Join("\n", run));
             Assert.StartsWith("fsm touch: state Walk", run[timeOut + 1]);
