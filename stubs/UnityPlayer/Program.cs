@@ -121,7 +121,7 @@ namespace UnityPlayer
                     }
                     break;
                 case "click":
-                    Act(rest, go => PointerInput.Click(go) ? "clicked" : "nothing to click");
+                    Act(rest, go => PointerInput.Click(go) ? "clicked" : "tapped (no click handler there)");
                     break;
                 case "type":
                     {
@@ -152,7 +152,7 @@ namespace UnityPlayer
                             output.WriteLine("usage: press PATH SECONDS");
                             break;
                         }
-                        Act(rest.Substring(0, space), go => PointerInput.Press(go, seconds) ? "pressed" : "nothing to press");
+                        Act(rest.Substring(0, space), go => PointerInput.Press(go, seconds) ? "pressed" : "pressed (no click handler there)");
                     }
                     break;
                 case "drag":
