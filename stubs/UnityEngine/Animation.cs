@@ -2,8 +2,8 @@
 // state machines are held here, so an Animator keeps its parameters and the state last played,
 // whose normalized time advances on the frames as a clip of one second would. Of the pets' animator
 // controller only the moves that the code waits for are kept: the state a value of "ActID" takes it to
-// (the home show, the walk, and the jump with the pounce in and out of it that the pet's jump and break
-// actions walk through).
+// (the home show, the walk, the collect act, and the jump with the pounce in and out of it that the pet's
+// jump and break actions walk through).
 using System.Collections.Generic;
 using System.Text;
 
@@ -26,10 +26,10 @@ namespace UnityEngine
         const float ClipLength = 1f;
         static readonly List<Animator> animators = new List<Animator>();
         static readonly int actID = StringToHash("ActID");
-        // ActID value -> state: Stand2HomeShow -> HomeShow, Jump -> Jump, Move -> MoveTree, Stand2Pounce -> Stand2Pounce, Pounce2Stand -> Pounce2Stand.
+        // ActID value -> state: Stand2HomeShow -> HomeShow, Jump -> Jump, Collect -> Collect, Move -> MoveTree, Stand2Pounce -> Stand2Pounce, Pounce2Stand -> Pounce2Stand.
         static readonly Dictionary<int, string> actStates = new Dictionary<int, string>
         {
-            [9] = "HomeShow", [12] = "Jump", [50] = "MoveTree", [63] = "Stand2Pounce", [68] = "Pounce2Stand",
+            [9] = "HomeShow", [12] = "Jump", [19] = "Collect", [50] = "MoveTree", [63] = "Stand2Pounce", [68] = "Pounce2Stand",
         };
 
         readonly Dictionary<int, float> parameters = new Dictionary<int, float>();

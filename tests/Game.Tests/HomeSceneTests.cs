@@ -86,17 +86,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J031_TheMailboxPicksUpTheServersSpOnce()
+        public void J031_TheMailboxsStaminaIsPickedUpOnceAndItsFlagStaysGoneOnTheNextSignIn()
         {
-            game.Run("click " + Items + "Mailbox", "wait 2");
-            Assert.True(GameProxy.m_PlayerInfo.has_new_sp);
-            game.Run("click Canvas/UI_ClickMail/UI/Sp", "wait 3");
-            Assert.False(GameProxy.m_PlayerInfo.has_new_sp);
+            const string Flag = Items + "Mailbox_E", Sp = "Canvas/MID/UI_Currency/power/Text";
+            Assert.NotNull(game.Find(Flag));
+            int sp = int.Parse(game.TextOf(Sp).Split('/')[0]);
+            game.Run("click " + Items + "Mailbox", "wait 2", "click Canvas/UI_ClickMail/UI/Sp", "wait 1");
+            Assert.Null(game.Find(Flag));
             Assert.NotNull(game.Find("Canvas/UP/UI_CollectAct/AwardNode"));
-            // The pet's animator controller (art) goes back to walking after the collect act.
-            foreach (Animator anim in game.Get("Space/Pets").GetComponentsInChildren<Animator>()) anim.Play("MoveTree");
-            for (int i = 0; i < 100 && game.Find("Canvas/UP/UI_CollectAct") != null; i++) game.Wait(0.2f);
+            // The pet's collect act and the reward flying to the currency bar end by themselves.
+            game.Run("wait 8");
             Assert.Null(game.Find("Canvas/UP/UI_CollectAct"));
+            Assert.Equal(sp + 20, int.Parse(game.TextOf(Sp).Split('/')[0]));
+
+            game.SwitchAccount("alice");
+            Assert.Null(game.Find(Flag));
+            game.Run("click " + Items + "Mailbox", "wait 2", "click Canvas/UI_ClickMail/UI/Sp", "wait 1");
+            Assert.Equal(ConvertDataMgr.GetTextByID("1236"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            game.Run("click Canvas/UI_ClickMail/UI/CloseBtn/CloseBtn", "wait 2");
         }
     }
 }

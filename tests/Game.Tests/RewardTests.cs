@@ -121,15 +121,10 @@ namespace Game.Tests
             game.Run("click TriggerParent/7/ItemNode/item_garbage/Goods");
             Assert.NotNull(game.WaitFor("Canvas/UP/UI_CollectAct/AwardNode", 3f));
             Assert.Equal(gold + 200, GameProxy.m_PlayerInfo.playervo.gold);
-            // The pet's animator controller (art) plays the collect act on its ActID, then goes back to walking.
-            Animator anim = FSMHelper.GetPetFsm(CMD_Enum.YardPet).GetComponent<Animator>();
-            anim.Play("Collect");
-            game.Wait(3f);
-            anim.Play("MoveTree");
-            for (int i = 0; i < 20 && game.Find("Canvas/UP/UI_CollectAct") != null; i++) game.Wait(0.5f);
+            // The pet's collect act and the reward's flight end by themselves.
+            game.Run("wait 8");
             Assert.Null(game.Find("Canvas/UP/UI_CollectAct"));
             Assert.Null(game.Find("TriggerParent/7/ItemNode"));
-            anim.Play(PetEnum.ActState.StandChild1.ToString());
         }
 
         [Fact]

@@ -167,7 +167,7 @@ namespace melbeVo
             if (m_PetAnim == null)
                 yield break;
             bool waitedState;
-            m_PetAnim.SetInteger(PetEnum.ActIDHash, (int)PetEnum.ActState.Collect);
+            m_PetAnim.SetInteger(PetEnum.ActIDHash, (int)PetEnum.ActID.Collect);
             var petData = PetFsm.FsmVariables.GetFsmInt("PetData");
             if (petData != null)
             {
@@ -186,7 +186,7 @@ namespace melbeVo
                 else if (!stateInfo.IsName(PetEnum.ActState.MoveTree.ToString()))
                 {
                     waitedState = true;
-                    m_PetAnim.SetInteger(PetEnum.ActIDHash, (int)PetEnum.ActState.MoveTree);
+                    m_PetAnim.SetInteger(PetEnum.ActIDHash, (int)PetEnum.ActID.Move);
                 }
             }
             petActFinish = true;
