@@ -88,16 +88,28 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J058_AtlasListsTheServersMenu()
+        public void J058_AtlasListsTheServersMenuItsOutfitRowOpensThePetsOutfitsAndThePetRowIsLocked()
         {
-            game.Click("Canvas/UI_Room/UI/Atlas");
-            game.Wait(1f);
-            string item = "Canvas/UI_HouseAtlas/UI/Content/Content/Item/";
+            game.Run("click Canvas/UI_Room/UI/Atlas", "wait 1");
+            string list = "Canvas/UI_HouseAtlas/UI/Content/Content/", item = list + "Item/";
             Assert.Equal("Furniture atlas", game.TextOf(item + "Name"));
             Assert.Equal("Furniture score: 40", game.TextOf(item + "score"));
             Assert.Equal("Collected 5 / 8", game.TextOf(item + "progress/des"));
-            game.Click("Canvas/UI_HouseAtlas/UI/Title/TL/Exit/Exit");
-            game.Wait(1f);
+
+            // The second row: the outfits of the player's pet, those collected at their level, the others locked.
+            Assert.Equal("Collected 3 / 8", game.TextOf(list + "Item#2/progress/des"));
+            game.Run("click " + list + "Item#2", "wait 2");
+            string outfits = "Canvas/UI_HouseAtlasCategory/UI/Content/Content/";
+            Assert.Equal("Outfit atlas", game.TextOf("Canvas/UI_HouseAtlasCategory/UI/Title/Title/Text"));
+            Assert.Equal(new[] { "Party hat", "+1" }, new[] { game.TextOf(outfits + "1400001/name"), game.TextOf(outfits + "1400001/lev") });
+            Assert.Equal("Star glasses", game.TextOf(outfits + "1400002/name"));
+            Assert.NotNull(game.Find(outfits + "1400002/lock"));
+            game.Run("click Canvas/UI_HouseAtlasCategory/UI/Title/TL/Exit/Exit", "wait 1");
+
+            // The third row is locked.
+            game.Run("click " + list + "Item#3", "wait 0.5");
+            Assert.Equal(melbeVo.ConvertDataMgr.GetTextByID("2123"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            game.Run("click Canvas/UI_HouseAtlas/UI/Title/TL/Exit/Exit", "wait 1");
             Assert.Null(game.Find("Canvas/UI_HouseAtlas/UI"));
         }
     }
