@@ -198,33 +198,27 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J061_TheIntimacyTipListsTheLevelsAndMarksTheFriendsOwn()
+        public void J061_TheIntimacyTipListsTheLevelsAndMarksTheChosenFriendsOwn()
         {
-            const string info = "Canvas/DOWN/UI_FriendInfo/UI/Main/";
+            const string info = "Canvas/DOWN/UI_FriendInfo/UI/Main/", friends = "Canvas/UI_Friend/UI/Friend/ScrollView/Viewport/Content";
             game.Wait(1.1f);
-            if (game.Find("Canvas/UI_Home/MR/MRList/Friend/Friend") == null) game.Click("Canvas/UI_Home/MR");
-            game.Wait(1.1f);
-            game.Click("Canvas/UI_Home/MR/MRList/Friend/Friend");
-            game.Wait(1f);
-            Assert.NotNull(game.WaitFor("Canvas/UI_Friend/UI/Friend/ScrollView/Viewport/Content/ItemPrefab", 5f));
-            game.Click("Canvas/UI_Friend/UI/Friend/ScrollView/Viewport/Content/ItemPrefab");
-            Assert.NotNull(game.WaitFor(info + "Intimacy/btn", 5f));
-            game.Click(info + "Intimacy/btn");
-            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_IntimacyTip/UI/BG/CloseBtn", 3f));
-            game.Wait(1f);
-            // one row per level of the intimacy table, the friend's level (Lily's is 1) in green
-            Transform rows = game.Get("Canvas/DOWN/UI_IntimacyTip/UI/BG/Info").transform;
-            Assert.Equal(DataBase.GetDataDictionary<IntimacyVO>().Count, rows.childCount);
-            Assert.Equal("<color=#38ad66ff>1</color>", rows.GetChild(0).Find("Lev").GetComponent<UnityEngine.UI.Text>().text);
-            Assert.Equal("2", rows.GetChild(1).Find("Lev").GetComponent<UnityEngine.UI.Text>().text);
-            Assert.Equal(DataBase.GetData<IntimacyVO>("1").intimacy.ToString(), rows.GetChild(1).Find("Int").GetComponent<UnityEngine.UI.Text>().text);
-            Assert.Equal("+" + DataBase.GetData<IntimacyVO>("2").value1 + "%", rows.GetChild(1).Find("Help").GetComponent<UnityEngine.UI.Text>().text);
-            game.Click("Canvas/DOWN/UI_IntimacyTip/UI/BG/CloseBtn/CloseBtn");
-            game.Wait(1f);
+            if (game.Find("Canvas/UI_Home/MR/MRList/Friend/Friend") == null) game.Run("click Canvas/UI_Home/MR");
+            game.Run("wait 1.1", "click Canvas/UI_Home/MR/MRList/Friend/Friend", "wait 2");
+            // Coco's row (not the first): her intimacy 180 is level 3 of the intimacy table.
+            game.Run("click " + game.Child(friends, t => t.Find("Name").GetComponent<UnityEngine.UI.Text>().text.Contains("Coco")), "wait 2");
+            Assert.Equal("180", game.TextOf(info + "Intimacy/Num"));
+            game.Run("click " + info + "Intimacy/btn", "wait 1.5");
+            // one row per level of the intimacy table, with the intimacy it takes; the friend's level in green
+            const string rows = "Canvas/DOWN/UI_IntimacyTip/UI/BG/Info/";
+            Assert.Equal(DataBase.GetDataDictionary<IntimacyVO>().Count, game.Get(rows.TrimEnd('/')).transform.childCount);
+            Assert.Equal("1", game.TextOf(rows + "InfoPrefab/Lev"));
+            Assert.Equal(DataBase.GetData<IntimacyVO>("1").intimacy.ToString(), game.TextOf(rows + "InfoPrefab#2/Int"));
+            Assert.Equal("+" + DataBase.GetData<IntimacyVO>("2").value1 + "%", game.TextOf(rows + "InfoPrefab#2/Help"));
+            Assert.Equal("<color=#38ad66ff>3</color>", game.TextOf(rows + "InfoPrefab#3/Lev"));
+            Assert.Equal("<color=#38ad66ff>150</color>", game.TextOf(rows + "InfoPrefab#3/Int"));
+            game.Run("click Canvas/DOWN/UI_IntimacyTip/UI/BG/CloseBtn/CloseBtn", "wait 1");
             Assert.Null(game.Find("Canvas/DOWN/UI_IntimacyTip"));
-            game.Click(info + "CloseBtn/CloseBtn");
-            game.Click("Canvas/UI_Friend/UI/Title/TL/Exit/Exit");
-            game.Wait(2f);
+            game.Run("click " + info + "CloseBtn/CloseBtn", "wait 0.2", "click Canvas/UI_Friend/UI/Title/TL/Exit/Exit", "wait 2");
             Assert.Null(game.Find("Canvas/UI_Friend"));
         }
 
