@@ -157,7 +157,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J099_J068_TalentsListTheBagAndDrawingOneOpensAnEgg()
+        public void J099_J068_TalentsListTheBagATalentOfItIsPlacedIntoASlotAndDrawingOneOpensAnEgg()
         {
             OpenPetInfo(null, "Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn");
             game.Click("Canvas/UI_YardCloth/MC/Info/PropertyPanel/TalentBtnParent/TalentBtn/TalentBtn");
@@ -166,6 +166,16 @@ namespace Game.Tests
             game.Wait(1f);
             Assert.Equal("Talent fragments: 8", game.TextOf(talent + "egg/Text"));
             Assert.Equal(new[] { "30%", "45%", "20%", "60%" }, game.Texts(talent + "items/ScrollView/Viewport/Content", "NUM/Text").FindAll(t => t != ""));
+
+            // the bag's second talent placed into the first slot: it replaces the slot's talent, which goes back to the bag, for 5 diamonds
+            int diamonds = GameProxy.m_PlayerInfo.playervo.diamond;
+            game.Run("click " + talent + "items/ScrollView/Viewport/Content/itemPrefab#2", "wait 1");
+            Assert.Equal("Cool talent", game.TextOf(talent + "DetailPanel/UI/Content/Name"));
+            Assert.Equal("5", game.TextOf(talent + "DetailPanel/UI/Content/useBtn/useBtn/Num"));
+            game.Run("click " + talent + "DetailPanel/UI/Content/useBtn/useBtn", "wait 2");
+            Assert.Equal("Cool talent\nx45%", game.TextOf(talent + "talents/talentPrefab0/OK/Text"));
+            Assert.Equal(new[] { "30%", "20%", "60%", "30%" }, game.Texts(talent + "items/ScrollView/Viewport/Content", "NUM/Text").FindAll(t => t != ""));
+            Assert.Equal(diamonds - 5, GameProxy.m_PlayerInfo.playervo.diamond);
 
             // fewer pieces than the egg's price (shop 90002): it asks for its vouchers instead
             int voucher = GameProxy.m_PlayerInfo.playervo.voucher;
