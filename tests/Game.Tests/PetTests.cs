@@ -247,7 +247,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J131_AutoFeedListsThePetsAndFoodsAndSavesTheChoice()
+        public void J131_AutoFeedListsThePetsAndFoodsAndSavesASecondPetChosen()
         {
             Assert.NotNull(OpenRaise());
             // without a week card the raise screen offers the VIP cards; a card the server holds (given by the test, as a
@@ -269,8 +269,19 @@ namespace Game.Tests
             // the five foods of the stand-in's bag, and any a test before gained (a sign-in reward, a purchase)
             Assert.True(game.Texts("Canvas/UI_AutoFeed/UI/ItemGrid", "Num").FindAll(t => int.Parse(t) > 0).Count >= 5);
 
-            game.Click("Canvas/UI_AutoFeed/UI/OkBtn/OkBtn");
-            game.Wait(1f);
+            // the first pet is chosen; the second is chosen too and saved: the screen opened again shows both chosen
+            const string pets = "Canvas/UI_AutoFeed/UI/PetScroll/Viewport/Grid";
+            string first = game.Child(pets, t => t.GetSiblingIndex() == 0), second = game.Child(pets, t => t.GetSiblingIndex() == 1);
+            Assert.NotNull(game.Find(first + "/tip"));
+            Assert.Null(game.Find(second + "/tip"));
+            game.Run("click " + second, "wait 0.5");
+            Assert.NotNull(game.Find(second + "/tip"));
+            game.Run("click Canvas/UI_AutoFeed/UI/OkBtn/OkBtn", "wait 1");
+            Assert.Null(game.Find("Canvas/UI_AutoFeed/UI"));
+            game.Run("click " + Raise + "AutoFeedSet", "wait 2");
+            Assert.NotNull(game.Find(first + "/tip"));
+            Assert.NotNull(game.Find(second + "/tip"));
+            game.Run("click Canvas/UI_AutoFeed/UI/OkBtn/OkBtn", "wait 1");
             Assert.Null(game.Find("Canvas/UI_AutoFeed/UI"));
             game.Close(Raise + "ExitRaise/ExitRaise", "Canvas/UI_RaisePet/UI");
         }
