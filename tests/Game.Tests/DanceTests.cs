@@ -99,8 +99,8 @@ namespace Game.Tests
             Assert.Equal("Town square", game.TextOf(Team + "top/mapName"));
             Assert.Equal(ConvertDataMgr.GetTextByID("193"), game.TextOf(Team + "bottom/btnGroup/quicklyJoinBtn/Text"));
             game.Click(Team + "bottom/btnGroup/quicklyJoinBtn");
-            game.Wait(1f);
             UI_TeamDanceProxy proxy = (UI_TeamDanceProxy)Facade.instance.GetProxy(UI_TeamDanceCommand.NAME);
+            for (int i = 0; i < 30 && !(proxy.isHadStart && proxy.curIsWin); i++) WaitReal(100);
             Assert.True(proxy.isHadStart);
             Assert.True(proxy.curIsWin);
         }
