@@ -735,7 +735,8 @@ namespace GameServer
                     }
                     Give(s, 1, 200);
                     s["@show_started"] = false;
-                    notices.Add(new Notice { name = "SNS_SHOW_FINISH_NOTICE", set = new JsonObject { ["show_id"] = ShowId(s), ["entry_list"] = entries } });
+                    // the client sets its score as the show starts; the show's result comes when its 33 s (the client's dance timeline) are over
+                    notices.Add(new Notice { name = "SNS_SHOW_FINISH_NOTICE", set = new JsonObject { ["show_id"] = ShowId(s), ["entry_list"] = entries }, delay = 33000 });
                     break;
                 }
                 case CMD_PLAYER.SNS_SHOW_QUERY_STATE_REQ:

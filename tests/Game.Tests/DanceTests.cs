@@ -73,13 +73,14 @@ namespace Game.Tests
             Assert.Equal(ConvertDataMgr.GetTextByID("376"), game.TextOf("MessageBoxCanvas_2d/Content"));
         }
 
-        // Creates a team on the first map; the server stand-in's mates join it after a moment.
+        // Creates a team on the first map; the server stand-in's mates join it after a moment, and their pets come in.
         void CreateTeam()
         {
             game.Click(Map + "CenterScroll/Viewport/Content/map0");
             game.Click(Map + "CreateTeamBtn/CreateTeamBtn");
             Assert.NotNull(game.WaitFor(Team + "top/mapName", 10f));
-            WaitReal(2500);
+            UI_TeamDanceProxy proxy = (UI_TeamDanceProxy)Facade.instance.GetProxy(UI_TeamDanceCommand.NAME);
+            for (int i = 0; i < 100 && proxy.GetPetCtr().curPetNum < 3; i++) WaitReal(100);
         }
 
         [Fact]
@@ -100,8 +101,9 @@ namespace Game.Tests
             Assert.Equal(ConvertDataMgr.GetTextByID("193"), game.TextOf(Team + "bottom/btnGroup/quicklyJoinBtn/Text"));
             game.Click(Team + "bottom/btnGroup/quicklyJoinBtn");
             UI_TeamDanceProxy proxy = (UI_TeamDanceProxy)Facade.instance.GetProxy(UI_TeamDanceCommand.NAME);
-            for (int i = 0; i < 30 && !(proxy.isHadStart && proxy.curIsWin); i++) WaitReal(100);
+            game.Wait(1f);
             Assert.True(proxy.isHadStart);
+            for (int i = 0; i < 400 && !proxy.curIsWin; i++) WaitReal(100);
             Assert.True(proxy.curIsWin);
         }
 
@@ -110,7 +112,8 @@ namespace Game.Tests
         {
             CreateTeam();
             game.Click(Team + "bottom/btnGroup/quicklyJoinBtn");
-            Assert.NotNull(game.WaitFor("Canvas/UI_DanceRank/UI/Panel/Grid", 5f));
+            for (int i = 0; i < 400 && game.Find("Canvas/UI_DanceRank/UI/Panel/Grid") == null; i++) WaitReal(100);
+            Assert.NotNull(game.Find("Canvas/UI_DanceRank/UI/Panel/Grid"));
             game.Wait(2f);
             Transform grid = game.Get("Canvas/UI_DanceRank/UI/Panel/Grid").transform;
             Assert.Equal(3, grid.childCount);
