@@ -1,6 +1,7 @@
 // Stand-in for Unity's cameras, lights, renderers, materials, particles and audio (the engine is
 // not part of this project): cameras project with a plain perspective or orthographic view of the
-// screen; the rest keep their flags and values, as nothing is drawn or heard here.
+// screen (a canvas's camera sees its canvas filling the screen); the rest keep their flags and values,
+// as nothing is drawn or heard here.
 using System;
 using System.Collections.Generic;
 
@@ -43,6 +44,12 @@ namespace UnityEngine
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
+            // The canvas this camera draws fills its view, as Unity places it in front of it (its own
+            // transform is left where the code put it): a point is seen where it stands on the canvas.
+            foreach (GameObject go in GameObject.AllActive())
+                foreach (Component c in go.components)
+                    if (c is Canvas canvas && canvas.worldCamera == this && canvas.renderMode == RenderMode.ScreenSpaceCamera)
+                        return EventSystems.PointerInput.CanvasPoint((RectTransform)go.transform, position, canvas.planeDistance);
             Vector3 v = Quaternion.Inverse(transform.rotation) * (position - transform.position);
             Vector2 half = HalfView(v.z);
             return new Vector3((v.x / half.x + 1f) * 0.5f * Screen.width, (v.y / half.y + 1f) * 0.5f * Screen.height, v.z);

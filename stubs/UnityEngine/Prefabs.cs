@@ -28,6 +28,19 @@ namespace UnityEngine
             ["UI_OrderMission"] = new Dictionary<string, string[]> { ["UI/TitleBtn"] = new[] { "MainMission", "OrderMission" } },
         };
 
+        // List nodes that a grid lays out where the code reads where their rows stand on the screen: per
+        // prefab, the node -> its place in its parent, its size and its cells' size. The battle's hand of
+        // four cards at the bottom (where UI_Battle's drag guide points), and the row of card slots above
+        // it that a card is dragged up onto (DragSkillItem, UI_BattleCanReleaseCard.CheckIsInBox).
+        static readonly Dictionary<string, Dictionary<string, Vector2[]>> grids = new Dictionary<string, Dictionary<string, Vector2[]>>
+        {
+            ["UI_Battle"] = new Dictionary<string, Vector2[]>
+            {
+                ["BattleSkillTab/BattleSkillCtr/toSelfCard/ToMySelf/toSelfGrid"] = new[] { new Vector2(69f, -380f), new Vector2(528f, 150f), new Vector2(132f, 150f) },
+                ["BattleSkillTab/CanReleaseCard/Grid"] = new[] { new Vector2(0f, -200f), new Vector2(600f, 130f), new Vector2(100f, 130f) },
+            },
+        };
+
         // Colliders a prefab holds where the code raycasts for them or reads their tag: per prefab (a name
         // ending in "_": every prefab whose name starts so), its colliders, each on an object at a path
         // ("": the prefab itself) -> the collider. A pet model: its head and body, which PetInteractiveClickAndPressJudge
@@ -108,7 +121,7 @@ namespace UnityEngine
             return names;
         }
 
-        /// <summary>Gives a new placeholder prefab the list children, colliders and buttons its prefab holds.</summary>
+        /// <summary>Gives a new placeholder prefab the list children, grids, colliders and buttons its prefab holds.</summary>
         internal static void AddLists(GameObject prefab)
         {
             foreach (KeyValuePair<string, Part[]> model in colliders)
@@ -140,6 +153,14 @@ namespace UnityEngine
             }
             if (prefab.name != null && buttons.TryGetValue(prefab.name, out string[] selectables))
                 foreach (string path in selectables) prefab.transform.Find(path).gameObject.AddComponent<UI.Selectable>();
+            if (prefab.name != null && grids.TryGetValue(prefab.name, out Dictionary<string, Vector2[]> placed))
+                foreach (KeyValuePair<string, Vector2[]> node in placed)
+                {
+                    RectTransform grid = (RectTransform)prefab.transform.Find(node.Key);
+                    grid.localPosition = node.Value[0];
+                    grid.sizeDelta = node.Value[1];
+                    grid.gameObject.AddComponent<GridLayoutGroup>().cellSize = node.Value[2];
+                }
             if (prefab.name == null || !lists.TryGetValue(prefab.name, out Dictionary<string, string[]> nodes)) return;
             foreach (KeyValuePair<string, string[]> node in nodes)
             {

@@ -215,7 +215,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J002_J132_MatchedPvpBattlePlaysTheServersRoundsThenShowsTheScoresAndResult()
+        public void J002_J132_MatchedPvpBattlePlaysTheCardsDraggedInEachRoundThenShowsTheScoresAndResult()
         {
             OpenMatch();
             game.Click("Canvas/UI_Match/UI/other/Bottom/MatchBtn");
@@ -227,8 +227,19 @@ namespace Game.Tests
             for (int i = 0; i < 100 && game.TextOf(oppo) == ""; i++) game.Wait(0.5f);
             Assert.Equal("Coco", game.TextOf(oppo));
 
-            // Three rounds (the server's prepare and perform phases, the client's score), then the result.
-            Assert.NotNull(game.WaitFor("Canvas/UI_BattleResultScore/bg", 4000f));
+            // Three rounds (the server's prepare and perform phases, the client's score), then the result:
+            // in each prepare phase, cards dragged from the hand onto the slots, which its perform plays and scores.
+            string left = "Canvas/UI_Battle/topScore/DoubleScoreCtr/leftNum/Text";
+            int played = 0, scored = 0;
+            for (int i = 0; i < 8000 && game.Find("Canvas/UI_BattleResultScore/bg") == null; i++)
+            {
+                played += game.PlayCards();
+                if (game.Find(left) != null) scored = System.Math.Max(scored, int.Parse(game.TextOf(left)));
+                game.Wait(0.5f);
+            }
+            Assert.NotNull(game.Find("Canvas/UI_BattleResultScore/bg"));
+            Assert.True(played >= 3, played + " cards played");
+            Assert.True(scored > 0);
             Assert.Equal(4, game.Get("Canvas/UI_BattleResultScore/bg/Scroll/Grid").transform.childCount);
             Assert.Equal("+50", game.TextOf("Canvas/UI_BattleResultForPVP/bg/medal/addNum"));
             Assert.Equal("1400", game.TextOf("Canvas/UI_BattleResultForPVP/bg/medal/Num"));

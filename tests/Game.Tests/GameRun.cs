@@ -231,6 +231,29 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// In a battle whose cards may be played, drags a card of the hand onto each empty card slot, through
+        /// the player's drag: each card leaves the hand for its slot. How many were played.
+        /// </summary>
+        public int PlayCards()
+        {
+            const string hand = "Canvas/UI_Battle/BattleSkillTab/BattleSkillCtr/toSelfCard/ToMySelf/toSelfGrid/Card";
+            melbeVo.BattleProxy battle = (melbeVo.BattleProxy)melbeVo.Facade.instance.GetProxy(melbeVo.BattleCommand.NAME);
+            int played = 0;
+            for (string slot; battle.SetCardState == melbeVo.Enum_DragTimeState.Normal
+                && (slot = Child("Canvas/UI_Battle/BattleSkillTab/CanReleaseCard/Grid", t => t.Find("scaleParent/itemParent").childCount == 0)) != null; played++)
+            {
+                Transform card = Get(hand + played % 4 + "/skillItem").transform.GetChild(0);
+                string id = card.name;
+                Run("drag " + hand + played % 4 + "/skillItem/" + id + " to " + slot);
+                Assert.True(card == null, "the card is still in the hand");
+                Assert.NotNull(Find(slot + "/scaleParent/itemParent/" + id));
+                // (the next card comes into the hand)
+                Wait(0.5f);
+            }
+            return played;
+        }
+
         public GameObject Get(string path)
         {
             GameObject go = Find(path);

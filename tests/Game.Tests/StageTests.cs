@@ -169,5 +169,43 @@ namespace Game.Tests
             game.Wait(1f);
             BackHome();
         }
+
+        [Fact]
+        public void J001_CardsDraggedOntoTheSlotsArePlayedRoundByRoundToTheResult()
+        {
+            OpenStages();
+            TapFirstStage();
+            game.Click("Canvas/UI_Stageselect/UI/Bottom/jixu/jixu");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Battle/BattleSkillTab/BattleSkillCtr/toSelfCard/ToMySelf/toSelfGrid/Card3/skillItem", 30f));
+            string total = "Canvas/UI_Battle/topScore/SingleScoreCtr/target/Total/bg/score";
+            int rounds = ((BattleProxy)Facade.instance.GetProxy(BattleCommand.NAME)).totalRoundNum, score = 0;
+            Assert.True(rounds > 1);
+            // Each round: the open slots filled from the hand, then the round plays them and the score grows.
+            for (int round = 1; round <= rounds; round++)
+            {
+                int played = 0;
+                for (int i = 0; i < 60 && played == 0; i++)
+                {
+                    game.Wait(0.5f);
+                    played = game.PlayCards();
+                }
+                Assert.True(played > 0, "no card played in round " + round);
+                for (int i = 0; i < 60 && int.Parse(game.TextOf(total)) <= score; i++) game.Wait(0.5f);
+                Assert.True(int.Parse(game.TextOf(total)) > score, "round " + round + " scored nothing");
+                score = int.Parse(game.TextOf(total));
+            }
+            // The last round over: the result with the battle's score, its box, and back to the stages.
+            Assert.NotNull(game.WaitFor("Canvas/UI_BattleResultForPVE/bg/Bottom/Box", 30f));
+            game.Wait(2f);
+            Assert.Equal(int.Parse(game.TextOf(total)), int.Parse(game.TextOf("Canvas/UI_BattleResultForPVE/Basic/score")));
+            game.Click("Canvas/UI_BattleResultForPVE/bg/Bottom/Box");
+            game.Wait(2f);
+            game.Click("Canvas/UI_BattleResultForPVE/bg/Bottom/Box");
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/PVEFail/PVEFail/backHome/backHomeNormal", 5f));
+            game.Click("Canvas/DOWN/PVEFail/PVEFail/backHome/backHomeNormal/backHomeNormal");
+            Assert.NotNull(game.WaitFor("Canvas/StageScene/chapter_1/UI_StagePointItem", 20f));
+            game.Wait(1f);
+            BackHome();
+        }
     }
 }

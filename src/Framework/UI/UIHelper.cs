@@ -127,17 +127,17 @@ namespace melbeVo
         }
 
         /// <summary>
-        /// 直接子节点上的 T
+        /// 直接子节点上已有的 T
         /// </summary>
         public static T[] FindComsInDirectChilren<T>(this Transform parent) where T : Component
         {
             List<T> list = new List<T>();
             for (int i = 0; i < parent.childCount; i++)
             {
-                T comp = parent.GetChild(i).GetComponent<T>();
-                if (comp != null)
+                T[] comps = parent.GetChild(i).GetComponents<T>();
+                if (comps.Length > 0)
                 {
-                    list.Add(comp);
+                    list.Add(comps[0]);
                 }
             }
             return list.ToArray();

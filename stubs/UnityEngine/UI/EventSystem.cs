@@ -361,9 +361,15 @@ namespace UnityEngine.EventSystems
                 Camera cam = Camera.main;
                 return cam != null ? (Vector2)cam.WorldToScreenPoint(at) : (Vector2)at;
             }
+            return CanvasPoint(root, t.position, 0f);
+        }
+
+        /// <summary>Where a point of a root canvas, which covers the screen, stands on the screen (at a depth).</summary>
+        internal static Vector3 CanvasPoint(RectTransform root, Vector3 world, float depth)
+        {
             Rect r = root.rect;
-            Vector3 p = root.InverseTransformPoint(t.position);
-            return new Vector2((p.x - r.x) / r.width * Screen.width, (p.y - r.y) / r.height * Screen.height);
+            Vector3 p = root.InverseTransformPoint(world);
+            return new Vector3((p.x - r.x) / r.width * Screen.width, (p.y - r.y) / r.height * Screen.height, depth);
         }
 
         /// <summary>A move of the pointer on the screen, in the world space of a UI object's canvas.</summary>
