@@ -235,11 +235,13 @@ namespace Game.Tests
             game.Click(map + "CenterScroll/Viewport/Content/map0");
             game.Click(map + "CreateTeamBtn/CreateTeamBtn");
             Assert.NotNull(game.WaitFor(team + "top/mapName", 10f));
-            // the server stand-in's mates join after a moment of real time
+            // the server stand-in's mates join after a moment of real time, and its result comes when the show's time is over
+            UI_TeamDanceProxy dance = (UI_TeamDanceProxy)Facade.instance.GetProxy(UI_TeamDanceCommand.NAME);
             var watch = System.Diagnostics.Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < 2500) game.Wait(0.1f);
+            while (watch.ElapsedMilliseconds < 10000 && dance.GetPetCtr().curPetNum < 3) game.Wait(0.1f);
             game.Click(team + "bottom/btnGroup/quicklyJoinBtn");
-            Assert.NotNull(game.WaitFor("Canvas/UI_DanceRank", 5f));
+            while (watch.ElapsedMilliseconds < 60000 && game.Find("Canvas/UI_DanceRank") == null) game.Wait(0.1f);
+            Assert.NotNull(game.Find("Canvas/UI_DanceRank"));
             Assert.NotNull(game.WaitFor("Canvas/UI_RedPacket/UI/cardScroll/red", 15f));
             Assert.Equal(ConvertDataMgr.GetTextByID("1065"), game.TextOf("Canvas/UI_RedPacket/UI/cardScroll/tips/name"));
             game.Click("Canvas/UI_RedPacket/UI/cardScroll/red");
@@ -292,6 +294,8 @@ namespace Game.Tests
                 CollectGuiderVO next = DataBase.GetData<CollectGuiderVO>(first.nextID);
                 Assert.True(Vector3.Distance(UIHelper.String2Vector3(next.petPos, '|'), pet.position) < 0.2f, pet.position.ToString());
                 Assert.Equal(next.uiGuiderMsgID, checks[1]);
+                // (the game guider closes its step over a few frames)
+                game.Wait(1f);
                 Assert.False(GameGuiderMgr.m_InGuider);
                 Facade.instance.DispatchEvent(new GameEvent(Event_Enum.CollectGuider_DoNext.ToString()));
                 game.Wait(1f);
