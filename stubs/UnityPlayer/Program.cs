@@ -76,13 +76,15 @@ namespace UnityPlayer
             return 0;
         }
 
-        /// <summary>Runs frames; each lasts at least a tenth of its game time in real time, so that the game's network has time to answer.</summary>
+        /// <summary>Runs frames; each lasts its game time in real time, as on the device, so that the server's timed notices come when the game expects them.</summary>
         static void Frames(int count)
         {
             for (int i = 0; i < count && !quitting; i++)
             {
+                long start = Environment.TickCount64;
                 EngineLoop.Step();
-                Thread.Sleep((int)(EngineLoop.FrameStep * 100f));
+                int rest = (int)(EngineLoop.FrameStep * 1000f) - (int)(Environment.TickCount64 - start);
+                if (rest > 0) Thread.Sleep(rest);
             }
         }
 
