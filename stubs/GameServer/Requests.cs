@@ -581,8 +581,9 @@ namespace GameServer
                 case CMD_PLAYER.ARENA_ENTER_MATCHING_REQ:
                     s["@round"] = 0;
                     notices.Add(Sync(s, "START", new JsonObject { ["self"] = Fighter(s), ["oppo"] = "@arena_oppo" }, 1000));
-                    notices.Add(Sync(s, "PREPARE", Scores(s), 4000));
-                    notices.Add(Sync(s, "PERFORM", Perform(), 4000 + PrepareTime));
+                    // the first round once the client has shown the match (6.5 s, UI_Match) and loaded the battle
+                    notices.Add(Sync(s, "PREPARE", Scores(s), 15000));
+                    notices.Add(Sync(s, "PERFORM", Perform(), 15000 + PrepareTime));
                     break;
                 case CMD_PLAYER.ARENA_BATTLE_SET_MOTION_REQ:
                     s["@arena_motions"] = JsonSerializer.SerializeToNode(Decode<ARENA_BATTLE_SET_MOTION_REQ>(payload).motion_list, options);
