@@ -80,6 +80,7 @@ namespace Game.Tests
             Assert.NotNull(game.Find(grid + "homeItem#2/notEmpty/BtnGray"));
             Assert.Null(game.Find(grid + "homeItem/notEmpty/BtnGray"));
             Assert.NotNull(game.Find("Space/Scene/Theme/theme_snow"));
+            Assert.Null(game.Find("Space/Scene/Theme/theme_garden"));
             game.Run("click Canvas/DOWN/UI_HomeTheme/UI/Title/TL/Exit/Exit", "wait 1");
             Assert.Null(game.Find("Canvas/DOWN/UI_HomeTheme"));
             game.Run("click Canvas/UI_ClickDoor/UI/CloseBtn/CloseBtn", "wait 1");

@@ -51,7 +51,7 @@ namespace melbeVo
                 {
                     return;
                 }
-                GameObject go = CloneGo(parent, bg, 1f, true, true, true, true);
+                GameObject go = CloneGo(parent, bg, 1f, true, true, true);
                 if (onDone != null)
                 {
                     onDone(go);
@@ -108,7 +108,7 @@ namespace melbeVo
             {
                 if (icon != null)
                 {
-                    CloneGo(icon, obj, 1f, true, true, true, true);
+                    CloneGo(icon, obj, 1f, true, true, true);
                 }
             });
         }
@@ -154,7 +154,7 @@ namespace melbeVo
                     {
                         return;
                     }
-                    GameObject go = CloneGo(icon, obj, 1f, true, true, true, true);
+                    GameObject go = CloneGo(icon, obj, 1f, true, true, true);
                     if (data.flipIcon)
                     {
                         go.transform.localScale = new Vector3(-1f, 1f, 1f);
@@ -172,7 +172,7 @@ namespace melbeVo
                     {
                         if (frame != null)
                         {
-                            CloneGo(frame, obj, 1f, true, true, true, true);
+                            CloneGo(frame, obj, 1f, true, true, true);
                         }
                     });
                 }
@@ -206,7 +206,7 @@ namespace melbeVo
                 {
                     if (icon != null)
                     {
-                        CloneGo(icon, obj, 1f, true, true, true, true);
+                        CloneGo(icon, obj, 1f, true, true, true);
                     }
                 });
             }
