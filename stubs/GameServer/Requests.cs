@@ -38,8 +38,11 @@ namespace GameServer
                 }
                 case CMD_PLAYER.FETCH_SCENE_OUTPUT_REQ:
                 {
+                    // the row's outPut (SceneOutput.json) for each part the client sends; its next time is the row's IntervalTime later
                     FETCH_SCENE_OUTPUT_REQ r = Decode<FETCH_SCENE_OUTPUT_REQ>(payload);
-                    GiveAll(s, s["FETCH_SCENE_OUTPUT_RSP"]?["reward_list"]);
+                    JsonNode row = Find(Table("SceneOutput"), r.id);
+                    rsp["reward_list"] = Reward(s, string.Join("|", ((string)row?["outPut"] ?? "").Split('|', StringSplitOptions.RemoveEmptyEntries).Select(o => o.Split('^')[0] + "^" + long.Parse(o.Split('^')[1]) * r.parts)));
+                    Entry(s, "@scene_outputs", r.id)["next_time"] = Now() + Num(row?["IntervalTime"]);
                     rsp["scene_output"] = "@scene_outputs#" + r.id;
                     rsp["sub_id"] = r.sub_id;
                     break;
@@ -201,7 +204,7 @@ namespace GameServer
                     {
                         bool worn = slot["equip"] != null && Num(slot["equip"]["id"]) == r.equip_id;
                         if (r.take_off && worn) slot.Remove("equip");
-                        else if (!r.take_off && Value<EQUIP_POS>(slot["pos"]) == Num(Find(Table("Cloth"), r.equip_id)?["type"])) slot["equip"] = new JsonObject { ["id"] = r.equip_id, ["viewed"] = true };
+                        else if (!r.take_off && Value<EQUIP_POS>(slot["pos"]) == Num(Find(Table("Cloth"), r.equip_id)?["type"])) slot["equip"] = new JsonObject { ["id"] = r.equip_id, ["aging_time"] = Num(Entry(s, "@equips", r.equip_id)?["aging_time"]), ["viewed"] = true };
                     }
                     rsp["pet"] = "@pets#" + r.pet_id;
                     break;
@@ -421,11 +424,12 @@ namespace GameServer
                 case CMD_PLAYER.TITLE_UNLOCK_REQ:
                 {
                     uint id = Decode<TITLE_UNLOCK_REQ>(payload).pet_id;
-                    // the next title's price: the last entry of its exchangeCost (Title.json), as the title list shows it
+                    // the next title's exchangeCost (Title.json): the cups and medals the title list shows as its conditions, and
+                    // its price, the last entry
                     JsonObject pet = Entry(s, "@pets", id);
                     JsonNode title = Find(Table("Title"), Num(pet["title"]) + 1);
                     if (title == null) break;
-                    Pay(s, ((string)title["exchangeCost"]).Split('|').Last());
+                    Pay(s, (string)title["exchangeCost"]);
                     pet["title"] = Num(pet["title"]) + 1;
                     rsp["pet"] = "@pets#" + id;
                     break;
@@ -607,6 +611,10 @@ namespace GameServer
                 }
                 case CMD_PLAYER.ARENA_ROBOT_STAGE_PASS_REQ:
                     GiveAll(s, s["ARENA_ROBOT_STAGE_PASS_RSP"]["res_list"]);
+                    break;
+                case CMD_PLAYER.CHALLENGE_START_REQ:
+                    // a start takes one of the day's challenges (of the client's total of 1)
+                    s["CHALLENGE_QUERY_RSP"]["left_count"] = Math.Max(0, Num(s["CHALLENGE_QUERY_RSP"]["left_count"]) - 1);
                     break;
                 case CMD_PLAYER.CHALLENGE_FINISH_REQ:
                 {
@@ -947,15 +955,15 @@ namespace GameServer
         }
 
         // Takes a price ("ID^AMOUNT|...", times over) or refuses the request, taking nothing, when the
-        // player holds less: gold, diamonds, vouchers, stamina with their own codes, anything else as a
-        // missing material.
+        // player holds less: gold, diamonds, vouchers, stamina, cups and medals with their own codes, anything
+        // else as a missing material.
         static void Pay(JsonObject s, string cost, int times = 1)
         {
             List<long[]> price = cost.Split('|', StringSplitOptions.RemoveEmptyEntries).Select(c => c.Split('^').Select(long.Parse).ToArray()).ToList();
             foreach (long[] p in price)
                 if (Have(s, (uint)p[0]) < p[1] * times)
                     throw new Refusal { code = p[0] == 1 ? RET_PLAYER.ERR_GOLD_LESS : p[0] == 2 ? RET_PLAYER.ERR_DIAMOND_LESS : p[0] == 3 ? RET_PLAYER.ERR_COIN_LESS
-                        : p[0] == 4 ? RET_PLAYER.ERR_ENERGY_LESS : RET_PLAYER.ERR_MATERIAL_INVALID };
+                        : p[0] == 4 ? RET_PLAYER.ERR_ENERGY_LESS : p[0] == 6 ? RET_PLAYER.ERR_ARENA_CUP_LESS : p[0] == 7 ? RET_PLAYER.ERR_MEDAL_LESS : RET_PLAYER.ERR_MATERIAL_INVALID };
             foreach (long[] p in price) Give(s, (uint)p[0], -(int)(p[1] * times));
         }
 
@@ -1007,7 +1015,9 @@ namespace GameServer
             }
             else if (id / 100000 == 4)
             {
-                if (amount > 0 && Entry(s, "@equips", id) == null) List(s, "@equips").Add(new JsonObject { ["id"] = id, ["viewed"] = false });
+                // a piece lasts its row's time from now (Cloth.json, in seconds as the client shows it; 0 for ever)
+                long time = Num(Find(Table("Cloth"), id)?["time"]);
+                if (amount > 0 && Entry(s, "@equips", id) == null) List(s, "@equips").Add(new JsonObject { ["id"] = id, ["viewed"] = false, ["aging_time"] = time > 0 ? Now() + time : 0 });
             }
             else if (id / 100000 == 8)
             {

@@ -89,7 +89,8 @@ namespace UnityPlayer
         };
 
         // Per scene, lists of points its code walks (p0, p1... until one is missing), by path: the
-        // yard's paths that the pets walk between, those of the animals behind the scene items, and
+        // yard's paths that the pets walk between, those of the animals behind the scene items (far enough
+        // behind the floor for the camera to see them over the items, where a tap reaches them), and
         // the corners of the floor that a tap may walk the pet to.
         static readonly Dictionary<string, Dictionary<string, Vector3[]>> points = new Dictionary<string, Dictionary<string, Vector3[]>>
         {
@@ -104,7 +105,7 @@ namespace UnityPlayer
             return new Dictionary<string, Vector3[]>
             {
                 ["Space/Landscape/Points"] = paths,
-                ["Space/Landscape/AnimalPoints"] = new[] { new Vector3(-5f, 0f, 4.5f), new Vector3(-3f, 0f, 4.5f), new Vector3(-1f, 0f, 4.5f), new Vector3(1f, 0f, 4.5f), new Vector3(3f, 0f, 4.5f), new Vector3(5f, 0f, 4.5f) },
+                ["Space/Landscape/AnimalPoints"] = new[] { new Vector3(-5f, 0f, 6f), new Vector3(-3f, 0f, 6f), new Vector3(-1f, 0f, 6f), new Vector3(1f, 0f, 6f), new Vector3(3f, 0f, 6f), new Vector3(5f, 0f, 6f) },
                 ["Space/Landscape/ClickPoints"] = new[] { new Vector3(-7f, 0f, -6f), new Vector3(7f, 0f, -6f), new Vector3(7f, 0f, 4f), new Vector3(-7f, 0f, 4f) },
             };
         }

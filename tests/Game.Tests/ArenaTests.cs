@@ -192,6 +192,8 @@ namespace Game.Tests
             game.Click("Canvas/UI_Arena/UI/center/Selection/StartRace");
             Assert.NotNull(game.WaitFor("Canvas/UI_PVPChallenge/bg/startBtn", 10f));
             game.Wait(1f);
+            // the day's one challenge (the client's total), taken by the start
+            Assert.Equal("1/1", game.TextOf("Canvas/UI_PVPChallenge/bg/count"));
             game.Click("Canvas/UI_PVPChallenge/bg/startBtn");
             Assert.NotNull(game.WaitFor("Canvas/UI_Battle/StoryGuideTips/over", 20f));
             Assert.Equal(Enum_BattleType.PVPChallenge, ((GameProxy)Facade.instance.GetProxy(GameCommand.NAME)).curBattleType);
@@ -210,6 +212,12 @@ namespace Game.Tests
 
             game.Click("Canvas/DOWN/PVEFail/PVEFail/backHome/backHomeNormal/backHomeNormal");
             Assert.NotNull(game.WaitFor("Canvas/UI_Arena/UI/top/Return/Return", 20f));
+            game.Wait(1f);
+            game.Click("Canvas/UI_Arena/UI/center/Selection/StartRace");
+            Assert.NotNull(game.WaitFor("Canvas/UI_PVPChallenge/bg/closeBtn", 10f));
+            game.Wait(1f);
+            Assert.Equal("0/1", game.TextOf("Canvas/UI_PVPChallenge/bg/count"));
+            game.Click("Canvas/UI_PVPChallenge/bg/closeBtn");
             game.Wait(1f);
             CloseArena();
         }

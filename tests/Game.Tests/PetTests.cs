@@ -152,6 +152,12 @@ namespace Game.Tests
             Assert.Equal("50", game.TextOf(grid + "/1/btn_notGet/btn_notGet/Num"));
             Assert.NotNull(game.Find(grid + "/0/btn_got/btn_got"));
             Assert.Null(game.Find(grid + "/0/btn_notGet/btn_notGet"));
+            // its cups and medals not gathered, the unlock is refused: the title stays and its diamonds are not taken
+            int diamonds = GameProxy.m_PlayerInfo.playervo.diamond;
+            game.Click(grid + "/1/btn_notGet/btn_notGet");
+            game.Wait(2f);
+            Assert.NotNull(game.Find(grid + "/1/btn_notGet/btn_notGet"));
+            Assert.Equal(diamonds, GameProxy.m_PlayerInfo.playervo.diamond);
             game.Close("Canvas/DOWN/UI_PetTitle/UI/bg/Return", "Canvas/DOWN/UI_PetTitle");
             game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }

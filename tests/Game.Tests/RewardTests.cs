@@ -121,8 +121,8 @@ namespace Game.Tests
             game.Run("click TriggerParent/7/ItemNode/item_garbage/Goods");
             Assert.NotNull(game.WaitFor("Canvas/UP/UI_CollectAct/AwardNode", 3f));
             Assert.Equal(gold + 200, GameProxy.m_PlayerInfo.playervo.gold);
-            // The pet's collect act and the reward's flight end by themselves.
-            game.Run("wait 8");
+            // The pet's collect act and the reward's flight end by themselves; the next heartbeat (10 s) does not bring the garbage back.
+            game.Run("wait 11");
             Assert.Null(game.Find("Canvas/UP/UI_CollectAct"));
             Assert.Null(game.Find("TriggerParent/7/ItemNode"));
         }
