@@ -141,6 +141,7 @@ namespace UnityPlayer
                             foreach (Toggle found in t.GetComponents<Toggle>()) { toggle = found; break; }
                         if (toggle == null) return "no toggle";
                         PointerInput.Click(toggle.gameObject);
+                        while (PointerInput.Busy && !quitting) Frames(1);
                         return "toggle " + (toggle.isOn ? "on" : "off");
                     });
                     break;
