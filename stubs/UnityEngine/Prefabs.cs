@@ -26,6 +26,8 @@ namespace UnityEngine
             ["UI_Email"] = new Dictionary<string, string[]> { ["UI/toggle"] = new[] { "Email", "Message" } },
             ["UI_TrainerRank"] = new Dictionary<string, string[]> { ["UI/center1/bg/toggle"] = new[] { "allRank", "friendRank" } },
             ["UI_OrderMission"] = new Dictionary<string, string[]> { ["UI/TitleBtn"] = new[] { "MainMission", "OrderMission" } },
+            ["UI_Recharge"] = new Dictionary<string, string[]> { ["UI/Shop/Btn"] = new[] { "DiamondBtn", "GoldBtn", "ActivityBtn" } },
+            ["UI_SelectMap"] = new Dictionary<string, string[]> { ["UI/bgMaskBtn/teamTip"] = new[] { "all", "justInvite" } },
         };
 
         // List nodes that a grid lays out where the code reads where their rows stand on the screen: per
@@ -98,7 +100,8 @@ namespace UnityEngine
         };
 
         // List nodes (prefab/path) that are a ToggleGroup of their children, the tabs of which one shows at a time.
-        static readonly HashSet<string> toggleGroups = new HashSet<string> { "UI_Email/UI/toggle", "UI_TrainerRank/UI/center1/bg/toggle", "UI_OrderMission/UI/TitleBtn" };
+        static readonly HashSet<string> toggleGroups = new HashSet<string> { "UI_Email/UI/toggle", "UI_TrainerRank/UI/center1/bg/toggle", "UI_OrderMission/UI/TitleBtn",
+            "UI_Recharge/UI/Shop/Btn", "UI_SelectMap/UI/bgMaskBtn/teamTip" };
 
         // Renderers (parent/name) whose mesh has more than one material: the room's two walls with their floors.
         static readonly Dictionary<string, int> materials = new Dictionary<string, int>

@@ -69,6 +69,13 @@ namespace Game.Tests
             Assert.Equal("Town square", game.TextOf(Map + "CenterScroll/Viewport/Content/map0/name"));
             Assert.Equal("Star hall", game.TextOf(Map + "CenterScroll/Viewport/Content/map2/name"));
             Assert.Equal(ConvertDataMgr.GetTextByID("1078", "2/5"), game.TextOf(Map + "count"));
+            // "Everyone" and "Friends only" are one group: either turns the other off
+            Assert.Contains("justInvite: toggle on", game.Run("toggle " + Map + "teamTip/justInvite"));
+            Assert.False(game.Get(Map + "teamTip/all").GetComponent<Toggle>().isOn);
+            Assert.Equal(Enum_InviteType.JustInvite, UI_SelectMapProxy.inviteType);
+            Assert.Contains("all: toggle on", game.Run("toggle " + Map + "teamTip/all"));
+            Assert.False(game.Get(Map + "teamTip/justInvite").GetComponent<Toggle>().isOn);
+            Assert.Equal(Enum_InviteType.AllPeople, UI_SelectMapProxy.inviteType);
             game.Click(Map + "CreateTeamBtn/CreateTeamBtn");
             Assert.Equal(ConvertDataMgr.GetTextByID("376"), game.TextOf("MessageBoxCanvas_2d/Content"));
         }

@@ -219,6 +219,15 @@ namespace Game.Tests
             game.Wait(2f);
             Assert.Equal(diamond - 10, Me.diamond);
             Assert.Equal(gold + 1000, Me.gold);
+
+            // the tabs are one group: Diamonds turns Gold off, its list in place of the gold one; Offers turns Diamonds off
+            Assert.Contains("DiamondBtn: toggle on", game.Run("toggle " + Recharge + "Shop/Btn/DiamondBtn"));
+            Assert.False(game.Get(Recharge + "Shop/Btn/GoldBtn").GetComponent<Toggle>().isOn);
+            Assert.Null(game.Find(Recharge + "Shop/GoldScrollView"));
+            Assert.NotNull(game.Find(Recharge + "Shop/DiamondScrollView"));
+            Assert.Contains("ActivityBtn: toggle on", game.Run("toggle " + Recharge + "Shop/Btn/ActivityBtn"));
+            Assert.False(game.Get(Recharge + "Shop/Btn/DiamondBtn").GetComponent<Toggle>().isOn);
+            Assert.Null(game.Find(Recharge + "Shop/DiamondScrollView"));
             Close(Recharge + "Title/TL/Exit/Exit", "Canvas/UP/UI_Recharge");
         }
 
