@@ -201,7 +201,7 @@ namespace UnityPlayer
         }
 
         /// <summary>Raise, train, missions: the level-up end judge choosing feeding from AIState, then the replies the
-        /// raise, level-up, collect and train screens wait for, and a train mission reached.</summary>
+        /// raise, level-up, collect and train screens wait for, and a train mission reached once the train screen shows its task.</summary>
         static void RaiseFsm(Fsm fsm, GameObject target)
         {
             fsm.Variables.Add("PetData", (FsmInt)(int)PetEnum.PetType.HomePet);
@@ -226,9 +226,17 @@ namespace UnityPlayer
             state.AddAction<RaiseFinish>();
             state.AddAction<ToCollectTimeOutReached>();
 
-            state = State(fsm, "Train", "MISSION", "Special");
+            // The train screen shows a task 3 seconds after the pet has reached its training: the mission waits for it (counted
+            // from the start, as the FSM runs up to here in its first frame).
+            state = State(fsm, "Train", "TASK_SHOWN", "Mission");
             state.AddAction<PetTrainReached>();
-            ReachPetMission mission = state.AddAction<ReachPetMission>();
+            TimeValueCompare shown = state.AddAction<TimeValueCompare>();
+            shown.floatVariable = fsm.Variables.Add("ReachedTime", (FsmFloat)Time.realtimeSinceStartup);
+            shown.compareValue = 4f;
+            shown.everyFrame = true;
+            shown.timeOverEvent = new FsmEvent("TASK_SHOWN");
+
+            ReachPetMission mission = State(fsm, "Mission", "MISSION", "Special").AddAction<ReachPetMission>();
             mission.m_TrainType = proto.TRAIN_ATTR.TRAIN_ATTR_HP;
             mission.sendEvent = new FsmEvent("MISSION");
 

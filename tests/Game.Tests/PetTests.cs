@@ -287,13 +287,23 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J105_TrainPetShowsTheTrainingTaskFromTheServer()
+        public void J105_J122_ATrainingTaskThePetReachesIsPassedAndTheTrainingEndsWithItsAward()
         {
+            const string task = "Canvas/UI_TrainPet/UI/Task/";
             Assert.NotNull(OpenRaise());
-            game.Click(Raise + "Ctr/Train/Train");
-            Assert.NotNull(game.WaitFor("Canvas/UI_TrainPet/UI/Task/curTask/tex", 10f));
-            game.Wait(1f);
-            Assert.Equal("Domineering", game.TextOf("Canvas/UI_TrainPet/UI/Task/curTask/tex"));
+            // the raise example FSM on the home pet as the training starts: its mission, the first task's attribute, once the task shows
+            game.Run("click " + Raise + "Ctr/Train/Train", "fsm raise Space/Pets/YardPet");
+            Assert.NotNull(game.WaitFor(task + "curTask/tex", 10f));
+            Assert.Equal("Domineering", game.TextOf(task + "curTask/tex"));
+            Assert.NotNull(game.WaitFor(task + "finishEffect/E_UI_TrainEffect_Perfect", 3f));
+            game.Wait(2.5f);
+            Assert.True(int.Parse(game.TextOf(task + "Score/score")) > 0);
+            // the other two tasks time out; then the award's box, which tapped gives the training's rewards (200 gold)
+            int gold = GameProxy.m_PlayerInfo.playervo.gold;
+            Assert.NotNull(game.WaitFor("Canvas/UI_TrainPet/UI/Output/Box", 30f));
+            game.Click("Canvas/UI_TrainPet/UI/Output");
+            Assert.NotNull(game.WaitFor("Canvas/UI_TrainPet/UI/CloseBtn/CloseBtn", 10f));
+            Assert.Equal(gold + 200, GameProxy.m_PlayerInfo.playervo.gold);
             game.Close("Canvas/UI_TrainPet/UI/CloseBtn/CloseBtn", "Canvas/UI_TrainPet/UI");
             game.Close(Raise + "ExitRaise/ExitRaise", "Canvas/UI_RaisePet/UI");
         }
