@@ -51,6 +51,7 @@ namespace Game.Tests
             int gold = GameProxy.m_PlayerInfo.playervo.gold;
             ClickLand(1);
             Assert.NotNull(game.WaitFor(Lands + "Land1/item/land_empty", 10f));
+            Assert.Null(game.Find(Lands + "Land1/item/crop_901_ok"));
             Assert.Equal(gold + 80, GameProxy.m_PlayerInfo.playervo.gold); // the crop's outPut in FarmItem.json
         }
 
@@ -63,12 +64,14 @@ namespace Game.Tests
             Assert.NotNull(items.Find("918"));
             game.Run("drag Canvas/UI_FarmCtr/ItemsBg/Items/901 to " + Lands + "Land3");
             Assert.NotNull(game.WaitFor(Lands + "Land3/item/crop_901_ready", 10f));
+            Assert.Null(game.Find(Lands + "Land3/item/land_empty"));
 
             ClickLand(2);
             Assert.Equal("6", game.TextOf("Canvas/UI_FarmCtr/Speed/costNum"));
             int diamond = GameProxy.m_PlayerInfo.playervo.diamond;
             game.Click("Canvas/UI_FarmCtr/Speed");
             Assert.NotNull(game.WaitFor(Lands + "Land2/item/crop_904_ok", 10f));
+            Assert.Null(game.Find(Lands + "Land2/item/crop_904_grow"));
             Assert.Equal(diamond - 6, GameProxy.m_PlayerInfo.playervo.diamond);
         }
 
@@ -82,6 +85,7 @@ namespace Game.Tests
             int gold = GameProxy.m_PlayerInfo.playervo.gold;
             game.Click("Canvas/UI_FarmTips/UI/tips1/Buy/Buy");
             Assert.NotNull(game.WaitFor(Lands + "Land5/item/tree_empty", 10f));
+            Assert.Null(game.Find(Lands + "Land5/item/land_locked"));
             Assert.Equal(gold - 1000, GameProxy.m_PlayerInfo.playervo.gold);
         }
 

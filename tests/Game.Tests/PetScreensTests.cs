@@ -56,8 +56,14 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor(Model + "Bip001", 10f));
             Assert.NotSame(lucky, game.Get(Model + "Bip001"));
             Assert.Single(game.Get(Model.TrimEnd('/')).transform.parent.Cast<Transform>());
+            // following Bobo, then Lucky again: home's head shows the followed pet's head alone
+            string follow = "Canvas/UI_PetInfo/UI/Info/InfoPanel/Follow/FollowBtn/FollowBtn", head = "Canvas/UI_Home/ML/PetInfo/PetInfo/HeadMask/Head";
+            game.Run("click " + follow, "wait 2");
+            Assert.Equal(new[] { "head_husky" }, game.Get(head).transform.Cast<Transform>().Select(t => t.name));
             game.Run("click " + game.Photo("Lucky"), "wait 1");
             Assert.Equal("Lucky", game.TextOf(name));
+            game.Run("click " + follow, "wait 2");
+            Assert.Equal(new[] { "head_corgi" }, game.Get(head).transform.Cast<Transform>().Select(t => t.name));
             game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 

@@ -174,6 +174,8 @@ namespace Game.Tests
             Assert.Equal("5", game.TextOf(talent + "DetailPanel/UI/Content/useBtn/useBtn/Num"));
             game.Run("click " + talent + "DetailPanel/UI/Content/useBtn/useBtn", "wait 2");
             Assert.Equal("Cool talent\nx45%", game.TextOf(talent + "talents/talentPrefab0/OK/Text"));
+            Assert.Equal(new[] { "talent_xuanku" }, game.Get(talent + "talents/talentPrefab0/OK/icon").transform.Cast<Transform>().Select(t => t.name));
+            Assert.Equal(2, game.Get(talent + "talents/talentPrefab0/OK/Star").transform.childCount); // Talent.json's starSection: 45 is the second
             Assert.Equal(new[] { "30%", "20%", "60%", "30%" }, game.Texts(talent + "items/ScrollView/Viewport/Content", "NUM/Text").FindAll(t => t != ""));
             Assert.Equal(diamonds - 5, GameProxy.m_PlayerInfo.playervo.diamond);
 

@@ -37,7 +37,7 @@ public static class EffectHelper
             {
                 UGUItools.CleanChildren(data.Parent, prefab.name);
             }
-            GameObject fx = UIHelper.CloneGo(data.Parent, prefab, 1f, true, false, false);
+            GameObject fx = UIHelper.CloneGo(data.Parent, prefab, 1f, false, false, false);
             fx.transform.localPosition = data.Pos;
             fx.transform.localEulerAngles = data.Rot;
             if (data.Time > 0f)

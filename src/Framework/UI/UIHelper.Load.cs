@@ -18,7 +18,7 @@ namespace melbeVo
         }
 
         /// <summary>
-        /// 在 parent 下放 num 颗星 (星的样式按用途), 放好后调 onDone
+        /// 在 parent 下换上 num 颗星 (星的样式按用途), 放好后调 onDone
         /// </summary>
         public static void SetItemStars(Transform parent, int num, Enum_StarUseType type = Enum_StarUseType.Normal, Action onDone = null)
         {
@@ -28,6 +28,7 @@ namespace melbeVo
                 {
                     return;
                 }
+                DestroyAllChildren(parent);
                 for (int i = 0; i < num; i++)
                 {
                     CloneGo(parent, star);

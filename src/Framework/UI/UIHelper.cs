@@ -73,18 +73,19 @@ namespace melbeVo
         }
 
         /// <summary>
-        /// 把 prefab 复制到 parent 下 (prefab 为空时新建空对象). drawOrder: 缩放倍数; 复制品总是激活 (传 togglev false 的调用方先藏起模板, 也要看见复制品);
-        /// isParentDestroy: 先删掉 parent 原有的子节点 (换主题, 换特效); localPos: 位置归零; localScale: 缩放从一算起 (否则从预制体的缩放算起)
+        /// 把 prefab 复制到 parent 下 (prefab 为空时新建空对象), 复制品总是激活. drawOrder: 缩放倍数;
+        /// togglev: 换掉 parent 原有的子节点 (换图标, 模型, 主题, 特效; 列表和场景的容器传 false); localScale: 缩放从一算起 (否则从预制体的缩放算起);
+        /// localPos: 位置归零; isParentDestroy: 同 togglev (具名调用)
         /// </summary>
         public static GameObject CloneGo()
         {
             return CloneGo(null);
         }
 
-        public static GameObject CloneGo(this Transform parent, GameObject prefab = null, float drawOrder = 1f, bool togglev = true,
-            bool isParentDestroy = false, bool localPos = true, bool localScale = true)
+        public static GameObject CloneGo(this Transform parent, GameObject prefab = null, float drawOrder = 1f, bool togglev = false,
+            bool localScale = true, bool localPos = true, bool isParentDestroy = false)
         {
-            if (isParentDestroy)
+            if (togglev || isParentDestroy)
             {
                 DestroyAllChildren(parent);
             }
@@ -115,10 +116,10 @@ namespace melbeVo
         /// <summary>
         /// 同 CloneGo, 交出复制品上的 T (没有就挂上)
         /// </summary>
-        public static T CloneT<T>(this Transform parent, GameObject prefab = null, float drawOrder = 1f, bool togglev = true,
-            bool isParentDestroy = false, bool localPos = true) where T : Component
+        public static T CloneT<T>(this Transform parent, GameObject prefab = null, float drawOrder = 1f, bool togglev = false,
+            bool localScale = true, bool localPos = true) where T : Component
         {
-            return UGUItools.addCompTo<T>(CloneGo(parent, prefab, drawOrder, togglev, isParentDestroy, localPos));
+            return UGUItools.addCompTo<T>(CloneGo(parent, prefab, drawOrder, togglev, localScale, localPos));
         }
 
         public static T CreateOnePrefab<T>(GameObject prefab, GameObject parent) where T : Component
