@@ -124,7 +124,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J020_J021_J051_J098_TheStoryOffersItsPetsAndThePetChosenAndNamedGoesHome()
+        public void J020_J021_J051_J098_J033_TheStoryOffersItsPetsAndThePetChosenAndNamedGoesHomeWhereTheCollectGuideLeadsItsFeedings()
         {
             // What the sign-in does for an account without a pet (the sign-in itself locks after the first one).
             game.Wait(5f);
@@ -164,18 +164,31 @@ namespace Game.Tests
             Assert.False(Facade.instance.HasCmd(UI_GetPetCommand.NAME));
             Assert.True(game.AtHome());
 
-            // The story's end marks the first guide: at home its step starts the collect guide, which the ends of
-            // the feeding triggers it leads to take on to its end (the guide itself: RewardTests.J033).
+            // The story's end marks the first guide: at home its step starts the collect guide (J033), which runs the pet
+            // to each point of its table, where the guide's step takes the tap on that point's feeding trigger only.
             for (int i = 0; i < 50 && !Facade.instance.HasCmd(UI_CollectGuiderCommand.NAME); i++) game.Wait(0.1f);
             Assert.True(Facade.instance.HasCmd(UI_CollectGuiderCommand.NAME));
-            for (int i = 0; i < 2; i++)
+            Transform pet = game.Get("Space/Pets/YardPet").transform;
+            string items = "Space/Landscape/SceneItems/";
+            foreach (string[] point in new[] { new[] { "1000", "WaterBowl", "Thirst" }, new[] { "1001", "ToyBasket", "Mood" } })
             {
-                game.Wait(2f);
-                Facade.instance.DispatchEvent(new GameEvent(Event_Enum.CollectGuider_DoNext.ToString()));
+                Vector3 at = UIHelper.String2Vector3(DataBase.GetData<CollectGuiderVO>(point[0]).petPos, '|');
+                for (int i = 0; i < 50 && Vector3.Distance(at, pet.position) > 0.2f; i++) game.Wait(0.1f);
+                game.Wait(1f);
+                game.Run("click " + items + "FoodBowl", "wait 1");
+                Assert.Null(game.Find("Canvas/UI_DoRaise"));
+                game.Run("click " + items + point[1]);
+                Assert.NotNull(game.WaitFor("Canvas/UI_DoRaise/UI/CloseBtn", 10f));
+                Assert.Equal(point[2], game.TextOf("Canvas/UI_DoRaise/UI/TR/Attr/Food/Text"));
+                game.Close("Canvas/UI_DoRaise/UI/CloseBtn/CloseBtn", "Canvas/UI_DoRaise/UI");
             }
-            game.Wait(1f);
+            // past the last point the guide ends, and the yard takes taps again
+            game.Wait(2f);
             Assert.False(Facade.instance.HasCmd(UI_CollectGuiderCommand.NAME));
             Assert.False(GameGuiderMgr.m_InGuider);
+            game.Run("click " + items + "FoodBowl");
+            Assert.NotNull(game.WaitFor("Canvas/UI_DoRaise/UI/CloseBtn", 10f));
+            game.Close("Canvas/UI_DoRaise/UI/CloseBtn/CloseBtn", "Canvas/UI_DoRaise/UI");
         }
 
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Settings and the activation code, tips, rewards, props, give-up, intimacy, red packets and the collect act and guide (J090, J026, J063, J053, J032, J081, J082, J062, J061, J087, J033).</summary>
+    /// <summary>Settings and the activation code, tips, rewards, props, give-up, intimacy, red packets and the collect act (J090, J026, J063, J053, J032, J081, J082, J062, J061, J087; the collect guide: BattleTests.J020).</summary>
     [Collection("Game")]
     public class RewardTests
     {
@@ -269,40 +269,6 @@ namespace Game.Tests
                 game.WaitFor("Canvas/UI_Home", 10f);
             }
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 10f));
-        }
-
-        [Fact]
-        public void J033_TheCollectGuideRunsThePetToEachPointOfItsTableAndTellsTheGameGuider()
-        {
-            // The guide the story's end marks (10010), as home starts it: its step sends UIHome_StartCollectGuider.
-            var checks = new System.Collections.Generic.List<string>();
-            System.Func<object[], bool> check = a => { checks.Add((string)a[0]); return true; };
-            Facade.instance.AddEvent(Event_Enum.GameGuider_CheckUIGameGuider.ToString(), check);
-            try
-            {
-                GameGuiderMediator.TryDoGuider(-1, "10010");
-                // (the pet runs there from where it walks in the yard)
-                for (int i = 0; i < 50 && checks.Count == 0; i++) game.Wait(0.1f);
-                Transform pet = game.Get("Space/Pets/YardPet").transform;
-                CollectGuiderVO first = DataBase.GetData<CollectGuiderVO>("1000");
-                Assert.True(Vector3.Distance(UIHelper.String2Vector3(first.petPos, '|'), pet.position) < 0.2f, pet.position.ToString());
-                Assert.Equal(new[] { first.uiGuiderMsgID }, checks);
-
-                // what a feeding trigger sends at its end: on to the next point, then past the last one the guide ends
-                Facade.instance.DispatchEvent(new GameEvent(Event_Enum.CollectGuider_DoNext.ToString()));
-                for (int i = 0; i < 50 && checks.Count == 1; i++) game.Wait(0.1f);
-                CollectGuiderVO next = DataBase.GetData<CollectGuiderVO>(first.nextID);
-                Assert.True(Vector3.Distance(UIHelper.String2Vector3(next.petPos, '|'), pet.position) < 0.2f, pet.position.ToString());
-                Assert.Equal(next.uiGuiderMsgID, checks[1]);
-                // (the game guider closes its step over a few frames)
-                game.Wait(1f);
-                Assert.False(GameGuiderMgr.m_InGuider);
-                Facade.instance.DispatchEvent(new GameEvent(Event_Enum.CollectGuider_DoNext.ToString()));
-                game.Wait(1f);
-                Assert.False(Facade.instance.HasCmd(UI_CollectGuiderCommand.NAME));
-                Assert.Null(game.Find("ColletGuider"));
-            }
-            finally { Facade.instance.RemoveEvent(Event_Enum.GameGuider_CheckUIGameGuider.ToString(), check); }
         }
 
         [Fact]
