@@ -104,7 +104,7 @@ namespace GameServer
                     break;
                 case CMD_PLAYER.BUY_CROP_FEED_CAPACITY_REQ:
                     Pay(s, "2^30"); // the price on the storehouse's buy button
-                    s["ORDER_MISSION_QUERY_ITEM_RSP"]["capacity"] = Num(s["ORDER_MISSION_QUERY_ITEM_RSP"]["capacity"]) + 10;
+                    s["ORDER_MISSION_QUERY_ITEM_RSP"]["capacity"] = Num(s["ORDER_MISSION_QUERY_ITEM_RSP"]["capacity"]) + 20;
                     rsp["capacity"] = s["ORDER_MISSION_QUERY_ITEM_RSP"]["capacity"].DeepClone();
                     break;
                 case CMD_PLAYER.DROP_CROP_FEED_REQ:

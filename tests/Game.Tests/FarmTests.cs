@@ -132,10 +132,11 @@ namespace Game.Tests
             game.Click("Canvas/UI_StoreHouse/UI/Plus/Plus");
             game.Wait(1f);
             Assert.Equal("30", game.TextOf("Canvas/UI_StoreHouseBuy/UI/BG/Buy/Buy/Num"));
+            Assert.Equal("Expand the storehouse by 20 places?", game.TextOf("Canvas/UI_StoreHouseBuy/UI/BG/word"));
             int diamond = GameProxy.m_PlayerInfo.playervo.diamond;
             game.Click("Canvas/UI_StoreHouseBuy/UI/BG/Buy/Buy");
-            for (int i = 0; i < 50 && !game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText").EndsWith("/" + (capacity + 10)); i++) game.Wait(0.2f);
-            Assert.EndsWith("/" + (capacity + 10), game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText"));
+            for (int i = 0; i < 50 && !game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText").EndsWith("/" + (capacity + 20)); i++) game.Wait(0.2f);
+            Assert.EndsWith("/" + (capacity + 20), game.TextOf("Canvas/UI_StoreHouse/UI/CapacityText"));
             Assert.Equal(diamond - 30, GameProxy.m_PlayerInfo.playervo.diamond);
             game.Click("Canvas/UI_StoreHouse/UI/BackBtn/BackBtn");
         }
