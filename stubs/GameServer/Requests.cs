@@ -73,7 +73,15 @@ namespace GameServer
                     if (cmd == CMD_PLAYER.LOGIN_REQ) notices.Add(new Notice { name = "SNS_CHAT_NOTICE", set = new JsonObject { ["list"] = "@p2p" }, delay = 2000 });
                     break;
                 case CMD_PLAYER.SIGN_IN_REQ:
-                    if (Num(s["@sign_in_id"]) != 0) GiveAll(s, s["@sign_in_reward"]);
+                    if (Num(s["@sign_in_id"]) != 0)
+                    {
+                        GiveAll(s, s["@sign_in_reward"]);
+                        // the daily task of signing in (DailyMission.json's row marked sign) is done: its goal reached
+                        JsonNode row = Table("DailyMission").First(d => Num(d["sign"]) == 1);
+                        JsonObject task = Entry(s, "@daily", Num(row["id"]));
+                        task["state"] = (int)MISSION_STATE.M_STATE_FINISHED;
+                        task["progress"] = long.Parse(((string)row["taskGoal"]).Split('^').Last());
+                    }
                     s["@sign_in_id"] = 0;
                     break;
                 case CMD_PLAYER.BUY_GOLD_REQ:
@@ -81,10 +89,12 @@ namespace GameServer
                     uint id = Decode<BUY_GOLD_REQ>(payload).id;
                     JsonObject offer = Find(Table("BuyGold"), id);
                     Pay(s, (string)offer["cost"]);
-                    Give(s, 1, (int)Num(offer["output1"]));
+                    // the pack's gold and its bonus, as the gold tab shows them (BuyGold.json)
+                    long gold = Num(offer["output1"]) + Num(offer["output2"]);
+                    Give(s, 1, (int)gold);
                     List(s, "@gold_bought").Add(id);
                     rsp["id"] = id;
-                    rsp["gold"] = Num(offer["output1"]);
+                    rsp["gold"] = gold;
                     break;
                 }
                 case CMD_PLAYER.GET_SP_OUTPUT_REQ:
@@ -561,10 +571,10 @@ namespace GameServer
                         long index = Num(s["@lottery_next"]) % slots.Count;
                         s["@lottery_next"] = index + 1;
                         indexes.Add(index);
-                        won.Add(slots[(int)index].DeepClone());
+                        won.Add(Open(s, slots[(int)index].DeepClone()));
                     }
                     rsp["index_list"] = indexes;
-                    rsp["res_list"] = GiveAll(s, won);
+                    rsp["res_list"] = won;
                     break;
                 }
                 case CMD_PLAYER.LOTTERY_REFRESH_REQ:
@@ -748,8 +758,10 @@ namespace GameServer
                 case CMD_PLAYER.SNS_FRIENDS_QUERY_LIST_REQ:
                 {
                     SNS_FRIENDS_QUERY_LIST_REQ r = Decode<SNS_FRIENDS_QUERY_LIST_REQ>(payload);
+                    // the players followed or following: the friends list counts all but recommended (LBS) ones, and the
+                    // stand-in has no nearby players to recommend
                     rsp["list"] = new JsonArray(List(s, "@friends").OfType<JsonObject>()
-                        .Where(f => (r.with_recommended || Value<FRIEND_STATE>(f["state"]) != 0) && (!r.online_only || (bool)f["online"])).Select(f => f.DeepClone()).ToArray());
+                        .Where(f => Value<FRIEND_STATE>(f["state"]) != 0 && (!r.online_only || (bool)f["online"])).Select(f => f.DeepClone()).ToArray());
                     break;
                 }
                 case CMD_PLAYER.SNS_FRIENDS_QUERY_REQ:
@@ -772,7 +784,7 @@ namespace GameServer
                         s["@recommend_next"] = next + 4;
                         break;
                     }
-                    rsp["list"] = new JsonArray(List(s, "@friends").OfType<JsonObject>()
+                    rsp["list"] = new JsonArray(List(s, "@friends").Concat(List(s, "@players").Where(p => Entry(s, "@friends", Num(p["id"])) == null)).OfType<JsonObject>()
                         .Where(f => r.id == 0 && string.IsNullOrEmpty(r.name) || Num(f["id"]) == r.id || !string.IsNullOrEmpty(r.name) && ((string)f["nickname"]).Contains(r.name))
                         .Select(f => f.DeepClone()).ToArray());
                     break;
@@ -781,15 +793,25 @@ namespace GameServer
                 case CMD_PLAYER.SNS_FRIENDS_UNFOLLOW_REQ:
                 {
                     bool follow = cmd == CMD_PLAYER.SNS_FRIENDS_FOLLOW_REQ;
-                    JsonObject f = Entry(s, "@friends", follow ? Decode<SNS_FRIENDS_FOLLOW_REQ>(payload).id : Decode<SNS_FRIENDS_UNFOLLOW_REQ>(payload).id);
+                    uint id = follow ? Decode<SNS_FRIENDS_FOLLOW_REQ>(payload).id : Decode<SNS_FRIENDS_UNFOLLOW_REQ>(payload).id;
+                    JsonObject f = Entry(s, "@friends", id);
+                    // a player followed who is not a friend yet (@players) joins the friends
+                    if (f == null && follow && Entry(s, "@players", id) != null) List(s, "@friends").Add(f = (JsonObject)Entry(s, "@players", id).DeepClone());
+                    // an unfollow is answered with the friends as they were: the client takes the player off them itself
+                    // (UI_FriendInfo.EventUnfollowBack: not followed, a follower less)
+                    Func<JsonArray> friends = () => new JsonArray(List(s, "@friends").OfType<JsonObject>().Where(e => Value<FRIEND_STATE>(e["state"]) != 0).Select(e => e.DeepClone()).ToArray());
+                    JsonArray before = friends();
                     if (f != null)
                     {
                         int state = Value<FRIEND_STATE>(f["state"]);
                         bool followsMe = state == (int)FRIEND_STATE.FRIEND_STATE_FOLLOW_EACH_OTHER || state == (int)FRIEND_STATE.FRIEND_STATE_FOLLOW_EACH_OTHER_HALF;
+                        // the followed player has one follower more, the unfollowed one less
+                        if (follow != (state == (int)FRIEND_STATE.FRIEND_STATE_FOLLOW || state == (int)FRIEND_STATE.FRIEND_STATE_FOLLOW_EACH_OTHER))
+                            f["followers"] = Math.Max(0, Num(f["followers"]) + (follow ? 1 : -1));
                         f["state"] = (int)(follow ? (followsMe ? FRIEND_STATE.FRIEND_STATE_FOLLOW_EACH_OTHER : FRIEND_STATE.FRIEND_STATE_FOLLOW)
                             : (followsMe ? FRIEND_STATE.FRIEND_STATE_FOLLOW_EACH_OTHER_HALF : FRIEND_STATE.FRIEND_STATE_NONE));
                     }
-                    rsp["list"] = new JsonArray(List(s, "@friends").OfType<JsonObject>().Where(e => Value<FRIEND_STATE>(e["state"]) != 0).Select(e => e.DeepClone()).ToArray());
+                    rsp["list"] = follow ? friends() : before;
                     break;
                 }
                 case CMD_PLAYER.TRAINER_CHECK_REQ:
@@ -1020,6 +1042,30 @@ namespace GameServer
                 if (item == null) List(s, "@items").Add(item = new JsonObject { ["id"] = id, ["amount"] = 0 });
                 item["amount"] = Math.Max(0, Num(item["amount"]) + amount);
             }
+        }
+
+        // Gives a Res; a box (Chest.json) is opened instead: for each "STAR^COUNT" of its card, that many action cards
+        // of the star (PetMotion.json's actionStar) in turn, given and returned as the box's drops.
+        static JsonNode Open(JsonObject s, JsonNode res)
+        {
+            JsonNode chest = Find(Table("Chest"), Num(res["id"]));
+            if (chest == null)
+            {
+                Give(s, (uint)Num(res["id"]), (int)Num(res["amount"]));
+                return res;
+            }
+            JsonArray drops = new JsonArray();
+            foreach (string[] card in ((string)chest["card"]).Split('|').Select(c => c.Split('^')))
+            {
+                List<JsonNode> pool = Table("PetMotion").Where(m => Num(m["actionStar"]) == long.Parse(card[0])).ToList();
+                for (long i = 0; i < long.Parse(card[1]) * Num(res["amount"]); i++)
+                {
+                    drops.Add(new JsonObject { ["id"] = Num(pool[(int)(Num(s["@box_drawn"]) % pool.Count)]["id"]), ["amount"] = 1 });
+                    s["@box_drawn"] = Num(s["@box_drawn"]) + 1;
+                }
+            }
+            res["drops"] = GiveAll(s, drops);
+            return res;
         }
 
         // Gives each Res of list; returns a copy of the list.

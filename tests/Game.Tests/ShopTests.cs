@@ -266,7 +266,7 @@ namespace Game.Tests
             Menu("ML", "Task", "Canvas/DOWN/UI_Task/UI/top/Return");
             string list = "Canvas/DOWN/UI_Task/UI/bg/center/Scroll/Viewport/Content/";
             Assert.Equal("Feed your pet 3 times", game.TextOf(list + "2001/taskContent"));
-            Assert.Equal("1/3", game.TextOf(list + "2001/progressbg/Text"));
+            Assert.Equal("3/3", game.TextOf(list + "2001/progressbg/Text"));
             Assert.Equal("x300", game.TextOf(list + "2001/right/GotNum"));
             Assert.NotNull(game.Find(list + "2004"));
             int gold = Me.gold;
@@ -289,7 +289,8 @@ namespace Game.Tests
             Assert.NotNull(game.Find(ui + "center1/Scroll/Viewport/Grid/1/canOpeneffect"));
             Assert.Null(game.Find(ui + "center1/Scroll/Viewport/Grid/2/canOpeneffect"));
             Assert.Equal("Daily sign-in", game.TextOf(task + "Image/name"));
-            Assert.Equal(ConvertDataMgr.GetTextByID("1211"), game.TextOf(task + "taskBtn/name"));
+            // done once the player has signed in today; still to do before (its Go claims it at once, as the client asks)
+            Assert.Equal(ConvertDataMgr.GetTextByID(GameProxy.m_PlayerInfo.signInID == 0 ? "1211" : "1212"), game.TextOf(task + "taskBtn/name"));
             game.Click(task + "taskBtn");
             game.Wait(2f);
             Assert.Equal("70", game.TextOf(ui + "center1/title/activeNum")); // the row's activeCount, 10

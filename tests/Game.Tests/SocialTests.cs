@@ -90,9 +90,9 @@ namespace Game.Tests
         {
             Home("Friend");
             game.Wait(1f);
-            Assert.Equal("5/50", game.TextOf(Friends + "Info/Num"));
+            Assert.Equal("4/50", game.TextOf(Friends + "Info/Num"));
             List<string> names = Column(Friends + "ScrollView/Viewport/Content", "Name");
-            Assert.Equal(5, names.Count);
+            Assert.Equal(4, names.Count);
             Assert.Contains("Lily</color>", names[0]);
             Assert.Contains(names, n => n.Contains(">Tom<"));
             CloseFriends();
@@ -117,7 +117,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J086_RecommendedFriendsListsPlayersAndSwitchAsksAgain()
+        public void J086_RecommendedFriendsListsPlayersAndSwitchAsksAgainAndOneFollowedJoinsTheFriends()
         {
             Home("Friend");
             game.Click(Friends + "MoreBtn/MoreBtn");
@@ -131,9 +131,26 @@ namespace Game.Tests
             List<string> others = Column(list + "Content", "Name");
             Assert.Equal(names.Count, others.Count);
             Assert.NotEqual(names, others);
+
+            // a recommended player followed gets a follower and joins the friends; unfollowed, leaves them
+            game.Click(list + "Content/ItemPrefab");
+            Assert.NotNull(game.WaitFor(Info + "LikeFriend", 5f));
+            string name = game.TextOf(Info + "NameText");
+            Assert.Equal("0", game.TextOf(Info + "Fans/Num"));
+            game.Click(Info + "LikeFriend/LikeFriend");
+            game.Wait(1f);
+            Assert.Equal("1", game.TextOf(Info + "Fans/Num"));
+            game.Click(Info + "CloseBtn/CloseBtn");
+            game.Wait(1f);
             game.Click(list + "bg/Return/Return");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_RecommendFriend"));
+            Assert.Equal("5/50", game.TextOf(Friends + "Info/Num"));
+            game.Run("click " + game.Child(Friends + "ScrollView/Viewport/Content", t => t.Find("Name").GetComponent<Text>().text.Contains(">" + name + "<")));
+            Assert.NotNull(game.WaitFor(Info + "UnLikeFriend", 5f));
+            game.Click(Info + "UnLikeFriend/UnLikeFriend");
+            game.Wait(1f);
+            Assert.Equal("0", game.TextOf(Info + "Fans/Num"));
             CloseFriends();
         }
 
