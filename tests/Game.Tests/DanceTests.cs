@@ -153,6 +153,9 @@ namespace Game.Tests
         public void J104_ATrainingRoundEndsWithThePopularityAndRewardFromTheServer()
         {
             int sp = GameProxy.m_PlayerInfo.playervo.sp;
+            // (the square's currency bar, which shows the stamina the round takes, comes half a second after the square;
+            // the round's start answered in the frame the bar is made, before its art has loaded, fails in the bar and starts no round)
+            Assert.NotNull(game.WaitFor("Canvas/MID/UI_Currency/power", 5f));
             game.Click(Map + "CloseBtn/CloseBtn");
             game.Click("Canvas/UI_CommonSocial/Center/TrainDance");
             // the round the training starts takes the stamina of its room (DanceDrill.json), which the client checks first
