@@ -14,7 +14,7 @@ namespace melbeVo
             VisitFriendProxy._friend = null;
             UI_FriendSubProxy.FriendHeFindMeReached = false;
             Facade.instance.RegisterCmd(typeof(VisitFriendCommand), VisitFriendCommand.NAME);
-            BundleKit.CreateScene(typeof(VisitFriendCommand), VisitFriendProxy.sceneBundle.ToString(), VisitFriendProxy.scenePrefab, CMD_Enum.VisitFriend);
+            BundleKit.CreateScene(typeof(VisitFriendCommand), VisitFriendProxy.sceneBundle.ToString(), VisitFriendProxy.scenePrefab, CMD_Enum.VisitFriend, false, null, true);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace melbeVo
             Facade.instance.RegisterCmd(typeof(HomeCommand), HomeCommand.NAME);
             GameProxy game_proxy = (GameProxy)Facade.instance.GetProxy(GameCommand.NAME);
             SceneVO scene = game_proxy.myScene[0];
-            BundleKit.CreateScene(typeof(HomeCommand), scene.bundle, scene.scene, CMD_Enum.HomeScene);
+            BundleKit.CreateScene(typeof(HomeCommand), scene.bundle, scene.scene, CMD_Enum.HomeScene, false, null, true);
         }
     }
 }
