@@ -804,6 +804,11 @@ namespace GameServer
                     break;
                 case CMD_PLAYER.SNS_HOME_HEI_REQ:
                 {
+                    // a prank costs the hearts the prank screen asks, 5 more for each earlier one (UI_FriendHit)
+                    long cost = 5 * (Num(s["@hei_counter"]) + 1);
+                    if (Num(s["@love"]) < cost) throw new Refusal { code = RET_PLAYER.ERR_HEART_LESS };
+                    s["@love"] = Num(s["@love"]) - cost;
+                    s["@hei_counter"] = Num(s["@hei_counter"]) + 1;
                     JsonObject home = Home(s, Decode<SNS_HOME_HEI_REQ>(payload).player_id);
                     home["heied"] = true;
                     GiveAll(s, s["SNS_HOME_HEI_RSP"]["res_list"]);
@@ -813,6 +818,8 @@ namespace GameServer
                 case CMD_PLAYER.SNS_HOME_MO_REQ:
                 {
                     uint id = Decode<SNS_HOME_MO_REQ>(payload).player_id;
+                    // a stroke earns a heart
+                    s["@love"] = Num(s["@love"]) + 1;
                     JsonObject f = Entry(s, "@friends", id);
                     if (f != null) f["intimacy"] = Num(f["intimacy"]) + 1;
                     rsp["home"] = Home(s, id).DeepClone();
