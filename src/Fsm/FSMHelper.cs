@@ -213,32 +213,49 @@ public static class FSMHelper
 
     /// <summary>
     /// 好友家里的宠物 (PetData: 对方的或自己的): 告知生病判断已做完, 然后待机或生病; 点地移动; 被点时挨打; 对方的宠物被打到生病;
-    /// 聚焦对方的宠物时它让我的宠物避开或靠近, 没生病时跑来找我; 场景触发
+    /// 聚焦对方的宠物时它让我的宠物避开或靠近, 没生病时跑来找我; 摸摸; 不再聚焦时进过生病动作的回到生病, 其余待机; 场景触发
     /// </summary>
     static void BuildFriend(Fsm fsm, ClientPet owner)
     {
         FsmState state = State(fsm, "Judge", "Idle");
         state.AddAction<FriendHeAfterJudgeSick>();
         JudgeSick(fsm, state);
-        FsmState idle = AddIdle(fsm, "SET_MY_FREE", "OUT_BREAK_TO_FREE");
+        FsmState idle = AddIdle(fsm, "SET_MY_FREE");
+
+        // 不再聚焦 (OUT_BREAK_TO_FREE), 挨打或摸摸做完: 进过生病动作的 (被打到生病的对方的宠物) 回到生病, 其余待机
+        state = State(fsm, "Free", null, "OUT_BREAK_TO_FREE");
+        FriendHeIsInSickAnim inSick = state.AddAction<FriendHeIsInSickAnim>();
+        inSick.target = new FsmOwnerDefault();
+        inSick.inSickAnim = Transition(state, "IN_SICK", "Sick");
+        inSick.notInSickAnim = Transition(state, "NOT_SICK", "Idle");
 
         // 点到对方的宠物 (捣蛋): 挨打, 然后告知捣蛋界面打了一次 (H_back_eventName)
-        idle.AddTransition("PET_CLICK", "Hit");
-        state = State(fsm, "Hit", "Idle");
+        state = State(fsm, "Hit", "Free");
         SetHitState hit = state.AddAction<SetHitState>();
         hit.click1_id = PetEnum.ActID.HitStand1;
         hit.back_eventName = Event_Enum.UIVisitFriend_HitOneTime.ToString();
         state.AddAction<SetActAniAsTrigger>().enterID = PetEnum.ActID.HitStand1;
         SetProperty(state, owner, "HitBack", fsm.Variables.GetFsmString("H_back_eventName"));
 
-        AddSick(fsm).AddTransition("OUT_BREAK_TO_FIND_ME", "FocusSickHe");
-        State(fsm, "FocusSickHe", null).AddAction<BeforeFocusFriendHe>().isSick = true;
+        FsmState sick = AddSick(fsm);
+        sick.AddTransition("OUT_BREAK_TO_FIND_ME", "FocusSickHe");
+        State(fsm, "FocusSickHe", "Sick").AddAction<BeforeFocusFriendHe>().isSick = true;
 
         state = State(fsm, "FocusHe", "RunToFindMe", "OUT_BREAK_TO_FIND_ME");
         SetAIState(state, PetEnum.AIState.FindMeRest);
         state.AddAction<BeforeFocusFriendHe>().isSick = false;
-        Move(fsm, State(fsm, "RunToFindMe", "FindMeReached"), PetMoveMgr.MoveType.RunToFindMe);
-        SetProperty(State(fsm, "FindMeReached", null, "REACHED_FIND_ME"), owner, "FriendHeFindMeReached", (FsmBool)true);
+        FsmState run = State(fsm, "RunToFindMe", "FindMeReached");
+        Move(fsm, run, PetMoveMgr.MoveType.RunToFindMe);
+        FsmState reached = State(fsm, "FindMeReached", null, "REACHED_FIND_ME");
+        SetProperty(reached, owner, "FriendHeFindMeReached", (FsmBool)true);
+        foreach (FsmState hitFrom in new[] { idle, sick, run, reached })
+        {
+            hitFrom.AddTransition("PET_CLICK", "Hit");
+        }
+
+        // 摸摸 (MOMO): 做完被摸的动作再告知菜单 (MoMoEnd)
+        WaitFinishAct(State(fsm, "MoMo", "MoMoEnd", "MOMO"), PetEnum.ActID.Stand2StandChild1, PetEnum.ActState.StandChild1);
+        SetProperty(State(fsm, "MoMoEnd", "Free"), owner, "MoMoEnd", (FsmBool)true);
 
         state = State(fsm, "AwayOrClose", "Idle", "AWAY_OR_CLOSE_FRIEND_HE");
         SetAIState(state, PetEnum.AIState.Move);
@@ -273,17 +290,18 @@ public static class FSMHelper
     }
 
     /// <summary>
-    /// 生病 (TO_SICK): 换上生病的样子、播生病动作, 点击宠物时请求治疗; 治好 (LEAVE_SICK): 恢复样子, 站起来后告知已离开生病
+    /// 生病 (TO_SICK): 换上生病的样子、播生病动作, 然后病着 (Sick), 点击宠物时请求治疗; 治好 (LEAVE_SICK): 恢复样子, 站起来后告知已离开生病
     /// </summary>
     static FsmState AddSick(Fsm fsm)
     {
-        FsmState sick = State(fsm, "Sick", null, "TO_SICK");
-        SetAIState(sick, PetEnum.AIState.Sick);
-        sick.AddAction<PetDoSick>().enterSick = true;
-        sick.AddAction<SetActAniAsTrigger>().enterID = PetEnum.ActID.Any2Sick;
+        FsmState state = State(fsm, "ToSick", "Sick", "TO_SICK");
+        SetAIState(state, PetEnum.AIState.Sick);
+        state.AddAction<PetDoSick>().enterSick = true;
+        state.AddAction<SetActAniAsTrigger>().enterID = PetEnum.ActID.Any2Sick;
+        FsmState sick = State(fsm, "Sick", null);
         sick.AddAction<PetSickClick>();
 
-        FsmState state = State(fsm, "LeaveSick", "LeavedSick", "LEAVE_SICK");
+        state = State(fsm, "LeaveSick", "LeavedSick", "LEAVE_SICK");
         state.AddAction<PetDoSick>().enterSick = false;
         WaitEnterActState wait = state.AddAction<WaitEnterActState>();
         wait.enterID = PetEnum.ActID.Sick2Stand;

@@ -2,8 +2,8 @@
 // part of this project): per prefab, the nodes whose children the game's code walks by index or count,
 // and how many blank children each holds, as the prefab's authored rows, cells or slots (or their
 // names, where the code finds them by name after walking them), and which of them are tabs in a
-// ToggleGroup; the colliders the code's raycasts and tag checks look for; and the buttons whose
-// selection the code reads.
+// ToggleGroup; the colliders the code's raycasts and tag checks look for, and the pet cameras' Camera
+// and camera script; and the buttons whose selection the code reads.
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
@@ -48,7 +48,9 @@ namespace UnityEngine
         // ColliderEnable switches and the character controller that ClientPet adds to a model without
         // one, both inside the body (a placeholder would get them at their default size, covering the
         // pet). The garbage's goods, a scene trigger (ActThings). A stage point of the stage map, tapped
-        // for its OnMouseUpAsButton.
+        // for its OnMouseUpAsButton. Besides the colliders, the pet cameras' components: a Camera and the
+        // game's camera script (named, as it is the game's own), the home's FreeCamera following the yard
+        // pet, the visit's FreeCameraFriend the pet in focus.
         static readonly Dictionary<string, Part[]> colliders = new Dictionary<string, Part[]>
         {
             ["pet_"] = new[]
@@ -60,13 +62,16 @@ namespace UnityEngine
             },
             ["item_garbage"] = new[] { new Part("Goods", typeof(BoxCollider), new Vector3(0f, 0.4f, 0f), 0.8f, "ActThings") },
             ["UI_StagePointItem"] = new[] { new Part("", typeof(BoxCollider), Vector3.zero, 3f) },
+            ["PetCamera"] = new[] { new Part("", typeof(Camera), Vector3.zero, 0f), new Part("", "FreeCamera") },
+            ["PetCameraFriend"] = new[] { new Part("", typeof(Camera), Vector3.zero, 0f), new Part("", "FreeCameraFriend") },
         };
 
-        /// <summary>A collider of a prefab: its kind, its centre in its object, its size (a box's side, a sphere's diameter, a character controller's height), its object's layer and tag (kept when null).</summary>
+        /// <summary>A collider of a prefab: its kind, its centre in its object, its size (a box's side, a sphere's diameter, a character controller's height), its object's layer and tag (kept when null); or a component of the game's own, by its class name.</summary>
         sealed class Part
         {
             internal readonly string path;
             internal readonly Type kind;
+            internal readonly string script;
             internal readonly Vector3 center;
             internal readonly float size;
             internal readonly string layer, tag;
@@ -79,6 +84,12 @@ namespace UnityEngine
                 this.size = size;
                 this.layer = layer;
                 this.tag = tag;
+            }
+
+            internal Part(string path, string script)
+            {
+                this.path = path;
+                this.script = script;
             }
         }
 
@@ -113,6 +124,17 @@ namespace UnityEngine
             return t.parent != null && materials.TryGetValue(t.parent.name + "/" + t.name, out int count) ? count : 1;
         }
 
+        /// <summary>The game's class of that name, from the assemblies loaded.</summary>
+        static Type Script(string name)
+        {
+            foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type type = assembly.GetType(name);
+                if (type != null) return type;
+            }
+            throw new InvalidOperationException("no script " + name);
+        }
+
         /// <summary>Children named 0, 1, 2... as rows that the code reaches by index only.</summary>
         static string[] Rows(int count)
         {
@@ -132,7 +154,7 @@ namespace UnityEngine
                     GameObject go = prefab.transform.Find(part.path).gameObject;
                     if (part.layer != null) go.layer = LayerMask.NameToLayer(part.layer);
                     if (part.tag != null) go.tag = part.tag;
-                    Component c = go.AddComponent(part.kind);
+                    Component c = go.AddComponent(part.kind ?? Script(part.script));
                     if (c is BoxCollider box)
                     {
                         box.center = part.center;

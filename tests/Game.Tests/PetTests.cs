@@ -200,9 +200,12 @@ namespace Game.Tests
             game.Close(PetInfo + "Exit/Exit", "Canvas/UI_PetInfo");
         }
 
+        // Raise, and the second the pet takes to run to where the pet camera, following it, looks (its owner): a raise is taken there.
         GameObject OpenRaise()
         {
-            return Home("Canvas/UI_Home/BC", "Canvas/UI_Home/BC/Raise", Raise + "Ctr/Train/Train");
+            GameObject raise = Home("Canvas/UI_Home/BC", "Canvas/UI_Home/BC/Raise", Raise + "Ctr/Train/Train");
+            game.Wait(1f);
+            return raise;
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using melbeVo;
 using UnityEngine;
 using UnityEngine.UI;
@@ -53,11 +54,13 @@ namespace Game.Tests
             if (game.Find("MessageBoxCanvas_2d/OkBtn") != null) game.Click("MessageBoxCanvas_2d/OkBtn");
         }
 
-        void OpenFriendInfo()
+        /// <summary>From home, the friend list's row of that friend (the first, Lily's, when none is named) and its info.</summary>
+        void OpenFriendInfo(string friend = null)
         {
             Home("Friend");
             game.Wait(1f);
-            game.Click(Friends + "ScrollView/Viewport/Content/ItemPrefab");
+            const string list = Friends + "ScrollView/Viewport/Content";
+            game.Run("click " + (friend == null ? list + "/ItemPrefab" : game.Child(list, t => t.Find("Name").GetComponent<Text>().text.Contains(">" + friend + "<"))));
             Assert.NotNull(game.WaitFor(Info + "NameText", 5f));
         }
 
@@ -69,9 +72,9 @@ namespace Game.Tests
             Assert.Null(game.Find("Canvas/UI_Friend"));
         }
 
-        void VisitLily(bool petMenu = true)
+        void Visit(string friend = null, bool petMenu = true)
         {
-            OpenFriendInfo();
+            OpenFriendInfo(friend);
             game.Click(Info + "VisitFriend/VisitFriend");
             Assert.NotNull(game.WaitFor("Canvas/UI_VisitFriend/Head/PlayerIcon/Name", 60f));
             if (petMenu) Assert.NotNull(game.WaitFor("Canvas/UI_FriendSub/UI/Hit", 60f));
@@ -140,10 +143,10 @@ namespace Game.Tests
         [Fact]
         public void J111_J116_J117_VisitFriendLoadsTheirHomeWithTheirNameAndLoveAndBackHomeReturns()
         {
-            VisitLily(false);
+            Visit(petMenu: false);
             Assert.Equal("Lily", game.TextOf("Canvas/UI_VisitFriend/Head/PlayerIcon/Name"));
             Assert.Equal("15", game.TextOf("Canvas/UI_VisitFriend/Head/PlayerIcon/Num"));
-            Assert.Equal("25", game.TextOf("Canvas/UI_VisitFriend/Head/Love/Num"));
+            Assert.Matches("^[0-9]+$", game.TextOf("Canvas/UI_VisitFriend/Head/Love/Num"));
             Assert.Equal("Hi, I am Lily", game.TextOf("Canvas/UI_VisitFriend/Head/Msg/Text"));
 
             // the right-hand menu of a friend's home (HomeFunction's FriendMR row): prank, treasury, messages
@@ -181,22 +184,22 @@ namespace Game.Tests
         [Fact]
         public void J048_PetMenuInAFriendsHomeOpensThePrankWhichCountsTapsOnTheirPetAndTheirMessageBoard()
         {
-            VisitLily();
-            game.Click("Canvas/UI_FriendSub/UI/Hit");
-            Assert.NotNull(game.WaitFor("Canvas/UI_FriendHit/UI/Tips/Pro", 5f));
-            Assert.Equal("0/10", game.TextOf("Canvas/UI_FriendHit/UI/Tips/Pro"));
+            const string love = "Canvas/UI_VisitFriend/Head/Love/Num";
+            const string cost = "Canvas/UI_FriendHit/UI/Award/Tip2";
+            Visit();
+            OpenPrank();
             Assert.Null(game.Find("Canvas/UI_FriendSub/UI"));
             // Ten taps on the friend's pet (a click for its FSM while pranking): its FSM's hit state counts
-            // each one, then the reward is fetched from the server and the pet falls sick.
+            // each one, then the reward is fetched from the server for the hearts it costs, and the pet falls sick.
             long gold = GameProxy.m_PlayerInfo.playervo.gold;
-            for (int i = 1; i <= 10; i++)
-            {
-                game.Run("click Space/Pets/FriendPetHe", "wait 0.5");
-                if (i < 10) Assert.Equal(i + "/10", game.TextOf("Canvas/UI_FriendHit/UI/Tips/Pro"));
-            }
+            Tap(10);
+            int hearts = int.Parse(game.TextOf(love));
+            int price = int.Parse(Regex.Match(game.TextOf(cost), "[0-9]+").Value);
+            Assert.Equal(ConvertDataMgr.GetTextByID("528", price.ToString()), game.TextOf(cost));
             game.Click("Canvas/UI_FriendHit/UI/Award");
             game.Wait(2f);
             Assert.True(GameProxy.m_PlayerInfo.playervo.gold > gold);
+            Assert.Equal((hearts - price).ToString(), game.TextOf(love));
             Assert.Equal("Sick", FSMHelper.GetPetFsm(Assets.Script.CMD_Enum.FriendPetHe).Fsm.ActiveStateName);
             Assert.Null(game.Find("Canvas/UI_FriendHit"));
             game.Click("Canvas/UI_FriendSub/UI/Message");
@@ -208,9 +211,93 @@ namespace Game.Tests
             game.Click("Canvas/UI_FriendSub/Mask");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_FriendSub/UI"));
-            // Out of the prank, a tap on the friend's pet brings its menu back.
+            // Out of the prank, a tap on the friend's pet brings its menu back; the pet stays sick.
             game.Run("click Space/Pets/FriendPetHe", "wait 1");
             Assert.NotNull(game.Find("Canvas/UI_FriendSub/UI/Hit"));
+            Assert.Equal("Sick", FSMHelper.GetPetFsm(Assets.Script.CMD_Enum.FriendPetHe).Fsm.ActiveStateName);
+            game.Click("Canvas/UI_FriendSub/Mask");
+            BackHome();
+
+            // The next visit finds her pet sick and the hearts kept; a prank on the sick pet counts its taps
+            // again, and the next prank costs five hearts more.
+            Visit();
+            Assert.Equal((hearts - price).ToString(), game.TextOf(love));
+            Assert.Equal("Sick", FSMHelper.GetPetFsm(Assets.Script.CMD_Enum.FriendPetHe).Fsm.ActiveStateName);
+            OpenPrank();
+            Tap(10);
+            Assert.Equal(ConvertDataMgr.GetTextByID("528", (price + 5).ToString()), game.TextOf(cost));
+            game.Close("Canvas/UI_FriendHit/UI/CloseBtn/CloseBtn", "Canvas/UI_FriendHit");
+            game.Click("Canvas/UI_FriendSub/Mask");
+            BackHome();
+        }
+
+        /// <summary>From the friend's pet menu, the prank, its count at 0.</summary>
+        void OpenPrank()
+        {
+            game.Click("Canvas/UI_FriendSub/UI/Hit");
+            Assert.NotNull(game.WaitFor("Canvas/UI_FriendHit/UI/Tips/Pro", 5f));
+            Assert.Equal("0/10", game.TextOf("Canvas/UI_FriendHit/UI/Tips/Pro"));
+        }
+
+        /// <summary>Taps the friend's pet in the prank that many times, each counted on the prank's bar (the tenth brings its reward).</summary>
+        void Tap(int taps)
+        {
+            for (int i = 1; i <= taps; i++)
+            {
+                game.Run("click Space/Pets/FriendPetHe", "wait 0.5");
+                if (i < 10) Assert.Equal(i + "/10", game.TextOf("Canvas/UI_FriendHit/UI/Tips/Pro"));
+            }
+        }
+
+        [Fact]
+        public void J116_J117_AVisitFromAVisitAndOneFromHomeEachShowTheFriendsPetAndMenuAndCountTheirOwnPrank()
+        {
+            // Lily, then Max from her friends list, then home and Lily again: each visit's pet menu comes
+            // with the friend's pet, and its prank counts from 0.
+            Visit();
+            OpenPrank();
+            Tap(2);
+            game.Close("Canvas/UI_FriendHit/UI/CloseBtn/CloseBtn", "Canvas/UI_FriendHit");
+            game.Click("Canvas/UI_FriendSub/Mask");
+            game.Click("Canvas/UI_VisitFriend/Friends/Friends");
+            const string list = "Canvas/UI_FriendOther/UI/ScrollView/Viewport/Content";
+            Assert.NotNull(game.WaitFor(list + "/0", 5f));
+            game.Run("click " + game.Child(list, t => t.Find("Name").GetComponent<Text>().text == "Max"));
+            Assert.NotNull(game.WaitFor("Canvas/UI_FriendSub/UI/Hit", 60f));
+            Assert.Equal("Max", game.TextOf("Canvas/UI_VisitFriend/Head/PlayerIcon/Name"));
+            Assert.NotNull(game.Find("Space/Pets/FriendPetHe"));
+            game.Wait(1f);
+            OpenPrank();
+            Tap(1);
+            game.Close("Canvas/UI_FriendHit/UI/CloseBtn/CloseBtn", "Canvas/UI_FriendHit");
+            game.Click("Canvas/UI_FriendSub/Mask");
+            BackHome();
+            Visit();
+            Assert.NotNull(game.Find("Space/Pets/FriendPetHe"));
+            OpenPrank();
+            Tap(1);
+            game.Close("Canvas/UI_FriendHit/UI/CloseBtn/CloseBtn", "Canvas/UI_FriendHit");
+            game.Click("Canvas/UI_FriendSub/Mask");
+            BackHome();
+        }
+
+        [Fact]
+        public void J111_J117_PetCallsTheFriendsPetOverThenStrokesItForAHeartAndTheMenuComesBack()
+        {
+            const string love = "Canvas/UI_VisitFriend/Head/Love/Num";
+            Visit("Tom");
+            int hearts = int.Parse(game.TextOf(love));
+            string stood = game.Run("dump Space/Pets/FriendPetHe");
+            game.Click("Canvas/UI_FriendSub/UI/Mo");
+            Assert.Equal(ConvertDataMgr.GetTextByID("15001"), game.TextOf("MessageBoxCanvas_2d/Content"));
+            // Tom's pet runs over to me; then Pet strokes it: the menu goes while it is stroked, and comes back with a heart more.
+            game.Wait(3f);
+            Assert.NotEqual(stood, game.Run("dump Space/Pets/FriendPetHe"));
+            WaitMessageGone();
+            game.Click("Canvas/UI_FriendSub/UI/Mo");
+            Assert.Null(game.Find("Canvas/UI_FriendSub/UI"));
+            Assert.NotNull(game.WaitFor("Canvas/UI_FriendSub/UI/Mo", 10f));
+            Assert.Equal((hearts + 1).ToString(), game.TextOf(love));
             game.Click("Canvas/UI_FriendSub/Mask");
             BackHome();
         }
@@ -218,7 +305,7 @@ namespace Game.Tests
         [Fact]
         public void J042_AFriendsRoomIsRatedFromItsEvaluateBoxAndShowsTheServersNewRating()
         {
-            VisitLily(false);
+            Visit(petMenu: false);
             game.Click("Canvas/UI_VisitFriend/FriendRoom/FriendRoom");
             Assert.NotNull(game.WaitFor("Canvas/UI_RoomFriend/UI/Evaluate", 30f));
             game.Wait(2f);
@@ -244,7 +331,7 @@ namespace Game.Tests
         [Fact]
         public void J050_OtherFriendsListsTheFriendsFriendsAndClosesByItsMask()
         {
-            VisitLily(false);
+            Visit(petMenu: false);
             game.Click("Canvas/UI_VisitFriend/Friends/Friends");
             const string list = "Canvas/UI_FriendOther/UI/ScrollView/Viewport/Content";
             Assert.NotNull(game.WaitFor(list + "/0", 5f));

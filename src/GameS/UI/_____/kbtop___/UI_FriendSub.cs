@@ -51,7 +51,8 @@ namespace melbeVo
     }
 
     /// <summary>
-    /// 操作菜单的中介: 摸摸发请求, 回来后好友的宠物做摸摸动作, 做完刷新爱心; 捣蛋打开捣蛋界面 (关掉后菜单回来); 留言打开好友的留言板
+    /// 操作菜单的中介: 摸摸时好友的宠物还没走过来就叫它过来 (成为当前宠物), 走到后发请求, 回来后好友的宠物做摸摸动作, 做完刷新爱心;
+    /// 捣蛋打开捣蛋界面 (关掉后菜单回来); 留言打开好友的留言板; 关掉菜单时我的宠物成为当前宠物
     /// </summary>
     public class UI_FriendSubMediator : MediatorBasic
     {
@@ -70,7 +71,11 @@ namespace melbeVo
             UGUIEventListener.Get(_view.hitBtn, Enum_SoundEffect_UI.anniu.ToString()).onClick = OnClickHit;
             UGUIEventListener.Get(_view.messageBtn, Enum_SoundEffect_UI.anniu.ToString()).onClick =
                 go => UI_EmailMediator.ShowEmail(UI_EmailProxy.MailType.OnlyMessage, UI_EmailProxy.HomeType.Friend);
-            UGUIEventListener.Get(_view.mask, Enum_SoundEffect_UI.anniu.ToString()).onClick = go => facade.RemoveCmd(UI_FriendSubCommand.NAME);
+            UGUIEventListener.Get(_view.mask, Enum_SoundEffect_UI.anniu.ToString()).onClick = go =>
+            {
+                TVisitFriendProxy.SwitchPetLayer(Enum_Layer.pet1);
+                facade.RemoveCmd(UI_FriendSubCommand.NAME);
+            };
             facade.AddEvent(Event_Enum.UIFriendSub_ShowOrHideFriendSub.ToString(), EventShowOrHide);
             facade.AddEvent(Event_Enum.UIFriendSub_DoMoMo.ToString(), EventDoMoMo);
             facade.AddEvent(Event_Enum.UIFriendSub_MoMoEnd.ToString(), EventMoMoEnd);
@@ -87,6 +92,11 @@ namespace melbeVo
             }
         }
 
+        private VisitFriendProxy TVisitFriendProxy
+        {
+            get { return (VisitFriendProxy)facade.GetProxy(VisitFriendCommand.NAME); }
+        }
+
         public override void execute(IProxy proxy)
         {
             _proxy = (UI_FriendSubProxy)proxy;
@@ -97,6 +107,8 @@ namespace melbeVo
         {
             if (!UI_FriendSubProxy.FriendHeFindMeReached)
             {
+                //好友的宠物成为当前宠物, 跑过来找我
+                TVisitFriendProxy.SwitchPetLayer(Enum_Layer.pet2);
                 MessageBox.SendSimpleMsg(ConvertDataMgr.GetTextByID("15001"));
                 return;
             }
