@@ -379,8 +379,7 @@ namespace GameServer
                     string[] prices = ((string)goods["saleCost"]).Split('|');
                     Pay(s, prices[r.price_idx >= 0 && r.price_idx < prices.Length ? r.price_idx : 0], amount);
                     uint resId = uint.Parse((string)goods["resId"]);
-                    Give(s, resId, amount);
-                    rsp["res_list"] = new JsonArray(new JsonObject { ["id"] = resId, ["amount"] = amount });
+                    rsp["res_list"] = new JsonArray(Open(s, new JsonObject { ["id"] = resId, ["amount"] = amount }));
                     if (resId / 100000 == 4) rsp["equip_list"] = new JsonArray(new JsonObject { ["id"] = resId, ["viewed"] = false });
                     if (resId / 100000 == 8) rsp["theme_list"] = new JsonArray(resId);
                     if (resId / 100000 == 3)
