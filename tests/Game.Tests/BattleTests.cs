@@ -100,8 +100,16 @@ namespace Game.Tests
             Assert.NotNull(game.Find("ComboScene"));
             Assert.Equal(ConvertDataMgr.GetTextByID("1266", ComboSceneProxy.curComboVO.finishScore1.ToString()), game.TextOf("Canvas/DOWN/UI_Combo/top/other/Tips/Text"));
 
-            // Time up: the result, its stars and score, then its score list and the way back.
-            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_ComboResult/mask", 120f));
+            // Each single note tapped as it comes is judged by its timing; time up: the result, its stars and score.
+            float end = Time.unscaledTime + 120f;
+            while (game.Find("Canvas/DOWN/UI_ComboResult/mask") == null && Time.unscaledTime < end)
+            {
+                game.Wait(0.1f);
+                if (game.Find("Canvas/DOWN/UI_ComboSingle") == null) continue;
+                game.Wait(0.5f);
+                if (game.Find("Canvas/DOWN/UI_ComboSingle") != null) game.Click("Canvas/DOWN/UI_ComboSingle");
+            }
+            Assert.NotNull(game.Find("Canvas/DOWN/UI_ComboResult/mask"));
             game.Wait(3f);
             string score = game.TextOf("Canvas/DOWN/UI_Combo/top/scorebg/score");
             Assert.Equal(score, game.TextOf("Canvas/DOWN/UI_ComboResult/Basic/score"));
@@ -110,7 +118,10 @@ namespace Game.Tests
                 game.Click("Canvas/DOWN/UI_ComboResult/mask");
                 game.Wait(2f);
             }
-            Assert.Equal(score, game.TextOf("Canvas/DOWN/UI_ComboResult/bg/score/bg/petScore/num"));
+            // The tapped notes scored: their rhythm score and the pet's make the score.
+            int rhythm = int.Parse(game.TextOf("Canvas/DOWN/UI_ComboResult/bg/score/bg/operate/num"));
+            Assert.True(rhythm > 0);
+            Assert.Equal(int.Parse(score), rhythm + int.Parse(game.TextOf("Canvas/DOWN/UI_ComboResult/bg/score/bg/petScore/num")));
             // Back with a star: home, and the trainer's screen again, closed by its own Return.
             game.Click("Canvas/DOWN/UI_ComboResult/bg/PVEFail/backHome/backHomeNormal/backHomeNormal");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
