@@ -1,7 +1,9 @@
+using System.Linq;
 using Assets.Script;
 using melbeVo;
 using CoreGameLib;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -166,6 +168,8 @@ namespace Game.Tests
             Assert.Equal("10000", game.TextOf("Canvas/UI_Leaderboard/bg/self/value"));
             game.Run("toggle " + game.Child("Canvas/UI_Leaderboard/bg/toggles", t => t.GetSiblingIndex() == 1), "wait 0.5");
             Assert.Equal("20000", game.TextOf("Canvas/UI_Leaderboard/bg/self/value"));
+            // The tabs are one group: the tab tapped is the only one on.
+            Assert.Equal(new[] { 1 }, toggles.Cast<Transform>().Where(t => t.GetComponent<Toggle>().isOn).Select(t => t.GetSiblingIndex()));
             Assert.Null(game.Find("Canvas/UI_Leaderboard/bg/self/pet"));
             game.Click("Canvas/UI_Leaderboard/bg/closeBtn");
             Assert.Null(game.Find("Canvas/UI_Leaderboard"));
@@ -178,8 +182,9 @@ namespace Game.Tests
             game.Click("Canvas/UI_Stage/top/BackHome/BackHome");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
             game.Wait(1f);
-            OpenLeaderBoard();
+            toggles = OpenLeaderBoard();
             Assert.Equal("10000", game.TextOf("Canvas/UI_Leaderboard/bg/self/value"));
+            Assert.Equal(new[] { 0 }, toggles.Cast<Transform>().Where(t => t.GetComponent<Toggle>().isOn).Select(t => t.GetSiblingIndex()));
             game.Click("Canvas/UI_Leaderboard/bg/closeBtn");
             Assert.Null(game.Find("Canvas/UI_Leaderboard"));
             game.Wait(4f);

@@ -92,6 +92,7 @@ public class UI_LeaderBoard : ViewBasic
                 GameObject _go = UGUItools.CreateCompByPrefab(m_toggleItemGO, m_toggleGridTrans.gameObject, true, true);
                 _go.transform.FindChild("name").GetComponent<Text>().text = ConvertDataMgr.GetTextByID(_type.voData.name);
                 Toggle _toggle = _go.GetComponent<Toggle>();
+                _toggle.group = m_toggleGridTrans.GetComponent<ToggleGroup>();
                 _toggle.isOn = _type.type == LeaderBoardProxy.CurSelectType;
                 _toggle.onValueChanged.AddListener(is_on =>
                 {
