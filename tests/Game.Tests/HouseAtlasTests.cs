@@ -77,6 +77,13 @@ namespace Game.Tests
             game.Click(Cate + "Content/2500001");
             game.Wait(1f);
             Assert.Equal("Dog bed", game.TextOf(Detail + "Name"));
+            // right and left each move one item of the category
+            game.Click(Detail + "rightBtn");
+            game.Wait(1f);
+            Assert.Equal("Sofa", game.TextOf(Detail + "Name"));
+            game.Click(Detail + "leftBtn");
+            game.Wait(1f);
+            Assert.Equal("Dog bed", game.TextOf(Detail + "Name"));
             Assert.Equal("+1", game.TextOf(Detail + "lev"));
             Assert.Equal("100", game.TextOf(Detail + "btnParent/upLevelBtn/upLevelBtn/Num"));
             int gold = melbeVo.GameProxy.m_PlayerInfo.playervo.gold;

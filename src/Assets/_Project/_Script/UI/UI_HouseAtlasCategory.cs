@@ -191,6 +191,13 @@ public class UI_HouseAtlasCategory : UI_CommonAni
         if (_list.Count <= 9)
         {
             total_page = 1;
+            for (int j = 0; j < _list.Count; j++)
+            {
+                _list[j].selfPage = 1;
+                _list[j].totalPage = total_page;
+                _list[j].index = j;
+                _list[j].selfPageTotalCount = _list.Count;
+            }
             _pageAtlasDataList.Add(_list);
         }
         else
