@@ -29,7 +29,8 @@ namespace Game.Tests
 
             game.Run("click Space/Landscape/YardSceneCollider/floor");
             Assert.Equal(touches + 1, node.childCount);
-            Vector3 mark = game.Get("SceneClickAndEffectScene/NotXuanZhongEffect").transform.position;
+            // The pet walks to the point (its mark), or shows it can't (too near, out of its bounds).
+            Vector3 mark = (game.Find("SceneClickAndEffectScene/XuanZhongEffect") ?? game.Get("SceneClickAndEffectScene/NotXuanZhongEffect")).transform.position;
             Assert.True(Mathf.Abs(mark.x - floor.x) < 0.3f && Mathf.Abs(mark.z - floor.z) < 0.3f, mark.ToString());
         }
 

@@ -59,6 +59,16 @@ namespace Game.Tests
             Assert.Equal("库存：0", game.TextOf(List + "1500001/word"));
             Assert.Equal("<color=green>" + (placed + 1) + "</color>/3", game.TextOf(List + "1500001/num"));
 
+            // After the placing, a tap on the sofa selects it: Recycle takes the sofa off, not the dog bed just placed; it goes back on from the list.
+            string sofas = game.TextOf(List + "1500005/word");
+            game.Run("click " + Furnitures + "/1500005", "wait 0.5", "click Canvas/UI_RoomCtr/UI/tip2/Recycle");
+            for (int i = 0; i < 50 && game.TextOf(List + "1500005/word") == sofas; i++) game.Wait(0.2f);
+            Assert.Equal(0, Count(Furnitures, "1500005"));
+            Assert.Equal(placed + 1, Count(Furnitures, "1500001"));
+            game.Run("click " + List + "1500005", "wait 1", "click Canvas/UI_RoomCtr/UI/tip2/Yes");
+            for (int i = 0; i < 50 && game.TextOf(List + "1500005/word") != sofas; i++) game.Wait(0.2f);
+            Assert.Equal(1, Count(Furnitures, "1500005"));
+
             game.Click("Canvas/UI_RoomCtr/UI/CloseBtn/CloseBtn");
             game.Wait(1f);
             Assert.Null(game.Find("Canvas/UI_RoomCtr/UI"));

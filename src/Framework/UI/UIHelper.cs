@@ -270,10 +270,10 @@ namespace melbeVo
             Canvas root = null;
             for (; t != null; t = t.parent)
             {
-                Canvas c = t.GetComponent<Canvas>();
-                if (c != null)
+                Canvas[] c = t.GetComponents<Canvas>();
+                if (c.Length > 0)
                 {
-                    root = c;
+                    root = c[0];
                 }
             }
             return root;

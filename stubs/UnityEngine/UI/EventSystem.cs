@@ -78,7 +78,8 @@ namespace UnityEngine.EventSystems
         /// The UI graphics under the pointer, the topmost first. The pointer is on the object that a PointerInput
         /// gesture pressed (or the one a drag ends over), from the press until the end of the frame after
         /// the release (eventData's position is not looked at); there, it is over the raycast-target graphics of that object and of its
-        /// parents whose canvas has a GraphicRaycaster, as in Unity.
+        /// parents whose canvas has a GraphicRaycaster, as in Unity. A blank placeholder pressed (a button of a
+        /// prefab the project does not hold, not an object of the 3D scene) is there as its prefab's graphic would be.
         /// </summary>
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
@@ -87,7 +88,8 @@ namespace UnityEngine.EventSystems
             for (Transform t = PointerInput.pointerObject.transform; t != null; t = t.parent)
             {
                 Graphic g = PointerInput.Find<Graphic>(t.gameObject);
-                if (g != null && g.raycastTarget && g.IsActive() && Raycast(t))
+                bool blank = g == null && t == PointerInput.pointerObject.transform && t.gameObject.placeholder && PointerInput.Find<Collider>(t.gameObject) == null;
+                if ((blank || g != null && g.raycastTarget && g.IsActive()) && Raycast(t))
                     raycastResults.Add(new RaycastResult { gameObject = t.gameObject });
             }
         }
