@@ -86,13 +86,13 @@ namespace Game.Tests
             }
             Assert.NotNull(game.Find("Canvas/UI_TrainerRank/UI/Bottom/start/btn"));
             // Start takes the next stage once the server's ranking is in.
-            for (int i = 0; i < 3 && game.Find("Canvas/UI_Trainer/UI/center/GoBtn") == null; i++)
+            for (int i = 0; i < 3 && game.Find("Canvas/UI_Trainer/UI/center/GoBtn/GoBtn") == null; i++)
             {
                 game.Wait(1f);
                 game.Click("Canvas/UI_TrainerRank/UI/Bottom/start/btn/btn");
-                game.WaitFor("Canvas/UI_Trainer/UI/center/GoBtn", 5f);
+                game.WaitFor("Canvas/UI_Trainer/UI/center/GoBtn/GoBtn", 5f);
             }
-            Assert.NotNull(game.Find("Canvas/UI_Trainer/UI/center/GoBtn"));
+            Assert.NotNull(game.Find("Canvas/UI_Trainer/UI/center/GoBtn/GoBtn"));
             game.Click("Canvas/UI_Trainer/UI/center/GoBtn/GoBtn");
 
             // The combo scene with its screen: the stage's target from the Combo table.
