@@ -64,10 +64,18 @@ namespace Game.Tests
             game.Wait(2.5f);
             game.Click("Canvas/DOWN/UI_StageDialog/Mask");
             game.Wait(1f);
-            // One line only: the next tap ends the dialog (its command released) and the stage waits for the next Go.
+            // One line only: the next tap ends the dialog (its command released) and the stage's battle starts, its cards dealt.
             Assert.False(Facade.instance.HasCmd(UI_StageDialogCommand.NAME));
-            Assert.Null(game.Find("Canvas/UI_Stageselect/UI"));
+            Assert.NotNull(game.WaitFor("Canvas/UI_BattleTargetTips/bg/Scroll/Grid", 20f));
+            Assert.Equal(1004, ((GameProxy)Facade.instance.GetProxy(GameCommand.NAME)).curSelectStageItemData.stageID);
+            game.Wait(2f);
+            Assert.NotNull(game.WaitFor("Canvas/UI_Battle/BattleSkillTab/BattleSkillCtr/toSelfCard/ToMySelf/toSelfGrid/Card3/skillItem", 20f));
 
+            game.Click("Canvas/UI_Battle/topScore/Pause");
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_LeaveBattle/bg/leaveBtn", 5f));
+            game.Click("Canvas/DOWN/UI_LeaveBattle/bg/leaveBtn");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Stage/top/BackHome/BackHome", 20f));
+            game.Wait(1f);
             game.Click("Canvas/UI_Stage/top/BackHome/BackHome");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
             game.Wait(1f);

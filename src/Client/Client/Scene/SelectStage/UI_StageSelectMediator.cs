@@ -17,6 +17,7 @@ namespace melbeVo
             facade.AddEvent(Event_Enum.SelectToStart.ToString(), SelectToStart);
             facade.AddEvent(Event_Enum.Stage_Fight_Rsp.ToString(), Stage_Fight_Rsp);
             facade.AddEvent(Event_Enum.Stage_EasyPassRsp.ToString(), Stage_EasyPassRsp);
+            facade.AddEvent(Event_Enum.StageDialog_Over.ToString(), StageDialog_Over);
         }
 
         protected override void OnDispose()
@@ -24,6 +25,7 @@ namespace melbeVo
             facade.RemoveEvent(Event_Enum.SelectToStart.ToString(), SelectToStart);
             facade.RemoveEvent(Event_Enum.Stage_Fight_Rsp.ToString(), Stage_Fight_Rsp);
             facade.RemoveEvent(Event_Enum.Stage_EasyPassRsp.ToString(), Stage_EasyPassRsp);
+            facade.RemoveEvent(Event_Enum.StageDialog_Over.ToString(), StageDialog_Over);
         }
 
         GameProxy gameproxy()
@@ -42,6 +44,18 @@ namespace melbeVo
             {
                 stage_id = (uint)System.Convert.ToInt32(_data.stageVoData.id)
             });
+            return true;
+        }
+
+        /// <summary>
+        /// 开场对话结束 (跳过或最后一句): 开始这一关的战斗; 战斗后的对话由战斗场景接着处理
+        /// </summary>
+        private bool StageDialog_Over(object[] args)
+        {
+            if (UI_StageDialogProxy.isStartTriggerDialog)
+            {
+                facade.DispatchEvent(new GameEvent(Event_Enum.SelectToStart.ToString()));
+            }
             return true;
         }
 
