@@ -64,10 +64,18 @@ namespace Game.Tests
             game.Wait(2.5f);
             game.Click("Canvas/DOWN/UI_StageDialog/Mask");
             game.Wait(1f);
-            // One line only: the next tap ends the dialog (its command released) and the stage waits for the next Go.
+            // One line only: the next tap ends the dialog (its command released) and the stage's battle starts, its cards dealt.
             Assert.False(Facade.instance.HasCmd(UI_StageDialogCommand.NAME));
-            Assert.Null(game.Find("Canvas/UI_Stageselect/UI"));
+            Assert.NotNull(game.WaitFor("Canvas/UI_BattleTargetTips/bg/Scroll/Grid", 20f));
+            Assert.Equal(1004, ((GameProxy)Facade.instance.GetProxy(GameCommand.NAME)).curSelectStageItemData.stageID);
+            game.Wait(2f);
+            Assert.NotNull(game.WaitFor("Canvas/UI_Battle/BattleSkillTab/BattleSkillCtr/toSelfCard/ToMySelf/toSelfGrid/Card3/skillItem", 20f));
 
+            game.Click("Canvas/UI_Battle/topScore/Pause");
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_LeaveBattle/bg/leaveBtn", 5f));
+            game.Click("Canvas/DOWN/UI_LeaveBattle/bg/leaveBtn");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Stage/top/BackHome/BackHome", 20f));
+            game.Wait(1f);
             game.Click("Canvas/UI_Stage/top/BackHome/BackHome");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
             game.Wait(1f);
@@ -86,13 +94,13 @@ namespace Game.Tests
             }
             Assert.NotNull(game.Find("Canvas/UI_TrainerRank/UI/Bottom/start/btn"));
             // Start takes the next stage once the server's ranking is in.
-            for (int i = 0; i < 3 && game.Find("Canvas/UI_Trainer/UI/center/GoBtn") == null; i++)
+            for (int i = 0; i < 3 && game.Find("Canvas/UI_Trainer/UI/center/GoBtn/GoBtn") == null; i++)
             {
                 game.Wait(1f);
                 game.Click("Canvas/UI_TrainerRank/UI/Bottom/start/btn/btn");
-                game.WaitFor("Canvas/UI_Trainer/UI/center/GoBtn", 5f);
+                game.WaitFor("Canvas/UI_Trainer/UI/center/GoBtn/GoBtn", 5f);
             }
-            Assert.NotNull(game.Find("Canvas/UI_Trainer/UI/center/GoBtn"));
+            Assert.NotNull(game.Find("Canvas/UI_Trainer/UI/center/GoBtn/GoBtn"));
             game.Click("Canvas/UI_Trainer/UI/center/GoBtn/GoBtn");
 
             // The combo scene with its screen: the stage's target from the Combo table.
@@ -100,8 +108,16 @@ namespace Game.Tests
             Assert.NotNull(game.Find("ComboScene"));
             Assert.Equal(ConvertDataMgr.GetTextByID("1266", ComboSceneProxy.curComboVO.finishScore1.ToString()), game.TextOf("Canvas/DOWN/UI_Combo/top/other/Tips/Text"));
 
-            // Time up: the result, its stars and score, then its score list and the way back.
-            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_ComboResult/mask", 120f));
+            // Each single note tapped as it comes is judged by its timing; time up: the result, its stars and score.
+            float end = Time.unscaledTime + 120f;
+            while (game.Find("Canvas/DOWN/UI_ComboResult/mask") == null && Time.unscaledTime < end)
+            {
+                game.Wait(0.1f);
+                if (game.Find("Canvas/DOWN/UI_ComboSingle") == null) continue;
+                game.Wait(0.5f);
+                if (game.Find("Canvas/DOWN/UI_ComboSingle") != null) game.Click("Canvas/DOWN/UI_ComboSingle");
+            }
+            Assert.NotNull(game.Find("Canvas/DOWN/UI_ComboResult/mask"));
             game.Wait(3f);
             string score = game.TextOf("Canvas/DOWN/UI_Combo/top/scorebg/score");
             Assert.Equal(score, game.TextOf("Canvas/DOWN/UI_ComboResult/Basic/score"));
@@ -110,7 +126,10 @@ namespace Game.Tests
                 game.Click("Canvas/DOWN/UI_ComboResult/mask");
                 game.Wait(2f);
             }
-            Assert.Equal(score, game.TextOf("Canvas/DOWN/UI_ComboResult/bg/score/bg/petScore/num"));
+            // The tapped notes scored: their rhythm score and the pet's make the score.
+            int rhythm = int.Parse(game.TextOf("Canvas/DOWN/UI_ComboResult/bg/score/bg/operate/num"));
+            Assert.True(rhythm > 0);
+            Assert.Equal(int.Parse(score), rhythm + int.Parse(game.TextOf("Canvas/DOWN/UI_ComboResult/bg/score/bg/petScore/num")));
             // Back with a star: home, and the trainer's screen again, closed by its own Return.
             game.Click("Canvas/DOWN/UI_ComboResult/bg/PVEFail/backHome/backHomeNormal/backHomeNormal");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
