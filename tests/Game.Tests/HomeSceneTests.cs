@@ -49,24 +49,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J018_TheHeartbeatsSceneOutputBringsTheGarbageIntoTheYard()
+        public void J018_TheHeartbeatsSceneOutputBringsTheGarbageAndAnAnimalTappedAsOftenAsItsRowAsksPaysItsOutput()
         {
-            Assert.NotNull(game.WaitFor("TriggerParent/7/ItemNode/item_garbage/Goods", 12f));
-        }
-
-        [Fact]
-        public void J018_AnAnimalOfTheHeartbeatsSceneOutputComesAndTappedAsOftenAsItsRowAsksPaysItsOutput()
-        {
-            // In a run of its own, the animals come half a minute after the sign-in; a small one takes the row's
+            // In a run of its own, the garbage comes with the first heartbeats; the animals half a minute after the sign-in; a small one takes the row's
             // first clickCount of taps and pays the row's outPut for each of its parts (copies2's first).
             SceneOutputVO row = DataBase.GetData<SceneOutputVO>("11");
             int taps = int.Parse(row.clickCount.Split(',')[0]);
             int pay = int.Parse(row.outPut.Split('^')[1]) * int.Parse(row.copies2.Split(',')[0]);
-            List<string> lines = new List<string> { "click Canvas/UI_SignIn/UI/bg/Return", "wait 22", "dump Canvas/MID/UI_Currency/gold/Text" };
+            List<string> lines = new List<string> { "click Canvas/UI_SignIn/UI/bg/Return", "wait 22", "dump TriggerParent/7/ItemNode/item_garbage/Goods", "dump Canvas/MID/UI_Currency/gold/Text" };
             for (int i = 1; i < taps; i++) lines.AddRange(new[] { "click Space/Pets/animal/bird_small", "wait 0.3" });
             lines.AddRange(new[] { "dump Space/Pets/animal", "click Space/Pets/animal/bird_small", "wait 6", "dump Space/Pets/animal", "dump Canvas/MID/UI_Currency/gold/Text" });
             string[] run = GameRun.Player("alice", lines.ToArray());
 
+            Assert.Contains(run, l => l.StartsWith("TriggerParent/7/ItemNode/item_garbage/Goods"));
             // the small animals of the three outputs before the last tap and after it
             Func<int, int> smalls = dump => run.Skip(dump).TakeWhile(l => l.StartsWith("Space/Pets/animal") && !l.Contains(": ")).Count(l => l.Contains("_small at"));
             Assert.Equal(3, smalls(Array.IndexOf(run, "Space/Pets/animal")));

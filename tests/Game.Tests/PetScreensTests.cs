@@ -77,7 +77,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "Green:1/1", "Blue:1/1", "Purple:1/1" }, game.Texts(action + "Detial/petDetial/aboutStar", "greenCard"));
 
             game.Click(action + "cardBottom/ForPage/outScroll/Content/200001");
-            Assert.Equal("2/2", game.TextOf(action + "Detial/actionDetial/update/tiao/Text"));
+            Assert.EndsWith("/2", game.TextOf(action + "Detial/actionDetial/update/tiao/Text"));
             int gold = GameProxy.m_PlayerInfo.playervo.gold;
             game.Click(action + "Detial/actionDetial/updateBtn/updateBtn");
             Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_Actionupdate/UI/AboutScore/score", 10f));

@@ -26,6 +26,16 @@ namespace Game.Tests
         static Player Me { get { return GameProxy.m_PlayerInfo.playervo; } }
 
         /// <summary>Presses a button of the home screen's right-hand menu, unfolding the menu first when it is folded.</summary>
+        /// <summary>Taps a box bought through its cards till the reward closes.</summary>
+        void OpenBox()
+        {
+            for (int i = 0; i < 6 && game.Find("Canvas/DOWN/UI_ShopReward/UI") != null; i++)
+            {
+                game.Click("Canvas/DOWN/UI_ShopReward/UI/AboutBox/bgBtn");
+                game.Wait(1.5f);
+            }
+        }
+
         void Menu(string side, string button, string opened)
         {
             string path = "Canvas/UI_Home/" + side + "/" + (side == "ML" ? "MLCtr/MLList/" : "MRList/") + button + "/" + button;
@@ -114,8 +124,10 @@ namespace Game.Tests
             Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_ShopReward/UI/AboutBox/bgBtn", 5f));
             game.Wait(4f); // the box comes in before it can be opened
             Assert.Equal(diamond - 100, Me.diamond);
+            // the box opens on the cards it held, a pet's at each tap, then closes
             game.Click("Canvas/DOWN/UI_ShopReward/UI/AboutBox/bgBtn");
-            game.Wait(3f);
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_ShopReward/UI/AboutCard/UI_BoxRewardItem/bg/Scroll/Grid/UI_BattleResultCardItem/name", 3f));
+            OpenBox();
             Assert.Null(game.Find("Canvas/DOWN/UI_ShopReward/UI"));
             Close(box + "close/close", box);
             Close(Shop + "Title/TL/Exit/Exit", "Canvas/UI_Shop");
@@ -139,8 +151,7 @@ namespace Game.Tests
                 game.Click(box + "buyBtn/buyBtn");
                 Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_ShopReward/UI/AboutBox/bgBtn", 5f));
                 game.Wait(4f);
-                game.Click("Canvas/DOWN/UI_ShopReward/UI/AboutBox/bgBtn");
-                game.Wait(2f);
+                OpenBox();
             }
             Assert.Equal(0, Me.diamond);
 
