@@ -603,6 +603,8 @@ namespace GameServer
                     }
                     else
                     {
+                        // its cups and medals are kept: the client reads them from the title list and the arena's score, not from the player's changes
+                        GiveAll(s, new JsonArray(((JsonArray)s["@arena_finish"]["reward_list"]).Where(r => Num(r["id"]) == 6 || Num(r["id"]) == 7).Select(r => r.DeepClone()).ToArray()));
                         JsonObject finish = (JsonObject)Resolve(s, "@arena_finish");
                         foreach (KeyValuePair<string, JsonNode> kv in Scores(s)) finish[kv.Key] = kv.Value?.DeepClone();
                         notices.Add(Sync(s, "FINISH", finish, 1000));
@@ -943,11 +945,18 @@ namespace GameServer
             return id == 1 ? "gold" : id == 2 ? "diamond" : id == 3 ? "voucher" : id == 4 ? "sp" : id == 5 ? "exp" : null;
         }
 
+        // The record counting resource id: cloth and talent pieces, cups, and medals (the arena's score, as
+        // the client shows it).
+        static string Counted(uint id)
+        {
+            return id == 6 ? "@cups" : id == 7 ? "@medals" : id == 13 ? "@equip_piece" : id == 14 ? "@talent_piece" : null;
+        }
+
         // How much of resource id the player holds.
         static long Have(JsonObject s, uint id)
         {
             if (Currency(id) != null) return Num(s["@player"][Currency(id)]);
-            if (id == 13 || id == 14) return Num(s[id == 13 ? "@equip_piece" : "@talent_piece"]);
+            if (Counted(id) != null) return Num(s[Counted(id)]);
             if (id / 100000 == 2) return Num(Entry(s, "@motions", id)?["amount"]);
             if (id / 100000 == 15 || id == 602401) return Num(Entry(s, "@furniture", id)?["amt"]);
             if (id / 100000 == 25) return Num(Entry(s, "@atlas", id)?["amt"]);
@@ -987,17 +996,13 @@ namespace GameServer
         }
 
         // Adds amount of resource id (less when negative): currencies are the player's, action cards,
-        // furniture, furniture papers and pieces are counted, pets, clothes and themes kept, the rest are items.
+        // furniture, furniture papers, pieces, cups and medals are counted, pets, clothes and themes kept, the rest are items.
         static void Give(JsonObject s, uint id, int amount)
         {
             JsonObject player = (JsonObject)s["@player"];
             string currency = Currency(id);
             if (currency != null) player[currency] = Math.Max(0, Num(player[currency]) + amount);
-            else if (id == 13 || id == 14)
-            {
-                string pieces = id == 13 ? "@equip_piece" : "@talent_piece";
-                s[pieces] = Math.Max(0, Num(s[pieces]) + amount);
-            }
+            else if (Counted(id) != null) s[Counted(id)] = Math.Max(0, Num(s[Counted(id)]) + amount);
             else if (id / 100000 == 25)
             {
                 JsonObject atlas = Entry(s, "@atlas", id);

@@ -146,13 +146,14 @@ namespace Game.Tests
             string grid = "Canvas/DOWN/UI_PetTitle/UI/bg/CenterScroll/Viewport/Grid";
             Assert.NotNull(game.WaitFor(grid + "/1", 10f));
             Assert.Equal(new[] { "Rising star", "Crowd pleaser" }, game.Texts(grid, "name").GetRange(0, 2));
-            // each row draws its tags, the costs still to gather and its button: the title in use, the next one to unlock for diamonds
+            // each row draws its tags, the costs still to gather (the cups and medals held; the medals are the arena's score) and its
+            // button: the title in use, the next one to unlock for diamonds
             Assert.Equal(new[] { "Cute+8", "Gentle+8" }, new[] { game.TextOf(grid + "/1/tagAdd/0"), game.TextOf(grid + "/1/tagAdd/1") });
-            Assert.Equal(new[] { "0/20", "0/10" }, game.Texts(grid + "/1/conditionGrid", "Text"));
+            Assert.Equal(new[] { "0/20", "1350/10" }, game.Texts(grid + "/1/conditionGrid", "Text"));
             Assert.Equal("50", game.TextOf(grid + "/1/btn_notGet/btn_notGet/Num"));
             Assert.NotNull(game.Find(grid + "/0/btn_got/btn_got"));
             Assert.Null(game.Find(grid + "/0/btn_notGet/btn_notGet"));
-            // its cups and medals not gathered, the unlock is refused: the title stays and its diamonds are not taken
+            // its cups not gathered, the unlock is refused: the title stays and its diamonds are not taken
             int diamonds = GameProxy.m_PlayerInfo.playervo.diamond;
             game.Click(grid + "/1/btn_notGet/btn_notGet");
             game.Wait(2f);
