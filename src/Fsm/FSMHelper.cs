@@ -238,6 +238,12 @@ public static class FSMHelper
         SetProperty(state, owner, "HitBack", fsm.Variables.GetFsmString("H_back_eventName"));
 
         FsmState sick = AddSick(fsm);
+        // 已进过生病动作的收到 TO_SICK (捣蛋界面再打开时) 照旧病着, 其余生病
+        state = State(fsm, "JudgeToSick", null, "TO_SICK");
+        inSick = state.AddAction<FriendHeIsInSickAnim>();
+        inSick.target = new FsmOwnerDefault();
+        inSick.inSickAnim = Transition(state, "IN_SICK", "Sick");
+        inSick.notInSickAnim = Transition(state, "NOT_SICK", "ToSick");
         sick.AddTransition("OUT_BREAK_TO_FIND_ME", "FocusSickHe");
         State(fsm, "FocusSickHe", "Sick").AddAction<BeforeFocusFriendHe>().isSick = true;
 

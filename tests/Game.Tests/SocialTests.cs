@@ -219,6 +219,11 @@ namespace Game.Tests
             Assert.Equal((hearts - price).ToString(), game.TextOf(love));
             Assert.Equal("Sick", FSMHelper.GetPetFsm(Assets.Script.CMD_Enum.FriendPetHe).Fsm.ActiveStateName);
             Assert.Null(game.Find("Canvas/UI_FriendHit"));
+            // Prank opened again shows its reward; the pet keeps its one sick toy.
+            game.Click("Canvas/UI_FriendSub/UI/Hit");
+            Assert.NotNull(game.WaitFor("Canvas/UI_FriendHit/UI/Award", 5f));
+            Assert.Equal(1, game.Get("Space/Pets/FriendPetHe/toy").transform.childCount);
+            game.Close("Canvas/UI_FriendHit/UI/CloseBtn/CloseBtn", "Canvas/UI_FriendHit");
             game.Click("Canvas/UI_FriendSub/UI/Message");
             Assert.NotNull(game.WaitFor("Canvas/UI_Email/UI/message/ScrollView/Viewport/Content/ItemLeft(Clone)", 5f));
             Assert.Contains("Nice dog", Column("Canvas/UI_Email/UI/message/ScrollView/Viewport/Content", "Text"));
@@ -240,9 +245,17 @@ namespace Game.Tests
             Visit();
             Assert.Equal((hearts - price).ToString(), game.TextOf(love));
             Assert.Equal("Sick", FSMHelper.GetPetFsm(Assets.Script.CMD_Enum.FriendPetHe).Fsm.ActiveStateName);
+            // Pet on the sick pet: my pet walks off, then Pet strokes it for a heart and the menu comes back.
+            game.Click("Canvas/UI_FriendSub/UI/Mo");
+            game.Wait(5f);
+            WaitMessageGone();
+            game.Click("Canvas/UI_FriendSub/UI/Mo");
+            Assert.NotNull(game.WaitFor("Canvas/UI_FriendSub/UI/Mo", 10f));
+            Assert.Equal((hearts - price + 1).ToString(), game.TextOf(love));
             OpenPrank();
             Tap(10);
             Assert.Equal(ConvertDataMgr.GetTextByID("528", (price + 5).ToString()), game.TextOf(cost));
+            Assert.Equal(1, game.Get("Space/Pets/FriendPetHe/toy").transform.childCount);
             game.Close("Canvas/UI_FriendHit/UI/CloseBtn/CloseBtn", "Canvas/UI_FriendHit");
             game.Click("Canvas/UI_FriendSub/Mask");
             BackHome();

@@ -298,6 +298,11 @@ public class PetMoveMgr : ViewBasic
                         FSM.SendEvent("REACHED_FIND_ME");
                         break;
                     }
+                case MoveType.AwayOrCloseFriendHe:
+                    {
+                        UI_FriendSubProxy.FriendHeFindMeReached |= _isFriendHeSick;
+                        break;
+                    }
             }
             }
         }
