@@ -152,7 +152,7 @@ namespace GameServer
                 try { Apply(s, (CMD_PLAYER)cmd, payload, rsp, notices); }
                 catch (Refusal r) { err = r.code; }
                 catch (Exception e) { Console.Error.WriteLine("game server stand-in: " + (CMD_PLAYER)cmd + ": " + e.Message); }
-                // diff_player: the player's fields that the request changed, and those a test's call changed since the last answer
+                // diff_player: the player's fields that the request changed, and those a test's call or an arena win changed since the last answer
                 JsonObject diff = new JsonObject();
                 foreach (KeyValuePair<string, JsonNode> kv in (JsonObject)Resolve(s, "@player"))
                     if (!JsonNode.DeepEquals(kv.Value, before[kv.Key]) || List(s, "@given").Any(g => (string)g == kv.Key)) diff[kv.Key] = kv.Value?.DeepClone();
@@ -189,7 +189,7 @@ namespace GameServer
                     JsonObject msg = (Resolve(s, s[type.Name]) as JsonObject) ?? new JsonObject();
                     foreach (KeyValuePair<string, JsonNode> kv in set.ToList())
                         if (type.GetField(kv.Key) != null) msg[kv.Key] = Resolve(s, kv.Value);
-                    // what a test's call gave is told once, by the first answer that carries the player's changes
+                    // what a test's call or an arena win gave is told once, by the first answer that carries the player's changes
                     if (type.GetField("diff_player") != null) s.Remove("@given");
                     Serializer.NonGeneric.Serialize(ms, msg.Deserialize(type, options));
                 }

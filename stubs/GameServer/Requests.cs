@@ -79,10 +79,10 @@ namespace GameServer
                     if (Num(s["@sign_in_id"]) != 0)
                     {
                         GiveAll(s, s["@sign_in_reward"]);
-                        // the daily task of signing in (DailyMission.json's row marked sign) is done: its goal reached
+                        // the daily task of signing in (DailyMission.json's row marked sign) is done: its goal reached, finished if not yet claimed
                         JsonNode row = Table("DailyMission").First(d => Num(d["sign"]) == 1);
                         JsonObject task = Entry(s, "@daily", Num(row["id"]));
-                        task["state"] = (int)MISSION_STATE.M_STATE_FINISHED;
+                        if (Value<MISSION_STATE>(task["state"]) != (int)MISSION_STATE.M_STATE_FETCHED) task["state"] = (int)MISSION_STATE.M_STATE_FINISHED;
                         task["progress"] = long.Parse(((string)row["taskGoal"]).Split('^').Last());
                     }
                     s["@sign_in_id"] = 0;
@@ -612,8 +612,9 @@ namespace GameServer
                     }
                     else
                     {
-                        // its cups and medals are kept: the client reads them from the title list and the arena's score, not from the player's changes
-                        GiveAll(s, new JsonArray(((JsonArray)s["@arena_finish"]["reward_list"]).Where(r => Num(r["id"]) == 6 || Num(r["id"]) == 7).Select(r => r.DeepClone()).ToArray()));
+                        // its rewards are kept; the notices carry no player changes, so its gold is told by the next answer that carries them
+                        GiveAll(s, s["@arena_finish"]["reward_list"]);
+                        foreach (JsonNode r in (JsonArray)s["@arena_finish"]["reward_list"]) if (Currency((uint)Num(r["id"])) != null) List(s, "@given").Add(Currency((uint)Num(r["id"])));
                         JsonObject finish = (JsonObject)Resolve(s, "@arena_finish");
                         foreach (KeyValuePair<string, JsonNode> kv in Scores(s)) finish[kv.Key] = kv.Value?.DeepClone();
                         notices.Add(Sync(s, "FINISH", finish, 1000));
@@ -806,10 +807,7 @@ namespace GameServer
                     JsonObject f = Entry(s, "@friends", id);
                     // a player followed who is not a friend yet (@players) joins the friends
                     if (f == null && follow && Entry(s, "@players", id) != null) List(s, "@friends").Add(f = (JsonObject)Entry(s, "@players", id).DeepClone());
-                    // an unfollow is answered with the friends as they were: the client takes the player off them itself
-                    // (UI_FriendInfo.EventUnfollowBack: not followed, a follower less)
-                    Func<JsonArray> friends = () => new JsonArray(List(s, "@friends").OfType<JsonObject>().Where(e => Value<FRIEND_STATE>(e["state"]) != 0).Select(e => e.DeepClone()).ToArray());
-                    JsonArray before = friends();
+                    long followers = Num(f?["followers"]);
                     if (f != null)
                     {
                         int state = Value<FRIEND_STATE>(f["state"]);
@@ -820,7 +818,10 @@ namespace GameServer
                         f["state"] = (int)(follow ? (followsMe ? FRIEND_STATE.FRIEND_STATE_FOLLOW_EACH_OTHER : FRIEND_STATE.FRIEND_STATE_FOLLOW)
                             : (followsMe ? FRIEND_STATE.FRIEND_STATE_FOLLOW_EACH_OTHER_HALF : FRIEND_STATE.FRIEND_STATE_NONE));
                     }
-                    rsp["list"] = follow ? friends() : before;
+                    // the friends after the change (an unfollowed player who does not follow back leaves them); an unfollowed player
+                    // still listed keeps the followers as they were, as the client takes one off itself (UI_FriendInfo.EventUnfollowBack)
+                    rsp["list"] = new JsonArray(List(s, "@friends").OfType<JsonObject>().Where(e => Value<FRIEND_STATE>(e["state"]) != 0).Select(e => e.DeepClone()).ToArray());
+                    foreach (JsonNode e in (JsonArray)rsp["list"]) if (!follow && Num(e["id"]) == id) e["followers"] = followers;
                     break;
                 }
                 case CMD_PLAYER.TRAINER_CHECK_REQ:
