@@ -75,7 +75,8 @@ namespace GameServer
 
         /// <summary>
         /// The account's copy of the data (made on its first request). An account named new... starts
-        /// as a new player: no nickname, no pet; one named sick... has a sick pet for an hour.
+        /// as a new player: no nickname, no pet; one named sick... has a sick pet for an hour; one named
+        /// plot... has not passed stage 1003 yet (the stage with an opening and a closing dialog).
         /// </summary>
         JsonObject Account(string account)
         {
@@ -92,6 +93,7 @@ namespace GameServer
                     s["@pets"] = new JsonArray();
                 }
                 if (account.StartsWith("sick", StringComparison.Ordinal)) s["@sick_time"] = Now() + 3600;
+                if (account.StartsWith("plot", StringComparison.Ordinal)) List(s, "@stages").Remove(Entry(s, "@stages", 1003));
                 accounts[account] = s;
                 return s;
             }

@@ -317,7 +317,10 @@ namespace GameServer
                 }
                 case CMD_PLAYER.START_STAGE_FIGHT_REQ:
                 {
-                    JsonObject stage = Entry(s, "@stages", Decode<START_STAGE_FIGHT_REQ>(payload).id);
+                    uint id = Decode<START_STAGE_FIGHT_REQ>(payload).id;
+                    // a start takes the stage's stamina (actionforce, Stage.json)
+                    Pay(s, "4^" + Find(Table("Stage"), id)["actionforce"]);
+                    JsonObject stage = Entry(s, "@stages", id);
                     if (stage != null) stage["challenge_num"] = Num(stage["challenge_num"]) + 1;
                     break;
                 }

@@ -17,6 +17,7 @@ namespace UnityEngine
         {
             ["UI_SignIn"] = new Dictionary<string, string[]> { ["UI/bg/CenterScroll/Grid"] = Rows(8) },
             ["UI_ComboResult"] = new Dictionary<string, string[]> { ["Basic/Star/upStar"] = Rows(3), ["bg/score/bg/Scroll/Grid"] = Rows(5) },
+            ["UI_BattleResultForPVE"] = new Dictionary<string, string[]> { ["Basic/Star/upStar"] = Rows(3) },
             ["UI_DailyTask"] = new Dictionary<string, string[]> { ["UI/bg/center1/Scroll/Viewport/Grid"] = Rows(4) },
             ["UI_MyAction"] = new Dictionary<string, string[]> { ["danceParent/Detial/petDetial/aboutStar"] = Rows(5) },
             ["UI_PassFriend"] = new Dictionary<string, string[]> { ["itemGO/leftParent"] = Rows(3) },

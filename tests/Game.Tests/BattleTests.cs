@@ -47,38 +47,68 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J094_AStagesFirstGoPlaysItsStartDialogFromTheStagePlotTable()
+        public void J094_AStagesFirstGoPlaysItsDialogsFromTheStagePlotTableBeforeAndAfterItsBattle()
         {
+            // an account named plot... has stage 1003 (the third stage point) still to play: a dialog of three lines before its battle, of two after
+            game.SwitchAccount("plot");
+            game.Click("Canvas/UI_SignIn/UI/bg/Return");
+            game.Wait(1f);
             if (game.Find("Canvas/UI_Home/BC/Battle") == null) game.Click("Canvas/UI_Home/BC");
             game.Click("Canvas/UI_Home/BC/Battle");
             Assert.NotNull(game.WaitFor("Canvas/StageScene/chapter_1/UI_StagePointItem", 15f));
             game.Wait(1f);
-            // The fourth stage point is stage 1004.
-            Assert.Equal(1004, game.Get("Canvas/StageScene/chapter_1/UI_StagePointItem#4").GetComponent<UI_StagePointItem>().stageItemData.stageID);
-            game.Run("click Canvas/StageScene/chapter_1/UI_StagePointItem#4");
+            Assert.Equal(1003, game.Get("Canvas/StageScene/chapter_1/UI_StagePointItem#3").GetComponent<UI_StagePointItem>().stageItemData.stageID);
+            game.Run("click Canvas/StageScene/chapter_1/UI_StagePointItem#3");
             Assert.NotNull(game.WaitFor("Canvas/UI_Stageselect/UI/Bottom/jixu/jixu", 10f));
             game.Click("Canvas/UI_Stageselect/UI/Bottom/jixu/jixu");
-            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_StageDialog/UI/StageDialog/Dialog/Text", 5f));
-            game.Wait(0.5f);
-            Assert.Equal(ConvertDataMgr.GetTextByID(DataBase.GetData<StagePlotVO>("5").tipText), game.TextOf("Canvas/DOWN/UI_StageDialog/UI/StageDialog/Dialog/Text"));
-            game.Wait(2.5f);
-            game.Click("Canvas/DOWN/UI_StageDialog/Mask");
-            game.Wait(1f);
-            // One line only: the next tap ends the dialog (its command released) and the stage's battle starts, its cards dealt.
-            Assert.False(Facade.instance.HasCmd(UI_StageDialogCommand.NAME));
-            Assert.NotNull(game.WaitFor("Canvas/UI_BattleTargetTips/bg/Scroll/Grid", 20f));
-            Assert.Equal(1004, ((GameProxy)Facade.instance.GetProxy(GameCommand.NAME)).curSelectStageItemData.stageID);
+            const string dialog = "Canvas/DOWN/UI_StageDialog/UI/StageDialog/Dialog/Text";
+            // Each Mask tap (taken two seconds after a line) shows the next line; after the last, the dialog ends and the battle starts.
+            void Lines(params string[] plots)
+            {
+                Assert.NotNull(game.WaitFor(dialog, 10f));
+                foreach (string plot in plots)
+                {
+                    game.Wait(0.5f);
+                    Assert.Equal(ConvertDataMgr.GetTextByID(DataBase.GetData<StagePlotVO>(plot).tipText), game.TextOf(dialog));
+                    game.Wait(1.7f);
+                    game.Click("Canvas/DOWN/UI_StageDialog/Mask");
+                }
+                game.Wait(1f);
+                Assert.False(Facade.instance.HasCmd(UI_StageDialogCommand.NAME));
+                Assert.Null(game.Find(dialog));
+            }
+            Lines("1", "2", "3");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Battle/BattleSkillTab/BattleSkillCtr/toSelfCard/ToMySelf/toSelfGrid/Card3/skillItem", 30f));
+            int rounds = ((BattleProxy)Facade.instance.GetProxy(BattleCommand.NAME)).totalRoundNum;
+            for (int round = 1; round <= rounds; round++)
+            {
+                int played = 0;
+                for (int i = 0; i < 60 && played == 0; i++)
+                {
+                    game.Wait(0.5f);
+                    played = game.PlayCards();
+                }
+            }
+            // Won: the closing dialog before the result, then the score list and the result, whose Back opens the stage map alone.
+            Assert.NotNull(game.WaitFor(dialog, 60f));
+            Assert.Null(game.Find("Canvas/UI_BattleResultForPVE"));
+            Lines("4", "5");
+            Assert.NotNull(game.WaitFor("Canvas/UI_BattleResultScore/bg", 10f));
+            game.Click("Canvas/UI_BattleResultScore/bg");
+            Assert.NotNull(game.WaitFor("Canvas/UI_BattleResultForPVE/bg/Bottom/Box", 10f));
             game.Wait(2f);
-            Assert.NotNull(game.WaitFor("Canvas/UI_Battle/BattleSkillTab/BattleSkillCtr/toSelfCard/ToMySelf/toSelfGrid/Card3/skillItem", 20f));
-
-            game.Click("Canvas/UI_Battle/topScore/Pause");
-            Assert.NotNull(game.WaitFor("Canvas/DOWN/UI_LeaveBattle/bg/leaveBtn", 5f));
-            game.Click("Canvas/DOWN/UI_LeaveBattle/bg/leaveBtn");
+            game.Click("Canvas/UI_BattleResultForPVE/bg/Bottom/Box");
+            game.Wait(2f);
+            game.Click("Canvas/UI_BattleResultForPVE/bg/Bottom/Box");
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/PVEFail/PVEFail/backHome/backHomeNormal", 5f));
+            game.Click("Canvas/DOWN/PVEFail/PVEFail/backHome/backHomeNormal/backHomeNormal");
             Assert.NotNull(game.WaitFor("Canvas/UI_Stage/top/BackHome/BackHome", 20f));
-            game.Wait(1f);
+            game.Wait(2f);
+            Assert.Null(game.Find("Canvas/UI_Stageselect/UI"));
             game.Click("Canvas/UI_Stage/top/BackHome/BackHome");
             Assert.NotNull(game.WaitFor("Canvas/UI_Home", 20f));
             game.Wait(1f);
+            game.SwitchAccount("alice");
         }
 
         [Fact]

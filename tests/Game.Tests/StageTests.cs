@@ -153,9 +153,21 @@ namespace Game.Tests
         {
             OpenStages();
             TapFirstStage();
+            // Go takes the stage's stamina (Stage.json actionforce); short of it, Go is refused with the stamina box and no battle
+            int sp = GameProxy.m_PlayerInfo.playervo.sp;
+            GameProxy.m_PlayerInfo.playervo.sp = 5;
+            try
+            {
+                game.Click("Canvas/UI_Stageselect/UI/Bottom/jixu/jixu");
+                Assert.NotNull(game.WaitFor("Canvas/UP/UI_CommonBuyBox/UI/Bg/NoBtn/NoBtn", 5f));
+                game.Click("Canvas/UP/UI_CommonBuyBox/UI/Bg/NoBtn/NoBtn");
+            }
+            finally { GameProxy.m_PlayerInfo.playervo.sp = sp; }
+            Assert.Null(game.Find("BattleScene"));
             game.Click("Canvas/UI_Stageselect/UI/Bottom/jixu/jixu");
             Assert.NotNull(game.WaitFor("Canvas/UI_Battle/topScore/Pause", 20f));
             Assert.NotNull(game.Find("BattleScene"));
+            Assert.Equal(sp - DataBase.GetData<StageVO>("1001").actionforce, GameProxy.m_PlayerInfo.playervo.sp);
 
             Assert.NotNull(game.WaitFor("Canvas/UI_BattleTargetTips/bg/Scroll/Grid", 10f));
             game.Wait(2f);
@@ -194,16 +206,19 @@ namespace Game.Tests
                 Assert.True(int.Parse(game.TextOf(total)) > score, "round " + round + " scored nothing");
                 score = int.Parse(game.TextOf(total));
             }
-            // The last round over: the result with the battle's score, its box, and back to the stages.
+            // The last round over: the result with the battle's score, its box, and on to the next stage.
             Assert.NotNull(game.WaitFor("Canvas/UI_BattleResultForPVE/bg/Bottom/Box", 30f));
             game.Wait(2f);
             Assert.Equal(int.Parse(game.TextOf(total)), int.Parse(game.TextOf("Canvas/UI_BattleResultForPVE/Basic/score")));
             game.Click("Canvas/UI_BattleResultForPVE/bg/Bottom/Box");
             game.Wait(2f);
             game.Click("Canvas/UI_BattleResultForPVE/bg/Bottom/Box");
-            Assert.NotNull(game.WaitFor("Canvas/DOWN/PVEFail/PVEFail/backHome/backHomeNormal", 5f));
-            game.Click("Canvas/DOWN/PVEFail/PVEFail/backHome/backHomeNormal/backHomeNormal");
-            Assert.NotNull(game.WaitFor("Canvas/StageScene/chapter_1/UI_StagePointItem", 20f));
+            // won: Next stage opens the next stage's details (the row's postId) on the stage map
+            Assert.NotNull(game.WaitFor("Canvas/DOWN/PVEFail/PVEFail/nextBtn/nextBtnNormal", 5f));
+            game.Click("Canvas/DOWN/PVEFail/PVEFail/nextBtn/nextBtnNormal/nextBtnNormal");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Stageselect/UI/Top/stageName", 20f));
+            Assert.Equal(ConvertDataMgr.GetTextByID(DataBase.GetData<StageVO>("1002").name), game.TextOf("Canvas/UI_Stageselect/UI/Top/stageName"));
+            game.Click("Canvas/UI_Stageselect/UI/Top/close/close");
             game.Wait(1f);
             BackHome();
         }

@@ -755,7 +755,7 @@ namespace melbeVo
                     }
                     else
                     {
-                        bool is_need = CommonDataMgr.CheckIsNeedDialog();
+                        bool is_need = CommonDataMgr.CheckIsNeedDialog(false);
                         if (!is_need)
                         {
                             pveToServer();

@@ -664,6 +664,12 @@ namespace melbeVo
             if (_state == Enum_BackToState.Stage || _state == Enum_BackToState.StageSelect)
             {
                 ResMgr.battleBGMusic = null;
+                if (gameproxy().me.m_backToData.isToNext)
+                {
+                    // 下一关: 关卡地图上打开下一关的详情
+                    CommonDataMgr.RegisterStageCommond(Enum_StageDiffcult.None, gameproxy().curSelectStageItemData.stageVoData.postId.ToString());
+                    return true;
+                }
                 facade.RemoveCmd(BattleCommand.NAME);
                 this.facade.RegisterCmd(typeof(StageCommand), StageCommand.NAME);
 

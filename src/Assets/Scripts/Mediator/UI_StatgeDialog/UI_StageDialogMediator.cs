@@ -22,6 +22,7 @@ public class UI_StageDialogMediator : MediatorBasic
 
 	protected override void OnDispose()
 	{
+		Object.Destroy (_view.gameObject);
 		_view = null;
 	}
 
