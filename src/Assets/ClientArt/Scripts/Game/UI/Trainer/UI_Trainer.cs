@@ -85,11 +85,13 @@ public class UI_Trainer : UI_CommonAni
 			_descTex.text = ConvertDataMgr.GetTextByID (trainerData.comboVO.desc9, string.Empty);
 		}
 		
-		TrainerHead _trainerData = new TrainerHead ();
-		_trainerData.isShowHead = false;
-		_trainerData.parent = _headTrans.gameObject;
-		_trainerData.layer = (uint)Convert.ToInt32 (trainerData.comboVO.id);
-		CommonDataMgr.CreateTrainerHead (_trainerData);
+		if (trainerData.comboVO != null) {
+			TrainerHead _trainerData = new TrainerHead ();
+			_trainerData.isShowHead = false;
+			_trainerData.parent = _headTrans.gameObject;
+			_trainerData.layer = (uint)Convert.ToInt32 (trainerData.comboVO.id);
+			CommonDataMgr.CreateTrainerHead (_trainerData);
+		}
 		UIHelper.SetActive (trainerData.isOK, _doneGO);
 	}
 	void InitItemList ()
@@ -101,8 +103,14 @@ public class UI_Trainer : UI_CommonAni
 				_trainerItemList.Add (_item);
 			}
 		} else {
-			for (int i = 0; i < trainerData.itemList.Count; i++)
+			for (int i = 0; i < trainerData.itemList.Count; i++) {
+				if (i >= _trainerItemList.Count)
+					_trainerItemList.Add (UGUItools.createCompByPrefab<UI_TrainerItem> (_itemGO, _gridTrans.gameObject, true));
+				UIHelper.SetActive (true, _trainerItemList [i].gameObject);
 				_trainerItemList [i].InitData (trainerData.itemList [i]);
+			}
+			for (int i = trainerData.itemList.Count; i < _trainerItemList.Count; i++)
+				UIHelper.SetActive (false, _trainerItemList [i].gameObject);
 		}
 	}
 	public void UpdateCD (bool is_ok, float _time = 300)
