@@ -43,8 +43,7 @@ public class UI_TrainerProxy : ProxyBasic
 				TrainerAssessItemDataUI _data = new TrainerAssessItemDataUI ();
 				_data.isComplete = _rsp.having [i].val >= limit_value ? true : false;
 				if (type == 4) {
-					if (_data.isComplete)
-						_trainerData.isTrainerOK = true;
+					_trainerData.isTrainerOK = _data.isComplete;
 				} else {
 					_trainerData.isOtherOK &= _data.isComplete;
 				}
