@@ -66,6 +66,7 @@ namespace melbeVo
 
                 yield return new WaitForSeconds(2);
                 i++;
+                this.nowIdx = i;
             }
             facade.DispatchEvent(new GameEvent(Event_Enum.Login_PlayComicFinish.ToString()));
         }
