@@ -284,7 +284,8 @@ public class LoginScene : ViewBasic
             if(clicked){
             return;}
 
-            if(GameConfig.s_cur_platform== PLAT_FORM.P_CALVADOR || GameConfig.s_cur_platform == PLAT_FORM.test)
+            if(GameConfig.s_cur_platform== PLAT_FORM.P_CALVADOR || GameConfig.s_cur_platform == PLAT_FORM.test
+               || GameConfig.s_cur_platform == PLAT_FORM.P_TENCENT || GameConfig.s_cur_platform == PLAT_FORM.P_EASTNET)
             {
                 clicked = true;
             }
