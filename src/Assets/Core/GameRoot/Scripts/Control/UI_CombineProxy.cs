@@ -240,6 +240,11 @@ namespace melbeVo
             ret.amt = 0;
             ret.atlas = null;
 
+            if (queryData == null)
+            {
+                return null;
+            }
+
             if (ctype == COMBINE_TYPE.COMBINE_DRESS)
             {
                 if (queryData.feed_item_list != null)
@@ -252,11 +257,6 @@ namespace melbeVo
                 }
 
                 return ret;
-            }
-
-            if (queryData == null)
-            {
-                return null;
             }
 
             switch (ctype)
