@@ -192,6 +192,9 @@ namespace Game.Tests
             game.Click(tips + "DownBtn/DownBtn");
             game.Wait(1f);
             Assert.Equal("已拥有：1", game.TextOf(ball + "/notEmpty/word"));
+            game.Click(ball);
+            game.Wait(1f);
+            Assert.Equal(1, game.Get(tips + "itemParent").transform.childCount); // shown again, the tip holds the one model of its item
             game.Close("Canvas/UI_Combine/UI/CloseBtn/CloseBtn", "Canvas/UI_Combine/UI");
             game.Wait(1f);
             game.Click("Canvas/UI_Room/UI/Back");

@@ -131,7 +131,7 @@ namespace melbeVo
         {
             UGUItools.LoadAssetByAssetBundle<GameObject>(_data._resVO.bundle, _data._resVO.prefab1, obj =>
             {
-                UIHelper.CloneGo(itemParent, obj);
+                UIHelper.CloneGo(itemParent, obj, 1, true);
             });
             tname.text = ConvertDataMgr.GetTextByID(_data._resVO.name.ToString());
             UIHelper.SetActive(true, _clothBG);
