@@ -175,6 +175,16 @@ namespace melbeVo
 			return bt % 0x10;
 		}
 
+		private bool isSameCategry (byte[] bCardData, int bCardCount)
+		{
+			for (int k = 1; k < bCardCount; k++) {
+				if (getCategry (bCardData [k]) != getCategry (bCardData [0])) {
+					return false;
+				}
+			}
+			return true;
+		}
+
 		public Enum_CardType GetCardTypeForSame (byte[] bCardData, int bCardCount)
 		{
 			switch (bCardCount) {
@@ -207,9 +217,7 @@ namespace melbeVo
 
 					if ((getPoint (bCardData [0]) == getPoint (bCardData [1]))
 					    && (getPoint (bCardData [1]) == getPoint (bCardData [2]))) {
-						int cat0 = getCategry (bCardData [0]);
-						int cat1 = getCategry (bCardData [1]);
-						if (cat0 == cat1) {
+						if (isSameCategry (bCardData, bCardCount)) {
 							DebugTool.LogRed ("GetCardTypeForSame 3同花");
 							return Enum_CardType.CT_3_SAME_COLOR;
 						}
@@ -228,9 +236,7 @@ namespace melbeVo
 					if ((getPoint (bCardData [0]) == getPoint (bCardData [1]))
 					    && (getPoint (bCardData [1]) == getPoint (bCardData [2]))
 					    && (getPoint (bCardData [2]) == getPoint (bCardData [3]))) {
-						int cat0 = getCategry (bCardData [0]);
-						int cat1 = getCategry (bCardData [1]);
-						if (cat0 == cat1) {
+						if (isSameCategry (bCardData, bCardCount)) {
 							DebugTool.LogRed ("GetCardTypeForSame 4同花");
 							return Enum_CardType.CT_4_SAME_COLOR;
 						}
@@ -250,9 +256,7 @@ namespace melbeVo
 					    && (getPoint (bCardData [1]) == getPoint (bCardData [2]))
 					    && (getPoint (bCardData [2]) == getPoint (bCardData [3]))
 					    && (getPoint (bCardData [3]) == getPoint (bCardData [4]))) {
-						int cat0 = getCategry (bCardData [0]);
-						int cat1 = getCategry (bCardData [1]);
-						if (cat0 == cat1) {
+						if (isSameCategry (bCardData, bCardCount)) {
 							DebugTool.LogRed ("GetCardTypeForSame 5同花");
 							return Enum_CardType.CT_5_SAME_COLOR;
 						}
@@ -273,9 +277,7 @@ namespace melbeVo
 					    && (getPoint (bCardData [2]) == getPoint (bCardData [3]))
 					    && (getPoint (bCardData [3]) == getPoint (bCardData [4]))
 					    && (getPoint (bCardData [4]) == getPoint (bCardData [5]))) {
-						int cat0 = getCategry (bCardData [0]);
-						int cat1 = getCategry (bCardData [1]);
-						if (cat0 == cat1) {
+						if (isSameCategry (bCardData, bCardCount)) {
 							DebugTool.LogRed ("GetCardTypeForSame 6同花");
 							return Enum_CardType.CT_6_SAME_COLOR;
 						}
