@@ -110,6 +110,7 @@ public class YardPet : ClientPet
     protected override void GameAwake()
     {
         base.GameAwake();
+        m_PetLayer = 1 << LayerMask.NameToLayer(PetEnum.PetLayer);
 
         facade.AddEvent(Event_Enum.Raise_StartLookBowl.ToString(), EventStartLookBowl);
         facade.AddEvent(Event_Enum.Pet_PlayAudio.ToString(), EventPlayAudio);
@@ -173,7 +174,7 @@ public class YardPet : ClientPet
     bool m_FeedStartLookBowl = false;
     Ray m_Ray = default(Ray);
     RaycastHit m_HitInfo = default(RaycastHit);
-    int m_PetLayer = 1 << LayerMask.NameToLayer(PetEnum.PetLayer);
+    int m_PetLayer;
 
     bool GetLookPos(out Vector3 pos)
     {

@@ -11,7 +11,7 @@ public class UI_Train : ViewBasic
 
     public static bool locked = false;
 
-    private int _layerMask = LayerMask.NameToLayer(Enum_Layer.UI.ToString());
+    private int _layerMask;
     private Transform _tran_pet;
     private Transform _tran_petInfo;
     private Transform _tran_propertyInfo;
@@ -80,6 +80,7 @@ public class UI_Train : ViewBasic
         _potion_Tip = transform.FindChild("MC/Mid/potionTip").gameObject;
         UIHelper.DestroyAllChildren(_tran_propertyInfo_grid);
 
+        _layerMask = LayerMask.NameToLayer(Enum_Layer.UI.ToString());
         SetChildLayerMask(_tran_pet);
 
         RefreshTrainFeedTip();
