@@ -208,7 +208,7 @@ public class UI_TeamInviteProxy : ProxyBasic
             }
             else
             {
-                return (a.friend.id < b.friend.id) ? -1 : 1;
+                return a.friend.id.CompareTo(b.friend.id);
             }
         });
     }
