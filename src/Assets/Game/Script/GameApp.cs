@@ -130,6 +130,7 @@ public class GameApp : melbeVo.GameBasic
 		switch (mdrName)
 		{
 		case "UI_PlayerInfo":
+		case "UI_YardCloth":
 		case "UI_PetInfo":
 		case "UI_Email":
 		case "UI_PrivateChat":
