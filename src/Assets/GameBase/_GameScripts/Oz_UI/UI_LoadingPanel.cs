@@ -169,6 +169,7 @@ namespace melbeVo
         private NumImageCtr _numImageCtr;
         private int m_Val;
         private Vector3 m_PetPos;
+        private Vector3 m_Scale;
         private Canvas m_Canvas;
 
         private float m_BornXMin = -90;
@@ -205,6 +206,7 @@ namespace melbeVo
             Vector3 localPos = UIHelper.PosScreen2Canvas(m_Canvas, m_PetPos, transform);
             localPos.x = UnityEngine.Random.Range(m_BornXMin, m_BornXMax);
             transform.localPosition = localPos;
+            m_Scale = transform.localScale;
             transform.localScale = Vector3.zero;
             this.StartCoroutine("StartFly");
         }
@@ -212,6 +214,7 @@ namespace melbeVo
         IEnumerator StartFly()
         {
             yield return new WaitForEndOfFrame();
+            transform.localScale = m_Scale;
             Vector3 pos = transform.localPosition;
             Vector3 toPos = pos;
             toPos.y += UnityEngine.Random.Range(m_DeadYMin, m_DeadYMax);
