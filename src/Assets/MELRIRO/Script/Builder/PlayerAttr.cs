@@ -512,6 +512,10 @@ namespace melbeVo
             if (null == this._playervo.pet)
             {
                 this._playervo.pet = diffPet;
+                if (null != changes && changes.Count > 0)
+                {
+                    Facade.instance.DispatchEvent(new GameEvent(Event_Enum.Home_RefreshPlayerInfo.ToString(), new object[] { changes }));
+                }
                 return;
             }
 
