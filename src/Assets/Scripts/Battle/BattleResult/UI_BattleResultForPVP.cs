@@ -90,11 +90,11 @@ namespace melbeVo
 
             if (resultData.BattleResult == Battle_Result.F)
             {
-                m_scrollBar.size = resultData.totalMedalnum;
+                m_scrollBar.size = m_afterLimit;
             }
             else
             {
-                m_scrollBar.size = minusMedalNum;
+                m_scrollBar.size = m_beforeLimit;
             }
 
             if (m_afterLimit == 0)
