@@ -253,7 +253,7 @@ namespace melbeVo
 		/// </summary>
 		private void initClothTag ()
 		{
-			if (petAttr.equip_slot_list == null || petAttr.equip_slot_list.Count == 0) {
+			if (petAttr == null || petAttr.equip_slot_list == null || petAttr.equip_slot_list.Count == 0) {
 				return;
 			}
 			CommonDataMgr.GetClothScore (petAttr, out clothRate, out suitRate, out equipRate);
