@@ -242,7 +242,7 @@ public class YardPet : ClientPet
             {
                 return TmpForLook1.transform.position + TmpForLook1.transform.forward * 2f;
             }
-            if (m_LookBoundaryMode != LookBoundaryMode.Free && IsAngleOut(TmpForLook1.transform.position + TmpForLook1.transform.forward * 2f, _lookPos - TmpForLook1.transform.position, m_Angle))
+            if (m_LookBoundaryMode != LookBoundaryMode.Free && IsAngleOut(TmpForLook1.transform.forward, _lookPos - TmpForLook1.transform.position, m_Angle))
             {
                 return TmpForLook1.transform.position + TmpForLook1.transform.forward * 2f;
             }
