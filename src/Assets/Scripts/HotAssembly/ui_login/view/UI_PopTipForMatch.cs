@@ -116,6 +116,7 @@ public class UI_PopTipForMatch : melbeVo.UI_CommonAni
             firstItem.Add(melbeVo.ConvertDataMgr.GetTextByID("2006"));
 
             Dictionary<string, PvpVO> dataDic = DataBase.GetDataDictionary<PvpVO>();
+            _item_list.Clear();
             foreach (var kv in dataDic)
             {
                 var val = kv.Value;
