@@ -230,7 +230,7 @@ public class PrivateChatDataMgr
             sex = friend.sex,
             nickname = friend.nickname,
             arena_grade = friend.arena_grade,
-            headUrl = senderIsMe ? GameProxy.m_PlayerInfo.HeadUrl : friend.headurl,
+            headUrl = friend.headurl,
         }, content, sendType, chatType, senderIsMe, showData);
     }
 }
