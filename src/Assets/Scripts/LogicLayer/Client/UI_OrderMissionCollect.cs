@@ -10,6 +10,7 @@ namespace melbeVo
         private GameObject _child;
         private Text _progress;
         private Transform _icon;
+        private GameObject _iconGo;
         private OrderMissionCollectInitData _data;
         private bool _haveChild = false;
         private string _itemID = string.Empty;
@@ -78,7 +79,11 @@ namespace melbeVo
                 {
                     if (_icon != null)
                     {
-                        UIHelper.CloneGo(_icon, obj);
+                        if (_iconGo != null)
+                        {
+                            UnityEngine.Object.Destroy(_iconGo);
+                        }
+                        _iconGo = UIHelper.CloneGo(_icon, obj);
                     }
                 });
             }
