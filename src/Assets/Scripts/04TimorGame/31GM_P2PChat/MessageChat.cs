@@ -142,7 +142,7 @@ public class MessageChat : ChattingLogic {
         
         if (isValideEmojiMsg)
         {
-            local = local.Substring(0, 3);
+            local = local.Substring(0, local.IndexOf(']') + 1);
         }
 
         bool isEmojiMsg = HasEmoji(local);

@@ -151,7 +151,7 @@ public class ChattingLogic : ChatBase
     /// </summary>
     protected bool HasEmoji(string text)
     {
-        return !string.IsNullOrEmpty(text) && Regex.IsMatch(text, @"^\[\d\]");
+        return !string.IsNullOrEmpty(text) && Regex.IsMatch(text, @"^\[\d+\]");
     }
 
     /// <summary>
