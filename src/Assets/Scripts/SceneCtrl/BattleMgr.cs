@@ -88,6 +88,16 @@ namespace melbeVo
             }
             else
             {
+                TimerMgr.Register(string.Format("_groupEffect_{0}", this._groupEffectIndex), 1.999f,
+                    () =>
+                    {
+                        for (int i=0; i<this._groupEffectArray.Length; i++)
+                        {
+                            UIHelper.SetActive(false, this._groupEffectArray[i].gameObject);
+                        }
+                        return;
+                    });
+
                 this.initDetial(pos, _data.groupType);
             }
         }
