@@ -170,14 +170,14 @@ namespace melbeVo
         {
             petWalkLine = UnityEngine.Random.Range(3, 7);
             petFurn = houses[RoomProxy.curHouseNodeIdx].GetFacilitiesFurn();
-            if (petFurn != null && petFurn.Count > 0)
+            if (petFurn != null && petFurn.Any(x => x.m_Layout.uniq_id != RoomProxy.registerData.chest_furn))
             {
                 while (furnRandomIdx1 == -1 || petFurn[furnRandomIdx1].m_Layout.uniq_id == RoomProxy.registerData.chest_furn)
                 {
                     furnRandomIdx1 = UnityEngine.Random.Range(0, petFurn.Count);
                 }
                 furnRandomIdx2 = furnRandomIdx1;
-                if (petFurn.Count > 1)
+                if (petFurn.Count(x => x.m_Layout.uniq_id != RoomProxy.registerData.chest_furn) > 1)
                 {
                     while (furnRandomIdx1 == furnRandomIdx2 || petFurn[furnRandomIdx2].m_Layout.uniq_id == RoomProxy.registerData.chest_furn)
                     {
