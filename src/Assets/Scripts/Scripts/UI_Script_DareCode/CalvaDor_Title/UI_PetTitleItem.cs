@@ -91,6 +91,10 @@ namespace melbeVo
                     if ((_last_data == null) || (_last_data.resList != title_data.resList))
                     {
                         _condition.Clear();
+                        for (int i = 0; i < m_conditionList.Length; i++)
+                        {
+                            UIHelper.SetActive(false, m_conditionList[i].gameObject);
+                        }
                         string[] conditions = UIHelper.StringToTArray<string>(_data.titleVO.exchangeCost, '|');
                         for (int i = 0; i < conditions.Length; i++)
                         {
@@ -129,6 +133,10 @@ namespace melbeVo
             else
             {
                 _condition.Clear();
+                for (int i = 0; i < m_conditionList.Length; i++)
+                {
+                    UIHelper.SetActive(false, m_conditionList[i].gameObject);
+                }
                 string[] conditions = UIHelper.StringToTArray<string>(_data.titleVO.exchangeCost, '|');
                 for (int i = 0; i < conditions.Length; i++)
                 {
