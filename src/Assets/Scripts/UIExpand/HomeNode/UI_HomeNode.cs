@@ -418,7 +418,10 @@ namespace melbeVo
             {
                 string[] childrenIds = UIHelper.StringToTArray<string>(_vo.childrenId, '|');   //可能没有孩子配置的节点，就一个
                 _nodeChildren2 = _data.rootNode.FindChild("ML/MLCtr/MLList2");    //一个猥琐的路径，感觉这个可以定制
-                _nodeChildren2Pos = _nodeChildren2.localPosition;
+                if (_nodeChildren2 != null)
+                {
+                    _nodeChildren2Pos = _nodeChildren2.localPosition;
+                }
 
                 for (int i = 0; i < childrenIds.Length; i++)
                 {
