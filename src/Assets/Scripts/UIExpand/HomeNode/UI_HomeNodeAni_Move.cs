@@ -31,7 +31,7 @@ namespace melbeVo
         {
             base.InitBtn(vo);
 
-            _originalPos = base.transform.localPosition;
+            _originalPos = _aniNode != null ? _aniNode.localPosition : base.transform.localPosition;
             if (vo != null)
             {
                 _AddPos.y = vo.moveVal;
