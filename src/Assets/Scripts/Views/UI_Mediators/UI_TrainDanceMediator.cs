@@ -95,6 +95,8 @@ namespace melbeVo
             this.facade.RemoveEvent(Event_Enum.TrainDance_PopularityNoticeRSP.ToString(), PopularityNoticeRSP);
 
             this.facade.RemoveEvent(NetBuffer.Net.Event.Enum_NetEvent.NetReStart.ToString(), WifiOn);
+
+            TimerMgr.UnRegister("EnqueueBgMusic");
         }
 
         #region 数据访问
