@@ -125,9 +125,11 @@ namespace melbeVo
         public void IsResetToNull(bool is_reset_to_null = true)
         {
             if (showRoomData != null && showRoomData.showVo != null)
+            {
                 petCtr.UpdateTarget(showRoomData.showVo.finishScore, null, null, petCtr.trainPetDatas, !is_reset_to_null, false, true);
 
-            facade.DispatchEvent(new GameEvent(Event_Enum.Dance_UpdateTargetScrollToUI.ToString(), 0, showRoomData.showVo.finishScore, is_reset_to_null));
+                facade.DispatchEvent(new GameEvent(Event_Enum.Dance_UpdateTargetScrollToUI.ToString(), 0, showRoomData.showVo.finishScore, is_reset_to_null));
+            }
         }
 
         /// <summary>
