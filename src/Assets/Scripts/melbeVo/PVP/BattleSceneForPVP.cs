@@ -533,6 +533,12 @@ namespace melbeVo
 
                 cd_delta_time += Time.deltaTime;
                 cd_test_time += Time.deltaTime;
+                if (curSyncPhase == ARENA_BATTLE_SYNC_NOTICE.PHASE.PREPARE &&
+                    cd_delta_time >= (battleProxy().prepareTime - 0.3) &&
+                    cd_delta_time <= (battleProxy().prepareTime - 0.2f))
+                {
+                    battleProxy().SetCardState = Enum_DragTimeState.OutTime;
+                }
                 if (cd_test_time >= 1f)
                 {
                     cd_test_time = 0;
