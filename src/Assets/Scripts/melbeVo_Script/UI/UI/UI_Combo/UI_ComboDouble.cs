@@ -71,6 +71,7 @@ public class UI_ComboDouble : PoolItem {
 		initTime = _comboData.comboType == Enum_ComboType.DoubleClick ? _proxy().clickLimitTime : _proxy().pressLimitTime;
 
 		if(_lastComboType == Enum_ComboType.None || _lastComboType != _comboData.comboType) {
+			_lastComboType = _comboData.comboType;
 			_proxy().CreateEffectByComboType(_leftParent.gameObject, _comboData, (x)=>{
 				if(_comboData.comboType == Enum_ComboType.DoubleLongPress) {
 					_leftPressCombo = x.addCompTo<ComboCD>();
