@@ -47,6 +47,7 @@ public class UI_ComboSingle : PoolItem {
 					_pressCombo = x.addCompTo<ComboCD>();
 				}
 			});
+			_lastComboType = _comboData.comboType;
 		}
 
 		if(_pressCombo != null) {
