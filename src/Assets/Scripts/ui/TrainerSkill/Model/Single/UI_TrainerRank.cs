@@ -180,6 +180,7 @@ public class UI_TrainerRank : UI_CommonAni {
 			m_uiTrans.FindChild("Bottom/start/tip").GetComponent<Text>().text = ConvertDataMgr.GetTextByID("2123");
 		} else {
 			UIHelper.SetActive(false, this._grayBtn);
+			UIHelper.SetActive(true, this._startCheckBtn);
 			ComboVO _comboVO = DataBase.GetData<ComboVO>(m_trainerRankData.curComboVO.postId.ToString());
 			_nextComboVO = _comboVO;
 			m_uiTrans.FindChild("Bottom/start/tip").GetComponent<Text>().text = ConvertDataMgr.GetTextByID("2088", string.Format("{0},{1}", _comboVO.star, ConvertDataMgr.GetTextByID(_comboVO.name)));
