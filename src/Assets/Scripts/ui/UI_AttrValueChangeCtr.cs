@@ -170,8 +170,8 @@ namespace melbeVo
 
                 if (!play)
                 {
-                    this.transform.localScale = Vector3.one;
-                    this.transform.localRotation = Quaternion.Euler(Vector3.zero);
+                    this.m_Anim.transform.localScale = Vector3.one;
+                    this.m_Anim.transform.localRotation = Quaternion.Euler(Vector3.zero);
                 }
             }
         }
