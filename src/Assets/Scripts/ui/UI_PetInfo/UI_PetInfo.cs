@@ -351,7 +351,7 @@ namespace melbeVo
             {
                 UI_PetInfoProxy.PetInfo petInfo = petLst[i];
 
-                UI_PetInfoPetHead head = _cachedDatas.Find((x) => { return x.m_Data.info.ID == petInfo.ID; });
+                UI_PetInfoPetHead head = _content.childCount > i ? _content.GetChild(i).GetComponent<UI_PetInfoPetHead>() : null;
                 if (head == null)
                 {
                     for (int j = _content.childCount; j <= i; ++j)
