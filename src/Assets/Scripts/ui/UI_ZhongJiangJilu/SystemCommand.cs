@@ -123,16 +123,19 @@ namespace melbeVo
         {
             GameObject go = UIHelper.getMessageNode().gameObject;
             T obj = go.GetComponent<T>();
+            bool loading = false;
 
             while (obj == null)
             {
-                UGUItools.LoadAssetByAssetBundle<T>(AppendHotRes.GetResPath(assetName), assetName, delegate(T uiobj)
+                if (!loading)
                 {
-                    UGUItools.CloneNew(UIHelper.getMessageNode(), uiobj, false, true);
-                    canvasSetActive(true);
-                    if (callback != null)
-                        callback(uiobj);
-                });
+                    loading = true;
+                    UGUItools.LoadAssetByAssetBundle<T>(AppendHotRes.GetResPath(assetName), assetName, delegate(T uiobj)
+                    {
+                        UGUItools.CloneNew(UIHelper.getMessageNode(), uiobj, false, true);
+                        canvasSetActive(true);
+                    });
+                }
                 yield return new WaitForSeconds(0.1f);
                 obj = go.GetComponent<T>();
                 if (obj != null)
