@@ -801,7 +801,7 @@ namespace melbeVo
 					List<DogBattleData> _arena_role_list = new List<DogBattleData>();
 					for (int j = i; j < i + _dog_data.groupNum; j++)
 					{
-						_arena_role_list.Add(_dog_data);
+						_arena_role_list.Add(_list_data[j]);
 					}
 					_final_challenge_action_list.Add(_arena_role_list);
 				}
@@ -1070,9 +1070,9 @@ namespace melbeVo
 					}
 				}
 			}
+			int k = 0;
 			for (int i = 0; i < PlayerCanReleaseCardDatas.Count; i++)
 			{
-				int k = 0;
 				DogBattleData cur_dog_data = PlayerCanReleaseDogList[i];
 				PlayerCanReleaseCardDatas[i].isEquiped = cur_dog_data.petMotion == null ? false : true;
 				PlayerCanReleaseCardDatas[i].actionData = cur_dog_data.petMotion == null ? null : ConvertDataMgr.InitOneActionInBattleReady((uint)Convert.ToInt32(PlayerCanReleaseDogList[i].petMotion.id), 1, PlayerCanReleaseDogList[i].actionLevel);
