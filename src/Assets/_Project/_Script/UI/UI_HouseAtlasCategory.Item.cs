@@ -205,7 +205,7 @@ public class UI_HouseAtlasCategoryItem : ViewBasic
             Enum_StarType.Prefab3,
             obj =>
             {
-                last_star_num = cateItemData.starNum;
+                last_star_num = starNum;
                 bgStarTrans = obj.GetComponent<RectTransform>();
                 bgStarTrans.sizeDelta = new Vector2(178, 230);
             });
