@@ -475,7 +475,7 @@ public class FriendPet : ClientPet
                 return TmpForLook1.transform.position + TmpForLook1.transform.forward * 2f;
             }
 
-            if (m_LookBoundaryMode != LookBoundaryMode.Free && IsAngleOut(TmpForLook1.transform.position + TmpForLook1.transform.forward * 2f, (lookAtPos - TmpForLook1.transform.position), m_Angle))
+            if (m_LookBoundaryMode != LookBoundaryMode.Free && IsAngleOut(TmpForLook1.transform.forward, (lookAtPos - TmpForLook1.transform.position), m_Angle))
             {
                 return TmpForLook1.transform.position + TmpForLook1.transform.forward * 2f;
             }
