@@ -57,6 +57,7 @@ namespace melbeVo
                 Destroy(ui_leaveBattle.gameObject);
             }
             TimerMgr.UnRegister("EnqueueBgMusic");
+            TimerMgr.UnRegister("CheckIsNeedShowResult");
         }
 
         protected override void GameStart()
