@@ -159,7 +159,7 @@ namespace melbeVo
                     Clean();
                 }
             }
-            else
+            else if (guiderVO != null)
             {
                 if (!string.IsNullOrEmpty(guiderVO.nextID))
                 {
