@@ -142,10 +142,14 @@ public class GameMediator : MediatorBasic
         WWW wwwVer = new WWW(assetBundleVersionFile);
         yield return wwwVer;
 
-        if (!string.IsNullOrEmpty(wwwVer.error))
+        if (!string.IsNullOrEmpty(wwwVer.error) || string.IsNullOrEmpty(wwwVer.text))
         {
             DebugTool.LogError("加载" + assetBundleVersionFile + "文件失败!");
-            yield return null;
+            GameConfig.isNativeBundle = true;
+            GameConfig.AssetsBundle_VER = LocalResVersion;
+            facade.DispatchEvent(new GameEvent(Event_Enum.version_event.ToString(), GameConfig.AssetsBundle_VER));
+            goNext(assetbundleInfo, LocalResVersion);
+            yield break;
         }
 
         bool hasFile = !string.IsNullOrEmpty(wwwVer.text);
