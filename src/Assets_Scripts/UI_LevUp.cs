@@ -338,7 +338,7 @@ namespace melbeVo
             // 宠物 显示特效
             uint id = GameProxy.m_PlayerInfo.GetCurPet().id;
             PetVO vo = DataBase.GetData<PetVO>(id.ToString());
-            if( vo != null )
+            if( vo != null && PetFsm != null )
             {
                 EffectHelper.PlayFx(new EffectHelper.EffectData()
                 {
