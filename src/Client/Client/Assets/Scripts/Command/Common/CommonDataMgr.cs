@@ -520,7 +520,7 @@ namespace melbeVo
                         {
                             other_FunType = all_fun_Type[j];
                         }
-                        isSameSingleShow = type == t1 ? true : false;
+                        isSameSingleShow = (j == 0 || isSameSingleShow) && type == t1 ? true : false;
                         isSameMutipleShow = isSameSingleShow && t1 == 1 ? true : false;//是单次修饰效果
                     }
 
