@@ -223,10 +223,14 @@ public class RoomHouse : ViewBasic
                             uint _fid = RoomProxy.UniqID2ID(setFurns[RandomChestPos].uniq_id);
                             FurnitureVO data = DataBase.GetData<FurnitureVO>(_fid.ToString());
                             if (data.type == (int)UI_RoomCtrProxy.FurnType.WallHanging)
+                            {
+                                RandomChestPos = -1;
                                 continue;
+                            }
                         }
                         break;
                     }
+                    RandomChestPos = -1;
                 }
 
                 if (RandomChestPos != -1)
