@@ -113,7 +113,7 @@ namespace melbeVo.UI_Module
 
         private void showText()
         {
-            if (_text == null)
+            if (_text == null || _data == null)
                 return;
             switch (type)
             {
