@@ -212,7 +212,7 @@ namespace melbeVo
                     _item.dropDatas = new List<dropData>();
                     _item.playerData = new DanceRankPlayerItemDataUI()
                     {
-                        playerName = trainPetDatas[i].player.name,
+                        playerName = now_ENTRY.nickname,
                         playerAvatar = _headurl,
                         curLV = now_ENTRY.lev,
                         isFirst = false,
@@ -816,6 +816,8 @@ namespace melbeVo
         {
             List<ActionItemData> actions = randomAction(actions_list, round_num);
             List<DogBattleData> _battle_data = new List<DogBattleData>();
+            if (actions == null)
+                return _battle_data;
             for (int i = 0; i < actions.Count; i++)
             {
                 //先将动作转换成battleDog
