@@ -195,7 +195,7 @@ namespace AssetBundles
             {
                 yield return null;
             }
-            AssetBundleRequest request = s_loaded[bundle].LoadAssetAsync(assetName, type);
+            AssetBundleRequest request = s_loaded[bundle] != null ? s_loaded[bundle].LoadAssetAsync(assetName, type) : null;
             yield return request;
             if (callback != null)
             {
