@@ -32,7 +32,7 @@ public static partial class UGUItools
     {
         GameObject go = createObjTo(name, RootCanvasGo(Enum_Canvas.Canvas.ToString()), true);
         go.layer = (int)Enum_Layer.UI;
-        RectTransform rt = (RectTransform)go.transform;
+        RectTransform rt = addCompTo<RectTransform>(go);
         rt.anchorMin = Vector2.zero;
         rt.anchorMax = Vector2.one;
         rt.sizeDelta = Vector2.zero;
