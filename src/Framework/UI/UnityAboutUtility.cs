@@ -12,9 +12,13 @@ public static class UnityAboutUtility
             case RuntimePlatform.Android:
                 return "Android";
             case RuntimePlatform.WindowsPlayer:
+            case RuntimePlatform.WindowsEditor:
                 return "Windows";
             case RuntimePlatform.OSXPlayer:
+            case RuntimePlatform.OSXEditor:
                 return "OSX";
+            case RuntimePlatform.IPhonePlayer:
+                return "iOS";
             default:
                 return "Linux";
         }
