@@ -57,8 +57,9 @@ namespace melbeVo
             yield return new WaitForEndOfFrame();
 
             iTween.MoveTo(_aniNode.gameObject, iTween.Hash("islocal", true, "delay", _aniDelay, "time",
-                            _aniTime, "position", to, "easeType", iTween.EaseType.easeOutQuad));
-            MoveShakeComplete(new MoveShakeData {isShow = show, stateIdx = _stateIdx});
+                            _aniTime, "position", to, "easeType", iTween.EaseType.easeOutQuad,
+                            "oncomplete", "MoveShakeComplete", "oncompletetarget", gameObject,
+                            "oncompleteparams", new MoveShakeData {isShow = show, stateIdx = _stateIdx}));
         }
 
         private void MoveShakeComplete(MoveShakeData data)
