@@ -165,7 +165,7 @@ namespace melbeVo
 
        void HideKickOut()
        {
-           if (m_headData.danceType == Enum_PetOutType.TeamDance && danceProxy().isStartDance)
+           if (m_headData.danceType == Enum_PetOutType.TeamDance && danceProxy() != null && danceProxy().isStartDance)
            {
                UIHelper.SetActive(false, m_out);
            }
