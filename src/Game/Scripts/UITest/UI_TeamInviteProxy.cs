@@ -84,7 +84,7 @@ public class UI_TeamInviteProxy : ProxyBasic
 	void setInvite()
 	{
 		dataList.Clear();
-		if (recommendList.Count > 0)
+		if (recommendList != null && recommendList.Count > 0)
 		{
 			addData(recommendList);
 		}
@@ -114,7 +114,7 @@ public class UI_TeamInviteProxy : ProxyBasic
 	/// </summary>
 	void checkIsInList(ref TeamInviteItemDataUI item, Friend friend)
 	{
-		for (int i = 0; i < friendList.Count; i++)
+		for (int i = 0; friendList != null && i < friendList.Count; i++)
 		{
 			if (friend.userid == friendList[i].friend.userid && friend.platform == friendList[i].friend.platform)
 			{
