@@ -502,8 +502,8 @@ public class PetMoveMgr : ViewBasic
     private Vector3 GetAPointAwayFriendHe()
     {
         _friendHePos.y = m_Host.position.y;
-        Vector3 randomPos;
-        while (true)
+        Vector3 randomPos = m_Host.position;
+        for (int i = 0, count = scenePointMgr.PathPointList.Count; i <= count; i++)
         {
             randomPos = GetARandomPoint();
             var dis = (randomPos - _friendHePos).magnitude;
