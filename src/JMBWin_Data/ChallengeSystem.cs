@@ -81,7 +81,7 @@ public class BattleForChallengeData
         int[] blueCardsIndex = melbeVo.UIHelper.GetRandomArray(card_num,0, blueCardDatas.Count -1);  
         List<melbeVo.ActionItemData> list = new List<melbeVo.ActionItemData> (); 
         // 组装卡牌数据
-        for (int i = 0; i < (blueCardsIndex.Length -1); i++)   
+        for (int i = 0; i < blueCardsIndex.Length; i++)   
         { 
             uint cardId = (uint)Convert.ToInt32(blueCardDatas[blueCardsIndex[i]].id); 
             melbeVo.ActionItemData data = melbeVo.ConvertDataMgr.InitOneActionInBattleReady(cardId, 1, card_lv); 

@@ -201,8 +201,11 @@ namespace Game.Tests
             Assert.Equal("1/1", game.TextOf("Canvas/UI_PVPChallenge/bg/count"));
             game.Click("Canvas/UI_PVPChallenge/bg/startBtn");
             Assert.NotNull(game.WaitFor("Canvas/UI_Battle/StoryGuideTips/over", 20f));
-            Assert.Equal(Enum_BattleType.PVPChallenge, ((GameProxy)Facade.instance.GetProxy(GameCommand.NAME)).curBattleType);
+            GameProxy gp = (GameProxy)Facade.instance.GetProxy(GameCommand.NAME);
+            Assert.Equal(Enum_BattleType.PVPChallenge, gp.curBattleType);
             Assert.NotNull(game.WaitFor("BattleScene/BattlePet_mine", 10f));
+            // the layer's cards (PVPChallenge.json's cardNum), all of them
+            Assert.Equal(DataBase.GetData<PVPChallengeVO>(gp.curBattleLayer.ToString()).cardNum, gp.selectPetBattleData.selectActionItems.Count);
             game.Wait(8f);
 
             game.Click("Canvas/UI_Battle/StoryGuideTips/over");
