@@ -54,6 +54,11 @@ namespace melbeVo
         //点击框需要高亮的UI
         private GameObject m_CurUIGo;
         private bool m_CurUIGoHasButton;
+        private bool m_CurUIGoHasCanvas;
+        private bool m_CurUIGoHasRaycaster;
+        private bool m_CurUIGoCanvasChanged;
+        private bool m_CurUIGoCanvasOverride;
+        private int m_CurUIGoCanvasOrder;
         //辅助对象
         private GameObject m_GuiderPetFather;
         private GameObject GuiderPerFather
@@ -515,6 +520,7 @@ namespace melbeVo
         IEnumerator HighLight()
         {
             m_CurUIGo = null;
+            m_CurUIGoCanvasChanged = false;
             if (!string.IsNullOrEmpty(m_GameGuiderMgr.uiVO.path))
             {
                 while (m_CurUIGo == null)
@@ -560,15 +566,23 @@ namespace melbeVo
                 return;
             }
             Canvas ownCanvas = m_CurUIGo.GetComponent<Canvas>();
+            m_CurUIGoHasCanvas = ownCanvas != null;
             if (ownCanvas == null)
             {
                 ownCanvas = m_CurUIGo.AddComponent<Canvas>();
             }
+            else
+            {
+                m_CurUIGoCanvasOverride = ownCanvas.overrideSorting;
+                m_CurUIGoCanvasOrder = ownCanvas.sortingOrder;
+            }
+            m_CurUIGoCanvasChanged = true;
             if (ownCanvas != null)
             {
                 ownCanvas.overrideSorting = true;
                 ownCanvas.sortingOrder = m_CanvasMask.sortingOrder + 1;
             }
+            m_CurUIGoHasRaycaster = m_CurUIGo.GetComponent<GraphicRaycaster>() != null;
             if (m_CurUIGo.GetComponent<GraphicRaycaster>() == null)
             {
                 m_CurUIGo.AddComponent<GraphicRaycaster>();
@@ -750,8 +764,24 @@ namespace melbeVo
             }
             if (m_GameGuiderMgr.uiVO.useReplacement == 0)
             {
-                GameObject.Destroy(m_CurUIGo.GetComponent<GraphicRaycaster>());
-                GameObject.Destroy(m_CurUIGo.GetComponent<Canvas>());
+                if (m_CurUIGoCanvasChanged)
+                {
+                    if (!m_CurUIGoHasRaycaster)
+                    {
+                        GameObject.Destroy(m_CurUIGo.GetComponent<GraphicRaycaster>());
+                    }
+                    Canvas ownCanvas = m_CurUIGo.GetComponent<Canvas>();
+                    if (!m_CurUIGoHasCanvas)
+                    {
+                        GameObject.Destroy(ownCanvas);
+                    }
+                    else if (ownCanvas != null)
+                    {
+                        ownCanvas.overrideSorting = m_CurUIGoCanvasOverride;
+                        ownCanvas.sortingOrder = m_CurUIGoCanvasOrder;
+                    }
+                    m_CurUIGoCanvasChanged = false;
+                }
                 GameGuiderUIBeginEndType endType = (GameGuiderUIBeginEndType)m_GameGuiderMgr.uiVO.endType;
                 switch (endType)
                 {
