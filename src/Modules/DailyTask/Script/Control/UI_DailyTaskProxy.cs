@@ -52,7 +52,7 @@ public class UI_DailyTaskProxy : melbeVo.ProxyBasic
 
 	public void GetActiveList(List<uint> can_receive_list)
     {
-		if (can_receive_list != null && can_receive_list.Count > 0)
+		if (can_receive_list != null)
         {
 			canReceiveList = can_receive_list;
 		}
