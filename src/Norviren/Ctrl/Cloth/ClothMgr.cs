@@ -333,6 +333,7 @@ namespace melbeVo
             {
                 return;
             }
+            ChangeState(ToWorkType(info.m_Type));
             switch (info.m_Type)
             {
                 case EQUIP_POS.EQUIP_BODY:
