@@ -668,8 +668,10 @@ namespace melbeVo
             float total_time = info_data.recoverTime - GameProxy.ServerTimestamp;
             string point_str = UIHelper.GetCDTimeBySecondWithoutHour(total_time, false);
             point_total_time = total_time;
+            point_delta_time = 0;
             if (total_time <= 0) {
                 UIHelper.SetActive(false, recoverTimeTex.gameObject);
+                is_start_point_cd = false;
             } else {
                 UIHelper.SetActive(true, recoverTimeTex.gameObject);
                 recoverTimeTex.text = point_str;
@@ -677,6 +679,7 @@ namespace melbeVo
             }
             cupTex.text = string.Format("{0}/{1}", info_data.cupNum, info_data.totalCupNum);
             float second = info_data.boxRecoverTime - GameProxy.ServerTimestamp;
+            box_delta_time = 0;
             string total_str = UIHelper.GetCDTimeBySecondWithoutHour(second, false);
             box_total_time = second; 
             if (second <= 0) {
