@@ -1002,14 +1002,14 @@ namespace melbeVo
             }
             else if (go == m_boxLeftBtn)
             {
-                if (curGradeShopData.index > 0)
+                if (curGradeShopData != null && curGradeShopData.index > 0)
                 {
                     InitCurBoxData(curBoxIndex - 1);
                 }
             }
             else if (go == m_boxRightBtn)
             {
-                if (curGradeShopData.index < GameProxy.m_PlayerInfo.playervo.arena_grade && !curGradeShopData.isEnd)
+                if (curGradeShopData != null && curGradeShopData.index < GameProxy.m_PlayerInfo.playervo.arena_grade && !curGradeShopData.isEnd)
                 {
                     InitCurBoxData(curBoxIndex + 1);
                 }
