@@ -91,6 +91,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J089_TheMapSelectReopenedAfterATeamAsksForAMapAgain()
+        {
+            CreateTeam();
+            game.Wait(3.5f);
+            game.Click(Team + "bottom/backBtn/backBtn");
+            Assert.NotNull(game.WaitFor("Canvas/UI_CommonSocial/Center/TeamDance", 10f));
+            game.Wait(1f);
+            game.Click("Canvas/UI_CommonSocial/Center/TeamDance");
+            Assert.NotNull(game.WaitFor(Map + "CreateTeamBtn", 5f));
+            game.Wait(1f);
+            game.Click(Map + "CreateTeamBtn/CreateTeamBtn");
+            // no map chosen in this visit of the screen: no team is made
+            Assert.Null(game.WaitFor(Team + "top/mapName", 8f));
+            Assert.NotNull(game.Find(Map + "CreateTeamBtn"));
+        }
+
+        [Fact]
         public void J023_CreatingATeamOnAMapLoadsTheTeamStageWithTheServersMates()
         {
             CreateTeam();

@@ -129,6 +129,7 @@ namespace melbeVo
             UIHelper.SetActive(true, gameObject);
             GameConfig.PlayAudioEffect_UI(Enum_SoundEffect_UI.jiemian);
             m_mapDataUI = (data as SelectMapDataUI);
+            m_curSelectMap = null;
             m_allPeopleToggle.isOn = true;
             m_justInviteToggle.isOn = false;
             allPeopleToggle(true);
