@@ -153,7 +153,7 @@ namespace melbeVo
             else if (!a.interactive && b.interactive)
                 return 1;
 
-            return (a.id < b.id ? -1 : 1);
+            return a.id == b.id ? 0 : (a.id < b.id ? -1 : 1);
         }
 
         private void RefreshFriendList()
