@@ -46,6 +46,8 @@ namespace melbeVo
         public void InitValue(int stage_id, int challenge_num, int buy_num, bool is_opened, bool is_played, int swape_num, Battle_Result result = Battle_Result.None)
         {
             this.stageID = stage_id;
+            this.challengeNum = challenge_num;
+            this.buyNum = buy_num;
             this.stageVoData = DataBase.GetData<StageVO>(this.stageID.ToString());
             this.stageDiffType = (Enum_StageDiffcult)this.stageVoData.difficultyLevel;
             this.isOped = is_opened;
