@@ -728,7 +728,7 @@ namespace melbeVo
                 for (int m = 0; m < reward_list.Count; m++)
                 {
                     var data = DataBase.GetData<PetMotionVO>(reward_list[m].dropItemID.ToString());
-                    if (data.type1 == action_ids[i])
+                    if (reward_list[m].dropType == Enum_DropType.Action && data.type1 == action_ids[i])
                     {
                         drops.Add(reward_list[m]);
                     }
