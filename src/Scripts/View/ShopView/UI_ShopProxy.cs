@@ -246,6 +246,7 @@ namespace melbeVo
         private void GetGradeShopList()
         {
             List<ShopVO> LS = GetShopByType(2);
+            GradeShopList.Clear();
             int cur_pvp = GameProxy.m_PlayerInfo.playervo.arena_grade;//当前的竞技场的id
             int next_pvp = cur_pvp + 1;//当前竞技场能达到的最大的id
             for (int i = 0; i < LS.Count; i++)
