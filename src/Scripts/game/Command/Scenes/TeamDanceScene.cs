@@ -53,6 +53,7 @@ namespace melbeVo
 			CommonDataMgr.GetBundlePrefab(_vo.bundle.ToString(), _vo.prefab, (obj)=>
 			{
 				facade.DispatchEvent(new GameEvent(Event_Enum.CommonDance_ShowOrHideScene.ToString(), new object[]{false}));
+				UIHelper.DestroyAllChildren(mapParentGO.transform);
 				GameObject _goo = UGUItools.CreateCompByPrefab(obj, mapParentGO);
 				_goo.transform.position = CommonDanceSceneProxy._normalScene.transform.position;
 				_goo.transform.rotation = CommonDanceSceneProxy._normalScene.transform.rotation;
