@@ -68,7 +68,10 @@ namespace melbeVo
             base.BeforeHide(flag);
             this.StopCoroutine("IE_WaitReached");
             UI_GameGuider.CheckUIGameGuider("10005");
-            this.PetFsm.SendEvent("OUT_LEAVE_INTERACTION");
+            if (this.PetFsm != null)
+            {
+                this.PetFsm.SendEvent("OUT_LEAVE_INTERACTION");
+            }
 
 
             if (hideFromGuiderRemove == false)
