@@ -179,7 +179,7 @@ namespace melbeVo
                 });
                 _checkCDTimeIdx = (_checkCDTimeIdx + 1) % 2;
             }
-            else if(minCDTs == 0)
+            else if(minCDTs <= 0)
             {
                 QueryAll();
             }
