@@ -337,7 +337,7 @@ public class UI_HouseAtlasCategoryProxy : ProxyBasic {
             if (a.isCanLevel)
                 if (b.isCanLevel)
                     if (a.starNum == b.starNum)
-                        return a.realID > b.realID ? -1 : 1;
+                        return b.realID.CompareTo(a.realID);
                     else
                         return a.starNum > b.starNum ? -1 : 1;
                 else
@@ -349,7 +349,7 @@ public class UI_HouseAtlasCategoryProxy : ProxyBasic {
                     if (a.isGet)
                         if (b.isGet)
                             if (a.starNum == b.starNum)
-                                return a.realID > b.realID ? -1 : 1;
+                                return b.realID.CompareTo(a.realID);
                             else
                                 return a.starNum > b.starNum ? -1 : 1;
                         else
@@ -364,7 +364,7 @@ public class UI_HouseAtlasCategoryProxy : ProxyBasic {
                                     if (a.isNEW) {
                                         if (b.isNEW)
                                             if (a.starNum == b.starNum)
-                                                return a.realID > b.realID ? -1 : 1;
+                                                return b.realID.CompareTo(a.realID);
                                             else
                                                 return a.starNum > b.starNum ? -1 : 1;
                                         else
@@ -374,7 +374,7 @@ public class UI_HouseAtlasCategoryProxy : ProxyBasic {
                                             return 1;
                                         //new都是false
                                         if (a.starNum == b.starNum)
-                                            return a.realID > b.realID ? -1 : 1;
+                                            return b.realID.CompareTo(a.realID);
                                         else
                                             return a.starNum > b.starNum ? -1 : 1;
                                     }
@@ -389,7 +389,7 @@ public class UI_HouseAtlasCategoryProxy : ProxyBasic {
                                     if (b.isNeedLimit)
                                         //都可以
                                         if (a.starNum == b.starNum)
-                                            return a.realID > b.realID ? -1 : 1;
+                                            return b.realID.CompareTo(a.realID);
                                         else
                                             return a.starNum > b.starNum ? -1 : 1;
                                     else
@@ -400,7 +400,7 @@ public class UI_HouseAtlasCategoryProxy : ProxyBasic {
                                         return 1;
                                     //都不能限时间收集  正常排序就可以
                                     if (a.starNum == b.starNum)
-                                        return a.realID > b.realID ? -1 : 1;
+                                        return b.realID.CompareTo(a.realID);
                                     else
                                         return a.starNum > b.starNum ? -1 : 1;
                             }
