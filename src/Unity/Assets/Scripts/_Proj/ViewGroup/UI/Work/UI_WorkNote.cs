@@ -77,7 +77,7 @@ namespace melbeVo
 
         private static int SortCmp(HomeLog a, HomeLog b)
         {
-            return a.time <= b.time ? 1 : -1;
+            return a.time < b.time ? 1 : (a.time > b.time ? -1 : 0);
         }
 
         private bool EventQueryBack(params object[] args)
