@@ -35,6 +35,7 @@ namespace melbeVo
             UIHelper.SetActive(false, tagTipsTrans.gameObject, ScoreTipTrans.gameObject, equipedTrans.gameObject, nameTex.gameObject);
             UIHelper.DestroyAllChildren(groupParentTrans);
             UIHelper.DestroyAllChildren(m_scoreGroupTrans);
+            UIHelper.DestroyAllChildren(tagImage);
             UIHelper.SetActive(false, this.gameObject);
         }
         #endregion
