@@ -306,6 +306,10 @@ namespace melbeVo
             bool isPause = Convert.ToBoolean(args[0]);
             if (ui_leaveBattle == null)
             {
+                if (leaveBattleGO == null)
+                {
+                    return true;
+                }
                 ui_leaveBattle = UGUItools.createCompByPrefab<UI_LeaveBattle>(leaveBattleGO, m_CanvasDown.gameObject);
                 _battle = ui_battle.gameObject;
             }
