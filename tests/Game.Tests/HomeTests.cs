@@ -105,6 +105,13 @@ namespace Game.Tests
             float end = Time.unscaledTime + 30f;
             while (game.TextOf("RootCanvas/UI_Notice/Text") != "Double gold today" && Time.unscaledTime < end) game.Wait(0.5f);
             Assert.Equal("Double gold today", game.TextOf("RootCanvas/UI_Notice/Text"));
+            // one sent while a queued one plays waits for its end too
+            Notice.Send("Shop sale tonight");
+            game.Wait(0.5f);
+            Assert.Equal("Double gold today", game.TextOf("RootCanvas/UI_Notice/Text"));
+            end = Time.unscaledTime + 30f;
+            while (game.TextOf("RootCanvas/UI_Notice/Text") != "Shop sale tonight" && Time.unscaledTime < end) game.Wait(0.5f);
+            Assert.Equal("Shop sale tonight", game.TextOf("RootCanvas/UI_Notice/Text"));
         }
 
         [Fact]

@@ -23,7 +23,7 @@ public class NoticeMediator : MediatorBasic
 
     private void OnPlayNoticeFinish()
     {
-        canExecute = true;
+        canExecute = !_proxy.HasData();
 
         if (_proxy.HasData())
         {
