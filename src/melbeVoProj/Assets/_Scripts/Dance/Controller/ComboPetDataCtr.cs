@@ -323,10 +323,10 @@ public class ComboPetDataCtr : DanceTargetMgr
 
     public List<DogBattleData> InitPetDanceData(string mediator_name, List<ActionItemData> actions_list, int round_num, bool is_for_show_time = false)
     {
-        List<ActionItemData> actions = randomAction(actions_list, round_num);
+        List<ActionItemData> actions = randomAction(actions_list, round_num, is_for_show_time);
         List<DogBattleData> dog_battle_data_list = new List<DogBattleData>();
 
-        for (int i = 0; i < actions.Count; i++)
+        for (int i = 0; actions != null && i < actions.Count; i++)
         {
             DogBattleData combo_data = ConvertDataMgr.InitOneBattleDog(true, actions[i].petMotion, mediator_name, actions[i].curLevel);
             dog_battle_data_list.Add(combo_data);
