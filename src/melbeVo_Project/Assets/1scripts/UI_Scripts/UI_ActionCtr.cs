@@ -230,7 +230,7 @@ namespace melbeVo
 
         bool CreatePetOver(object[] args)
         {
-            if (!myAction.gameObject.activeSelf)
+            if (myAction == null || !myAction.gameObject.activeSelf)
             {
                 return true;
             }
