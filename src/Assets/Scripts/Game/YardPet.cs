@@ -110,6 +110,7 @@ public class YardPet : ClientPet
     protected override void GameAwake()
     {
         base.GameAwake();
+        m_PetLayer = 1 << LayerMask.NameToLayer(PetEnum.PetLayer);
 
         facade.AddEvent(Event_Enum.Raise_StartLookBowl.ToString(), EventStartLookBowl);
         facade.AddEvent(Event_Enum.Pet_PlayAudio.ToString(), EventPlayAudio);
@@ -173,7 +174,7 @@ public class YardPet : ClientPet
     bool m_FeedStartLookBowl = false;
     Ray m_Ray = default(Ray);
     RaycastHit m_HitInfo = default(RaycastHit);
-    int m_PetLayer = 1 << LayerMask.NameToLayer(PetEnum.PetLayer);
+    int m_PetLayer;
 
     bool GetLookPos(out Vector3 pos)
     {
@@ -241,7 +242,7 @@ public class YardPet : ClientPet
             {
                 return TmpForLook1.transform.position + TmpForLook1.transform.forward * 2f;
             }
-            if (m_LookBoundaryMode != LookBoundaryMode.Free && IsAngleOut(TmpForLook1.transform.position + TmpForLook1.transform.forward * 2f, _lookPos - TmpForLook1.transform.position, m_Angle))
+            if (m_LookBoundaryMode != LookBoundaryMode.Free && IsAngleOut(TmpForLook1.transform.forward, _lookPos - TmpForLook1.transform.position, m_Angle))
             {
                 return TmpForLook1.transform.position + TmpForLook1.transform.forward * 2f;
             }
