@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The pet screens reached from home: the pet model, cards, work and its notes, making and buying in the room, the outfit change before a stage, the trainer's check, feeding and the level-up (issue 14).</summary>
+    /// <summary>The pet screens reached from home: the pet model, cards, work and its notes, making and buying in the room, the outfit change before a stage, the trainer's check, feeding and the level-up.</summary>
     [Collection("Game")]
     public class PetScreensTests
     {

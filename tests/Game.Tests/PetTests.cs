@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The pet screens: pet info and its tabs, clothes, titles, raise, feed, train, potions, trainer (issue 14).</summary>
+    /// <summary>The pet screens: pet info and its tabs, clothes, titles, raise, feed, train, potions, trainer.</summary>
     [Collection("Game")]
     public class PetTests
     {
