@@ -35,7 +35,7 @@ public class UI_PassStageMediator : MediatorBasic
         {
             new C2S_FETCH_STAGE_REWARD_REQ().execute(new C2S_FETCH_STAGE_REWARD_REQ.StageRewardData()
             {
-                type = (proto.STAGE_TYPE)(int)StageProxy.CurStageType
+                type = (proto.STAGE_TYPE)StageProxy.CurStageType
             });
         }
         else
