@@ -127,7 +127,7 @@ namespace melbeVo
             ResVO item = DataBase.GetData<ResVO>((mail.icon == 0 ? 1 : mail.icon).ToString());
             if (item != null)
             {
-                UGUItools.LoadAssetByAssetBundle<GameObject>(item.bundle, item.enumType == 500000 ? item.prefab2 : item.prefab1, obj =>
+                UGUItools.LoadAssetByAssetBundle<GameObject>(item.bundle, item.enumType == (int)Enum_ResType.RandomPack ? item.prefab2 : item.prefab1, obj =>
                 {
                     UIHelper.CloneGo(_itemIcon, obj, 1, true);
                 });
