@@ -66,7 +66,7 @@ namespace melbeVo
                 return 0;
             }
             FightAttr.Attr a = attr.list.Find(x => x.type == type);
-            return a != null ? (int)a.total : 0;
+            return a != null ? a.total : 0;
         }
     }
 }
