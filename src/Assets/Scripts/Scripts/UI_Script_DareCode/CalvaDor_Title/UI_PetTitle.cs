@@ -53,6 +53,8 @@ namespace melbeVo
             DebugTool.LogGreen("ResetTitleNotOpenTip()::    index : " + index);
             if(is_show)
             {
+                m_titleItemList.Clear();
+                m_titleItemList.AddRange(m_petTitleGridTrans.GetComponentsInChildren<UI_PetTitleItem>());
                 m_titleTipGO.transform.SetParent(m_titleItemList[index].transform);
 
                 m_titleTipGO.transform.localPosition = new Vector3(125, 40, 0);
