@@ -362,7 +362,14 @@ namespace melbeVo
             {
                 if (_data.initFunc != null)
                 {
-                    _data.initFunc(1);
+                    if (gameObject.activeInHierarchy)
+                    {
+                        _data.initFunc(1);
+                    }
+                    else
+                    {
+                        _data.initFunc = null;                                      //未激活的节点激活后才Awake，父节点不等它
+                    }
                 }
                 _nodeParent = _data.parent;
                 if (!string.IsNullOrEmpty(_data.id))
