@@ -292,7 +292,10 @@ namespace melbeVo
         #region 刷新操作界面
         bool HideActionDetial(object[] args)
         {
-            UIHelper.SetActive(false, detialObj.gameObject);
+            if (_uiMyActionDetial != null)
+            {
+                UIHelper.SetActive(false, _uiMyActionDetial.gameObject);
+            }
             return true;
         }
         bool ClickOneAction(object[] args)
@@ -344,7 +347,10 @@ namespace melbeVo
                      (actionUpdateGo, transform.parent.gameObject);
                 UIHelper.ResetForFrontPos(_uiActionUpdate.transform, frontCanvas);
             }
-            UIHelper.SetActive(false, detialObj.gameObject);
+            if (_uiMyActionDetial != null)
+            {
+                UIHelper.SetActive(false, _uiMyActionDetial.gameObject);
+            }
             UIHelper.SetActive(true, _uiActionUpdate.gameObject);
             _uiActionUpdate.InitData(curActionData, myAction.actionItem);
             return true;
