@@ -120,6 +120,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J049_AFriendUnfollowedLeavesTheOpenFriendsListAndFollowedAgainComesBackInItsSortedPlace()
+        {
+            const string list = Friends + "ScrollView/Viewport/Content";
+            OpenFriendInfo("Coco");
+            List<string> names = Column(list, "Name");
+            game.Click(Info + "UnLikeFriend/UnLikeFriend");
+            game.Wait(1f);
+            Assert.DoesNotContain(Column(list, "Name"), n => n.Contains(">Coco<"));
+            game.Click(Info + "LikeFriend/LikeFriend");
+            game.Wait(1f);
+            Assert.Equal(names, Column(list, "Name"));
+            CloseFriends();
+        }
+
+        [Fact]
         public void J086_RecommendedFriendsListsPlayersAndSwitchAsksAgainAndOneFollowedJoinsTheFriends()
         {
             Home("Friend");

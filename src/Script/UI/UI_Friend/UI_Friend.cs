@@ -187,6 +187,11 @@ namespace melbeVo
 
         private IEnumerator IE_RefreshFriendList()
         {
+            foreach (var gone in _cachedDatas.FindAll(x => !TUIFriendProxy._friends.Exists(f => f.id == x._data.friend.id)))//已不在好友列表中的条目
+            {
+                _cachedDatas.Remove(gone);
+                Destroy(gone.gameObject);
+            }
             foreach (var friend in TUIFriendProxy._friends)
             {
                 UI_FriendItem item = _cachedDatas.Find(x => x._data.friend.id == friend.id);
@@ -204,6 +209,7 @@ namespace melbeVo
                 {
                     item.ReBuildData(friend);
                 }
+                item.transform.SetAsLastSibling();//条目按列表顺序排列
             }
         }
 
