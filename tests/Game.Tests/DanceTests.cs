@@ -186,6 +186,35 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J104_TrainingRoundsRunUntilTheStaminaIsShortAndTheRewardsLeaveKeepsThePlayerInTheSquare()
+        {
+            // (an account of its own, as the rounds, one after another, use up its stamina)
+            game.Click(Map + "CloseBtn/CloseBtn");
+            game.Wait(3.5f);
+            game.Click("Canvas/UI_CommonSocial/Top/Back");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 10f));
+            game.SwitchAccount("dancer");
+            if (game.Find("Canvas/UI_Home/BC/TrainDance") == null) game.Click("Canvas/UI_Home/BC");
+            game.Wait(0.5f);
+            game.Click("Canvas/UI_Home/BC/TrainDance");
+            Assert.NotNull(game.WaitFor(Map + "CenterScroll/Viewport/Content/map2", 20f));
+            Assert.NotNull(game.WaitFor("Canvas/MID/UI_Currency/power", 5f));
+            game.Click(Map + "CloseBtn/CloseBtn");
+            game.Click("Canvas/UI_CommonSocial/Center/TrainDance");
+            // short of the next round's stamina, the rewards offer Back home or Leave: Leave closes the training, not the square
+            const string Tips = "Canvas/UI_CommonRewardTips/UI/content/cardScroll/btnGroup/";
+            Assert.NotNull(game.WaitFor(Tips + "goOnBtn", 600f));
+            game.Click(Tips + "goOnBtn");
+            game.Wait(15f);
+            Assert.Null(game.Find("Canvas/UI_TrainDance"));
+            Assert.NotNull(game.Find("Canvas/UI_CommonSocial/Center/TrainDance"));
+            game.Wait(3.5f);
+            game.Click("Canvas/UI_CommonSocial/Top/Back");
+            Assert.NotNull(game.WaitFor("Canvas/UI_Home", 10f));
+            game.SwitchAccount("alice");
+        }
+
+        [Fact]
         public void J083_TheQuizDuringTrainingEndsWithTheServersRanking()
         {
             game.Click(Map + "CloseBtn/CloseBtn");

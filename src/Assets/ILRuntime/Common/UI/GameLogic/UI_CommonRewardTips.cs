@@ -35,6 +35,7 @@ namespace melbeVo
 
         private void handleClick(GameObject go)
         {
+            m_GetRewardData.btn1CallBack = null;//按钮只调自己的回调，关闭时基类不再调按钮1的回调
             if (go == m_backBtn)
             {
                 Leave();
