@@ -87,7 +87,8 @@ namespace Game.Tests
             game.Click(Map + "CreateTeamBtn/CreateTeamBtn");
             Assert.NotNull(game.WaitFor(Team + "top/mapName", 10f));
             UI_TeamDanceProxy proxy = (UI_TeamDanceProxy)Facade.instance.GetProxy(UI_TeamDanceCommand.NAME);
-            for (int i = 0; i < 100 && proxy.GetPetCtr().curPetNum < 3; i++) WaitReal(100);
+            // (the mates' pets are made a few frames after the server's mates)
+            for (int i = 0; i < 100 && (proxy.GetPetCtr().curPetNum < 3 || game.Find("dogParent/BattlePet_mine2") == null); i++) WaitReal(100);
         }
 
         [Fact]

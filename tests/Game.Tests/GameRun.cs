@@ -233,7 +233,7 @@ namespace Game.Tests
 
         /// <summary>
         /// In a battle whose cards may be played, drags a card of the hand onto each empty card slot, through
-        /// the player's drag: each card leaves the hand for its slot. How many were played.
+        /// the player's drag: each card leaves the hand for its slot. How many were played (till the round's time to play runs out).
         /// </summary>
         public int PlayCards()
         {
@@ -245,7 +245,14 @@ namespace Game.Tests
             {
                 Transform card = Get(hand + played % 4 + "/skillItem").transform.GetChild(0);
                 string id = card.name;
-                Run("drag " + hand + played % 4 + "/skillItem/" + id + " to " + slot);
+                // (a played angel, bomb or black hole holds the hand for its effect's time, so the drag is tried again after it)
+                for (int tries = 0; card != null && battle.SetCardState == melbeVo.Enum_DragTimeState.Normal && tries < 8; tries++)
+                {
+                    if (tries > 0) Wait(0.5f);
+                    Run("drag " + hand + played % 4 + "/skillItem/" + id + " to " + slot);
+                }
+                // (the round's time to play ran out during the drag)
+                if (battle.SetCardState != melbeVo.Enum_DragTimeState.Normal && Find(slot + "/scaleParent/itemParent/" + id) == null) break;
                 Assert.True(card == null, "the card is still in the hand");
                 Assert.NotNull(Find(slot + "/scaleParent/itemParent/" + id));
                 // (the next card comes into the hand)

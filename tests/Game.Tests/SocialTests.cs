@@ -340,6 +340,8 @@ namespace Game.Tests
             Assert.NotEqual(stood, game.Run("dump Space/Pets/FriendPetHe"));
             WaitMessageGone();
             game.Click("Canvas/UI_FriendSub/UI/Mo");
+            // (the menu goes with the server's answer)
+            for (int i = 0; i < 100 && game.Find("Canvas/UI_FriendSub/UI") != null; i++) game.Wait(0.1f);
             Assert.Null(game.Find("Canvas/UI_FriendSub/UI"));
             Assert.NotNull(game.WaitFor("Canvas/UI_FriendSub/UI/Mo", 10f));
             Assert.Equal((hearts + 1).ToString(), game.TextOf(love));
